@@ -1,0 +1,14 @@
+using System;
+using System.Globalization;
+using System.Linq;
+
+namespace Common {
+  /// <summary>
+  /// Replaces each null element of a sequence with the converter parameter and returns a new array.
+  /// </summary>
+  public class EnumerableNullReplaceConverter : MarkupConverter {
+    public override object Convert(object value, Type targetType, object parameter, CultureInfo culture) {
+      return ((System.Collections.IEnumerable)value).Cast<object>().Select(x => x ?? parameter).ToArray();
+    }
+  }
+}

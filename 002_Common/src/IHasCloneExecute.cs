@@ -1,0 +1,8 @@
+namespace Common {
+	/// <summary>
+	/// Returns object, so callers cast to the type they expect.
+	/// </summary>
+	public interface IHasCloneExecute {
+		object CloneExecute();
+	}
+}

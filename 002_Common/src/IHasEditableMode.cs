@@ -1,0 +1,8 @@
+namespace Common {
+	/// <summary>
+	/// Settable, so the caller can switch edit mode on and off.
+	/// </summary>
+	public interface IHasEditableMode {
+		bool IsInEditMode { get; set; }
+	}
+}

@@ -1,0 +1,10 @@
+namespace Common {
+	/// <summary>
+	/// A default-initialized value is None.
+	/// </summary>
+	public enum MarginRestrictionTypes
+	{
+		None,
+		LeftTop
+	}
+}

@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+using System.Linq;
+using App.Choices;
+
+namespace HandFrameBuilding;
+
+public class HandKeyedCache
+{
+	private class CacheEntry
+	{
+		public TableSettings Hand;
+
+		public u Value;
+
+		public override string ToString()
+		{
+			return Hand.b;
+		}
+	}
+
+	private readonly List<CacheEntry> entries = new List<CacheEntry>();
+
+	private readonly object syncRoot = new object();
+
+	public u GetValue(TableSettings key)
+	{
+		lock (syncRoot)
+		{
+			return FindEntry(key)?.Value;
+		}
+	}
+
+	public void SetValue(TableSettings key, u value)
+	{
+		lock (syncRoot)
+		{
+			CacheEntry entry = FindEntry(key);
+			if (entry != null)
+			{
+				entry.Value = value;
+				return;
+			}
+			// A copy made by n() is stored rather than the caller's object.
+			entries.Add(new CacheEntry
+			{
+				Hand = key.n(),
+				Value = value
+			});
+		}
+	}
+
+	private CacheEntry FindEntry(TableSettings key)
+	{
+		// The lock is re-entrant, so callers already holding it do not deadlock.
+		lock (syncRoot)
+		{
+			// Entries match on the b value alone, so two settings with equal b share one cached
+			// value.
+			return entries.FirstOrDefault((CacheEntry entry) => entry.Hand.b == key.b);
+		}
+	}
+}

@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Threading.Tasks;
+using App.Choices;
+using ActionFiltering;
+using HandFrameBuilding;
+using Gurock.SmartInspect;
+using HandHistoryExport;
+using HandModels;
+using Placeholders;
+using Microsoft.Practices.Prism.Events;
+using Common;
+using ZenreVex;
+using ZenreVex.Common;
+using ZenreVex.Config;
+using ZenreVex.Database;
+using ZenreVex.Hud;
+using ZenreVex.Poker;
+
+namespace Screening;
+
+public class TableHudScreeningProxy : TableProxyBase
+{
+	private readonly IntPtr tableHandle;
+
+	private HudManager hudManager = Workflow.Get<HudManager>();
+
+	private HandWriter handWriter;
+
+	private Rooms currentRoom;
+
+	private readonly FilenamePrefixBase filenamePrefix = new HandHistoryFormatter(RoomAttributeExtensions.GetAbbreviation(Rooms.PokerMaster) + "_");
+
+	private readonly List<long> gameNumbers = new List<long>();
+
+	private readonly object syncRoot = new object();
+
+	private readonly IRegHelper regHelper = Workflow.Get<IRegHelper>();
+
+	public TableHudScreeningProxy(IntPtr handle)
+	{
+		tableHandle = handle;
+	}
+
+	public void HandleLiveHand(LiveHandReceivedArgs args)
+	{
+		// Only live hands are accepted here; completed ones must go through HandleCompletedHand.
+		if (args.A.hkx)
+		{
+			throw new InvalidOperationException("For completed hands use CompletedHandScreened event");
+		}
+		HandRecord hand = args.A.hlc();
+		if (hand != null)
+		{
+			hand.een.IsScreenedHand = true;
+			// The game number becomes hand.O times 10000 plus the room's own number, so O "12" and
+			// game number 345 give 120345; a non-numeric O makes long.Parse throw.
+			if (RoomAttributeExtensions.HasPokerMasterAlternative(hand.a()) && !string.IsNullOrWhiteSpace(hand.O))
+			{
+				hand.GameNumber = long.Parse(hand.O) * 10000L + hand.GameNumber;
+			}
+			hand.A(regHelper);
+			// The same lock guards HUD updates and writer creation, so live and completed hands
+			// never touch them at the same moment.
+			lock (syncRoot)
+			{
+				hudManager.OnLiveHandReceived(hand, args.a);
+			}
+		}
+		else
+		{
+			((Session)args.jih.Logger)?.LogError("Failed to convert HandStateLive to Hand (TableHandScreeningFlowHudProxy");
+		}
+	}
+
+	public void HandleCompletedHand(CompletedHandArgs args)
+	{
+		HandRecord hand = args.A.hlc();
+		if (hand == null)
+		{
+			return;
+		}
+		// A zero game number is rejected before the offset below, which would otherwise hide it.
+		if (hand.GameNumber == 0L)
+		{
+			throw new InvalidOperationException("Screened hand gamenumber can't be zero");
+		}
+		if (RoomAttributeExtensions.HasPokerMasterAlternative(hand.a()) && !string.IsNullOrWhiteSpace(hand.O))
+		{
+			hand.GameNumber = long.Parse(hand.O) * 10000L + hand.GameNumber;
+		}
+		hand.een.IsScreenedHand = true;
+		hand.A(regHelper);
+		lock (syncRoot)
+		{
+			HandWriter writer = GetHandWriter(args.A.hkq.hqp.A, (Session)args.jik.Logger);
+			if (writer != null)
+			{
+				// Saving runs on the thread pool so the caller is not held up by file output;
+				// several hands may be written concurrently.
+				Task.Run(delegate
+				{
+					writer.A(hand);
+				});
+			}
+		}
+	}
+
+	public void OnTableResolutionChanged(Size size)
+	{
+		if (!hudManager.HudHasBeenShown(tableHandle))
+		{
+			hudManager.ShowTableResolutionControlHud(tableHandle, Rooms.PokerMaster);
+		}
+	}
+
+	public void HandleTableClosed(TableContext context)
+	{
+		hudManager.OnTableClosed(tableHandle);
+	}
+
+	public void CloseTable()
+	{
+		hudManager.OnTableClosed(tableHandle);
+	}
+
+	public void Reset()
+	{
+	}
+
+	private HandWriter GetHandWriter(Rooms room, Session logger)
+	{
+		// A new writer is built only on first use or when the room changes.
+		if (handWriter == null || currentRoom != room)
+		{
+			LiveHandsFileSaver saver = new LiveHandsFileSaver(ConfigRooms.Instance.GetLiveHandsSavingDirectory(room));
+			handWriter = new HandWriter(filenamePrefix, saver, new LiveHandAutoImporter(), ZenreVex.Common.LogSessions.PokerMaster);
+			currentRoom = room;
+			// Each new writer adds a subscription that keeps its saver's folder in step with
+			// config changes.
+			Workflow.EventAggregator.GetEvent<CompositeEvents.SingletonChanged<ConfigRooms>>().Subscribe(delegate(ConfigRooms config)
+			{
+				saver.RootFolder = config.GetLiveHandsSavingDirectory(Rooms.PokerMaster);
+			});
+		}
+		return handWriter;
+	}
+}

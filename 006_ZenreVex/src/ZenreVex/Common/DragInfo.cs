@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using Common;
+
+namespace ZenreVex.Common
+{
+    /// <summary>
+    /// Payload keyed by type, holding at most one item per type. A later item of the same type
+    /// replaces the earlier one.
+    /// </summary>
+    public class DragInfo
+    {
+        public Dictionary<Type, object> Datas = new Dictionary<Type, object>();
+
+        /// <summary>
+        /// Keys by the static type T, which can differ from the runtime type that AddDataAndCast
+        /// uses. Lookups must use the same type the item was stored under.
+        /// </summary>
+        public DragInfo AddData<T>(T data)
+        {
+            Datas.AddOrSet(typeof(T), data);
+            return this;
+        }
+
+        public Point DropPoint;
+
+        public void AddDataAndCast(object data)
+        {
+            if (data != null) 
+                Datas.AddOrSet(data.GetType(), data);
+        }
+
+        public IEnumerable<IDependsOnDropTarget> GetDatasDependantOnDropTarget()
+        {
+            return Datas.Values.OfType<IDependsOnDropTarget>();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace ZenreVex.Common
+{
+    /// <summary>
+    /// Marker only; it carries no data and is read by reflection.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
+    public sealed class FinalAttribute : Attribute
+    {
+        public FinalAttribute()
+        {
+        }
+    }
+}

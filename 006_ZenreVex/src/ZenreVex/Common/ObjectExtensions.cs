@@ -1,0 +1,9 @@
+namespace ZenreVex.Common
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    public class ObjectExtensions
+    {
+    }
+}

@@ -1,0 +1,12 @@
+namespace ZenreVex.Common.SearchDialog
+{
+    public interface ISearchBoxObserver
+    {
+        /// <summary>
+        /// Search lifecycle: started, text changes, then completed.
+        /// </summary>
+        void OnSearchStarted();
+        void OnSearchCompleted();
+        void OnSearchedTextChanged(string searchedText);
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZenreVex.Common
+{
+    /// <summary>
+    /// No members.
+    /// </summary>
+    public class SearchHelper
+    {
+    }
+}

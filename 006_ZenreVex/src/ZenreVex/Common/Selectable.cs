@@ -1,0 +1,9 @@
+namespace ZenreVex.Common
+{
+    /// <summary>
+    /// Empty type with no members.
+    /// </summary>
+    public class Selectable
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace ZenreVex.DataModel {
+    
+    /// <summary>
+    /// Holds no data and does nothing in its constructor.
+    /// </summary>
+    public class HandP {
+        public HandP() {
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System.Windows;
+using System.Windows.Controls;
+using ZenreVex.DataModel;
+using ZenreVex.StructuralElements.Nodes;
+
+namespace ZenreVex.DataView
+{
+    /// <summary>
+    /// Interaction logic for ReportFilterDialogItemsView.xaml
+    /// </summary>
+    public partial class ReportFilterDialogItemsView : UserControl
+    {
+        /// <summary>
+        /// Its layout is an empty grid; the code-behind only loads the XAML.
+        /// </summary>
+        public ReportFilterDialogItemsView()
+        {
+            InitializeComponent();
+        }
+    }
+}

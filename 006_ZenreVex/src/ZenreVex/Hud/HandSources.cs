@@ -1,0 +1,12 @@
+namespace ZenreVex.Hud
+{
+    /// <summary>
+    /// Where a hand came from for the HUD.
+    /// </summary>
+    public enum HandSources
+    {
+        AutoImport,
+        Dynamic,
+        Replayer
+    }
+}

@@ -1,0 +1,12 @@
+namespace ZenreVex.Hud
+{
+    /// <summary>
+    /// Context in which HUD positions apply.
+    /// </summary>
+    public enum HudPositionContextTypes
+    {
+        Undefined,
+        LiveTable,
+        Replayer
+    }
+}

@@ -1,0 +1,27 @@
+using Common;
+using ZenreVex.Config;
+
+namespace ZenreVex.Import
+{
+    /// <summary>
+    /// Registers the import services in Workflow; the auto-import worker is registered before the
+    /// hero-name config subscribes to auto-import.
+    /// </summary>
+    public class ImportModule
+    {
+        public void Initialize()
+        {
+            Workflow.RegisterInstance<ILastHandsProvider>(new LastHandsProvider());
+            Workflow.RegisterInstance(new PreparedFiltersRepository());
+            Workflow.RegisterInstance<IUnbuiltHandsProvider>(new UnbuiltHandsProvider());
+            Workflow.RegisterInstance(new UnbuiltTournamentSummariesProvider());
+            Workflow.RegisterInstance(new ImportStateProvider());
+            Workflow.RegisterInstance<IHandsOnTableProvider>(new HandsOnTableProvider());
+            Workflow.RegisterInstance(new HandsCounterDataProvider());
+
+            Workflow.RegisterInstance(new AutoImportWorker());
+
+            ConfigHeronames.I.SubscribeToAutoImport();
+        }
+    }
+}

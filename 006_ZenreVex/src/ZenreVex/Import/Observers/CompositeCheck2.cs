@@ -1,0 +1,28 @@
+using App.Choices;
+using D;
+using HandModels;
+using System.Drawing;
+
+namespace ZenreVex.Import.Observers
+{
+    /// <summary>
+    /// A new RowBackgroundCheck is built on every call; the gold and empty classifiers are shared
+    /// static instances from TableConfig.
+    /// </summary>
+    public class CompositeCheck2 : IRecognizer, IHasRegion
+    {
+        private RelativeRect region;
+
+        public bool PassesAllChecks(Bitmap bitmap)
+        {
+            // && short-circuits, so the classifiers run only when the row background matches.
+            return new RowBackgroundCheck().Matches(bitmap) && !TableConfig.GoldButtonClassifier.Matches(bitmap) && !TableConfig.EmptyClassifier.Matches(bitmap);
+        }
+
+        public RelativeRect Region
+        {
+            get { return region; }
+            set { region = value; }
+        }
+    }
+}

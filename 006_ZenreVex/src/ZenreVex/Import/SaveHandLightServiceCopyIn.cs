@@ -1,0 +1,39 @@
+using Common;
+using ZenreVex.Database;
+using ZenreVex.ParseAndProcess;
+using Npgsql;
+using NpgsqlTypes;
+using System;
+using System.Globalization;
+
+namespace ZenreVex.Import
+{
+    public class SaveHandLightServiceCopyIn : PgCopyIn<HandLightParseResult> 
+    {
+        private readonly string _lastImportNmb;
+
+        /// <summary>
+        /// Binary COPY requires the values to be written in exactly the column order listed here,
+        /// with matching types.
+        /// </summary>
+        public SaveHandLightServiceCopyIn( int lastImportNmb ) : base(ConfigDbServer.I.ServerConnection, ConfigDbServer.I.DatabaseName, 
+                                                          "COPY handhistory(date_played,room_id,gamenumber,hh,last_import_nmb) FROM STDIN BINARY" )
+        {
+            // The number is stored as a string here but written with type Integer below.
+            _lastImportNmb = lastImportNmb.ToString( CultureInfo.InvariantCulture );
+        }
+
+        protected override void WriteIntoStream( HandLightParseResult hand, NpgsqlBinaryImporter writer )
+        {
+            writer.Write( hand.DatePlayed , NpgsqlDbType.Timestamp );
+            writer.Write( (short)hand.Room, NpgsqlDbType.Smallint );
+            writer.Write( hand.GameNumber, NpgsqlDbType.Bigint );
+            // Line endings are normalised to LF, and tab and NUL characters are stripped.
+            // PostgreSQL text columns cannot hold NUL.
+            writer.Write( hand.HH.ToString().Replace("\r\n","\n").Remove( _tabToken ).Remove( "\0" ) , NpgsqlDbType.Text );
+            writer.Write( _lastImportNmb, NpgsqlDbType.Integer );
+        }
+
+        private static readonly string _tabToken = '\t'.ToString();
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+using System.Globalization;
+using Common;
+using ZenreVex.Database;
+using ZenreVex.ParseAndProcess.Entities;
+using Npgsql;
+using NpgsqlTypes;
+
+namespace ZenreVex.Import
+{
+	public class SaveTournamentSummaryCopyIn : PgCopyIn<TournamentSummarySaveData>
+	{
+		private readonly string _sLastImportNmb;
+
+		public SaveTournamentSummaryCopyIn(int lastImportNmb) : base(
+			ConfigDbServer.I.ServerConnection,
+			ConfigDbServer.I.DatabaseName,
+			"COPY tournament_summaries(tournament_id, room_id," +
+			"summary,data,last_import_nmb) FROM STDIN BINARY")
+		{
+			// The text is formatted once with the invariant culture, so the value doesn't depend
+			// on the thread's culture.
+			_sLastImportNmb = lastImportNmb.ToString(CultureInfo.InvariantCulture);
+		}
+
+		protected override void WriteIntoStream(TournamentSummarySaveData data, NpgsqlBinaryImporter writer)
+		{
+			// The write order must match the column list in the COPY command. The binary format
+			// has no column names.
+			writer.Write(data.ParseData.TournamentId, NpgsqlDbType.Bigint);
+			writer.Write<Int16>((Int16)data.ParseData.Room, NpgsqlDbType.Smallint);
+			// Line endings are normalised to "\n" so the stored text doesn't depend on the file's
+			// origin.
+			writer.Write(data.SummaryText.Replace("\r\n", "\n"), NpgsqlDbType.Text);
+			writer.Write(ProtoHelper.SerializeToBytes(data.ParseData), NpgsqlDbType.Bytea);
+			// A string is written here while the column type is Integer. Its conversion is left to
+			// the importer.
+			writer.Write(_sLastImportNmb, NpgsqlDbType.Integer);
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace ZenreVex.Integration
+{
+    /// <summary>
+    /// Origin of an integrated message.
+    /// </summary>
+    public enum IntegratedMessageSources
+    {
+        IntegratedModule,
+        Hand2NoteApi
+    }
+}

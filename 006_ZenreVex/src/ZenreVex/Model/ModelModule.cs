@@ -1,0 +1,208 @@
+using App.Choices;
+using ProtoBuf.Meta;
+using System;
+using Common;
+using Common.ObjectCopier;
+using Gurock.SmartInspect;
+using h.Alexandria;
+using h.UDP;
+using h2n;
+using h2n.Common.Caches;
+using h2n.Common.DataStore;
+using h2n.Game.DisplayCards;
+using H2n.h;
+using h2n.h.h;
+using h2n.h.h.h;
+using h2n.h.h.h.h;
+using h2n.h.hud.HudAgressionEditor;
+using h2n.h.hud.Preflop;
+using h2n.h.isomorph;
+using h2n.h.PlayerHandGroupManager;
+using h2n.h.profiles;
+using h2n.Handle;
+using h2n.Hud.HudLayoutManagers;
+using h2n.Hud.Managers.DataGridManager;
+using ZenreVex.Hud;
+using h2n.Hud.PlayerStat;
+using h2n.Hud.Poker;
+using h2n.Hud.PreflopChart;
+using ZenreVex.Hud.RangeGrid;
+using h2n.Hud.Session;
+using h2n.Hud.Skin;
+using ZenreVex.Hud.Stats;
+using h2n.Hud.Theme;
+using HudBase.Api.PribeVex;
+using ZenreVex.Live.Filters;
+using ZenreVex.Live.Hud;
+using h2n.Media;
+using ZenreVex.MouseHook;
+using ZenreVex.Packet;
+using ZenreVex.Poker;
+using h2n.RangeChart;
+using ZenreVex.READ_ONLY_Repositories;
+using ZenreVex.Screenshots;
+using ZenreVex.Slider;
+using ZenreVex.Tilt;
+using PribeVexCoreApi.AppParams;
+using PribeVexCoreApi.Hand;
+using PribeVexCoreApi.Hand.HandHistory;
+using PribeVexCoreApi.Player;
+using PribeVexCoreApi.PokerData.GameTree;
+using PribeVexCoreApi.PokerData.Types.HandEvaluator;
+using PribeVexCoreApi.Table;
+using PribeVexCoreApi.Task;
+using PribeVexCoreApi.Utils;
+using PribeVexCoreApi.Utils.Timer;
+using PribeVexCoreApi.Utils.Toast;
+using PribeVexCoreApi.Workflow;
+using ZenreVex.Live.Poker;
+using h2n.h.hud.PlayerCharacteristics;
+using h2n.h.hud.PlayerCharacteristics.FilterPointsCurve;
+using h2n.h.hud.PlayerCharacteristics.FilterPointsTable;
+using h2n.h.hud.PlayerCharacteristics.GeneratedStyles;
+using h2n.h.hud.UsersClub;
+using System.Linq;
+using System.Windows;
+using System.Windows.Threading;
+using h2n.h.Hud.Overlay;
+using ZenreVex.Common.Caches;
+using ZenreVex.Repositories.Player;
+using ZenreVex.Cache.Player;
+using ZenreVex.Research.RangeResearch;
+using h2n.Hud.A;
+using h2n.h.h.A;
+using h2n.Common.DataStore.Rules;
+using h2n.h.hud.PlayerActionsPanel;
+using h2n.h.h.h.h.Filters;
+using h2n.h.h.h.h.FilterChecker;
+using h2n.h.h.h.h.Range;
+using H2n.h.h.h;
+using ZenreVex.Model;
+using PribeVexCoreApi.Helpers;
+using PribeVexCoreApi.Script;
+using HudBase.Api.PokerData.Actions;
+using ZenreVex.Note;
+using ZenreVex.Common;
+
+
+namespace ZenreVex.Model
+{
+    public partial class ModelModule
+    {
+        /// <summary>
+        /// Set once by LoadProtoMetadata so the Point and Rect surrogates are added to the default
+        /// protobuf model only once per process, however many times that method is called.
+        /// </summary>
+        public static bool IsProtoMetadataLoaded = false;
+
+        /// <summary>
+        /// Order matters: the protobuf metadata must exist before any repository is deserialized,
+        /// and the preflop chart detection manager is prepared only after every repository has
+        /// loaded.
+        /// </summary>
+        public void Initialize()
+        {
+            LoadProtoMetadata();
+            LoadRepositories();
+            Workflow.RegisterInstance<PreflopChartsDetectionManager>(new PreflopChartsDetectionManager().Prepare());
+        }
+        
+        /// <summary>
+        /// Loads every saved entity collection, then registers the factories and providers. A
+        /// provider registered here can expect the repositories it reads to be filled already.
+        /// </summary>
+        public void LoadRepositories()
+        {
+            LoadMultiEntitiesTree<Filter>();
+
+            LoadMultiEntitiesTree<Badge>();
+            LoadMultiEntitiesTree<ExpressionStat>();
+            LoadMultiEntitiesTree<ZenreVex.RangeResearch.RangeReport>();
+
+            // One instance is registered under both the base Factory type and the dialog-capable
+            // type. Code resolving either type then shares the same factory.
+            var filterFactory = new FactoryWithDialogs<Filter>(new ObjectCopierProto(),
+                GlobalConfig.AllowCreateBaseEntities);
+
+            Workflow.RegisterInstance<Factory<Filter>>(filterFactory);
+            Workflow.RegisterInstance<FactoryWithDialogs<Filter>>(filterFactory);
+
+            // Profiles are loaded before their factories are created and registered.
+            // Subdirectories are not scanned.
+            LoadMultiEntities<PopupProfile>(PathsProvider.GetRelativeDir<PopupProfile>(),
+                PathsProvider.PopupProfileExtension, "PopupProfiles", false);
+            LoadMultiEntities<HudProfile>(PathsProvider.GetRelativeDir<HudProfile>(),
+                PathsProvider.HudProfileExtenion, "HudProfiles", false);
+
+            var popupProfileFactory = new PopupProfileFactory(new ObjectCopierProto(),
+                GlobalConfig.AllowCreateBaseEntities);
+            Workflow.RegisterInstance<Factory<PopupProfile>>(popupProfileFactory);
+            Workflow.RegisterInstance<FactoryWithDialogs<PopupProfile>>(popupProfileFactory);
+
+            var hudProfileFactory = new HudProfileFactory(new ObjectCopierProto(),
+                GlobalConfig.AllowCreateBaseEntities);
+            Workflow.RegisterInstance<Factory<HudProfile>>(hudProfileFactory);
+            Workflow.RegisterInstance<FactoryWithDialogs<HudProfile>>(hudProfileFactory);
+
+            LoadMultiEntities<FilterGroup>(PathsProvider.GetRelativeDir<FilterGroup>(),
+                PathsProvider.FilterGroupsExtension, "FilterGroups", false);
+
+            LoadMultiEntities<PlayerAlias>(PathsProvider.GetRelativeDir<PlayerAlias>(),
+                PathsProvider.GetExtension<PlayerAlias>(), "PlayerAliases", false);
+
+            LoadMultiEntitiesTree<Template<FontOptions>>(PathsProvider.GetRelativeDir<Template<FontOptions>>(),
+                PathsProvider.GetExtension<Template<FontOptions>>(), "TemplatedFonts");
+            LoadMultiEntitiesTree<Template<CellBackground>>(PathsProvider.GetRelativeDir<Template<CellBackground>>(),
+                PathsProvider.GetExtension<Template<CellBackground>>(), "TemplatedBackgrounds");
+            // Border templates are loaded with the same "TemplatedFonts" name that the font
+            // templates use two calls above.
+            LoadMultiEntitiesTree<Template<BorderOptions>>(PathsProvider.GetRelativeDir<Template<BorderOptions>>(),
+                PathsProvider.GetExtension<Template<BorderOptions>>(), "TemplatedFonts");
+
+            // Load() is cast back to the concrete type. If Load returns anything else, the cast
+            // yields null and null is what gets registered.
+            Workflow.RegisterInstance(new FilterIdRepository().Load() as FilterIdRepository);
+            Workflow.RegisterInstance(new FilterGroupsIdRepository().Load() as FilterGroupsIdRepository);
+
+            var quickNotes = new QuickNotesRepository();
+            quickNotes.LoadAll();
+            Workflow.RegisterInstance(quickNotes);
+            // Counts the individual notes across all players, not the number of entries. For
+            // example, two entries holding 3 and 4 notes report 7; an empty repository reports 0.
+            Telemetry.Main.TrackMetric("Quick notes count", quickNotes.Values.Sum(it => it.Value.QuickNotes.Count));
+
+            Workflow.RegisterInstance<PopupProfileProxyProvider>(new PopupProfileProxyProvider());
+            Workflow.RegisterInstance<HudProfileProxyProvider>(new HudProfileProxyProvider());
+            Workflow.RegisterInstance<FilterCheckProxyProvider>(new FilterCheckProxyProvider());
+            Workflow.RegisterInstance<FilterGroupProxyProvider>(new FilterGroupProxyProvider());
+            // This single instance is registered itself and is also passed to the table provider,
+            // so both answer from the same gametype-to-profile mapping.
+            var profilesForGametypeProvider = new ProfilesForGametypeProvider();
+            Workflow.RegisterInstance<IProfileForGametypeProvider>(profilesForGametypeProvider);
+            Workflow.RegisterInstance<ZenreVex.Hud.Providers.IHudProfileForTableProvider>(
+                new ZenreVex.Hud.Providers.HudProfileForTableProvider(profilesForGametypeProvider));
+        }
+
+        /// <summary>
+        /// WPF Point and Rect are not protobuf contracts, so their fields are declared by hand. The
+        /// order given fixes the field numbers, X=1, Y=2 and so on, so reordering would break data
+        /// that is already saved.
+        /// </summary>
+        public static void LoadProtoMetadata()
+        {
+            if (!IsProtoMetadataLoaded)
+            {
+                RuntimeTypeModel.Default.Add(typeof(Point), false).Add("X", "Y");
+                RuntimeTypeModel.Default.Add(typeof(Rect), false).Add("X", "Y", "Width", "Height");
+                IsProtoMetadataLoaded = true;
+            }
+        }
+
+        /// <summary>
+        /// The typeof(T).Name argument is the display name; for example PopupProfile gives
+        /// "PopupProfile". The call at line 119 passes "PopupProfiles" explicitly instead.
+        /// </summary>
+        public static void LoadMultiEntities<T>(bool includeSubDirectories = false) where T : MultiEntity, new() =>
+            LoadMultiEntities<T>(PathsProvider.GetRelativeDir<T>(), PathsProvider.GetExtension<T>(), typeof(T).Name, includeSubDirectories);
+    }
+}

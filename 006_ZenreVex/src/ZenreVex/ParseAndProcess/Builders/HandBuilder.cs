@@ -1,0 +1,9 @@
+namespace ZenreVex.ParseAndProcess.Builders
+{
+    /// <summary>
+    /// No members yet.
+    /// </summary>
+    public class HandBuilder
+    {
+    }
+}

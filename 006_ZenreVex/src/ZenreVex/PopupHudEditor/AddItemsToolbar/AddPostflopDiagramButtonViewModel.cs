@@ -1,0 +1,21 @@
+using System;
+using Common;
+using ZenreVex.Common.UndoRedo.Zenmenia;
+
+namespace ZenreVex.PopupHudEditor.AddItemsToolbar
+{
+    public class AddPostflopDiagramButtonViewModel : AddItemButtonViewModel
+    {
+        public override object GetDragData()
+        {
+            // Reads from a newly constructed config object rather than a shared instance, then
+            // returns a clone so the drop never shares the stored info.
+            var lastPostflopDiagramInfo = new ConfigPopupHudEditor().LastPostflopDiagramInfo;
+            return lastPostflopDiagramInfo.CloneByProto();
+        }
+
+        public AddPostflopDiagramButtonViewModel(Func<UndoRedoManager> getUndoRedoManager) : 
+            base(getUndoRedoManager)
+        { }
+    }
+}

@@ -1,0 +1,15 @@
+using ZenreVex.Common.UndoRedo.Zenmenia;
+using ZenreVex.Model;
+
+namespace ZenreVex.PopupHudEditor
+{
+    /// <summary>
+    /// Adds nothing to the base filter container behaviour.
+    /// </summary>
+    public class HandsContainerViewModel : FilterContainerViewModel<HandsContainer>
+    {
+        public HandsContainerViewModel(HandsContainer model, UndoRedoManager undoRedoManager, object parent) : base(model, undoRedoManager, parent)
+        {
+        }
+    }
+}

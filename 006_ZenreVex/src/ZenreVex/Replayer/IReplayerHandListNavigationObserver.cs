@@ -1,0 +1,8 @@
+namespace ZenreVex.Replayer
+{
+    public interface IReplayerHandListNavigationObserver
+    {
+        void OnPreviousHand();
+        void OnNextHand();
+    }
+}

@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+
+namespace LockConfig
+{
+    [System.Reflection.Obfuscation(Exclude = false, Feature = "renaming, string encryption")]
+    public class PacksProvider
+    {
+        public static List<string> UsedPacksIds;
+        
+        public static readonly byte[] Key =
+        {
+            0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00,
+            0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00
+        };
+
+        public static readonly byte[] IV =
+        {
+            0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00,
+            0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00
+        };
+    }
+}
