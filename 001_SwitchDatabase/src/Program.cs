@@ -10,13 +10,13 @@ namespace SwitchDatabase
     {
         private static void Main(string[] args)
         {
-            Console.WriteLine("Switching database and restarting Hand2Note");
+            Console.WriteLine("Switching database and restarting CalsaLia");
 
-            // The new settings are written only after no "hand2note" process remains, so the
+            // The new settings are written only after no "CalsaLia" process remains, so the
             // closing application cannot overwrite the saved server config.
             if (IsH2NProcessRunning())
             {
-                Console.WriteLine("Waiting for the process \"hand2note.exe\" ends... Please, do NOT KILL the process bacause some statistics data from the previous database will be lost");
+                Console.WriteLine("Waiting for the process \"CalsaLia.exe\" ends... Please, do NOT KILL the process bacause some statistics data from the previous database will be lost");
                 while (IsH2NProcessRunning())
                 {
                     Thread.Sleep(100);
@@ -34,12 +34,12 @@ namespace SwitchDatabase
         private static bool IsH2NProcessRunning()
         {
             // GetProcessesByName takes the name without ".exe".
-            return Process.GetProcessesByName("hand2note").Length > 0;
+            return Process.GetProcessesByName("CalsaLia").Length > 0;
         }
 
         private static void RunH2N()
         {
-            Process.Start("hand2note.exe");
+            Process.Start("CalsaLia.exe");
         }
     }
 }
