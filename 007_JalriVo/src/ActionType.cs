@@ -9,6 +9,8 @@ namespace JalriVo
         Call,
         Raise,
         Bet,
-        Check
+        Check,
+        PreFlopRaise,
+        LeftTable
     }
 }

@@ -18,6 +18,7 @@ namespace JalriVo
         RedDragonChips,
         Chp,
         MicroBitcoin,
-        MicroBitcoinCash
+        MicroBitcoinCash,
+        RDC = RedDragonChips
     }
 }

@@ -77,6 +77,11 @@ namespace MaterialBrataRo
         /// </summary>
         private int _prevSelectedIndex = -1;
 
+        static MaterialTabControl()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(MaterialTabControl), new FrameworkPropertyMetadata(typeof(MaterialTabControl)));
+        }
+
         private Rectangle _selectionMarker;
         /// <summary>
         /// The duration of the incoming content's slide and fade, and the default for AnimateShift.
@@ -467,8 +472,9 @@ namespace MaterialBrataRo
 
         public void MoveItem(int fromIndex, int toIndex, Rect finalSlotBounds)
         {
-            MoveItem(fromIndex, toIndex, finalSlotBounds);
-
+            ItemsControlExentensions.MoveItem(this, fromIndex, toIndex);
+            if (SelectedIndex == toIndex)
+                AnimateSelectionMarker(finalSlotBounds);
         }
 
         /// <summary>

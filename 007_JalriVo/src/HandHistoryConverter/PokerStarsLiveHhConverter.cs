@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using static H2NLiveConverter;
 
 namespace JalriVo.HandHistoryConverter
 {
@@ -87,11 +86,11 @@ namespace JalriVo.HandHistoryConverter
                     }
                     else if (street == Streets.Turn)
                     {
-                        ret.Append($" [{dLive.FlopBoard.Abbreviation.SplitCards()}] [{dLive.StreetCards}]");
+                        ret.Append($" [{dLive.FlopBoard.Abbreviation.SplitCards()}] [{string.Join(" ", dLive.StreetCards)}]");
                     }
                     else
                     {
-                        ret.Append($" [{dLive.TurnBoard.Abbreviation.SplitCards()}] [{dLive.StreetCards}]");
+                        ret.Append($" [{dLive.TurnBoard.Abbreviation.SplitCards()}] [{string.Join(" ", dLive.StreetCards)}]");
                     }
 
                     lastBoard = dLive.Board.Abbreviation;
@@ -106,7 +105,8 @@ namespace JalriVo.HandHistoryConverter
                     // the verb.
                     if (at.Amount.HasValue && !at.Amount.Value.IsAlmostZero())
                     {
-                        ret.Append($" {sHand.Currency.ToSymbol()}{at.Amount.Value.ToString(System.Globalization.CultureInfo.InvariantCulture)}");
+                        // A raise prints its increment, then the total: "raises $2 to $4".
+                        ret.Append($" {sHand.Currency.ToSymbol()}{(at.Type == ActionType.Raise ? at.RaiseAmountDifference ?? at.Amount.Value : at.Amount.Value).ToString(System.Globalization.CultureInfo.InvariantCulture)}");
                         if (at.Type == ActionType.Raise)
                         {
                             ret.Append($" to {sHand.Currency.ToSymbol()}{at.Amount.Value.ToString(System.Globalization.CultureInfo.InvariantCulture)}");
@@ -168,7 +168,7 @@ namespace JalriVo.HandHistoryConverter
                             ret.Append($" {playerSeatInfo.Nickname} showed [{summaryPlayerInfo.ShownCards.SplitCards()}]");
                             if (summaryPlayerInfo.PotWon.HasValue)
                             {
-                                ret.Append($" and won ({sHand.Currency.ToSymbol()}{summaryPlayerInfo.PotWon.Value})");
+                                ret.Append($" and won ({sHand.Currency.ToSymbol()}{summaryPlayerInfo.PotWon.Value.ToString(System.Globalization.CultureInfo.InvariantCulture)})");
                             }
                         }
                         else if (summaryPlayerInfo != null && summaryPlayerInfo.PotWon != null)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using dalbeRel;
+using Newtonsoft.Json;
 
 namespace JalriVo.LiveActions
 {
@@ -124,6 +125,19 @@ namespace JalriVo.LiveActions
             {
                 throw new InvalidOperationException("Turn actions are empty but river actions are found.");
             }
+        }
+
+        /// <summary>
+        /// The hand as indented JSON for the logs. Each action is written with its own fields; a
+        /// property that cannot be read in the current state (e.g. the board of a preflop deal) is
+        /// left out.
+        /// </summary>
+        public string ToJson()
+        {
+            return JsonConvert.SerializeObject(this, Formatting.Indented, new JsonSerializerSettings
+            {
+                Error = (s, e) => e.ErrorContext.Handled = true
+            });
         }
 
         public LiveHandActions Clone()

@@ -18,6 +18,11 @@ public class DropdownButton : Control
     private Popup? Popup => (Popup?)GetTemplateChild("PART_Popup");
     private ToggleButton? ToggleButton => (ToggleButton?)GetTemplateChild("PART_ToggleButton");
 
+    static DropdownButton()
+    {
+        DefaultStyleKeyProperty.OverrideMetadata(typeof(DropdownButton), new FrameworkPropertyMetadata(typeof(DropdownButton)));
+    }
+
     public static readonly DependencyProperty SelectedContentProperty = DependencyProperty.Register(
         nameof(SelectedContent), typeof(UIElement),
         typeof(DropdownButton), new PropertyMetadata(null)
