@@ -8,7 +8,7 @@ namespace Common {
   /// </summary>
   public class EnumerableNullReplaceConverter : MarkupConverter {
     public override object Convert(object value, Type targetType, object parameter, CultureInfo culture) {
-      return ((System.Collections.IEnumerable)value).Cast<object>().Select(x => x ?? parameter).ToArray();
+      return Enumerable.Cast<object>((System.Collections.IEnumerable)value).Select(x => x ?? parameter).ToArray();
     }
   }
 }

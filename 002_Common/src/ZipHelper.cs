@@ -1,6 +1,7 @@
 using System.IO;
 using System.IO.Compression;
 using Ionic.Zip;
+using ZipFile = Ionic.Zip.ZipFile;
 using ProtoBuf;
 
 namespace Common

@@ -1,0 +1,48 @@
+using System;
+using System.Globalization;
+
+namespace Common
+{
+    /// <summary>Tolerant comparisons and rounding of doubles.</summary>
+    public static class DoubleExtensions
+    {
+        public const double DefaultEpsilon = 1e-05;
+
+        public static bool IsAlmostZero(this double value, double epsilon = DefaultEpsilon)
+        {
+            return Math.Abs(value) < epsilon;
+        }
+
+        public static bool IsAlmostEqual(this double value, double other, double epsilon = DefaultEpsilon)
+        {
+            return Math.Abs(value - other) < epsilon;
+        }
+
+        public static bool IsGreaterZero(this double value, double epsilon = DefaultEpsilon)
+        {
+            return value > epsilon;
+        }
+
+        public static bool IsLessZero(this double value, double epsilon = DefaultEpsilon)
+        {
+            return value < -epsilon;
+        }
+
+        /// <summary>value &lt;= other, with equality judged within epsilon.</summary>
+        public static bool IsLessOrEqual(this double value, double other, double epsilon = DefaultEpsilon)
+        {
+            return value < other + epsilon;
+        }
+
+        /// <summary>Rounded to the given number of decimals, halves away from zero.</summary>
+        public static double Rounded(this double value, int digits = 0)
+        {
+            return Math.Round(value, digits, MidpointRounding.AwayFromZero);
+        }
+
+        public static string ToStringInv(this double value)
+        {
+            return value.ToString(CultureInfo.InvariantCulture);
+        }
+    }
+}
