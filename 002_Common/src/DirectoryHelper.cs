@@ -10,7 +10,7 @@ namespace Common
         public static string AppDataLocal => Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
 
         /// <summary>Creates the folder and any missing parents; an empty path is ignored.</summary>
-        public static void CreateIfNotExists(string directory)
+        public static void CreateIfNotExists(this string directory)
         {
             if (!string.IsNullOrEmpty(directory) && !Directory.Exists(directory))
                 Directory.CreateDirectory(directory);

@@ -18,6 +18,15 @@ namespace Common
             return Math.Abs(value - other) < epsilon;
         }
 
+        /// <summary>Two missing values are equal; a missing value equals no number.</summary>
+        public static bool IsAlmostEqual(this double? value, double? other, double epsilon = DefaultEpsilon)
+        {
+            if (value == null || other == null)
+                return value == null && other == null;
+
+            return value.Value.IsAlmostEqual(other.Value, epsilon);
+        }
+
         public static bool IsGreaterZero(this double value, double epsilon = DefaultEpsilon)
         {
             return value > epsilon;
@@ -43,6 +52,29 @@ namespace Common
         public static string ToStringInv(this double value)
         {
             return value.ToString(CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>value &lt; other by more than epsilon.</summary>
+        public static bool IsLess(this double value, double other, double epsilon = DefaultEpsilon)
+        {
+            return value < other - epsilon;
+        }
+
+        /// <summary>value &gt; other by more than epsilon.</summary>
+        public static bool IsGreater(this double value, double other, double epsilon = DefaultEpsilon)
+        {
+            return value > other + epsilon;
+        }
+
+        /// <summary>value &gt;= other, with equality judged within epsilon.</summary>
+        public static bool IsGreaterOrEqual(this double value, double other, double epsilon = DefaultEpsilon)
+        {
+            return value > other - epsilon;
+        }
+
+        public static double Abs(this double value)
+        {
+            return Math.Abs(value);
         }
     }
 }

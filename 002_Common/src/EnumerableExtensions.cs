@@ -26,7 +26,54 @@ namespace Common
                 }
             }
         }
-        
-        
+
+        /// <summary>
+        /// An enumerable over the enumerator that can be enumerated more than once: items are read
+        /// from the enumerator once, as far as any enumeration gets, and replayed afterwards.
+        /// </summary>
+        public static IEnumerable<T> ToRepeatableIEnumerable<T>(this IEnumerator<T> enumerator)
+        {
+            return new RepeatableEnumerable<T>(enumerator);
+        }
+
+        private sealed class RepeatableEnumerable<T> : IEnumerable<T>
+        {
+            private readonly IEnumerator<T> _source;
+            private readonly List<T> _read = new List<T>();
+            private bool _finished;
+
+            public RepeatableEnumerable(IEnumerator<T> source)
+            {
+                _source = source;
+            }
+
+            public IEnumerator<T> GetEnumerator()
+            {
+                for (var i = 0; ; i++)
+                {
+                    T item;
+                    lock (_read)
+                    {
+                        if (i >= _read.Count)
+                        {
+                            if (_finished || !_source.MoveNext())
+                            {
+                                if (!_finished)
+                                {
+                                    _finished = true;
+                                    _source.Dispose();
+                                }
+                                yield break;
+                            }
+                            _read.Add(_source.Current);
+                        }
+                        item = _read[i];
+                    }
+                    yield return item;
+                }
+            }
+
+            System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+        }
     }
 }

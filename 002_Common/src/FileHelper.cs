@@ -25,6 +25,15 @@ namespace Common
                 File.Delete(path);
         }
 
+        /// <summary>Creates the folder a file path points into, if missing, and returns the path.</summary>
+        public static string CreateDirectory(string filePath)
+        {
+            var dir = Path.GetDirectoryName(filePath);
+            if (!string.IsNullOrEmpty(dir))
+                Directory.CreateDirectory(dir);
+            return filePath;
+        }
+
         /// <summary>The same file name placed in another folder.</summary>
         public static string GetFilePathInAnotherDir(string filePath, string directory)
         {

@@ -148,6 +148,25 @@ namespace Common
             list.Add(value);
         }
 
+        /// <summary>
+        /// The first item matching the predicate; when none does, an item built by the constructor
+        /// taking args (each converted to the parameter's type) is added and returned.
+        /// </summary>
+        public static T GetOrCreate<T>(this IList<T> items, Func<T, bool> predicate, params object[] args)
+        {
+            foreach (var item in items)
+                if (predicate(item))
+                    return item;
+
+            var ctor = typeof(T).GetConstructors().First(c => c.GetParameters().Length == args.Length);
+            var values = ctor.GetParameters()
+                .Select((p, i) => args[i] is IConvertible && args[i].GetType() != p.ParameterType ? Convert.ChangeType(args[i], p.ParameterType) : args[i])
+                .ToArray();
+            var created = (T) ctor.Invoke(values);
+            items.Add(created);
+            return created;
+        }
+
         /// <summary>The value of the key, created with new TValue() and stored first when absent.</summary>
         public static TValue GetOrCreate<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key) where TValue : new()
         {
@@ -158,6 +177,80 @@ namespace Common
                 dictionary[key] = value;
             }
             return value;
+        }
+
+        public static ObservableCollection<TResult> ToObservableCollection<T, TResult>(this IEnumerable<T> items, Func<T, TResult> selector)
+        {
+            return new ObservableCollection<TResult>(items.Select(selector));
+        }
+
+        /// <summary>The smallest key, or default(TResult) for an empty sequence.</summary>
+        public static TResult MinOrDefault<T, TResult>(this IEnumerable<T> items, Func<T, TResult> selector)
+        {
+            var keys = items.Select(selector).ToList();
+            return keys.Count == 0 ? default(TResult) : keys.Min();
+        }
+
+        /// <summary>The greatest key, or default(TResult) for an empty sequence.</summary>
+        public static TResult MaxOrDefault<T, TResult>(this IEnumerable<T> items, Func<T, TResult> selector)
+        {
+            var keys = items.Select(selector).ToList();
+            return keys.Count == 0 ? default(TResult) : keys.Max();
+        }
+
+        /// <summary>The items while they enumerate; an exception ends the sequence and is logged to log (when given).</summary>
+        public static IEnumerable<T> CatchExceptions<T>(this IEnumerable<T> items, SessionAdvanced log = null)
+        {
+            return items.EnumerateCatch(log);
+        }
+
+        /// <summary>The first item of each key; hash gives the hash code the keys are grouped by.</summary>
+        public static IEnumerable<T> DistinctBy<T, TKey, THash>(this IEnumerable<T> items, Func<T, TKey> key, Func<T, THash> hash)
+        {
+            return items.Distinct(new LambdaEqualityComparer<T>((a, b) => Equals(key(a), key(b)), x => hash(x)?.GetHashCode() ?? 0));
+        }
+
+        /// <summary>True when every item equals the first (and for an empty sequence).</summary>
+        public static bool AllEqual<T>(this IEnumerable<T> items)
+        {
+            var list = items.ToList();
+            return list.All(item => Equals(item, list[0]));
+        }
+
+        /// <summary>The same items, each as many times, in any order.</summary>
+        public static bool ContainstSameElementsRegardlessOrder<T>(this IEnumerable<T> items, IEnumerable<T> other)
+        {
+            if (items == null || other == null)
+                return items == null && other == null;
+            var counts = new Dictionary<T, int>();
+            var nulls = 0;
+            foreach (var item in items)
+            {
+                if (item == null) nulls++;
+                else counts[item] = counts.GetValue(item) + 1;
+            }
+            foreach (var item in other)
+            {
+                if (item == null) nulls--;
+                else counts[item] = counts.GetValue(item) - 1;
+            }
+            return nulls == 0 && counts.Values.All(count => count == 0);
+        }
+
+        private class LambdaEqualityComparer<T> : IEqualityComparer<T>
+        {
+            private readonly Func<T, T, bool> _equals;
+            private readonly Func<T, int> _hash;
+
+            public LambdaEqualityComparer(Func<T, T, bool> equals, Func<T, int> hash)
+            {
+                _equals = equals;
+                _hash = hash;
+            }
+
+            public bool Equals(T x, T y) => _equals(x, y);
+
+            public int GetHashCode(T obj) => _hash(obj);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 
 namespace Common
@@ -24,6 +25,19 @@ namespace Common
         public static IEnumerable<T> ToIEnumerableWithSingleItem<T>(this T item)
         {
             yield return item;
+        }
+
+        /// <summary>The two objects give the same protobuf bytes.</summary>
+        public static bool EqualsByProto<T>(this T obj, T other)
+        {
+            if (obj == null || other == null)
+                return obj == null && other == null;
+            return obj.SerializeToBytes().SequenceEqual(other.SerializeToBytes());
+        }
+
+        public static bool IsDefault<T>(this T value) where T : struct
+        {
+            return value.Equals(default(T));
         }
     }
 }

@@ -23,5 +23,16 @@ namespace Common
         {
             return new Point(point.X * scaleX, point.Y * scaleY);
         }
+
+        public static Point Shift(this Point point, double dx, double dy)
+        {
+            return new Point(point.X + dx, point.Y + dy);
+        }
+
+        /// <summary>The point moved by the delta's X and Y.</summary>
+        public static Point Shift(this Point point, Point delta)
+        {
+            return new Point(point.X + delta.X, point.Y + delta.Y);
+        }
     }
 }

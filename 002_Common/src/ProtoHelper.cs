@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using ProtoBuf;
+using ProtoBuf.Meta;
 
 namespace Common
 {
@@ -25,7 +26,16 @@ namespace Common
                 return Serializer.Deserialize<T>(stream);
         }
 
-        public static string SerializeToString<T>(T obj)
+        /// <summary>Bytes read with the given type model; without one, with the default model.</summary>
+        public static T Deserialize<T>(this byte[] data, RuntimeTypeModel model)
+        {
+            if (model == null)
+                return Deserialize<T>(data);
+            using (var stream = new MemoryStream(data))
+                return (T)model.Deserialize(stream, null, typeof(T));
+        }
+
+        public static string SerializeToString<T>(this T obj)
         {
             return Convert.ToBase64String(SerializeToBytes(obj));
         }

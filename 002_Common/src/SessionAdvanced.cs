@@ -12,6 +12,10 @@ namespace Common
     {
         private readonly HashSet<string> _loggedKeys = new HashSet<string>();
 
+        private readonly Dictionary<string, long> _counters = new Dictionary<string, long>();
+
+        private int _checkpoint;
+
         public SessionAdvanced(SmartInspect parent, string name) : base(parent, name)
         {
         }
@@ -38,6 +42,76 @@ namespace Common
         {
             Send(Level.Verbose, LogEntryType.Verbose, title, "color: " + color.Name);
         }
+
+        /// <summary>The exception at the given level (the argument order of LogException(level, title, ex) reversed).</summary>
+        public void LogException(string title, Exception ex, Level level)
+        {
+            LogException(level, title, ex);
+        }
+
+        /// <summary>A message; the text log keeps the highlight colour's name beside it.</summary>
+        public void LogMessageColored(string title, System.Drawing.Color color)
+        {
+            Send(Level.Message, LogEntryType.Message, title, "color: " + color.Name);
+        }
+
+        /// <summary>The object's fields and properties, titled with the highlight colour's name.</summary>
+        public void LogColoredObj(Level level, string title, object instance, System.Drawing.Color color)
+        {
+            LogObject(level, title + " [" + color.Name + "]", instance);
+        }
+
+        public void LogColoredObjVerbose(string title, object instance, System.Drawing.Color color)
+        {
+            LogColoredObj(Level.Verbose, title, instance, color);
+        }
+
+        /// <summary>Adds one to the named counter and writes its new value as a watch.</summary>
+        public void IncCounter(string name)
+        {
+            long value;
+            lock (_counters)
+            {
+                _counters.TryGetValue(name, out value);
+                _counters[name] = ++value;
+            }
+            Send(DefaultLevel, LogEntryType.Watch, name + " = " + value);
+        }
+
+        /// <summary>Numbered checkpoints ("Checkpoint #1: title"), to follow how far a job got.</summary>
+        public void AddCheckpoint(string title)
+        {
+            AddCheckpoint(DefaultLevel, title, null);
+        }
+
+        public void AddCheckpoint(Level level, string title, string details)
+        {
+            var number = System.Threading.Interlocked.Increment(ref _checkpoint);
+            Send(level, LogEntryType.Message, "Checkpoint #" + number + ": " + title, details);
+        }
+
+        public void Watch(string name, object value)
+        {
+            Send(DefaultLevel, LogEntryType.Watch, name + " = " + value);
+        }
+
+        public void LogInt(string name, int value)
+        {
+            Send(DefaultLevel, LogEntryType.VariableValue, name + " = " + value);
+        }
+
+        /// <summary>The bytes as hexadecimal text, 16 to a line.</summary>
+        public void LogBinary(Level level, string title, byte[] bytes)
+        {
+            if (!IsOn(level))
+                return;
+            var data = new System.Text.StringBuilder();
+            for (var i = 0; bytes != null && i < bytes.Length; i++)
+                data.Append(bytes[i].ToString("X2")).Append(i % 16 == 15 ? Environment.NewLine : " ");
+            Send(level, LogEntryType.Text, title, bytes == null ? "null" : data.ToString());
+        }
+
+        private Level DefaultLevel => Parent?.DefaultLevel ?? Level.Message;
 
         private bool IsFirst(string key)
         {

@@ -15,5 +15,23 @@ namespace Common
         {
             return new Thickness(thickness.Left * factor, thickness.Top * factor, thickness.Right * factor, thickness.Bottom * factor);
         }
+
+        /// <summary>Moved by dx, dy: the left and top grow, the right and bottom stay.</summary>
+        public static Thickness Shift(this Thickness thickness, double dx, double dy)
+        {
+            return new Thickness(thickness.Left + dx, thickness.Top + dy, thickness.Right, thickness.Bottom);
+        }
+
+        /// <summary>Each side plus the given amount.</summary>
+        public static Thickness Shift(this Thickness thickness, double left, double top, double right, double bottom)
+        {
+            return new Thickness(thickness.Left + left, thickness.Top + top, thickness.Right + right, thickness.Bottom + bottom);
+        }
+
+        /// <summary>Each side plus the same side of the delta.</summary>
+        public static Thickness Shift(this Thickness thickness, Thickness delta)
+        {
+            return thickness.Shift(delta.Left, delta.Top, delta.Right, delta.Bottom);
+        }
     }
 }

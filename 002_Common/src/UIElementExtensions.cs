@@ -84,5 +84,37 @@ namespace Common
             };
             return element;
         }
+
+        /// <summary>The DataContext of the nearest parent whose DataContext is a T, or default(T).</summary>
+        public static T FindParentsDataContext<T>(this UIElement element)
+        {
+            var parent = element.FindParentWithDataContext<T>();
+            return parent == null ? default(T) : (T)parent.DataContext;
+        }
+
+        /// <summary>The distinct DataContexts of type T of all parents, nearest first.</summary>
+        public static List<T> FindAllParentsDataContexts<T>(this FrameworkElement element)
+        {
+            var result = new List<T>();
+            foreach (FrameworkElement parent in element.FindParentsWithDataContext<T>())
+            {
+                var context = (T)parent.DataContext;
+                if (!result.Contains(context))
+                    result.Add(context);
+            }
+            return result;
+        }
+
+        /// <summary>The nearest parent whose DataContext is a T, or null.</summary>
+        public static FrameworkElement FindParentWithDataContext<T>(this DependencyObject element)
+        {
+            return (FrameworkElement)element.FindParent(p => p is FrameworkElement fe && fe.DataContext is T);
+        }
+
+        /// <summary>True when the element lies (at any depth) inside the ancestor.</summary>
+        public static bool IsDescendantOf(this DependencyObject element, DependencyObject ancestor)
+        {
+            return element.FindParent(p => p == ancestor) != null;
+        }
     }
 }

@@ -13,7 +13,6 @@ using ZenreVex.Config;
 using System.Windows.Markup;
 using Common.Helpers;
 using System.Windows.Controls;
-using ZenreVex.Common.Pool;
 using System.Security.Cryptography;
 using System.IO;
 using System.Windows.Documents;
@@ -106,6 +105,7 @@ namespace CalsaLia
             TaskScheduler.UnobservedTaskException += OnUnobserveredTaskException;
 
             Workflow.RegisterInstance(Current.Dispatcher);
+            Workflow.RegisterInstance<IMessageDialogService>(new MessageDialogService());
 
             // Регистрация сервиса GCNotifier
             Workflow.RegisterInstance(new GCNotifier(new GCLogger(), 50));

@@ -27,7 +27,7 @@ using ZenreVex.Import;
 using ZenreVex.Integration.Services;
 using ZenreVex.Poker;
 using ZenreVex.PopupHudEditor;
-using ZenreVex.Telemetry;
+using static ZenreVex.Telemetry;
 using MaterialBrataRo;
 using Microsoft.ApplicationInsights;
 using Microsoft.ApplicationInsights.DataContracts;

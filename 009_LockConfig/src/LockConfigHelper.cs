@@ -42,12 +42,12 @@ namespace LockConfig
                 
                 if (options.MaxBb != null)
                 {
-                    filter.HandOptions.Add(HandOptionParameters.BBMax, options.MaxBb.Value);
+                    filter.HandOptions.Add(HandOptionParameters.BBHiddenRight, options.MaxBb.Value);
                 }
 
                 if (options.MaxBuyIn != null)
                 {
-                    filter.HandOptions.Add(HandOptionParameters.BuyInMax, options.MaxBuyIn.Value);
+                    filter.HandOptions.Add(HandOptionParameters.BuyInHiddenRight, options.MaxBuyIn.Value);
                 }
 
                 if (options.HideAutoDescriptions)

@@ -151,6 +151,48 @@ namespace Common.WinApiHelper
             return windows;
         }
 
+        [StructLayout(LayoutKind.Sequential)]
+        private struct MONITORINFO
+        {
+            public int Size;
+            public RECT Monitor;
+            public RECT Work;
+            public uint Flags;
+        }
+
+        private const uint MONITOR_DEFAULTTONEAREST = 2;
+
+        [DllImport("user32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool GetCursorPos(out POINT point);
+
+        [DllImport("user32.dll")]
+        private static extern IntPtr MonitorFromPoint(POINT point, uint flags);
+
+        [DllImport("user32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool GetMonitorInfo(IntPtr monitor, ref MONITORINFO info);
+
+        /// <summary>The mouse position on the screen in pixels.</summary>
+        public static Point GetCursorPositionInPixels()
+        {
+            POINT point;
+            return GetCursorPos(out point) ? new Point(point.X, point.Y) : new Point();
+        }
+
+        /// <summary>
+        /// The working area (without the taskbar) of the monitor nearest to the screen point, in
+        /// pixels; null when Windows gives no monitor information.
+        /// </summary>
+        public static Rect? GetMonitorWorkingAreaInPixels(Point pointInPixels)
+        {
+            var monitor = MonitorFromPoint(new POINT { X = (int)pointInPixels.X, Y = (int)pointInPixels.Y }, MONITOR_DEFAULTTONEAREST);
+            var info = new MONITORINFO { Size = Marshal.SizeOf(typeof(MONITORINFO)) };
+            if (monitor == IntPtr.Zero || !GetMonitorInfo(monitor, ref info))
+                return null;
+            return new Rect(info.Work.Left, info.Work.Top, info.Work.Right - info.Work.Left, info.Work.Bottom - info.Work.Top);
+        }
+
         /// <summary>Desktop DPI relative to 96 (1.0 at 100 %, 1.5 at 150 %).</summary>
         public static double GetDesktopScalingFactor()
         {

@@ -363,7 +363,7 @@ namespace HandHistoryExport
     /// </summary>
     public class LiveHandConverter : ActionFiltering.O, IConverter<LiveHandActions, HandRecord>
     {
-        public HandRecord Convert(LiveHandActions liveHandActions)
+        public override HandRecord Convert(LiveHandActions liveHandActions)
         {
             if (liveHandActions == null)
             {

@@ -79,7 +79,7 @@ namespace ActionFiltering
                             if (message != null)
                             {
                                 // Source is overwritten whatever the JSON carried.
-                                message.Source = IntegratedMessageSources.Hand2NoteApi;
+                                message.Source = IntegratedMessageSources.CalsaLiaApi;
                                 _apiMessageManager.HandleMessage(message);
                             }
                             else

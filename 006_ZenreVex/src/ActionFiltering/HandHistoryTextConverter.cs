@@ -7,6 +7,7 @@ using Common;
 using dalbeRel;
 using ZenreVex.Common;
 using JalriVo;
+using static JalriVo.Common.StringExtensions;
 using JalriVo.HandHistoryConverter;
 using JalriVo.LiveActions;
 
@@ -120,11 +121,11 @@ namespace ActionFiltering
                     }
                     else if (street == Streets.Turn)
                     {
-                        streetLine += $": [{dealAction.FlopBoard.Abbreviation.SplitCards(" ")}] [{dealAction.StreetCards}]";
+                        streetLine += $": [{dealAction.FlopBoard.Abbreviation.SplitCards(" ")}] [{string.Join(" ", dealAction.StreetCards)}]";
                     }
                     else
                     {
-                        streetLine += $": [{dealAction.TurnBoard.Abbreviation.SplitCards(" ")}] [{dealAction.StreetCards}]";
+                        streetLine += $": [{dealAction.TurnBoard.Abbreviation.SplitCards(" ")}] [{string.Join(" ", dealAction.StreetCards)}]";
                     }
 
                     handHistory.AppendLine(streetLine);

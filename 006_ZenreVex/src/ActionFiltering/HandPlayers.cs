@@ -16,6 +16,7 @@ namespace ActionFiltering
     public class HandPlayers : System.IEquatable<HandPlayers>
     {
         public List<PlayerInfo> Players = new List<PlayerInfo>();
+        public List<PlayerInfo> hjw => Players;
 
         public int PlayerCount => Players.Count;
 

@@ -108,8 +108,8 @@ namespace ActionFiltering
                 _liveHandsSaver?.SaveLiveHh(
                     handHistoryText, 
                     handHistory.DateUtc, 
-                    handHistory.Room, 
-                    handHistory.GetHandHistoryFlags().ToString(),
+                    handHistory.TableName, 
+                    handHistory.Room.ToString(),
                     null);
                 // Import runs after the save. It may throw when the import fails.
                 _liveHandAutoImporter?.ImportLiveHand(handHistoryText, handHistory);

@@ -101,6 +101,8 @@ namespace ByteReading
         /// Both blinds must be nonzero. The straddle flag and the ante only need to exist, so a
         /// zero ante passes. The straddle amount is not required.
         /// </summary>
+        public InspectorViewerContext A(InspectorViewerContext context) => AppendToViewer(context);
+
         public bool HasAllValues()
         {
             return this.SmallBlind != null && this.SmallBlind.Current() != 0 && this.BigBlind != null && this.BigBlind.Current() != 0 && this.HasStraddle != null && this.Ante != null;

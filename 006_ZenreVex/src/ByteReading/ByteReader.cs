@@ -23,6 +23,10 @@ namespace ByteReading
 
         public List<ReversibleScope> Items { get; private set; } = new List<ReversibleScope>();
 
+        int IReversibleReader.Pointer { get => Position; set => Position = value; }
+
+        List<ReversibleScope> IReversibleReader.ReversibleOperations => Items;
+
         /// <summary>
         /// Gets the byte array of the dump
         /// </summary>

@@ -8,5 +8,10 @@ namespace HandFrameBuilding
         public global::ActionFiltering.HandState Target;
 
         public global::Placeholders.TableContext Source;
+
+        public global::ActionFiltering.HandState Hand { get => Target; set => Target = value; }
+        public global::ActionFiltering.HandState A => Target;
+        public global::Placeholders.TableContext Context { get => Source; set => Source = value; }
+        public global::Placeholders.TableContext jik => Source;
     }
 }

@@ -66,7 +66,7 @@ namespace HandFrameBuilding
 				{
 					if (!reader.HasAtLeast(i))
 						comparison.differCount++;
-					else if (reader.GetBuffer()[reader.Position + i] == _lastPacketBytes[i])
+					else if (reader.GetBuffer[reader.Position + i] == _lastPacketBytes[i])
 						comparison.equalCount++;
 					else
 						comparison.differCount++;

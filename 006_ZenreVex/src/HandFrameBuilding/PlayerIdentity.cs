@@ -1,6 +1,7 @@
 using System;
 using Placeholders;
 using App.Choices;
+using ActionFiltering;
 using HandHistoryExport;
 using Gurock.SmartInspect;
 
@@ -44,7 +45,7 @@ namespace HandFrameBuilding
                 {
                     dfi = (this.Uuid?.Current() ?? 0), 
                     dfj = (this.ShowId?.Current()), 
-                    A = (this.Nickname?.Current())
+                    dfk = (this.Nickname?.Current())
                 };
 
         /// <summary>

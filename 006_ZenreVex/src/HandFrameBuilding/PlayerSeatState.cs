@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using Placeholders;
 using App.Choices;
+using ActionFiltering;
+using ZenreVex.Common;
 using HandHistoryExport;
 using dalbeRel;
 using Gurock.SmartInspect;

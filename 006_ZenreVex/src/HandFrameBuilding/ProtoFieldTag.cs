@@ -21,7 +21,7 @@ namespace HandFrameBuilding
 
 		public byte[] EncodeTag()
 		{
-			return VarintCodec.Encode(FieldNumber << 3 | (int)WireType);
+			return VarintCodec.EncodeVarInt(FieldNumber << 3 | (int)WireType);
 		}
 
 		public static bool TryDecode(byte b, out WireTag tag)

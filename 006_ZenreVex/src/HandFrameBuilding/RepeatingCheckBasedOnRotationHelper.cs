@@ -266,7 +266,11 @@ namespace HandFrameBuilding
 
         public SeatInfo DealerSeat => Seats.FirstOrDefault(i => i.IsDealer);
 
+        public SeatInfo Dealer => DealerSeat;
+
         public int OccupiedSeatCount => Seats.Count(i => i.Stack.HasValue);
+
+        public int StackCount => OccupiedSeatCount;
 
         public SeatInfo SeatByNumber(int seatNmb)
         {
@@ -365,6 +369,9 @@ namespace HandFrameBuilding
         /// Null entries are skipped.
         /// </summary>
         public int SameStackCount => Changes.NotNull().Count(r => r.IsSameStack);
+
+        public List<StackSizeEntry> Entries => Changes;
+        public int Count => SameStackCount;
     }
 
     /// <summary>
@@ -379,6 +386,9 @@ namespace HandFrameBuilding
         public SeatInfo NewSeat;
         public bool IsSameStack;
         public bool IsUniqueStacksize;
+        public bool IsGood => IsSameStack;
+        public bool CanBeUsedToCalculateRotationShift => IsUniqueStacksize;
+        public double? Difference => StackDifference;
         public double? StackDifference => PreviousSeat.Stack.HasValue && NewSeat.Stack.HasValue ? Math.Abs(PreviousSeat.Stack.Value - NewSeat.Stack.Value) : default(double?);
         public InspectorViewerContext Log(InspectorViewerContext eventViewerContext)
         {

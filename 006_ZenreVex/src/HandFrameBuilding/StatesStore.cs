@@ -14,13 +14,13 @@ namespace HandFrameBuilding
 		public void AddState(TableStatePacket state)
 		{
 			// States without a game number, or with 0, cannot be grouped and are dropped.
-			if (state.GameNumber == null || state.GameNumber.Current == 0)
+			if (state.GameNumber == null || state.GameNumber.Current() == 0)
 				return;
 
-			if (dictionary.TryGetValue(state.GameNumber.Current, out PmScStatesSet statesSet))
+			if (dictionary.TryGetValue(state.GameNumber.Current(), out PmScStatesSet statesSet))
 				statesSet.Add(state);
 			else
-				dictionary.Add(state.GameNumber.Current, new PmScStatesSet { States = new List<TableStatePacket> { state } });
+				dictionary.Add(state.GameNumber.Current(), new PmScStatesSet { States = new List<TableStatePacket> { state } });
 		}
 
 		public void RemoveState(long gameNumber)

@@ -38,6 +38,8 @@ namespace HandFrameBuilding
 		[ProtoMember(8)]
 		public Currencies? Currency;
 
+		public int TableType => TableSize;
+
 		/// <summary>
 		/// Only this object's fields act as filters: a null field or a default Room matches
 		/// anything, and TableSize is never compared. For example, a pattern with only Currency set

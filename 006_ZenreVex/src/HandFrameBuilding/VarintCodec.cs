@@ -75,7 +75,7 @@ namespace HandFrameBuilding
             }
             return reader.ReadInt32Range(out _, 0, int.MaxValue)
                    && reader.ReadInt32Range(out int length, 0, int.MaxValue)
-                   && length == reader.Remaining;
+                   && length == ((ByteReading.ByteReader)reader).Remaining;
         }
 
         public static bool IsVarIntField(byte[] bytes, int fieldNumber, int maxBytes = 9, int maxValue = int.MaxValue)

@@ -48,7 +48,7 @@ namespace HandTitleParsers
         private readonly ImportStateProvider importStateProvider = Workflow.Get<ImportStateProvider>();
         private readonly AutoImportHelper autoImportHelper = new AutoImportHelper();
 
-        public void OnIntegratedMessage(IntegratedMessage msg)
+        public override void HandleMessage(IntegratedMessage msg)
         {
             // The id pairs the enter and leave log lines of one call.
             int uniqueId = IdHelper.GenerateUniqueId();
@@ -232,7 +232,7 @@ namespace HandTitleParsers
             return false;
         }
 
-        public void ForwardPacket(byte[] buffer, int length, IntegratedMessageSources source)
+        public override void HandleRawMessage(byte[] buffer, int length, IntegratedMessageSources source)
         {
             screeningController.HandleRawMessage(buffer, length, source);
         }
@@ -356,7 +356,7 @@ namespace HandTitleParsers
         /// The error name is upper-cased in the log line, e.g. a value named Timeout logs "TIMEOUT
         /// in Integrated Module".
         /// </summary>
-        public void OnProcessError(IntegratedProcessErrors error)
+        public override void OnProcessError(IntegratedProcessErrors error)
         {
             LogSessions.Live.LogError(error.ToString().ToUpper() + " in Integrated Module");
         }

@@ -39,7 +39,7 @@ namespace HudViews
 		{
 			get
 			{
-				if (!base.HasCurrent())
+				if (!base.HasCurrent)
 					return null;
 
 				WireTag tag;
@@ -57,7 +57,7 @@ namespace HudViews
 		/// </summary>
 		public bool SeekFieldInRange(int from = 0, int to = int.MaxValue, int loopLimit = int.MaxValue)
 		{
-			while (base.HasCurrent() && position <= loopLimit)
+			while (base.HasCurrent && position <= loopLimit)
 			{
 				if (base.Current == 0xA && bytes.Length > Position + 3 && bytes[Position + 3] == 0x08)
 				{
@@ -105,7 +105,7 @@ namespace HudViews
 				{
 					// A tag byte preceded by a byte above 0x7F is the tail of an earlier varint,
 					// not a real tag.
-					if (base.HasPreviousByte() && base.Previous > 0x7F)
+					if (base.HasPreviousByte && base.Previous > 0x7F)
 					{
 						Advance2(1);
 						continue;
@@ -124,10 +124,10 @@ namespace HudViews
 					// before checks 3 and 4.
 					Position = currentPointer;
 
-					if (additionalMarker3 != 0 && found && (!base.HasPreviousByte() || base.Previous > 0x7F || !SeekVarintTailChecked(additionalMarker3, 11, true) || !NextTag.HasValue || NextTag.Value.FieldNumber != additionalMarker3))
+					if (additionalMarker3 != 0 && found && (!base.HasPreviousByte || base.Previous > 0x7F || !SeekVarintTailChecked(additionalMarker3, 11, true) || !NextTag.HasValue || NextTag.Value.FieldNumber != additionalMarker3))
 						found = false;
 
-					if (additionalMarker4 != 0 && found && (!base.HasPreviousByte() || base.Previous > 0x7F || !SeekVarintTailChecked(additionalMarker4, 11, true) || !NextTag.HasValue || NextTag.Value.FieldNumber != additionalMarker4))
+					if (additionalMarker4 != 0 && found && (!base.HasPreviousByte || base.Previous > 0x7F || !SeekVarintTailChecked(additionalMarker4, 11, true) || !NextTag.HasValue || NextTag.Value.FieldNumber != additionalMarker4))
 						found = false;
 
 					Position = currentPointer;
@@ -158,7 +158,7 @@ namespace HudViews
 			// Success is judged only by whether a current byte remains after the sequence match.
 			MatchSequence(tag.EncodeTag());
 
-			return base.HasCurrent();
+			return base.HasCurrent;
 		}
 
 		/// <summary>
@@ -206,7 +206,7 @@ namespace HudViews
 		public bool IsFieldTag(int fieldNumber, ProtoFieldTypes fieldType)
 		{
 			WireTag tag;
-			return base.HasCurrent() && WireTag.TryDecode(base.Current, out tag) && tag.WireType == fieldType && tag.FieldNumber == fieldNumber;
+			return base.HasCurrent && WireTag.TryDecode(base.Current, out tag) && tag.WireType == fieldType && tag.FieldNumber == fieldNumber;
 		}
 
 		/// <summary>
@@ -303,7 +303,7 @@ namespace HudViews
 			if (num7 == 0)
 				return false;
 
-			number = VarintCodec.Decode(array, num7, index - num7);
+			number = VarintCodec.ReadVarInt(array, num7, index - num7);
 
 			if (unconfirmed_value <= number && number <= valid_value)
 				return true;
@@ -522,7 +522,7 @@ namespace HudViews
 					return false;
 				}
 
-				number = VarintCodec.Decode(buffer, length, 0);
+				number = VarintCodec.ReadVarInt(buffer, length, 0);
 
 				if (min <= number && number <= max)
 					return true;
@@ -556,7 +556,7 @@ namespace HudViews
 			int i = 0;
 			byte[] priorBytes = new byte[1024];
 
-			while (base.HasPreviousByte())
+			while (base.HasPreviousByte)
 			{
 				HasBytesBehind(1);
 
@@ -564,7 +564,7 @@ namespace HudViews
 
 				i++;
 				if (i >= 3)
-					if (VarintCodec.IsEncodedValue(Enumerable.Reverse(priorBytes.GetRange(0, i)).ToArray(), length))
+					if (VarintCodec.IsVarIntField(Enumerable.Reverse(priorBytes.GetRange(0, i)).ToArray(), length))
 						return true;
 
 				if (i >= iterationSize)
@@ -583,7 +583,7 @@ namespace HudViews
 			int i = 0;
 			byte[] priorBytes = new byte[1024];
 
-			while (base.HasPreviousByte())
+			while (base.HasPreviousByte)
 			{
 				HasBytesBehind(1);
 
@@ -591,7 +591,7 @@ namespace HudViews
 
 				i++;
 				if (i >= 2)
-					if (VarintCodec.IsEncodedValue(Enumerable.Reverse(priorBytes.GetRange(0, i)).ToArray(), length, 9, int.MaxValue))
+					if (VarintCodec.IsVarIntField(Enumerable.Reverse(priorBytes.GetRange(0, i)).ToArray(), length, 9, int.MaxValue))
 						if (!loose || base.Previous < 128)
 							return true;
 

@@ -10,7 +10,7 @@ using ProtoBuf;
 
 namespace Packets
 {
-	public class PacketReader : ProtoReader
+	public class PacketReader : HudViews.ProtoReader
 	{
 		/// <summary>
 		/// The start search begins 1000 bytes in and covers 4096 bytes.
@@ -32,7 +32,7 @@ namespace Packets
 		/// </summary>
 		public override MemoryStream ReadPacketBody()
 		{
-			if (Current != PacketStartMarker)
+			if (((ByteReader)this).Current != PacketStartMarker)
 				throw new InvalidOperationException("Find packet start first");
 
 			CanStepBack();

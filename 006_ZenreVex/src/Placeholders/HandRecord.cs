@@ -151,12 +151,12 @@ namespace Placeholders
             get
             {
                 if (IsKnockout)
-                    return ShortDeckComboRules.KnockOut;
+                    return ShortDeckComboRules.ShortDeck;
 
                 if (IsShortDeck)
-                    return ShortDeckComboRules.BountyHunter;
+                    return ShortDeckComboRules.ShortDeckSBT;
 
-                return ShortDeckComboRules.Normal;
+                return ShortDeckComboRules.Undefined;
             }
         }
         public bool IsStandardDeck => !IsTournament && !IsKnockout && !IsZoom && !IsShortDeck;
@@ -314,7 +314,7 @@ namespace Placeholders
             record.PlayersOnFlop = PlayersCountOnFlopHelper.ToPlayersCountOnFlop(hand.GetPlayersOnStreet(Streets.Flop)?.Count ?? 0);
             record.IsAllInFlop = hand.IsAllInOnFlop();
             record.LastAggressor = hand.LastAggressorPosition;
-            record.IsCashGame = hand.IsCashGame();
+            record.IsCashGame = hand.IsCashGame;
             record.IsKnockout = combo.IsKnockout;
             record.IsShortDeck = combo.IsShortDeck;
             record.IsZoom = combo.IsZoom;
@@ -324,7 +324,7 @@ namespace Placeholders
             if (combo.UsesChips)
             {
                 record.IsRake = true;
-                record.TournamentId = hand.Tournament.TournamentId;
+                record.TournamentId = hand.Tournament.TournamentId ?? 0;
             }
             else
             {
@@ -369,7 +369,7 @@ namespace Placeholders
         /// </summary>
         public static double ToUsdAmount(int value, AmountUnits unit)
         {
-            if (unit == AmountUnits.ChipOrUsd || AmountUnits.Chip == unit)
+            if (unit == AmountUnits.USD || AmountUnits.Chip == unit)
                 return value;
 
             if (unit == AmountUnits.EUR)

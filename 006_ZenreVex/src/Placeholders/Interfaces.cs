@@ -8,19 +8,15 @@ namespace Placeholders
 	/// </summary>
 	public interface IProvider<out T0>
 	{
-		T0 Current { get; }
-		bool HasNext { get; }
-		/// <summary>
-		/// A read-only property named Advance; it is read, not called, so reading it may move the
-		/// provider forward.
-		/// </summary>
-		bool Advance { get; }
+		T0 Current();
+		bool HasNext();
+		bool Advance();
 	}
 
 
 	public interface ICountable
 	{
-		int Count { get; }
+		int Count();
 	}
 
 	public interface IListener

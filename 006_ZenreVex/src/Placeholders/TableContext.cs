@@ -11,6 +11,7 @@ using ActionFiltering;
 using App.Choices;
 using HandFrameBuilding;
 using HandModels;
+using App.Hud.Display;
 using Screening;
 using Size = System.Drawing.Size;
 using Color = System.Drawing.Color;
@@ -76,7 +77,7 @@ namespace Placeholders
         private PlayerId heroId;
         private bool isPending;
         public bool IsRotated;
-        public PendingHandDispatcher HandDispatcher;
+        public BelatedHandCache HandDispatcher;
         private bool isLobbyOpen;
         public List<long> ScreenedGameNumbers = new List<long> ();
 
@@ -88,7 +89,7 @@ namespace Placeholders
         {
             this.Room = room;
             this.HandSink = handSink;
-            this.HandDispatcher = new PendingHandDispatcher(logger);
+            this.HandDispatcher = new BelatedHandCache(logger);
             this.HandDispatcher.Subscribe(this.DispatchScreenedHand);
             this.Logger = logger;
             this.HandStatesFlow = new SeatPlayerTracker(this);
@@ -104,8 +105,26 @@ namespace Placeholders
         /// </summary>
         public void CurrentGameNumber2(long gameNumber)
         {
+            bool changed = CurrentGameNumber != gameNumber;
             CurrentGameNumber = gameNumber;
             Logger?.Watch("Current gamenumber", gameNumber);
+            if (changed) GameNumberChanged?.Invoke(new GameNumberHolder { GameNumber = gameNumber });
+        }
+        public void AddGameNumberHandler(Action handler)
+        {
+            GameNumberChanged += _ => handler();
+        }
+        /// <summary>
+        /// The handler sees every hand state the context receives, so it learns each new game
+        /// number with its hand.
+        /// </summary>
+        public void AddGameNumberHandler(Action<LiveHandReceivedArgs> handler)
+        {
+            HandStateReceived += handler;
+        }
+        public void AddContextClearedHandler(Action handler)
+        {
+            ContextCleared += handler;
         }
         public long DumpGameNumber()
         {

@@ -30,12 +30,12 @@ namespace Screening
 
 		private readonly object _lockObj = new object();
 
-		private readonly Hand2NoteApiActivityMonitor _hand2NoteApiActivityMonitor =
-			Workflow.Get<Hand2NoteApiActivityMonitor>();
+		private readonly CalsaLiaApiActivityMonitor _hand2NoteApiActivityMonitor =
+			Workflow.Get<CalsaLiaApiActivityMonitor>();
 
 		public Action<DumpHandler> TableControllerCreated;
 
-		public void HandleMessage(IntegratedMessage msg)
+		public override void HandleMessage(IntegratedMessage msg)
 		{
 			object objMsg = msg.ExtractMsg();
 			if (objMsg is IpcPacket integratedMsg)
@@ -52,12 +52,12 @@ namespace Screening
 		/// Unlike HandleMessage, this path drops messages from other sources while the API feed is
 		/// active for PokerMaster.
 		/// </summary>
-		public void HandleRawMessage(byte[] body, int offset, IntegratedMessageSources source)
+		public override void HandleRawMessage(byte[] body, int offset, IntegratedMessageSources source)
 		{
 			object objMsg = BinaryIntegratedMessageHelper.ExtractMsg(body, offset);
 			if (objMsg is IpcPacket integratedMsg)
 			{
-				if (source != IntegratedMessageSources.Hand2NoteApi &&
+				if (source != IntegratedMessageSources.CalsaLiaApi &&
 				    _hand2NoteApiActivityMonitor.IsApiActive(Rooms.PokerMaster))
 					return;
 
@@ -65,7 +65,7 @@ namespace Screening
 			}
 			else if (objMsg is IpcPacketWithRoom screenShotPartial)
 			{
-				if (source != IntegratedMessageSources.Hand2NoteApi &&
+				if (source != IntegratedMessageSources.CalsaLiaApi &&
 				    _hand2NoteApiActivityMonitor.IsApiActive(Rooms.PokerMaster))
 					return;
 

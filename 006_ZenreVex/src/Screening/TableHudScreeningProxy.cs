@@ -43,7 +43,7 @@ public class TableHudScreeningProxy : TableProxyBase
 		tableHandle = handle;
 	}
 
-	public void HandleLiveHand(LiveHandReceivedArgs args)
+	public override void HandleLiveHand(LiveHandReceivedArgs args)
 	{
 		// Only live hands are accepted here; completed ones must go through HandleCompletedHand.
 		if (args.A.hkx)
@@ -74,7 +74,7 @@ public class TableHudScreeningProxy : TableProxyBase
 		}
 	}
 
-	public void HandleCompletedHand(CompletedHandArgs args)
+	public override void HandleCompletedHand(CompletedHandArgs args)
 	{
 		HandRecord hand = args.A.hlc();
 		if (hand == null)
@@ -107,7 +107,7 @@ public class TableHudScreeningProxy : TableProxyBase
 		}
 	}
 
-	public void OnTableResolutionChanged(Size size)
+	public override void OnTableResolutionChanged(Size size)
 	{
 		if (!hudManager.HudHasBeenShown(tableHandle))
 		{
@@ -115,7 +115,7 @@ public class TableHudScreeningProxy : TableProxyBase
 		}
 	}
 
-	public void HandleTableClosed(TableContext context)
+	public override void HandleTableClosed(TableContext context)
 	{
 		hudManager.OnTableClosed(tableHandle);
 	}

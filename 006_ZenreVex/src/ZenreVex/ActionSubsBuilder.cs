@@ -5,6 +5,7 @@ using Common;
 using ZenreVex.ParseAndProcess;
 using HandModels;
 using dalbeRel;
+using ActionTypeFull = ZenreVex.Poker.ActionTypes;
 
 // ReSharper disable once CheckNamespace
 namespace ZenreVex

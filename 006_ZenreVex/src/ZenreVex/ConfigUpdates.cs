@@ -20,6 +20,12 @@ namespace ZenreVex {
         public static ConfigUpdates Instance => instance ?? (instance = new ConfigUpdates().Load());
         private static ConfigUpdates instance;
 
+        /// <summary>
+        /// The files host the updates are read from; an update ring adds "-ring" to it.
+        /// </summary>
+        [ProtoBuf.ProtoMember(3)]
+        public string FilesHostUrl { get; set; } = "https://packages.example/files";
+
         [ProtoBuf.ProtoMember(1)]
         public System.Collections.Generic.List<string> VersionsRunned { get; set; } = new System.Collections.Generic.List<string>();
 

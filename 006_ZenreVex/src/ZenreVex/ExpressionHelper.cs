@@ -3,6 +3,7 @@ using ZenreVex.Database;
 using ZenreVex.Model;
 using Moq;
 using NCalc;
+using NCalc.Handlers;
 using System;
 using ZenreVex.Common;
 
@@ -41,7 +42,7 @@ namespace ZenreVex
         {
             // Function names are case-insensitive, and NoCache stops parsed expressions being
             // reused across evaluations.
-            var expression = new NCalc.Expression(statExpression.Value, EvaluateOptions.IgnoreCase | EvaluateOptions.NoCache);
+            var expression = new NCalc.Expression(statExpression.Value, ExpressionOptions.IgnoreCaseAtBuiltInFunctions | ExpressionOptions.NoCache);
             // Each call gets its own handler bound to this stat data, so concurrent evaluations
             // never share results.
             expression.EvaluateFunction += (name, args) => EvaluateFunctionHandler(name, args, gameTypeStatData);
@@ -79,10 +80,10 @@ namespace ZenreVex
             return TryEvaluate(statisticalExpression, mock.Object);
         }
 
-        private static void EvaluateFunctionHandler(string name, FunctionArgs args, GameTypeStatData gameTypeStatData)
+        private static void EvaluateFunctionHandler(string name, FunctionEventArgs args, GameTypeStatData gameTypeStatData)
         {
             // Calls with no arguments and "if" are left for NCalc to handle as built-in functions.
-            if (args.Parameters.Length == 0 || name.ToLower() == "if")
+            if (args.Parameters.Count == 0 || name.ToLower() == "if")
             {
                 return;
             }
@@ -91,7 +92,7 @@ namespace ZenreVex
 
             // The first argument is read as the filter id from its parsed text, so it must be a
             // literal such as value(12).
-            var filterId = (((object)args.Parameters[0].ParsedExpression).ToString()).ToInt();
+            var filterId = args.Parameters[0].ToString().ToInt();
 
             // With no stat data object, every lookup gives null and takes the path below.
             var statData = gameTypeStatData?.GetStatData(filterId);

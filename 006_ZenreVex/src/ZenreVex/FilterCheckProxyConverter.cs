@@ -351,18 +351,18 @@ namespace ZenreVex
             // folds and checks get no sizing parameters.
             if (bilder.Type == ActionTypes.Call || bilder.Type == ActionTypes.Raise)
             {
-                MoveRatioPars(ActionParameters.AmountInBBLeft, ActionParameters.PossibleCallAmountInBBLeft, ActionParameters.PossibleRaiseAmountInBBLeft);
-                MoveRatioPars(ActionParameters.AmountInBBRight, ActionParameters.PossibleCallAmountInBBRight, ActionParameters.PossibleRaiseAmountInBBRight);
-                MoveRatioPars(ActionParameters.AmountInMLeft, ActionParameters.PossibleCallAmountInMLeft, ActionParameters.PossibleRaiseAmountInMLeft);
-                MoveRatioPars(ActionParameters.AmountInMRight, ActionParameters.PossibleCallAmountInMRight, ActionParameters.PossibleRaiseAmountInMRight);
-                MoveRatioPars(ActionParameters.AmountToPotLeft, ActionParameters.PossibleCallAmountToPotLeft, ActionParameters.PossibleRaiseAmountToPotLeft);
-                MoveRatioPars(ActionParameters.AmountToPotRight, ActionParameters.PossibleCallAmountToPotRight, ActionParameters.PossibleRaiseAmountToPotRight);
-                MoveRatioPars(ActionParameters.AmountToInitialPotLeft, ActionParameters.PossibleCallAmountToInitialPotLeft, ActionParameters.PossibleRaiseAmountToInitialPotLeft);
-                MoveRatioPars(ActionParameters.AmountToInitialPotRight, ActionParameters.PossibleCallAmountToInitialPotRight, ActionParameters.PossibleRaiseAmountToInitialPotRight);
-                MoveRatioPars(ActionParameters.AmountToPrevActionLeft, ActionParameters.PossibleCallAmountToPrevActionLeft, ActionParameters.PossibleRaiseAmountToPrevActionLeft);
-                MoveRatioPars(ActionParameters.AmountToPrevActionRight, ActionParameters.PossibleCallAmountToPrevActionRight, ActionParameters.PossibleRaiseAmountToPrevActionRight);
-                MoveRatioPars(ActionParameters.BetSizeToEffStackLeft, ActionParameters.PossibleCallBetSizeToEffStackLeft, ActionParameters.PossibleRaiseBetSizeToEffStackLeft);
-                MoveRatioPars(ActionParameters.BetSizeToEffStackRight, ActionParameters.PossibleCallBetSizeToEffStackRight, ActionParameters.PossibleRaiseBetSizeToEffStackRight);
+                MoveRatioPars(ActionParameters.AmountInBBLeft, ActionParameters.PossibleCallRangeInBBLeft, ActionParameters.PossibleRaiseRangeInBBLeft);
+                MoveRatioPars(ActionParameters.AmountInBBRight, ActionParameters.PossibleCallRangeInBBRight, ActionParameters.PossibleRaiseRangeInBBRight);
+                MoveRatioPars(ActionParameters.AmountInMLeft, ActionParameters.PossibleCallRangeInMLeft, ActionParameters.PossibleRaiseRangeInMLeft);
+                MoveRatioPars(ActionParameters.AmountInMRight, ActionParameters.PossibleCallRangeInMRight, ActionParameters.PossibleRaiseRangeInMRight);
+                MoveRatioPars(ActionParameters.AmountToPotLeft, ActionParameters.PossibleCallRangeToPotLeft, ActionParameters.PossibleRaiseRangeToPotLeft);
+                MoveRatioPars(ActionParameters.AmountToPotRight, ActionParameters.PossibleCallRangeToPotRight, ActionParameters.PossibleRaiseRangeToPotRight);
+                MoveRatioPars(ActionParameters.AmountToInitialPotLeft, ActionParameters.PossibleCallRangeToInitialPotLeft, ActionParameters.PossibleRaiseRangeToInitialPotLeft);
+                MoveRatioPars(ActionParameters.AmountToInitialPotRight, ActionParameters.PossibleCallRangeToInitialPotRight, ActionParameters.PossibleRaiseRangeToInitialPotRight);
+                MoveRatioPars(ActionParameters.AmountToPrevActionLeft, ActionParameters.PossibleCallRangeToPrevActionLeft, ActionParameters.PossibleRaiseRangeToPrevActionLeft);
+                MoveRatioPars(ActionParameters.AmountToPrevActionRight, ActionParameters.PossibleCallRangeToPrevActionRight, ActionParameters.PossibleRaiseRangeToPrevActionRight);
+                MoveRatioPars(ActionParameters.BetSizeToEffStackLeft, ActionParameters.PossibleCallRangeToEffStacksizeLeft, ActionParameters.PossibleRaiseRangeToEffStacksizeLeft);
+                MoveRatioPars(ActionParameters.BetSizeToEffStackRight, ActionParameters.PossibleCallRangeToEffStacksizeRight, ActionParameters.PossibleRaiseRangeToEffStacksizeRight);
             }
 
             if (bilder.Type == ActionTypes.Bet)

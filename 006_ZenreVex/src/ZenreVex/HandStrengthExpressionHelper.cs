@@ -31,7 +31,7 @@ namespace ZenreVex
                     {
                         // Input is lowercased for NCalc but cached under its original case, so
                         // case variants are evaluated separately.
-                        shortResult = System.Convert.ToBoolean(new Expression(expression.ToLower(), EvaluateOptions.NoCache).Evaluate());
+                        shortResult = System.Convert.ToBoolean(new Expression(expression.ToLower(), ExpressionOptions.NoCache).Evaluate());
                         ShortCache.Add(expression, shortResult);
                     }
                     else
@@ -48,7 +48,7 @@ namespace ZenreVex
             {
                 if (!LongCache.ContainsKey(expression))
                 {
-                    result = System.Convert.ToBoolean(new Expression(expression.ToLower(), EvaluateOptions.NoCache).Evaluate());
+                    result = System.Convert.ToBoolean(new Expression(expression.ToLower(), ExpressionOptions.NoCache).Evaluate());
                     LongCache.Add(expression, result);
                 }
                 else

@@ -7,7 +7,7 @@ using App.Choices;
 using Common;
 using Common.CompositeEvents;
 using Common.WinApiHelper;
-using Common.Workflow;
+using static Common.Workflow;
 using ZenreVex.Asia.Config;
 using ZenreVex.Common;
 using ZenreVex.Database;
@@ -45,6 +45,7 @@ namespace ZenreVex
 				    Telemetry.Main.TrackEvent(TeleEvents.RunNotFromAdmin);
 
 				    ApplicationHelper.ShutDown();
+				    return false;
 			    }
 
 			    observer.OnStatusChanged(Properties.Loader.CheckingForUpdates);
@@ -56,6 +57,7 @@ namespace ZenreVex
 				    Runner.RunUpdater();
 
 				    ApplicationHelper.ShutDown();
+				    return false;
 			    }
 
 			    await UpdateModule.CheckStartupUpdateAsync(new StartupUpdatesObserver(observer));

@@ -18,7 +18,9 @@ namespace ZenreVex {
             // Only Proto is handled; any other SaveMethod throws instead of silently skipping the
             // save.
             if (attrData.SaveMethod == SaveMethods.Proto) {
-                return Proto.SerializeToFileByProto(obj, FileSystem.ToAbsolutePath(attrData.Path, Environment.CurrentDirectory));
+                string path = FileSystem.ToAbsolutePath(attrData.Path, Environment.CurrentDirectory);
+                ProtoHelper.SerializeToFileOverwrite(path, obj);
+                return path;
             }
 
             throw new NotImplementedException($"Saving by {attrData.SaveMethod} is not implemented");
@@ -43,7 +45,7 @@ namespace ZenreVex {
 
             T res;
             if (attrData.SaveMethod == SaveMethods.Proto) {
-                res = Proto.DeserializeFileByProto<T>(FileSystem.ToAbsolutePath(attrData.Path, Environment.CurrentDirectory));
+                res = ProtoHelper.DeserializeFromFile<T>(FileSystem.ToAbsolutePath(attrData.Path, Environment.CurrentDirectory));
             } else {
                 throw new NotImplementedException($"Loading by {attrData.SaveMethod} is not implemented");
             }

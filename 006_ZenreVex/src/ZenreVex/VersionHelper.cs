@@ -13,17 +13,17 @@ namespace ZenreVex
         {
             // Read in the static constructor, so a missing or unreadable file surfaces as a type
             // initialization failure on first use.
-            _currentVersion = GetHand2NoteVersion();
+            _currentVersion = GetCalsaLiaVersion();
             _currentVersionString = CurrentVersion.ToString();
         }
         public static Version CurrentVersion => _currentVersion;
 
         public static string CurrentVersionString => _currentVersionString;
 
-        public static Version GetHand2NoteVersion()
+        public static Version GetCalsaLiaVersion()
         {
             // Resolved against the current directory, so startup must not change it beforehand.
-            var path = FileSystem.ToAbsolutePath("Hand2Note.exe", Environment.CurrentDirectory);
+            var path = FileSystem.ToAbsolutePath("CalsaLia.exe", Environment.CurrentDirectory);
             return FileSystem.GetFileVersion(path);
         }
 

@@ -113,6 +113,12 @@ namespace App.Choices
             return Identifier;
         }
 
+        public long A => HandId;
+        public string C => PlayerName;
+        public string o() => GetIdentifierText();
+        public string n => Identifier;
+        public long O() => ParseNumericId();
+
         public override string ToString()
         {
             return $"{Identifier} ({PlayerName}) ({HandId}))";

@@ -8,9 +8,9 @@ namespace App.Choices
     {
         public void LogEnvironment()
         {
-            LogSessions.Main.LogString("FingerPrint", C.A());
+            LogSessions.Main.LogString("FingerPrint", FingerPrint.GetFingerPrint());
             // Only the last four characters of the key are kept readable in the log.
-            LogSessions.Main.LogString("SerialKey", MaskSecret(f.A));
+            LogSessions.Main.LogString("SerialKey", MaskSecret(ConfigLicense.Instance.Serial));
             LogSessions.Main.LogString("Environment.MachineName", Environment.MachineName);
         }
 

@@ -66,9 +66,7 @@ public class HandFrameCache
                 handFrame.hrh = true;
             }
 
-            // The sequence number is used as the second key part here, unlike the hero uuid used
-            // by the other caches.
-            var converter = GetFrameConverter(handFrame, stateChange.SequenceNumber);
+            var converter = GetFrameConverter(handFrame, heroUuid);
             var handState = converter?.Result;
             if (handState == null) yield break;
 
@@ -114,13 +112,13 @@ public class HandFrameCache
         }
     }
 
-    private LiveFrameConverter GetFrameConverter(HandFrame handFrame, long sequenceNumber)
+    private LiveFrameConverter GetFrameConverter(HandFrame handFrame, long heroUuid)
     {
         lock (_syncObject)
         {
             // Must stay in step with the key used in EnumerateUpdates, or the previous-game flush
             // will not find this converter.
-            var key = new GameKey() { GameNumber = handFrame.hrd.B(), HeroUuid = sequenceNumber };
+            var key = new GameKey() { GameNumber = handFrame.hrd.B(), HeroUuid = heroUuid };
 
             if (!_liveFrameConverterByGameKey.TryGetValue(key, out var converter))
             {

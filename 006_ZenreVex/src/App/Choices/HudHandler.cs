@@ -90,8 +90,7 @@ public class HudHandler
             // interleaved with this loop.
             foreach (var update in _handFrameCache.EnumerateUpdates(stateChange, hwnd).NotNull())
             {
-                // Runs its one-time work on the first update only. Because the flag starts as
-                // true, it does nothing as written.
+                // Runs its one-time work on the first update only.
                 DoFinalSave();
 
                 if (update.Hand != null)
@@ -174,6 +173,6 @@ public class HudHandler
     private readonly HandWriter _handWriter;
     private readonly HudManager _hudManager = Workflow.Get<HudManager>();
     private readonly HandFrameCache _handFrameCache = new();
-    private bool _isPokerMasterUsageSaved = true;
+    private bool _isPokerMasterUsageSaved;
     private readonly FilenamePrefixBase _handHistoryFormatter = new HandHistoryFormatter(RoomAttributeExtensions.GetAbbreviation(Rooms.PokerMaster) + "_");
 }

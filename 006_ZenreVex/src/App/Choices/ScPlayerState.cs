@@ -89,6 +89,14 @@ namespace App.Choices {
 			set { this.action = value; }
 		}
 		
+		public CardRef A => this.Player;
+		public StageCode a => this.Action;
+		public Format B => this.Posting;
+		public long C => this.Stack;
+		public long D => this.Amount;
+		public string f() => this.GetCardsText();
+		public bool g() => this.IsDealer();
+
 		public ActionType? GetActionType() {
 			return ActionConverter.ToActionType(this.Action);
 		}

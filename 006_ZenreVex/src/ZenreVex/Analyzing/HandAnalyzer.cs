@@ -71,6 +71,13 @@ namespace ZenreVex.Analyzing
         private IActionHitsStatRanges iActionHitsStatRanges;
 
         /// <summary>
+        ///     An analyzer that checks no stat ranges.
+        /// </summary>
+        public HandAnalyzer(HandRecord hand) : this(hand, null)
+        {
+        }
+
+        /// <summary>
         ///     Initializes a new instance of the <see cref="HandAnalyzer" /> class.
         /// </summary>
         /// <param name="hand">The hand.</param>
@@ -1154,9 +1161,9 @@ namespace ZenreVex.Analyzing
                             // hand who meets the ranges is enough. Otherwise the acting player
                             // must meet them.
                             if (iActionHitsStatRanges == null || (actionInFilter.IsStatRangesAppliedToLeftVillains && !actionInHand.VillainsLeftInHand.Any(v => iActionHitsStatRanges.Hits(v,
-                                    actionInFilter.StatRanges, hand.RoomName, hand.HandID, null))) ||
+                                    actionInFilter.StatRanges, hand.RoomName, hand.GameTypeProfile, null))) ||
                                 (!actionInFilter.IsStatRangesAppliedToLeftVillains && !iActionHitsStatRanges.Hits(actionInHand.Nickname,
-                                    actionInFilter.StatRanges, hand.RoomName, hand.HandID, null)))
+                                    actionInFilter.StatRanges, hand.RoomName, hand.GameTypeProfile, null)))
                                 checkIsOk = false;
                         }
 

@@ -1,7 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
 namespace ZenreVex.Common
 {
 	public static class ComparisonHelper
 	{
+		public static T Max<T>(IEnumerable<T> items) where T : IComparable<T>
+		{
+			return items.Max();
+		}
+
+		public static T Min<T>(IEnumerable<T> items) where T : IComparable<T>
+		{
+			return items.Min();
+		}
+
 		/// <summary>
 		/// Compares public members recursively with Compare-NET-Objects; static properties and
 		/// fields are ignored.

@@ -26,6 +26,11 @@ namespace ZenreVex.Common
 
         public Point DropPoint;
 
+        /// <summary>
+        /// The item stored under type T, or null.
+        /// </summary>
+        public T GetData<T>() where T : class => Datas.TryGetValue(typeof(T), out var data) ? data as T : null;
+
         public void AddDataAndCast(object data)
         {
             if (data != null) 

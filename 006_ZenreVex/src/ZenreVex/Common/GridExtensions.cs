@@ -131,6 +131,25 @@ namespace ZenreVex.Common
         }
 
         /// <summary>
+        /// Appends to a panel (e.g. a vertical StackPanel) and returns the child.
+        /// </summary>
+        public static T AddChild<T>(this Panel panel, T el) where T : UIElement
+        {
+            panel.Children.Add(el);
+            return el;
+        }
+
+        public static TextBlock AddTextBlock(this Panel panel, string text)
+        {
+            return panel.AddChild(new TextBlock { Text = text });
+        }
+
+        public static StackPanel AddHorizontalStackPanel(this Panel panel)
+        {
+            return panel.AddChild(new StackPanel { Orientation = Orientation.Horizontal });
+        }
+
+        /// <summary>
         /// Parameters are (row, col), while SetRowAndColumn takes (col, row). Only ever grows the
         /// grid, to at least row+1 rows and col+1 columns.
         /// </summary>

@@ -7,6 +7,6 @@ namespace ZenreVex.Common
         /// </summary>
         T ShowSearchDialog<T>() where T : MultiEntity;
 
-        string ShowNewNameDialog<T>(string initialName);
+        string ShowNewNameDialog<T>(string initialName = null);
     }
 }

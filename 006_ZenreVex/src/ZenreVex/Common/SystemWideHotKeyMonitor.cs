@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Common;
-using ZenreVex.Events.GlobalEvents;
 using ZenreVex.Events.HotKeyEvents;
 using ZenreVex.Model;
 

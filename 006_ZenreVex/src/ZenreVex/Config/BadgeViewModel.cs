@@ -128,7 +128,7 @@ namespace ZenreVex.Config
 
         public void OpenExpressionHelperExecute()
         {
-            UrlHelper.OpenUrl(ConfigLanguage.Instance.Language == Languages.En ? "http://help.example/Help/pages/CustomStats/Expression/" : "http://help.example/Help/ru/pages/CustomStats/Expression/", LogSessions.Main);
+            UrlHelper.OpenUrl(ConfigLanguage.Instance.Language == Languages.English ? "http://help.example/Help/pages/CustomStats/Expression/" : "http://help.example/Help/ru/pages/CustomStats/Expression/", LogSessions.Main);
         }
 
         private void ChangeImageExecute()

@@ -21,6 +21,8 @@ namespace ZenreVex.Config
 			}
 		}
 
+		public static ConfigCustomOptions Instance => I;
+
 		/// <summary>
 		/// The path is built from the current working directory, so it moves if the process starts
 		/// elsewhere.

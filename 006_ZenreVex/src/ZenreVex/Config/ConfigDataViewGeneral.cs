@@ -19,6 +19,8 @@ namespace ZenreVex.Config
         /// </summary>
         public static ConfigDataViewGeneral I => instance ?? (instance = new ConfigDataViewGeneral().Load());
 
+        public static ConfigDataViewGeneral Instance => I;
+
         /// <summary>
         /// Protobuf tag numbers identify fields in saved files, so they must not be reused or
         /// renumbered. Tag 2 is absent.

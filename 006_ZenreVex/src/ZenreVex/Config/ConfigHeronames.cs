@@ -8,6 +8,7 @@ using Common;
 using ProtoBuf;
 using App.Choices;
 using HandModels;
+using HandRecord = HandModels.HandRecord;
 
 namespace ZenreVex.Config
 {

@@ -1,6 +1,5 @@
 using System;
 using Common;
-using Common.Visual.Controls.ColorPicker;
 using ZenreVex.Common;
 using ProtoBuf;
 
@@ -24,6 +23,8 @@ namespace ZenreVex.Config
         /// Loaded lazily on first access and cached.
         /// </summary>
         public static ConfigHudDataView I => instance ?? (instance = new ConfigHudDataView().Load());
+
+        public static ConfigHudDataView Instance => I;
 
         [ProtoMember(1)]
         public bool ShowOpportunities;

@@ -31,6 +31,8 @@ namespace ZenreVex.Config
 			}
 		}
 
+		public static ConfigLanguage Instance => I;
+
 		public ConfigLanguage()
 			: base(new SaveLoadObjectProto(), Environment.CurrentDirectory + @"\Config\Language.cg")
 		{ }

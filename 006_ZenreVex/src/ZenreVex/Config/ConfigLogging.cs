@@ -11,7 +11,7 @@ namespace ZenreVex.Config
     [ProtoContract]
     [ConfigAttribute]
     [AutoView]
-    [ViewModel(typeof(ConfigViewModel))]
+    [ViewModel(typeof(ConfigLogginViewModel))]
     public class ConfigLogging : SingleFileObject<ConfigLogging>
     {
         #region Static

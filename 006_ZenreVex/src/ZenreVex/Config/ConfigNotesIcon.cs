@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using ProtoBuf;
 using Common;
-using h2npoker.Natives;
 
 namespace ZenreVex.Config
 {

@@ -1,6 +1,5 @@
 using System;
 using Common;
-using Common.Visual.Controls.ColorPicker;
 using ZenreVex.Common;
 using ProtoBuf;
 
@@ -24,6 +23,8 @@ namespace ZenreVex.Config
         /// Loaded lazily on first access and cached.
         /// </summary>
         public static ConfigPopupDataView I => instance ?? (instance = new ConfigPopupDataView().Load());
+
+        public static ConfigPopupDataView Instance => I;
         
         [ProtoMember(4)]
         public bool AddLeadingZeroToSingleDigitStats = false;

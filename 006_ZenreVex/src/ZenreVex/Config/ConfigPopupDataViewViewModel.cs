@@ -1,5 +1,4 @@
 using Common;
-using Common.Visual.Behaviors;
 using ZenreVex.Common;
 using ZenreVex.Model;
 

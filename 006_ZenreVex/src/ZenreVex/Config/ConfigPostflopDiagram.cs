@@ -5,6 +5,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Media;
+using Placeholders;
+using ZenreVex.Model;
 
 namespace ZenreVex.Config
 {
@@ -196,6 +198,16 @@ namespace ZenreVex.Config
                 TurnGroupsOmaha = GetGroupIds(turnGroupNamesOmaha).ToList(),
                 RiverGroupsOmaha = GetGroupIds(riverGroupNamesOmaha).ToList(),
             };
+        }
+
+        /// <summary>
+        /// Ids of the filter groups with these names, in the order given; a name no loaded group
+        /// has throws.
+        /// </summary>
+        private static IEnumerable<int> GetGroupIds(IEnumerable<string> names)
+        {
+            var groups = Workflow.GetOrThrow<EntityRepository<FilterGroup>>();
+            return names.Select(name => groups.GetByName(name).Id);
         }
 
         /// <summary>

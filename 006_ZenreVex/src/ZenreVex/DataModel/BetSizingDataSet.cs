@@ -128,7 +128,7 @@ namespace ZenreVex.DataModel
             // The action actually taken counts as both case and opportunity. Each analog action
             // counts only as an opportunity, so the rates for alternatives share a denominator.
             betSizingData.GetOrCreateNextAction().Increment(nextHerosAction.Type, true, true);
-            ActionTypes[] analogActionTypes = nextHerosAction.Type.GetAnalogActionTypes();
+            ActionTypes[] analogActionTypes = nextHerosAction.Type.GetAnalogActionTypes().ToArray();
             for (int i = 0; i < analogActionTypes.Length; i++)
             {
                 ActionTypes actionType = analogActionTypes[i];

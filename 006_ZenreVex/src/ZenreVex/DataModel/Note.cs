@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using Common;
 using ZenreVex.Common;
-using ZenreVex.CSharpWrap;
 using ZenreVex.DataView;
-using ZenreVex.Formula;
 using ZenreVex.Model;
 using ProtoBuf;
 

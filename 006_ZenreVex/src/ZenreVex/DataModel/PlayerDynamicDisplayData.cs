@@ -5,7 +5,6 @@ using System.Reflection;
 using Common;
 using Gurock.SmartInspect;
 using dalbeRel;
-using ZenreVex.CSharpWrap;
 using ZenreVex.Common;
 using ZenreVex.Model;
 using ZenreVex.Poker;

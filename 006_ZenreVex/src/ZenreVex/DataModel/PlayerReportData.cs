@@ -68,7 +68,7 @@ namespace ZenreVex.DataModel
             {
                 // Records for which IsRake is true go to the tournament set and all others go to
                 // the cash set.
-                if (reportHandData.IsRake())
+                if (reportHandData.IsRake)
                 {
                     TourneysDatas.Add(reportHandData);
                 }

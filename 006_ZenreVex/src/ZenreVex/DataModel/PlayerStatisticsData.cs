@@ -9,8 +9,8 @@ using ProtoBuf.Meta;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ZenreVex.Model.Filter;
-using ZenreVex.Model.TournamentSummary;
+using ZenreVex.DataView.Controls;
+using HandRecord = Placeholders.HandRecord;
 
 namespace ZenreVex.DataModel;
 
@@ -127,7 +127,7 @@ public class PlayerStatisticsData
         {
             if (!IsAlias)
             {
-                return new SinglePlayersProvider(Player);
+                return new SinglePlayerProvider(Player);
             }
             return new MultiplePlayerProvider(AliasPlayers);
         }

@@ -75,6 +75,11 @@ namespace ZenreVex.DataModel
         public float RunItTwiceWins;
 
         /// <summary>
+        /// This data as the data of the filter with the short id.
+        /// </summary>
+        public FilterStatData ToFsd(ushort filterShortId) => new FilterStatData(filterShortId, this);
+
+        /// <summary>
         /// Deep copy: nested data and lists are cloned, and null members stay null.
         /// </summary>
         public StatData Clone()

@@ -6,7 +6,7 @@ namespace ZenreVex.DataModel
     /// Item of list of statistics grouped by some period (day/week/month)
     /// </summary>
     [ProtoContract]
-    public class StatDataPeriodical : Common.ICloneable<StatDataPeriodical>
+    public class StatDataPeriodical : global::Common.ICloneable<StatDataPeriodical>
     {
         [ProtoMember(1)]
         public ushort StartDate;

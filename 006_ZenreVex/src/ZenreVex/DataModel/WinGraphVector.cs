@@ -1,6 +1,5 @@
 using System;
 using Common;
-using ZenreVex.CSharpWrap;
 using ZenreVex.Common;
 using ZenreVex.Config;
 using ZenreVex.DataView;
@@ -35,7 +34,7 @@ namespace ZenreVex.DataModel
         /// folding hands through this builds a cumulative vector.
         /// </summary>
         public static WinGraphVector operator + (WinGraphVector vector, Placeholders.HandRecord data) {
-            var amountWon = data.AmountWon.InMainCurrency(data.Currency());
+            var amountWon = data.AmountWon.InMainCurrency(data.Currency);
             // The big blind figure divides by Stack, so a won amount of 250 with a Stack of 50
             // adds 5 here.
             var amountWonInBB = data.AmountWon / (double)data.Stack;
@@ -49,13 +48,13 @@ namespace ZenreVex.DataModel
                 AmountWon = vector.AmountWon + amountWon,
                 AmountWonInBB = vector.AmountWonInBB + amountWonInBB,
 
-                AllinEV =  vector.AllinEV +  amountWon + (data.Profit).InMainCurrency(data.Currency()),
+                AllinEV =  vector.AllinEV +  amountWon + (data.Profit).InMainCurrency(data.Currency),
                 AllinEVInBB = vector.AllinEVInBB +  amountWonInBB + data.Profit / (double)data.Stack
             };
 
             // The at-showdown and without-showdown totals start from zero in the new vector and
             // hold only this hand's amount, not the running sum.
-            if (data.IsStealAttempt()) {
+            if (data.IsStealAttempt) {
                 vect.AmountWonAtSD = vect.AmountWonAtSD + amountWon;
                 vect.AmountWonAtSDInBB = vect.AmountWonAtSDInBB + amountWonInBB;
             } else {

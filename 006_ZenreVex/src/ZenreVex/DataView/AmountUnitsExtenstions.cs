@@ -1,3 +1,8 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using ZenreVex.Poker;
+
 namespace ZenreVex.DataView
 {
     public static class AmountUnitsExtenstions
@@ -7,7 +12,7 @@ namespace ZenreVex.DataView
         /// </summary>
         public static string ToAbbreviation(this AmountUnits units)
         {
-            if (units == AmountUnits.Dollar)
+            if (units == AmountUnits.USD)
                 return "$";
             if (units == AmountUnits.EUR)
                 return "€";
@@ -36,7 +41,7 @@ namespace ZenreVex.DataView
         /// </summary>
         public static bool IsCurrency(this AmountUnits units)
         {
-            return units == AmountUnits.Dollar
+            return units == AmountUnits.USD
                 || units == AmountUnits.EUR
                 || units == AmountUnits.GBP
                 || units == AmountUnits.RMB
@@ -49,5 +54,41 @@ namespace ZenreVex.DataView
                 || units == AmountUnits.mBTC
                 || units == AmountUnits.mBTCC;
         }
+
+        private static readonly Dictionary<AmountUnits, Currencies> UnitsCurrencies = new Dictionary<AmountUnits, Currencies>
+        {
+            { AmountUnits.USD, Currencies.Dollar }, { AmountUnits.EUR, Currencies.Euro }, { AmountUnits.GBP, Currencies.Pound },
+            { AmountUnits.RMB, Currencies.Yuan }, { AmountUnits.INR, Currencies.IndianRupee }, { AmountUnits.UAH, Currencies.Hryvnia },
+            { AmountUnits.RUB, Currencies.Ruble }, { AmountUnits.GEL, Currencies.GeorgianLari }, { AmountUnits.RDC, Currencies.RedDragonChips },
+            { AmountUnits.CHP, Currencies.Chp }, { AmountUnits.mBTC, Currencies.MicroBitcoin }, { AmountUnits.mBTCC, Currencies.MicroBitcoinCash }
+        };
+
+        /// <summary>
+        /// The currency of a currency unit; null for chips and big blinds.
+        /// </summary>
+        public static Currencies? ToCurrency(this AmountUnits units) =>
+            UnitsCurrencies.TryGetValue(units, out var currency) ? currency : (Currencies?)null;
+
+        /// <summary>
+        /// The currency of a currency unit; throws for chips and big blinds, which callers handle
+        /// before converting.
+        /// </summary>
+        public static Currencies ToCurrencyOrCatch(this AmountUnits units) =>
+            units.ToCurrency() ?? throw new ArgumentOutOfRangeException(nameof(units), units, null);
+
+        /// <summary>
+        /// The unit amounts of a currency are shown in; chips and play money are chips, and an
+        /// undefined currency is taken as dollars.
+        /// </summary>
+        public static AmountUnits ToAmountUnits(this Currencies currency)
+        {
+            if (currency == Currencies.Undefined)
+                return AmountUnits.USD;
+
+            var pair = UnitsCurrencies.FirstOrDefault(p => p.Value == currency);
+            return pair.Value == currency ? pair.Key : AmountUnits.Chip;
+        }
+
+        public static string ToAbbreviation(this Currencies currency) => currency.ToAmountUnits().ToAbbreviation();
     }
 }

@@ -22,7 +22,7 @@ namespace ZenreVex.DataView
         /// </summary>
         private bool IsBigPot(HandRecord data)
         {
-            double num = Math.Abs(data.WinRate());
+            double num = Math.Abs(data.WinRate);
             double num2 = ((double) data.AmountWon / (double) data.Pot);
             return ((num > 20.0) || (num2 > 0.3) || (num2 < -0.3));
         }

@@ -25,8 +25,8 @@ namespace ZenreVex.DataView
         /// </summary>
         private bool IsBigPot(HandRecord data)
         {
-            double num = Math.Abs(data.WinRate());
-            if (data.IsStraddled())
+            double num = Math.Abs(data.WinRate);
+            if (data.IsStraddled)
                 return (num > 5.0);
             return (num > 20.0);
         }

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using System.Windows.Threading;
 using Gurock.SmartInspect;
 using Common;
-using Common.Prism;
 using h2ncoreNet;
 using dalbeRel;
 using ZenreVex.Common;
@@ -106,7 +105,7 @@ namespace ZenreVex.DataView
                         // Sessions is changed on the dispatcher because the list is shown in the
                         // UI.
                         if (current == null)
-                            DispatcherHelper.Invoke(() => Sessions.Add(new CashSessionViewModel(new CashSession(global::Placeholders.HandRecord.Create(hand, hand.GetUsername(player.Nickname), hand.PlayersVPIP, dataBase)), Players)), DispatcherPriority.Background);
+                            DispatcherHelper.Invoke(() => Sessions.Add(new CashSessionViewModel(new CashSession(global::Placeholders.HandRecord.Create(hand, hand.GetUsername(player.Nickname), hand.HandId, dataBase)), Players)), DispatcherPriority.Background);
                         else
                         {
                             if (current.CashSession != null)
@@ -123,7 +122,7 @@ namespace ZenreVex.DataView
                             }
                         }
 
-                        Summary?.WinningsData.Add(global::Placeholders.HandRecord.Create(hand, hand.GetUsername(player.Nickname), hand.PlayersVPIP, dataBase));
+                        Summary?.WinningsData.Add(global::Placeholders.HandRecord.Create(hand, hand.GetUsername(player.Nickname), hand.HandId, dataBase));
                     }
                 }
                 catch (Exception exc)

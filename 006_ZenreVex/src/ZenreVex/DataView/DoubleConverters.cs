@@ -5,7 +5,6 @@ using System.Windows.Data;
 using Common;
 using ZenreVex.Poker;
 using ZenreVex.Common;
-using ZenreVex.Poker.PokerSite;
 
 namespace ZenreVex.DataView
 {

@@ -192,9 +192,9 @@ namespace ZenreVex.DataView
 		{
 			return new FlowDocumentHandDump()
 			{
-				HandHistory = handView.Hand.HandHistory,
+				HandHistory = handView.Hand.HandHistoryText,
 				PlayerInFocus = handView.PlayerInFocus,
-				FilterGroup = handView.Props?.FilterGroup
+				FilterGroup = handView.Props?.Group
 			};
 		}
 	}

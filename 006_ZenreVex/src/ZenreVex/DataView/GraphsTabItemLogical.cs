@@ -7,7 +7,6 @@ using Common;
 using Microsoft.Win32;
 using System.Windows.Shapes;
 using System.Windows;
-using ZenreVex.Poker.PokerSite;
 
 namespace ZenreVex.DataView
 {

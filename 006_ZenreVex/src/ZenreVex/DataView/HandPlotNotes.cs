@@ -16,11 +16,16 @@ namespace ZenreVex.DataView
     }
 
     /// <summary>
-    /// A label's display colour and title.
+    /// A hand label: its id, display colour and name; stored in ConfigHandLabels.
     /// </summary>
+    [ProtoBuf.ProtoContract]
     public class HandLabel
     {
+        [ProtoBuf.ProtoMember(1)]
+        public int Id;
+        [ProtoBuf.ProtoMember(2)]
         public string Color;
-        public string Title;
+        [ProtoBuf.ProtoMember(3)]
+        public string Name;
     }
 }

@@ -10,7 +10,6 @@ using ZenreVex.Parsing;
 using HandModels;
 using System.Runtime.CompilerServices;
 using h2ncoreNet;
-using dalbeRel.Rooms;
 
 #pragma warning disable 612, 618
 

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using Common;
-using ZenreVex.Controls.HandViews;
 using HandModels;
 
 namespace ZenreVex.DataView

@@ -2,7 +2,6 @@ using Common;
 using ZenreVex.Common;
 using ZenreVex.Database;
 using ZenreVex.DataModel;
-using ZenreVex.DataModel.Retrospective;
 using ZenreVex.DataView.HandList;
 using ZenreVex.Model;
 using Placeholders;

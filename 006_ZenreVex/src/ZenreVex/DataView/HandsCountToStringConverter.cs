@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using ZenreVex.Poker;
-using ZenreVex.Localization;
 using ZenreVex.Properties;
 using Common;
 

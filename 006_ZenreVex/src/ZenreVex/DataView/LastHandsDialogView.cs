@@ -58,9 +58,9 @@ namespace ZenreVex.DataView
 
             IEnumerable<HandRecord> hands = showdownsOnly
                 ? lastHandsProvider.GetLastHandsKnownCards(Player, MaxHandsCount)
-                    .Where(h => h.PotSize >= ConfigNotesIcon.Instance.MinPotSizeToShowInBB)
+                    .Where(h => h.FinalPot / h.BigBlindAmount >= ConfigNotesIcon.Instance.MinPotSizeToShowInBB)
                 : lastHandsProvider.GetLastHands(Player, MaxHandsCount)
-                    .Where(h => h.PotSize >= ConfigNotesIcon.Instance.MinPotSizeToShowInBB);
+                    .Where(h => h.FinalPot / h.BigBlindAmount >= ConfigNotesIcon.Instance.MinPotSizeToShowInBB);
 
             List<HandViewProps> handViews = hands
                 .Select(ToHandViewProps)
@@ -75,7 +75,7 @@ namespace ZenreVex.DataView
         {
             return HandViewProps
                 .Create(singleHand)
-                .Player(Player.SinglePlayer)
+                .Player(Player.SinglePlayer.Nickname)
                 .Player(Player.IsAlias ? new PlayerAliasKeyFocusedPlayerProvider(Player) : null)
                 .NoteGroups(NoteGroups)
                 .Build();

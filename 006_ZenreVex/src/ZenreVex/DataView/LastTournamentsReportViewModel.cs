@@ -11,7 +11,6 @@ using Microsoft.Practices.Prism;
 using ZenreVex.Common;
 using ZenreVex.DataView.HandList;
 using ZenreVex.Database;
-using ZenreVex.Database.Helpers;
 using ZenreVex.Database.Providers;
 using ZenreVex.DataModel;
 using ZenreVex.Poker;

@@ -73,16 +73,16 @@ namespace ZenreVex.DataView
             // Inside a run the view goes right after that inline, keeping it at the recorded spot.
             if(position != null && position.Paragraph != null && position.Parent is Inline)
             {
-                position.Paragraph.Inlines.InsertAfter(position.Parent as Inline, new HandViewInlineUIContainer(new HandView(hand, hand.A(playerInFocus)?.A)));
+                position.Paragraph.Inlines.InsertAfter(position.Parent as Inline, new HandViewInlineUIContainer(new HandView(hand, new PlayerAliasKeyFocusedPlayerProvider(playerInFocus).GetFocusedPlayer(hand).Nickname)));
             } 
             else if (position == null || position.Paragraph == null)
             {
-                var view = new HandViewInlineUIContainer(new HandView(hand, hand.A(playerInFocus)?.A));
+                var view = new HandViewInlineUIContainer(new HandView(hand, new PlayerAliasKeyFocusedPlayerProvider(playerInFocus).GetFocusedPlayer(hand).Nickname));
                 GetFirstParagraph(document).Inlines.Add(view);
             }
             else if (!(position.Parent is Inline))
             {
-                position.Paragraph.Inlines.Add(new HandView(hand, hand.A(playerInFocus)?.A));
+                position.Paragraph.Inlines.Add(new HandView(hand, new PlayerAliasKeyFocusedPlayerProvider(playerInFocus).GetFocusedPlayer(hand).Nickname));
             }
         }
 

@@ -26,7 +26,7 @@ namespace ZenreVex.DataView
                 // note starts with the hand view.
                 if (text != null)
                     par.Inlines.Add(new System.Windows.Documents.LineBreak());
-                par.Inlines.Add(new HandViewInlineUIContainer(new HandView(hand, hand[playerInFocus]?.A, (FilterGroup)null)));
+                par.Inlines.Add(new HandViewInlineUIContainer(new HandView(hand, new PlayerAliasKeyFocusedPlayerProvider(playerInFocus).GetFocusedPlayer(hand).Nickname, (FilterGroup)null)));
             }
 
             return new NoteDocumentConverter(playerInFocus).Convert(des);

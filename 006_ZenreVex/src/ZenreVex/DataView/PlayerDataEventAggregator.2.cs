@@ -39,7 +39,7 @@ namespace ZenreVex.DataView
 				{
 					// isAlive comes back false when the delegate's target is gone, and that entry
 					// is then removed.
-					weakDelegate.Invoke(ref isAlive, new object[] { dataObject });
+					weakDelegate.Invoke(out isAlive, new object[] { dataObject });
 
 					if (!isAlive)
 					{

@@ -1,7 +1,6 @@
 using System;
 using ZenreVex.Parsing;
 using ZenreVex.Poker;
-using ZenreVex.Database.Hud;
 
 namespace ZenreVex.DataView
 {

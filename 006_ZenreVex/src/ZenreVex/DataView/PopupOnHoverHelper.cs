@@ -23,7 +23,7 @@ namespace ZenreVex.DataView
             _ = new PopupTreeController(el, () => new PopupWindow(5, 5)
             {
                 Content = contentView
-            }.ReduceHeightToFitWorkingArea().ToMoveWindowByLeftMouse(true).ToPinOnRightClick(true).ToPinOnMoved(true).ToCloseOnLeftClick(), ConfigStatsPopupGeneral.HoverDelay(isHud));
+            }.ReduceHeightToFitWorkingArea().ToMoveWindowByLeftMouse(true).ToPinOnRightClick().ToPinOnMoved(true).ToCloseOnLeftClick(), ConfigStatsPopupGeneral.HoverDelay(isHud));
             return el;
         }
 
@@ -38,7 +38,7 @@ namespace ZenreVex.DataView
                         currentGroup, isPostflop, allowedStreetsToBetSizes)
                     .GetRootView()
                     .PackedIntoDarkScrollViewer()
-            }.ToMoveWindowByLeftMouse(true).ToPinOnRightClick(true).ToCloseOnLeftClick());
+            }.ToMoveWindowByLeftMouse(true).ToPinOnRightClick().ToCloseOnLeftClick());
             return el;
         }
 
@@ -55,7 +55,7 @@ namespace ZenreVex.DataView
                                 .Filter(filter)
                                 .Build()))
                     .PackedIntoDarkScrollViewer()
-            }.ReduceHeightToFitWorkingArea().ToMoveWindowByLeftMouse(true).ToCloseOnLeftClick().ToPinOnRightClick(true));
+            }.ReduceHeightToFitWorkingArea().ToMoveWindowByLeftMouse(true).ToCloseOnLeftClick().ToPinOnRightClick());
             return el;
         }
 
@@ -69,7 +69,7 @@ namespace ZenreVex.DataView
                     .CreateHandsListPopup(HandListView.Create(hands).RestrictHeight())
                     .ReduceHeightToFitWorkingArea()
                     .ToMoveWindowByLeftMouse(true)
-                    .ToPinOnRightClick(true)
+                    .ToPinOnRightClick()
                     .ToPinOnMoved()
                     .ToCloseOnLeftClick();
 

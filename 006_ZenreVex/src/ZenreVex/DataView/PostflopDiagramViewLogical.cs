@@ -1,6 +1,5 @@
 using Common;
 using ZenreVex.Common;
-using ZenreVex.Common.Controls.AttachedEvents;
 using ZenreVex.Config;
 using ZenreVex.DataModel;
 using ZenreVex.DataView.HandList;

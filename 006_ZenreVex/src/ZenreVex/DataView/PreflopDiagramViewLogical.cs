@@ -2,17 +2,14 @@ using Common;
 using Common.Helpers;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
-using ZenreVex.Common.Controls.AttachedEvents;
 using ZenreVex.Config;
 using ZenreVex.DataModel;
-using ZenreVex.DataModel.PreflopDiagram;
 using ZenreVex.DataView;
 using ZenreVex.DataView.HandList;
 using ZenreVex.DataView.Services;
 using ZenreVex.Model;
 using ZenreVex.Poker;
 using ZenreVex.Poker.Entities;
-using ZenreVex.Poker.Entities.Extensions;
 using ZenreVex.Properties;
 using MaterialBrataRo;
 using Placeholders;
@@ -548,8 +545,8 @@ namespace ZenreVex.DataView
                         .DetectedByFilterPlayerHitedAction(cell.IsRaiseCell == null
                             ? (ActionTypes?)null
                             : (cell.IsRaiseCell.Value
-                                ? ActionTypes.Raising
-                                : ActionTypes.Calling))
+                                ? ActionTypes.Raise
+                                : ActionTypes.Call))
                         .DetectedByFilterPlayerPocketHandCellNmb(cell.CellNmb)
                         .Filter(this.diagram.FilterId)
                         .CustomFilter(context.GetCustomFilter()))).RestrictHeight()));
@@ -666,7 +663,7 @@ namespace ZenreVex.DataView
 
         private PopupWindow MakePopupWindow(PopupWindow popupwindow)
         {
-            WindowsPositionHelper.ReduceHeightToFitWorkingArea(popupwindow)
+            WindowPositionHelper.ReduceHeightToFitWorkingArea(popupwindow)
                 .ToMoveWindowByLeftMouse()
                 .ToPinOnRightClick()
                 .ToPinOnMoved()

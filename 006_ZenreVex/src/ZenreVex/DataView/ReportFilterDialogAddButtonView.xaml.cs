@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using ZenreVex.DataModel;
-using ZenreVex.StructuralElements.Nodes;
 
 namespace ZenreVex.DataView
 {

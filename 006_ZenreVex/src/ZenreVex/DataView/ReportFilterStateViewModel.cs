@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Input;
 using App.Choices;
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 using ZenreVex.DataView.Reports;
 using ZenreVex.Helpers;
 using ZenreVex.Poker;

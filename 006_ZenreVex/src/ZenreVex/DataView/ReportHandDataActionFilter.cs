@@ -48,39 +48,39 @@ namespace ZenreVex.DataView
         public bool Hits(HandRecord data)
         {
             // The entries within one list are alternatives: any single match is enough.
-            if (PreflopActionFacing.Count != 0 && !PreflopActionFacing.Any(h => h == data.PreflopFacing()))
+            if (PreflopActionFacing.Count != 0 && !PreflopActionFacing.Any(h => h == data.PreflopFacing))
                 return false;
 
             // When the flag is set the whole preflop line must equal a row; otherwise the row only
             // has to be a prefix of the line.
             if (PreflopActionRows.Count != 0
                 && !(IsLastPlayersActionOnStreetPreflop
-                    ? PreflopActionRows.Any(h => h == data.PreflopActions())
-                    : PreflopActionRows.Any(h => ActionRowsHelper.StartsWith(data.PreflopActions(), h))))
+                    ? PreflopActionRows.Any(h => h == data.PreflopActions)
+                    : PreflopActionRows.Any(h => ActionRowsHelper.StartsWith(data.PreflopActions, h))))
                 return false;
             if (FlopActionRows.Count != 0
                 && !(IsLastPlayersActionOnStreetFlop
-                    ? FlopActionRows.Any(h => h == data.FlopActions())
-                    : FlopActionRows.Any(h => ActionRowsHelper.StartsWith(data.FlopActions(), h))))
+                    ? FlopActionRows.Any(h => h == data.FlopActions)
+                    : FlopActionRows.Any(h => ActionRowsHelper.StartsWith(data.FlopActions, h))))
                 return false;
             if (TurnActionRows.Count != 0
                 && !(IsLastPlayersActionOnStreetTurn
-                    ? TurnActionRows.Any(h => h == data.TurnActions())
-                    : TurnActionRows.Any(h => ActionRowsHelper.StartsWith(data.TurnActions(), h))))
+                    ? TurnActionRows.Any(h => h == data.TurnActions)
+                    : TurnActionRows.Any(h => ActionRowsHelper.StartsWith(data.TurnActions, h))))
                 return false;
             if (RiverActionRows.Count != 0
                 && !(IsLastPlayersActionOnStreetRiver
-                    ? RiverActionRows.Any(h => h == data.RiverActions())
-                    : RiverActionRows.Any(h => ActionRowsHelper.StartsWith(data.RiverActions(), h))))
+                    ? RiverActionRows.Any(h => h == data.RiverActions)
+                    : RiverActionRows.Any(h => ActionRowsHelper.StartsWith(data.RiverActions, h))))
                 return false;
 
             // AllInStreet is compared against the hand's showdown street.
-            if (AllInStreet != null && AllInStreet != data.ShowdownStreet())
+            if (AllInStreet != null && AllInStreet != data.ShowdownStreet)
                 return false;
-            if (LastStreet != null && LastStreet != data.LastStreet())
+            if (LastStreet != null && LastStreet != data.LastStreet)
                 return false;
 
-            if (PlayersCountOnFlop != null && PlayersCountOnFlop.Value != data.PlayersOnFlop())
+            if (PlayersCountOnFlop != null && PlayersCountOnFlop.Value != data.PlayersOnFlop)
                 return false;
 
             return true;

@@ -32,7 +32,7 @@ namespace ZenreVex.DataView
         /// Streets.Invalid is offered as a choice next to the three postflop streets.
         /// </summary>
         public List<Streets?> AvailableStreets => new List<Streets?> { Streets.Invalid, Streets.Flop, Streets.Turn, Streets.River };
-        public List<PlayersCountOnFlop?> AvailablePlayerCounts => new List<PlayersCountOnFlop?> { PlayersCountOnFlop.Two, PlayersCountOnFlop.Three, PlayersCountOnFlop.FourOrMore };
+        public List<PlayersCountOnFlop?> AvailablePlayerCounts => new List<PlayersCountOnFlop?> { Poker.PlayersCountOnFlop.Two, Poker.PlayersCountOnFlop.Three, Poker.PlayersCountOnFlop.FourOrMore };
 
         public Streets? AllInStreet
         {

@@ -11,7 +11,7 @@ namespace ZenreVex.DataView
         /// </summary>
         public object GetGroup(HandRecord reportHandData)
         {
-            return reportHandData.Room();
+            return reportHandData.Room;
         }
 
         #endregion

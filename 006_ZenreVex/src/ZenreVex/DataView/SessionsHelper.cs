@@ -6,7 +6,7 @@ using Common;
 
 using ZenreVex.Config;
 using ZenreVex.DataModel;
-using ZenreVex.DB;
+using JetBrains.Annotations;
 using ZenreVex.Poker;
 using ZenreVex.Properties;
 

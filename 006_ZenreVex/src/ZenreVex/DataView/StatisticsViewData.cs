@@ -46,7 +46,7 @@ public class StatisticsViewData : ICloneable<StatisticsViewData>
             // Computed once. Only a non-dynamic current hand that has the player decides it from
             // the player's preflop all-in flag; otherwise the reg helper decides.
             if (!isReg.HasValue)
-                isReg = CurrentHand != null && !CurrentHand.HandData.IsDynamic && PlayerInHand != null
+                isReg = CurrentHand != null && !CurrentHand.IsDynamic && PlayerInHand != null
                     ? PlayerInHand?.IsAllInPreflop
                     : Workflow.Get<IRegHelper>().IsReg(Nickname, Player.Room, GameTypeProfile);
             return isReg.Value;
@@ -59,7 +59,7 @@ public class StatisticsViewData : ICloneable<StatisticsViewData>
     /// HideHudIfFolded reads PlayerInHand and the hero option reads CurrentHand, so those must be
     /// set when the matching option is on.
     /// </summary>
-    public bool ShowHudConsideringFoldOptions(bool isReplayer) => (!ConfigHudGeneral.I.HideHudIfFolded || !PlayerInHand.IsWinner) && (!ConfigHudGeneral.I.HideHudIfHeroFolded || isReplayer || (CurrentHand.HeroSeat?.IsWinner ?? true));
+    public bool ShowHudConsideringFoldOptions(bool isReplayer) => (!ConfigHudGeneral.I.HideHudIfFolded || !PlayerInHand.IsWinner) && (!ConfigHudGeneral.I.HideHudIfHeroFolded || isReplayer || (CurrentHand.Hero?.IsWinner ?? true));
 
     public StatisticsViewData Clone()
     {

@@ -4,7 +4,6 @@ using dalbeRel;
 using HandModels;
 using ZenreVex.Model;
 using ZenreVex.ParseAndProcess;
-using ZenreVex.ParseAndProcess.HandHistoryModel;
 using ProtoBuf;
 
 namespace ZenreVex.DataView

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using dalbeRel;
 using ZenreVex.Common;
-using ZenreVex.Database.Hud;
 using ZenreVex.Model;
 using ZenreVex.Poker;
 using Placeholders;

@@ -301,7 +301,7 @@ namespace ZenreVex.DataView
                 : null;
             value = Math.Abs(value);
 
-            if (units == AmountUnits.Dollar)
+            if (units == AmountUnits.USD)
                 return isNegative + "$" + (value / 100.0).Rounded(2).ToStringWithComma();
             if (units == AmountUnits.BigBlind)
                 return isNegative + value.ToStringWithComma();

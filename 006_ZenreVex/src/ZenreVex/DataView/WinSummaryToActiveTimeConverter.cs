@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using Common;
-using h2npoker;
 
 namespace ZenreVex.DataView
 {

@@ -88,18 +88,18 @@ namespace ZenreVex.DataView
 		{
 			// Non-rake hands store amounts in hundredths, so 1234 becomes 12.34; rake hands keep
 			// raw chip values and record no rake paid.
-			AmountWon = data.IsRake() ? data.AmountWon : data.AmountWon / 100d;
-			RakePaid = data.IsRake() ? 0 : data.Cost / 100d;
+			AmountWon = data.IsRake ? data.AmountWon : data.AmountWon / 100d;
+			RakePaid = data.IsRake ? 0 : data.Cost / 100d;
 			// All-in EV is the amount won plus Profit, scaled the same way as AmountWon.
-			AllinEv = data.IsRake() ? data.AmountWon + data.Profit : (data.AmountWon + data.Profit) / 100d;
+			AllinEv = data.IsRake ? data.AmountWon + data.Profit : (data.AmountWon + data.Profit) / 100d;
 			// BB values divide by Stack with no zero check, so a zero Stack yields infinity or
 			// NaN.
 			AmountWonInBB = (double)data.AmountWon / data.Stack;
 			AllInEvInBB = (double)(data.AmountWon + data.Profit) / data.Stack;
 			HandsCount = 1;
-			Currency = data.Currency();
+			Currency = data.Currency;
 			// Rake hands are counted in chips regardless of currency.
-			AmountUnits = data.IsRake() ? AmountUnits.Chip : Currency.ToAmountUnits();
+			AmountUnits = data.IsRake ? AmountUnits.Chip : Currency.ToAmountUnits();
 		}
 
 		/// <summary>
@@ -108,7 +108,7 @@ namespace ZenreVex.DataView
 		/// <param name="reportHandData">Report hand data</param>
 		public WinningsData Add(HandRecord reportHandData)
 		{
-			if (reportHandData.IsRake())
+			if (reportHandData.IsRake)
 			{
 				AmountWon += reportHandData.AmountWon;
 				AllinEv += reportHandData.AmountWon + reportHandData.Profit;
@@ -117,9 +117,9 @@ namespace ZenreVex.DataView
 			{
 				// Each hand is converted from its own currency into this instance's Currency
 				// before scaling by 1/100.
-				AmountWon += reportHandData.AmountWon.ConvertCurrencies(reportHandData.Currency(), Currency) / 100d;
-				AllinEv += (reportHandData.AmountWon + reportHandData.Profit).ConvertCurrencies(reportHandData.Currency(), Currency) / 100d;
-				RakePaid += reportHandData.Cost.ConvertCurrencies(reportHandData.Currency(), Currency) / 100d;
+				AmountWon += reportHandData.AmountWon.ConvertCurrencies(reportHandData.Currency, Currency) / 100d;
+				AllinEv += (reportHandData.AmountWon + reportHandData.Profit).ConvertCurrencies(reportHandData.Currency, Currency) / 100d;
+				RakePaid += reportHandData.Cost.ConvertCurrencies(reportHandData.Currency, Currency) / 100d;
 			}
 
 			// BB totals need no conversion because they are already unit-free.

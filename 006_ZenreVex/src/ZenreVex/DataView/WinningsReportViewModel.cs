@@ -16,7 +16,6 @@ using ZenreVex.Database;
 using ZenreVex.Database.Providers;
 using ZenreVex.DataModel;
 using ZenreVex.DataView.HandList;
-using ZenreVex.Filters;
 
 namespace ZenreVex.DataView
 {

@@ -1,4 +1,3 @@
-using Common.Annotations;
 using ZenreVex.Config;
 using ZenreVex.Model;
 using ZenreVex.Poker;
@@ -58,7 +57,7 @@ namespace ZenreVex.Database
         /// Converts a single player to an alias key so every subscriber receives one key shape.
         /// </summary>
         public ColorMarkerChangedEventArgs(NicknameRoom player, ColorMarker colorMarker) :
-            this(player.ToPlayerAliasKey(), colorMarker)
+            this(PlayerAliasKey.FromSinglePlayer(player), colorMarker)
         {
         }
 

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Common.CompositeEvents;
-using Common.Workflow;
+using static Common.Workflow;
 using ZenreVex.Common;
 using ZenreVex.Config;
 using ZenreVex.Model;

@@ -1,12 +1,7 @@
 using System.Windows;
 using Common;
 using ZenreVex.Common;
-using ZenreVex.CommonServices;
-using ZenreVex.Database.DatabaseServices;
-using ZenreVex.Database.DbModels;
-using ZenreVex.HandRangesExport;
 using ZenreVex.Poker;
-using ZenreVex.Resources;
 using System.Security.Cryptography;
 using System.Threading.Tasks;
 using Gurock.SmartInspect;
@@ -101,7 +96,8 @@ namespace ZenreVex.Database
                 });
             }
 
-            Workflow.RegisterInstance(new ProcessedSummariesProvider());
+            // PlayersRepository has already created and registered the one provider.
+            Workflow.Get<ProcessedSummariesProvider>();
 
             Workflow.RegisterInstance<IDatabaseDialogService>(new DatabaseDialogServiceService());
             Telemetry.Main.TrackMetric(TeleMetrics.HandsInDatabaseTotal, DatabaseService.GetHandsCount());

@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 using Npgsql;
 
 namespace ZenreVex.Database

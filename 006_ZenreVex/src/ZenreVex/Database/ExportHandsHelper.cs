@@ -60,8 +60,8 @@ namespace ZenreVex.Database
                     // The summaries part is added only when at least one was saved. The null
                     // branch interpolates as an empty string.
                     Workflow.Get<IMessageDialogService>().ShowOkDialog(
-                        $"{result.HandsSaved} {Poker.HandsExported}!" +
-                        $"{(result.TournamentSummariesSaved > 0 ? $" {result.TournamentSummariesSaved} {Poker.TournamentSummariesExported}!" : null)}");
+                        $"{result.HandsSaved} {Properties.Poker.HandsExported}!" +
+                        $"{(result.TournamentSummariesSaved > 0 ? $" {result.TournamentSummariesSaved} {Properties.Poker.TournamentSummariesExported}!" : null)}");
 
                     window = null;
                 }

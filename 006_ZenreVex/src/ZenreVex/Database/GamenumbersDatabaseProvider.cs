@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Common;
-using Common.Loc;
 using ZenreVex.Common;
-using ZenreVex.Database.LogProxies;
 using ZenreVex.Import;
 using ZenreVex.Poker;
 using Npgsql;

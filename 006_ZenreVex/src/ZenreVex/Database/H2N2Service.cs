@@ -58,14 +58,26 @@ namespace ZenreVex.Database
 
         #region Public Methods and Operators
 
+        private int lastImportedHandId = -1;
+
+        /// <summary>
+        /// The hands stored since the previous call; the first call only notes the last hand.
+        /// </summary>
         public IEnumerable<string> GetNewHands()
         {
-            throw new NotImplementedException();
+            int lastHandIdInDatabase = global::Common.QueryExtensions.ExecuteInt("select max(hh_id) from handhistory", this.ServerConnection.Open(this.DatabaseName));
+            var hands = this.lastImportedHandId < 0
+                ? new List<string>()
+                : global::Common.QueryExtensions.ExecuteQuery("select hh from handhistory where hh_id > @from and hh_id <= @to order by hh_id",
+                    h => h[0].ToString(), this.ServerConnection.Open(this.DatabaseName), null, Level.Error,
+                    new NpgsqlParameter("from", this.lastImportedHandId), new NpgsqlParameter("to", lastHandIdInDatabase));
+            this.lastImportedHandId = lastHandIdInDatabase;
+            return hands;
         }
 
         public IEnumerable<string> GetAllHands()
         {
-            return QueryExtensions.ExecuteQuery("select hh from handhistory", h => h[0].ToString(), this.ServerConnection.Open(this.DatabaseName), null, Level.Debug);
+            return global::Common.QueryExtensions.ExecuteQuery("select hh from handhistory", h => h[0].ToString(), this.ServerConnection.Open(this.DatabaseName), null, Level.Debug);
         }
 
         /// <summary>

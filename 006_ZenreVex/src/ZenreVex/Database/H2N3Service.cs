@@ -25,11 +25,28 @@ namespace ZenreVex.Database
 			ServerConnection = serverConnection;
 		}
 
+		private int _lastImportedHandId = -1;
+
+		/// <summary>
+		/// The hands stored since the previous call; the first call only notes the last hand.
+		/// </summary>
+		public IEnumerable<string> GetNewHands()
+		{
+			int lastHandIdInDatabase = global::Common.QueryExtensions.ExecuteInt("select max(hh_id) from handhistory", ServerConnection.Open(DatabaseName));
+			var hands = _lastImportedHandId < 0
+				? new List<string>()
+				: global::Common.QueryExtensions.ExecuteQuery("select hh from handhistory where hh_id > @from and hh_id <= @to order by hh_id",
+					h => h[0].ToString(), ServerConnection.Open(DatabaseName), null, Gurock.SmartInspect.Level.Error,
+					new NpgsqlParameter("from", _lastImportedHandId), new NpgsqlParameter("to", lastHandIdInDatabase));
+			_lastImportedHandId = lastHandIdInDatabase;
+			return hands;
+		}
+
 		public IEnumerable<string> GetAllHands()
 		{
 			// Returns every stored hand history; a new connection is opened for this database on
 			// each call.
-			return QueryExtensions.ExecuteQuery("select hh from handhistory",
+			return global::Common.QueryExtensions.ExecuteQuery("select hh from handhistory",
 							(h) => h[0].ToString(),
 							ServerConnection.Open(DatabaseName));
 		}

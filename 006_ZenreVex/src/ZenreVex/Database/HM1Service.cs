@@ -19,7 +19,7 @@ namespace ZenreVex.Database
         public override int GetLastHandIdInDatabase()
         {
             // The highest pokerhand_id is the upper bound for the next batch of new hands.
-            return QueryExtensions.ExecuteInt($"select pokerhand_id from handhistories order by pokerhand_id desc limit 1", GetConnection());
+            return global::Common.QueryExtensions.ExecuteInt($"select pokerhand_id from handhistories order by pokerhand_id desc limit 1", GetConnection());
         }
 
         protected override string GetNewHandsQuery(int lastImportedHandId, int lastHandIdInDatabase)

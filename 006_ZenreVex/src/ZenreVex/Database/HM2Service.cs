@@ -20,7 +20,7 @@ namespace ZenreVex.Database
 
         public override int GetLastHandIdInDatabase()
         {
-            return QueryExtensions.ExecuteInt("select handhistory_id from handhistories order by handhistory_id desc limit 1", GetConnection());
+            return global::Common.QueryExtensions.ExecuteInt("select handhistory_id from handhistories order by handhistory_id desc limit 1", GetConnection());
         }
 
         protected override string GetNewHandsQuery(int lastImportedHandId, int lastHandIdInDatabase)

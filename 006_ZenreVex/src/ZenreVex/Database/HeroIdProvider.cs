@@ -65,7 +65,7 @@ namespace ZenreVex.Database
 
         private void SaveToDatabase(NicknameRoom hero, byte newUniqueId)
         {
-            QueryExtensions.ExecuteNonQuery(
+            global::Common.QueryExtensions.ExecuteNonQuery(
                 "INSERT into heroes (nickname, room_id, heroId) values (@nickname, @roomId, @heroId)",
                 new NpgsqlParameter("nickname", hero.Nickname),
                 new NpgsqlParameter("roomId", (int)hero.Room),

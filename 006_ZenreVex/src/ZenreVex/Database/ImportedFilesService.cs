@@ -14,7 +14,7 @@ namespace ZenreVex.Database
 		/// <summary>
 		/// Returns exceptionResult when the file can't be read or the database query fails.
 		/// </summary>
-		public static bool IsFileImportedOrCatch(string filePath, bool exceptionResult)
+		public static bool IsFileImportedOrCatch(string filePath, bool exceptionResult = false)
 		{
 			try
 			{
@@ -64,7 +64,7 @@ namespace ZenreVex.Database
 
 			// The path is passed as a parameter, while the time and size are formatted in the
 			// invariant culture so the literal parses the same on every locale.
-			QueryExtensions.ExecuteNonQuery(
+			global::Common.QueryExtensions.ExecuteNonQuery(
 				string.Format("SELECT update_imported_file(@filePath,timestamp '{0}', {1})::TEXT",
 							fileInfo.LastModified.ToString(DateTimeHelper.Format_yyyy_mm_dd_H_mm_ss, CultureInfo.InvariantCulture),
 							fileInfo.Size),
@@ -78,7 +78,7 @@ namespace ZenreVex.Database
 
 			// The path is put into the SQL text, so ReplacePgChars must escape it; only the first
 			// matching row is used.
-			return QueryExtensions.ExecuteQuery("SELECT to_char(last_modified_date, '" + DateTimeHelper.SelectPgFormat + "') , file_size "
+			return global::Common.QueryExtensions.ExecuteQuery("SELECT to_char(last_modified_date, '" + DateTimeHelper.SelectPgFormat + "') , file_size "
 															  + "FROM imported_files "
 															  + "WHERE file_path = '" + PgDatabaseHelper.ReplacePgChars(filePath) + "'",
 					h => new ImportedFileInfo

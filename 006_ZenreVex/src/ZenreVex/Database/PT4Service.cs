@@ -72,11 +72,11 @@ namespace ZenreVex.Database
 
         private int GetCashGameLastImportedId()
         {
-            return QueryExtensions.ExecuteInt($"select id_hand from cash_hand_histories order by id_hand desc limit 1", GetConnection());
+            return global::Common.QueryExtensions.ExecuteInt($"select id_hand from cash_hand_histories order by id_hand desc limit 1", GetConnection());
         }
         private int GetTournamentLastImportedId()
         {
-            return QueryExtensions.ExecuteInt($"select id_hand from tourney_hand_histories order by id_hand desc limit 1", GetConnection());
+            return global::Common.QueryExtensions.ExecuteInt($"select id_hand from tourney_hand_histories order by id_hand desc limit 1", GetConnection());
         }
 
         protected override string GetAllHandsQuery()

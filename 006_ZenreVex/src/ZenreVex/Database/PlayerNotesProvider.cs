@@ -1,5 +1,5 @@
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 using ZenreVex.DataModel;
 using ZenreVex.DataView;
 using ZenreVex.Model;

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using ZenreVex.DataModel;
 using Npgsql;
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
 using ZenreVex.ParseAndProcess;

@@ -260,8 +260,8 @@ namespace ZenreVex.Database
                         if (
                             !sender.GameType.IsTournament || 
                             sender.Tournament == null || 
-                            (!this._builtTounrneys.Contains(sender.Tournament.TournamentId) 
-                             && !this._processedSummariesProvider.IsSummaryBuilt(sender.Tournament.TournamentId)))
+                            (!this._builtTounrneys.Contains(sender.Tournament.TournamentId.GetValueOrDefault()) 
+                             && !this._processedSummariesProvider.IsSummaryBuilt(sender.Tournament.TournamentId.GetValueOrDefault())))
                         {
                             var W = new PlayerHandsData
                             {
@@ -278,7 +278,7 @@ namespace ZenreVex.Database
                             dbPH.WinningsSummary.TournamentsWinData.HandsCount++;
                             if (p.TournamentInfo.Bounty > 0)
                                 dbPH.WinningsSummary.TournamentsWinData.AddBounty(p.TournamentInfo.Bounty,
-                                    sender.Tournament.BuyInWithRake);
+                                    sender.Tournament.BuyInWithRake.GetValueOrDefault());
                         }
                     }
 
@@ -293,7 +293,7 @@ namespace ZenreVex.Database
                             || win.TournamentsWinData.BuyIns > 0
                             || win.TournamentsWinData.Bounties > 0)
                         {
-                            var data = this._tournamentsData.GetOrCreate(sender.Tournament.TournamentId);
+                            var data = this._tournamentsData.GetOrCreate(sender.Tournament.TournamentId.GetValueOrDefault());
 
                             data.AddOrSet(nr.Nickname, new TournamentPlayerTotals
                             {

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Documents;
-using Common.Workflow;
+using static Common.Workflow;
 using ZenreVex.DataModel;
 using ZenreVex.DataView;
 using ZenreVex.DataView.Controls;

@@ -1,13 +1,7 @@
 using System;
 using Common;
-using ZenreVex.Common.Interface.Database;
-using ZenreVex.Common.LogSessions;
-using ZenreVex.Database.HandHistory.Impl;
+using static ZenreVex.Common.LogSessions;
 using ZenreVex.Database.Services;
-using ZenreVex.Database.Services.impl;
-using ZenreVex.Database.Services.Main;
-using ZenreVex.Database.Services.SideTrackers;
-using ZenreVex.Database.Services.SiteTrackers;
 using Npgsql;
 
 namespace ZenreVex.Database

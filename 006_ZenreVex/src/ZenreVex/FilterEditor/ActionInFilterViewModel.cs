@@ -1,5 +1,5 @@
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 using ZenreVex.Common;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Model;
@@ -15,6 +15,8 @@ namespace ZenreVex.FilterEditor
 	public class ActionInFilterViewModel : ViewModelBase<ActionInFilter>, ISelectable
 	{
 		private bool _noModelChange;
+
+		private System.Collections.Generic.Dictionary<ActionParameters, double> _parsToFill;
 
 		private FilterActionTypes _filterActionType;
 
@@ -961,8 +963,8 @@ namespace ZenreVex.FilterEditor
 			model.PlayerId = PlayerId;
 			// Pars is emptied before anything is written, so a criterion switched off in the
 			// editor leaves no stale key behind. It also means each key is added only once in this
-			// pass.
-			model.Pars.Clear();
+			// pass. The helpers below fill this same dictionary.
+			(_parsToFill = model.Pars).Clear();
 			AddBoolToCriterias(IsFirstNonFoldActionOnStreet, ActionParameters.IsFirstNonFoldActionOnStreet);
 			AddBoolToCriterias(IsLastNonFoldActionOnStreet, ActionParameters.IsLastNonFoldActionOnStreet);
 			AddBoolToCriterias(IsFirstPlayersActionOnStreet, ActionParameters.IsFirstPlayersActionOnStreet);
@@ -1041,11 +1043,11 @@ namespace ZenreVex.FilterEditor
 			// actually set.
 			if (!vm.Left.IsAlmostEqual(vm.DefaultValue.Left))
 			{
-				base.Model.Pars.Add(leftParam, vm.Left);
+				_parsToFill.Add(leftParam, vm.Left);
 			}
 			if (!vm.Right.IsAlmostEqual(vm.DefaultValue.Right))
 			{
-				base.Model.Pars.Add(rightParam, vm.Right);
+				_parsToFill.Add(rightParam, vm.Right);
 			}
 		}
 
@@ -1058,7 +1060,7 @@ namespace ZenreVex.FilterEditor
 			if (value)
 			{
 				// The value is 1.0 because a flag needs some number stored with its key.
-				base.Model.Pars.Add(paramType, 1.0);
+				_parsToFill.Add(paramType, 1.0);
 			}
 		}
 

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 using ZenreVex.Common;
 using ZenreVex.Model;
 

@@ -2,7 +2,6 @@ using App.Choices;
 using Common;
 using ZenreVex.Common;
 using ZenreVex.Common.UndoRedo.Zenmenia;
-using ZenreVex.FilterEditor.Tabs.FilterGroups;
 using ZenreVex.Model;
 using ZenreVex.Replayer;
 using Placeholders;
@@ -254,7 +253,7 @@ namespace ZenreVex.FilterEditor
         /// </summary>
         public void UndoExecute()
         {
-            if (SelectedTab is IUndoRedoScope && ((IUndoRedoScope)SelectedTab).UndoRedoManager.HasRedoOperations)
+            if (SelectedTab is IUndoRedoScope && ((IUndoRedoScope)SelectedTab).UndoRedoManager.HasUndoOperations)
             {
                 ((IUndoRedoScope)SelectedTab).UndoRedoManager.Undo();
             }

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Linq;
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 using ZenreVex.Common;
 using ZenreVex.Model;
 

@@ -26,6 +26,15 @@ namespace ZenreVex.Hud
         [ProtoBuf.ProtoMember(2)]
         public bool SynchronizeReplayerHud { get; set; } = false;
 
+        /// <summary>
+        /// Deltas that add up to no shift (an item moved back to where it was) place nothing
+        /// differently: they are dropped once the file is read.
+        /// </summary>
+        public void OnLoaded()
+        {
+            UserDeltas = UserDeltas.RemoveAll(d => d.Delta.IsDefault());
+        }
+
         public IEnumerable<HudPositionDelta> OnUserShift(HudPositionId positionId, RelativePoint delta)
         {
             // The list is immutable, so the property is reassigned with the new list; the stored

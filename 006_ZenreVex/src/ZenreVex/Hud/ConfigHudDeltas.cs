@@ -88,6 +88,18 @@ namespace ZenreVex.Hud
             }
         }
 
+        /// <summary>
+        /// GetDelta takes the first matching delta, so a later delta for the same element, seat
+        /// and table is never read: it is dropped.
+        /// </summary>
+        private void RemoveUnusedDeltas()
+        {
+            HudUserDeltas = HudUserDeltas
+                .GroupBy(h => new { h.Room, h.TableSize, h.GameTypesRange, h.SeatNmb, h.ElementGuid, h.IsReplayer, h.IsShownCards })
+                .Select(g => g.First())
+                .ToList();
+        }
+
         public void RemoveDelta(HudElementPositionParams pars)
         {
             lock (syncObj)

@@ -52,6 +52,18 @@ namespace ZenreVex.Hud
         }
 
         /// <summary>
+        /// GetPosition takes the first matching position, so a later position for the same
+        /// element, seat and table is never read: it is dropped.
+        /// </summary>
+        private void RemoveUnusedDeltas()
+        {
+            HudElementPositions = HudElementPositions
+                .GroupBy(h => new { h.Room, h.TableSize, h.GameTypesRange, h.SeatNmb, h.ElementGuid, h.IsReplayer, h.IsShownCards, h.IsAutoHud })
+                .Select(g => g.First())
+                .ToList();
+        }
+
+        /// <summary>
         /// The first move of an element stores its default seat origin shifted by delta; later
         /// moves add to the stored position, so the deltas add up.
         /// </summary>

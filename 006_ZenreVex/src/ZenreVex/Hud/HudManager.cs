@@ -147,7 +147,7 @@ namespace ZenreVex.Hud
                         // yet recorded.
                         Workflow.EventAggregator.GetEvent<TableGameStartedEvent>().Publish(
                             new TableGameStartedArgs(hand.GameNumber, hand.GetRoom(), hand.TableHwnd,
-                                ZenreVex.Poker.SideSoftware.PartyCaption));
+                                SideSoftware.PartyCaption));
                         processedGameNumbers.Add(hand.GameNumber);
                     }
 
@@ -192,7 +192,7 @@ namespace ZenreVex.Hud
                     {
                         Workflow.EventAggregator.GetEvent<TableGameStartedEvent>()
                             .Publish(new TableGameStartedArgs(hand.GameNumber, hand.GetRoom(), hand.TableHwnd,
-                                ZenreVex.Poker.SideSoftware.PartyCaption));
+                                SideSoftware.PartyCaption));
                         processedGameNumbers.Add(hand.GameNumber);
                     }
 
@@ -402,15 +402,15 @@ namespace ZenreVex.Hud
         {
             // Every move is written to storage at once, so positions survive a crash. Each drag
             // event costs one save.
-            ConfigHudPositions.Instance.HandleElementMoved(args.PageItemModel.HudElementPositionParams, args.NewCoordinates,
+            ConfigHudPositions.Instance.HandleElementMoved(args.Sender.HudElementPositionParams, args.Delta,
                 null);
             ConfigHudPositions.Instance.Save();
         }
 
 
-        private void OnMenuMoved(HudMenuMovedArgs args)
+        private void OnMenuMoved(HudMenuMovedPayload args)
         {
-            ConfigHudPositions.Instance.HandleElementMoved(args.AutoHudMenu.HudElementPositionParams, args.NewCoordinates,
+            ConfigHudPositions.Instance.HandleElementMoved(args.Presenter.PositionParams, args.Position,
                 null);
             ConfigHudPositions.Instance.Save();
         }
@@ -424,16 +424,16 @@ namespace ZenreVex.Hud
         }
 
 
-        private void OnStatShowdownSeatViewMoved(ShowdownSeatMovedArgs args)
+        private void OnStatShowdownSeatViewMoved(ShowdownSeatMovedMessage args)
         {
-            ConfigHudPositions.Instance.HandleElementMoved(args.SeatView.HudElementPositionParams, args.NewCoordinates, null);
+            ConfigHudPositions.Instance.HandleElementMoved(args.SenderLogical.positionParams, args.delta, null);
             ConfigHudPositions.Instance.Save();
         }
 
 
-        private void OnShowdownBoardViewMoved(ShowdownBoardMovedArgs args)
+        private void OnShowdownBoardViewMoved(ShowdownBoardMovedMessage args)
         {
-            ConfigHudPositions.Instance.HandleElementMoved(args.ShowdownBoardView.HudElementPositionParams, args.NewCoordinates,
+            ConfigHudPositions.Instance.HandleElementMoved(args.SenderLogical.PositionParams, args.delta,
                 null);
             ConfigHudPositions.Instance.Save();
         }

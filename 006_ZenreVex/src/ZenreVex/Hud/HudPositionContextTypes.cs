@@ -7,6 +7,7 @@ namespace ZenreVex.Hud
     {
         Undefined,
         LiveTable,
+        Default = LiveTable,
         Replayer
     }
 }

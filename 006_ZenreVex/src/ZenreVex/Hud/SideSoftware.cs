@@ -17,6 +17,17 @@ namespace ZenreVex.Hud
         MPNTools,
         TableOptimizer,
         TableTamer,
-        IntegratedModule
+        IntegratedModule,
+        SitMobster,
+        AceMatrix,
+        CalsaLia,
+        CalsaLiaPostFlop,
+        CalsaLiaNextHand,
+        AdvAutoFold,
+        SplitUiPlayer,
+        ChipzoneAutoPlayer,
+        AirCallerFhUi,
+        AirCaller,
+        PartyCaptionHandHistory
     }
 }

@@ -41,6 +41,25 @@ namespace ZenreVex.Hud
                     return "TO";
                 case SideSoftware.TableTamer:
                     return "TM";
+                case SideSoftware.SitMobster:
+                    return "SM";
+                case SideSoftware.AceMatrix:
+                    return "AM";
+                case SideSoftware.CalsaLia:
+                case SideSoftware.CalsaLiaPostFlop:
+                case SideSoftware.CalsaLiaNextHand:
+                    return "CL";
+                case SideSoftware.AdvAutoFold:
+                    return "AAF";
+                case SideSoftware.SplitUiPlayer:
+                    return "SUP";
+                case SideSoftware.ChipzoneAutoPlayer:
+                    return "CAP";
+                case SideSoftware.AirCallerFhUi:
+                case SideSoftware.AirCaller:
+                    return "AC";
+                case SideSoftware.PartyCaptionHandHistory:
+                    return "PCHH";
                 default:
                     throw new NotImplementedException();
             }
@@ -68,11 +87,14 @@ namespace ZenreVex.Hud
             switch (sideSoftware)
             {
                 case SideSoftware.StarsHelper:
+                case SideSoftware.SitMobster:
                 case SideSoftware.SessionLord:
                 case SideSoftware.StarsCaption:
                 case SideSoftware.TableOptimizer:
                     return Rooms.PokerStars;
                 case SideSoftware.PartyCaption:
+                case SideSoftware.PartyCaptionHandHistory:
+                case SideSoftware.AdvAutoFold:
                     return Rooms.PartyPoker;
                 case SideSoftware.PacificCaption:
                 case SideSoftware.PacificCaption2:

@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using Common;
+using JetBrains.Annotations;
 using ProtoBuf;
 
 namespace ZenreVex.Hud

@@ -24,12 +24,12 @@ namespace ZenreVex.Import
         {
             lock (lockObj)
             {
-                AutoImport.EnterMethod("Archive " + directoryToGetHands + " -> " + dirOut);
+                LogSessions.AutoImport.EnterMethod("Archive " + directoryToGetHands + " -> " + dirOut);
                 if (Directory.Exists(directoryToGetHands))
                 {
                     IEnumerable<HandRecord> hands = GetHandsExludingTempData(directoryToGetHands);
                     var result = Get<HandsSaveService>().SaveHands(hands: hands, dirOut: dirOut, skipDuplicateBundles: true);
-                    AutoImport.LogMessage($"{result.HandsSaved} hands saved");
+                    LogSessions.AutoImport.LogMessage($"{result.HandsSaved} hands saved");
 
                     // Only files that still parse to at least one hand are deleted, which leaves
                     // empty or unparsable files in the source folder.
@@ -37,7 +37,7 @@ namespace ZenreVex.Import
                         .Where(h => GetHandsFromFile(h).Any())
                         .ToList();
 
-                    AutoImport.LogMessage($"{toDelete.Count} files archived from {directoryToGetHands} to {dirOut}");
+                    LogSessions.AutoImport.LogMessage($"{toDelete.Count} files archived from {directoryToGetHands} to {dirOut}");
                     foreach (var file in toDelete)
                     {
                         try
@@ -46,12 +46,12 @@ namespace ZenreVex.Import
                         }
                         catch (Exception e)
                         {
-                            AutoImport.LogException("Can't remove file while archiving: " + file, e);
+                            LogSessions.AutoImport.LogException("Can't remove file while archiving: " + file, e);
                         }
                     }
                 }
 
-                AutoImport.LeaveMethod("Archive " + directoryToGetHands + " -> " + dirOut);
+                LogSessions.AutoImport.LeaveMethod("Archive " + directoryToGetHands + " -> " + dirOut);
             }
         }
 
@@ -61,7 +61,7 @@ namespace ZenreVex.Import
             // time.
             lock (lockObj)
             {
-                if (toLog) AutoImport.EnterMethod("ArchiveFile " + filePath + " -> " + dirOut);
+                if (toLog) LogSessions.AutoImport.EnterMethod("ArchiveFile " + filePath + " -> " + dirOut);
                 try
                 {
                     if (File.Exists(filePath))
@@ -91,14 +91,14 @@ namespace ZenreVex.Import
                             }
                             catch (Exception e)
                             {
-                                AutoImport.LogException("Failed to archive tournament summary file " + filePath, e);
+                                LogSessions.AutoImport.LogException("Failed to archive tournament summary file " + filePath, e);
                                 return;
                             }
                         }
 
                         var hands = GetHandsFromFile(filePath);
                         var result = Get<HandsSaveService>().SaveHands(hands: hands, dirOut: dirOut, skipDuplicateBundles: true);
-                        if (toLog) AutoImport.LogMessage($"{result.HandsSaved} hands saved");
+                        if (toLog) LogSessions.AutoImport.LogMessage($"{result.HandsSaved} hands saved");
 
                         // The original is deleted only when at least one hand was stored, so a
                         // file that yields no hands, or whose hands were all skipped, stays in
@@ -112,14 +112,14 @@ namespace ZenreVex.Import
                             }
                             catch (Exception e)
                             {
-                                AutoImport.LogException("Can't remove file while archiving: " + filePath, e);
+                                LogSessions.AutoImport.LogException("Can't remove file while archiving: " + filePath, e);
                             }
                         }
                     }
                 }
                 finally
                 {
-                    if (toLog) AutoImport.LeaveMethod("ArchiveFile " + filePath + " -> " + dirOut);
+                    if (toLog) LogSessions.AutoImport.LeaveMethod("ArchiveFile " + filePath + " -> " + dirOut);
                 }
             }
         }

@@ -1,17 +1,12 @@
 using Common;
-using Common.Config;
-using Common.DefaultPathProviders;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
-using ZenreVex.Common.HandCalsaLia;
 using ZenreVex.Config;
 using ZenreVex.Database;
-using ZenreVex.Database.Entities.Player;
 using ZenreVex.Import.AutoImport;
 using ZenreVex.Import.Providers.HandsFromFiles;
 using ZenreVex.ParseAndProcess.Helpers;
 using Microsoft.ApplicationInsights;
-using Microsoft.Practices.Prism.Events;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -212,10 +207,7 @@ namespace ZenreVex.Import
                                     showCutOffFreshHandsFilterMessage &
                                     fileShareMode != FileShare.ReadWrite) // if true this mean that we were reading file on other application that why we are opening it with ReadWrite file share mode
                                 {
-                                    // Within this branch showCutOffFreshHandsFilterMessage is
-                                    // true, so updateLastTimerRun is always false here.
-                                    _autoImportHelper.ArchiveFile(file, stream,
-                                        updateLastTimerRun: !showCutOffFreshHandsFilterMessage);
+                                    _autoImportHelper.ArchiveFile(file, stream);
                                 }
                             }
                         }

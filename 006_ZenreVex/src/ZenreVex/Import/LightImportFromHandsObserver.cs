@@ -1,3 +1,4 @@
+using Common;
 using ZenreVex.Common;
 using ZenreVex.ParseAndProcess;
 using System;

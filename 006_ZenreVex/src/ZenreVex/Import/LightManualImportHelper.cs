@@ -1,6 +1,5 @@
 using Common;
 using ZenreVex.Common;
-using ZenreVex.Common.MyHH;
 using ZenreVex.Database;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.ParseAndProcess.Entities;

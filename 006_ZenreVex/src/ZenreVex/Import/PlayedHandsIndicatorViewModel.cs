@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Windows.Threading;
 using Common;
-using ZenreVex.Common.HandCalsaLia;
 using HandModels;
 using static Common.Workflow;
 

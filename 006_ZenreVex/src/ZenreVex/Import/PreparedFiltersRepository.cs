@@ -2,7 +2,6 @@ using Gurock.SmartInspect;
 using ZenreVex.Common;
 using ZenreVex.Common.ProfileSettings.Postflop;
 using ZenreVex.Config;
-using ZenreVex.Data;
 using ZenreVex.Model;
 using ZenreVex.Poker;
 using Microsoft.Practices.Prism.Events;

@@ -1,3 +1,4 @@
+using ZenreVex.Common;
 using Common;
 using ZenreVex.Database;
 using ZenreVex.ParseAndProcess;
@@ -10,7 +11,7 @@ namespace ZenreVex.Import
 {
     public class SaveHandLightServiceCopyIn : PgCopyIn<HandLightParseResult> 
     {
-        private readonly string _lastImportNmb;
+        private readonly int _lastImportNmb;
 
         /// <summary>
         /// Binary COPY requires the values to be written in exactly the column order listed here,
@@ -19,8 +20,7 @@ namespace ZenreVex.Import
         public SaveHandLightServiceCopyIn( int lastImportNmb ) : base(ConfigDbServer.I.ServerConnection, ConfigDbServer.I.DatabaseName, 
                                                           "COPY handhistory(date_played,room_id,gamenumber,hh,last_import_nmb) FROM STDIN BINARY" )
         {
-            // The number is stored as a string here but written with type Integer below.
-            _lastImportNmb = lastImportNmb.ToString( CultureInfo.InvariantCulture );
+            _lastImportNmb = lastImportNmb;
         }
 
         protected override void WriteIntoStream( HandLightParseResult hand, NpgsqlBinaryImporter writer )

@@ -10,7 +10,7 @@ namespace ZenreVex.Import
 {
 	public class SaveTournamentSummaryCopyIn : PgCopyIn<TournamentSummarySaveData>
 	{
-		private readonly string _sLastImportNmb;
+		private readonly int _sLastImportNmb;
 
 		public SaveTournamentSummaryCopyIn(int lastImportNmb) : base(
 			ConfigDbServer.I.ServerConnection,
@@ -18,9 +18,7 @@ namespace ZenreVex.Import
 			"COPY tournament_summaries(tournament_id, room_id," +
 			"summary,data,last_import_nmb) FROM STDIN BINARY")
 		{
-			// The text is formatted once with the invariant culture, so the value doesn't depend
-			// on the thread's culture.
-			_sLastImportNmb = lastImportNmb.ToString(CultureInfo.InvariantCulture);
+			_sLastImportNmb = lastImportNmb;
 		}
 
 		protected override void WriteIntoStream(TournamentSummarySaveData data, NpgsqlBinaryImporter writer)
@@ -33,8 +31,6 @@ namespace ZenreVex.Import
 			// origin.
 			writer.Write(data.SummaryText.Replace("\r\n", "\n"), NpgsqlDbType.Text);
 			writer.Write(ProtoHelper.SerializeToBytes(data.ParseData), NpgsqlDbType.Bytea);
-			// A string is written here while the column type is Integer. Its conversion is left to
-			// the importer.
 			writer.Write(_sLastImportNmb, NpgsqlDbType.Integer);
 		}
 	}

@@ -6,6 +6,6 @@ namespace ZenreVex.Integration
     public enum IntegratedMessageSources
     {
         IntegratedModule,
-        Hand2NoteApi
+        CalsaLiaApi
     }
 }

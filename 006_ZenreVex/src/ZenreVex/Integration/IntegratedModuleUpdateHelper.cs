@@ -36,7 +36,7 @@ namespace ZenreVex.Integration
                     LogModule(integrationRoomInfo.IntegratedProcessName.Replace(".exe", ".dll"));
             }
 
-            LogModule(IntegrationProcessRegistry.PrimaryEmulatorEntry.ModuleName);
+            LogModule(IntegrationProcessRegistry.PrimaryEmulatorEntry.ProcessName);
             LogModule(IntegrationProcessRegistry.EmulatorDllName);
         }
 

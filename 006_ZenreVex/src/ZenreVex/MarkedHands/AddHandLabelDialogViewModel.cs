@@ -2,7 +2,8 @@ using System;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
+using CompositeEvents = Common.CompositeEvents;
 
 namespace ZenreVex.MarkedHands
 {

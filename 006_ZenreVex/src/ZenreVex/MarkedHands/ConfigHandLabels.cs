@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Common;
 using ZenreVex.Common;
+using ZenreVex.DataView;
 using Microsoft.Practices.Prism.Events;
 using ProtoBuf;
 

@@ -1,5 +1,6 @@
 using Common;
 using ZenreVex.Common;
+using ZenreVex.DataView;
 
 namespace ZenreVex.MarkedHands
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using Common;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Common;
+using ZenreVex.DataView;
 
 namespace ZenreVex.MarkedHands
 {

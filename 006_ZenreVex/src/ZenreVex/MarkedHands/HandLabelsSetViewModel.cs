@@ -2,7 +2,8 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
+using CompositeEvents = Common.CompositeEvents;
 using Microsoft.Practices.Prism.Events;
 
 namespace ZenreVex.MarkedHands

@@ -176,7 +176,7 @@ namespace ZenreVex.Model
             {
                 // Stat ranges without a valid filter id produce no line. They still count in
                 // StatRanges.Count for the footnote below and for Overlaps.
-                if (!result.FilterId.IsValidEntityId())
+                if (!result.FilterId.IsValidEntityId<Filter>())
                     continue;
 
                 yield return new Run(result.GetDescription()).WithFontOptions(description.DetailsFont);

@@ -8,8 +8,6 @@ using App.Choices;
 using Common;
 using ZenreVex.Common;
 using ZenreVex.DataView;
-using ZenreVex.DataView.DescriptionBuilder;
-using ZenreVex.Model.DataBase;
 using ZenreVex.Model.Interfaces;
 using ZenreVex.Poker;
 using KellermanSoftware.CompareNetObjects;
@@ -22,6 +20,8 @@ using ZenreVex.Properties;
 
 namespace ZenreVex.Model
 {
+    using PopupHudEditor = ZenreVex.Properties.PopupHudEditor;
+
     /// <summary>
     /// Field tags in the ProtoMember attributes are the wire identity of each option, so they are
     /// not in declaration order and must never be renumbered or reused. Initial and Dynamic mark

@@ -6,14 +6,10 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using Common;
 using ZenreVex.Config;
-using ZenreVex.Common.Enums;
 using ZenreVex.Poker;
 using ZenreVex.Model.Interfaces;
 using ProtoBuf;
-using Common.Notification;
 using ZenreVex.DataView;
-using ZenreVex.DataView.AutoDescriptions;
-using ZenreVex.DataView.ExportToFile;
 using ZenreVex.Common;
 using Placeholders;
 

@@ -4,85 +4,16 @@ using System;
 using Common;
 using Common.ObjectCopier;
 using Gurock.SmartInspect;
-using h.Alexandria;
-using h.UDP;
-using h2n;
-using h2n.Common.Caches;
-using h2n.Common.DataStore;
-using h2n.Game.DisplayCards;
-using H2n.h;
-using h2n.h.h;
-using h2n.h.h.h;
-using h2n.h.h.h.h;
-using h2n.h.hud.HudAgressionEditor;
-using h2n.h.hud.Preflop;
-using h2n.h.isomorph;
-using h2n.h.PlayerHandGroupManager;
-using h2n.h.profiles;
-using h2n.Handle;
-using h2n.Hud.HudLayoutManagers;
-using h2n.Hud.Managers.DataGridManager;
 using ZenreVex.Hud;
-using h2n.Hud.PlayerStat;
-using h2n.Hud.Poker;
-using h2n.Hud.PreflopChart;
-using ZenreVex.Hud.RangeGrid;
-using h2n.Hud.Session;
-using h2n.Hud.Skin;
-using ZenreVex.Hud.Stats;
-using h2n.Hud.Theme;
-using HudBase.Api.PribeVex;
-using ZenreVex.Live.Filters;
-using ZenreVex.Live.Hud;
-using h2n.Media;
-using ZenreVex.MouseHook;
-using ZenreVex.Packet;
 using ZenreVex.Poker;
-using h2n.RangeChart;
-using ZenreVex.READ_ONLY_Repositories;
-using ZenreVex.Screenshots;
-using ZenreVex.Slider;
-using ZenreVex.Tilt;
-using PribeVexCoreApi.AppParams;
-using PribeVexCoreApi.Hand;
-using PribeVexCoreApi.Hand.HandHistory;
-using PribeVexCoreApi.Player;
-using PribeVexCoreApi.PokerData.GameTree;
-using PribeVexCoreApi.PokerData.Types.HandEvaluator;
-using PribeVexCoreApi.Table;
-using PribeVexCoreApi.Task;
-using PribeVexCoreApi.Utils;
-using PribeVexCoreApi.Utils.Timer;
-using PribeVexCoreApi.Utils.Toast;
-using PribeVexCoreApi.Workflow;
-using ZenreVex.Live.Poker;
-using h2n.h.hud.PlayerCharacteristics;
-using h2n.h.hud.PlayerCharacteristics.FilterPointsCurve;
-using h2n.h.hud.PlayerCharacteristics.FilterPointsTable;
-using h2n.h.hud.PlayerCharacteristics.GeneratedStyles;
-using h2n.h.hud.UsersClub;
 using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
-using h2n.h.Hud.Overlay;
-using ZenreVex.Common.Caches;
-using ZenreVex.Repositories.Player;
-using ZenreVex.Cache.Player;
-using ZenreVex.Research.RangeResearch;
-using h2n.Hud.A;
-using h2n.h.h.A;
-using h2n.Common.DataStore.Rules;
-using h2n.h.hud.PlayerActionsPanel;
-using h2n.h.h.h.h.Filters;
-using h2n.h.h.h.h.FilterChecker;
-using h2n.h.h.h.h.Range;
-using H2n.h.h.h;
 using ZenreVex.Model;
-using PribeVexCoreApi.Helpers;
-using PribeVexCoreApi.Script;
-using HudBase.Api.PokerData.Actions;
-using ZenreVex.Note;
 using ZenreVex.Common;
+using ZenreVex.Common.UndoRedo.Zenmenia;
+using Common.TreeView.DAL.TreeSync;
+using Placeholders;
 
 
 namespace ZenreVex.Model
@@ -204,5 +135,41 @@ namespace ZenreVex.Model
         /// </summary>
         public static void LoadMultiEntities<T>(bool includeSubDirectories = false) where T : MultiEntity, new() =>
             LoadMultiEntities<T>(PathsProvider.GetRelativeDir<T>(), PathsProvider.GetExtension<T>(), typeof(T).Name, includeSubDirectories);
+
+        /// <summary>
+        /// Reads every entity file of the directory (locked or plain) into a new repository, which
+        /// becomes the one Workflow hands out for T.
+        /// </summary>
+        public static EntityRepository<T> LoadMultiEntities<T>(string directory, string extension, string name, bool includeSubDirectories)
+            where T : MultiEntity, new()
+        {
+            var repository = new EntityRepository<T>(new SaveLoadObjectProto(), directory, extension, PathsProvider.BinDirectory)
+                .LoadAll(includeSubDirectories, LogSessions.Main);
+            Workflow.RegisterInstance(repository);
+            LogSessions.Main.LogMessage("{0} loaded: {1}", name, repository.Entities.Count);
+            return repository;
+        }
+
+        public static MultiEntityRootFolder<T> LoadMultiEntitiesTree<T>() where T : MultiEntity, new() =>
+            LoadMultiEntitiesTree<T>(PathsProvider.GetRelativeDir<T>(), PathsProvider.GetExtension<T>(), typeof(T).Name);
+
+        /// <summary>
+        /// Loads the folder tree of the entities (the main tree Workflow hands out, kept in step
+        /// with its clones and with the files) and a repository holding every entity in it.
+        /// </summary>
+        public static MultiEntityRootFolder<T> LoadMultiEntitiesTree<T>(string directory, string extension, string name)
+            where T : MultiEntity, new()
+        {
+            var tree = new MultiEntityRootFolder<T>(directory, new UndoRedoManager(),
+                new TreeItemObserverProxy(new ITreeObserver[] { Workflow.Get<TreesFilesSyncManager<T>>(), Workflow.Get<TreesSyncManager<T>>() }));
+            TreeHelper.LoadTree(tree, LogSessions.Main);
+            Workflow.RegisterInstance(tree);
+            Workflow.Get<TreesSyncManager<T>>().Add(tree);
+
+            var repository = RepositoryLoadHelper.LoadRepositoryFromRootFolder(tree);
+            Workflow.RegisterInstance(repository);
+            LogSessions.Main.LogMessage("{0} loaded: {1} ({2})", name, repository.Entities.Count, extension);
+            return tree;
+        }
     }
 }

@@ -1,8 +1,6 @@
 using System.Windows;
 using Common;
-using h2n.Common.DataStore;
 using ZenreVex.Common;
-using ZenreVex.Model.Entities;
 using System.Windows.Input;
 
 namespace ZenreVex.Model

@@ -374,7 +374,16 @@ namespace ZenreVex.Poker
         CO = 1 << 3,
         BTN = 1 << 2,
         SB = 1 << 1,
-        BB = 1
+        BB = 1,
+
+        /// <summary>
+        /// No position: the empty set. Callers name it several ways.
+        /// </summary>
+        None = 0,
+        NoPosition = None,
+        NONE = None,
+        UNKNOWN = None,
+        Button = BTN
     }
 
     public enum GameNames
@@ -383,7 +392,10 @@ namespace ZenreVex.Poker
         Omaha = 2
     }
 
-    public enum ActionTypes { Fold, Call, Raise, Check, Bet }
+    /// <summary>
+    /// Post is a blind or ante posted; Undefined (also read as Unknown and Empty) is no action.
+    /// </summary>
+    public enum ActionTypes { Fold, Call, Raise, Check, Bet, Post, Undefined, Unknown = Undefined, Empty = Undefined }
 
     /// <summary>
     /// Each member's number is one less than the player count it names. Two is 1 and FourOrMore is
@@ -484,6 +496,7 @@ namespace ZenreVex.Poker
         RedDragonChips = 13,
         Chp = 14,
         MicroBitcoin = 15,
-        MicroBitcoinCash = 16
+        MicroBitcoinCash = 16,
+        Virtual = 17
     }
 }

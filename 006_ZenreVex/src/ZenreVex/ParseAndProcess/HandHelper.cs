@@ -8,6 +8,7 @@ using ZenreVex.Common;
 using ZenreVex.Database;
 using ZenreVex.ParseAndProcess.Helpers;
 using HandModels;
+using HandRecord = HandModels.HandRecord;
 
 namespace ZenreVex.ParseAndProcess
 {
@@ -25,35 +26,34 @@ namespace ZenreVex.ParseAndProcess
             var handCopy = HandRecord.A(hand.Origin);
 
             if (lastActionIndex == -1)
-                handCopy.aR();
+                handCopy.ResetToInitialState();
             else if (lastActionIndex >= 0)
             {
-                handCopy.d(lastStreet);
-                handCopy.A(handCopy.aP().ElementAt(lastActionIndex), false, false);
+                handCopy.CutAfterStreet(lastStreet);
+                handCopy.CutAfterAction(handCopy.GetStreet(lastStreet).Actions.ElementAt(lastActionIndex));
             }
 
-            handCopy.A(iRegHelper ?? RegHelper);
+            handCopy.Process(iRegHelper ?? RegHelper);
             return handCopy;
         }
 
         public static HandRecord GetPartialHandAfterDeal(HandRecord hand, Streets lastStreet, IRegHelper iRegHelper = null)
         {
             var handCopy = HandRecord.A(hand.Origin);
-            handCopy.d(lastStreet);
+            handCopy.CutAfterStreet(lastStreet);
             // The actions of the given street are cleared so the copy stands just after that
             // street's cards are dealt.
-            handCopy.A(lastStreet).fbj.Clear();
-            handCopy.A(iRegHelper ?? RegHelper);
+            handCopy.GetStreet(lastStreet).Actions.Clear();
+            handCopy.Process(iRegHelper ?? RegHelper);
             return handCopy;
         }
 
         public static HandRecord GetHandInInitialStateProcessed(HandRecord hand, IRegHelper iRegHelper = null)
         {
             var handCopy = HandRecord.A(hand.Origin);
-            handCopy.aR();
-            handCopy.een.IsPartial = true;
-            handCopy.p = true;
-            handCopy.A(iRegHelper ?? RegHelper);
+            handCopy.ResetToInitialState();
+            handCopy.IsPartial = true;
+            handCopy.Process(iRegHelper ?? RegHelper);
             return handCopy;
         }
 

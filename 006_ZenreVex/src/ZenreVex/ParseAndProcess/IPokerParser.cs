@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using System.Xml.Linq;
 using Common;
-using Common.Resources;
 using ZenreVex.ParseAndProcess.Interfaces;
 using ZenreVex.Poker;
 using dalbeRel;
@@ -112,7 +111,7 @@ namespace ZenreVex.ParseAndProcess
 
           // With an empty buy-in, a spin table takes its buy-in from the number after "Twister "
           // in the table name; any other tournament with no buy-in throws.
-          parseResult.TournamentInfo.BuyIn = new Parsers.StringReader(parseResult.TableName).SkipAfter("Twister ").ReadDouble(checkNaN: true);
+          parseResult.TournamentInfo.BuyIn = new Parsers.StringReader(parseResult.TableName).SkipAfter("Twister ").ReadToEnd().ReadDouble(checkNaN: true);
         }
         else if(buyInStr == "Token")
         {
@@ -165,8 +164,8 @@ namespace ZenreVex.ParseAndProcess
       parseResult.DatePlayed = generalSession.Element("startdate") != null ? ParseDateTime(generalSession.Element("startdate").Value) : DateTime.Now;
       // Whether pot wins include the returned bet depends on a configured date window. With no
       // start date configured, or no date, it is always true.
-      if(parseResult.DatePlayed is not null && ConfigCustomOptions.Instance.IPokerAmountWonExcludesReturnedBetStartDate is not null)
-        parseResult.PotWonIncludesReturnedBet = ConfigCustomOptions.Instance.IPokerAmountWonExcludesReturnedBetStartDate <= parseResult.DatePlayed && parseResult.DatePlayed <= (ConfigCustomOptions.Instance.IPokerAmountWonExcludesReturnedBetEndDate ?? DateTime.MaxValue);
+      if(parseResult.DatePlayed is not null && ConfigCustomOptions.I.IPokerAmountWonExcludesReturnedBetStartDate is not null)
+        parseResult.PotWonIncludesReturnedBet = ConfigCustomOptions.I.IPokerAmountWonExcludesReturnedBetStartDate <= parseResult.DatePlayed && parseResult.DatePlayed <= (ConfigCustomOptions.I.IPokerAmountWonExcludesReturnedBetEndDate ?? DateTime.MaxValue);
       else
       {
         parseResult.PotWonIncludesReturnedBet = true;
@@ -490,7 +489,7 @@ namespace ZenreVex.ParseAndProcess
 
       // Assumes the player list is in seat order starting anywhere, and wraps once past the end.
       // For 6 players with the button at index 5, this gives index 7-6 = 1.
-      var bbitem = Players2.IndexOf(IsButton) + 2; // bb is always after btn
+      var bbitem = Players2.FindIndex(IsButton) + 2; // bb is always after btn
       if(bbitem >= Players2.Count)
       {
         bbitem -= Players2.Count;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Common;
-using ZenreVex.ParseAndProcess.Extensions;
+using ZenreVex.Common;
 using ZenreVex.ParseAndProcess.Interfaces;
 using ZenreVex.ParseAndProcess.Parsers;
 using ZenreVex.Poker;
@@ -24,7 +24,7 @@ namespace ZenreVex.ParseAndProcess
         /// </summary>
         public HandParseResult Parse(StringBuilder hh, IList<string> ss)
         {
-            var result = new HandParseResult(Rooms.Pacific, hh, Enums.HhFormats.Pacific);
+            var result = new HandParseResult(Rooms.Pacific, hh, Poker.Enums.HhFormats.Pacific);
             var reader = new PacificStrokesReader(ss, result);
 
             result.IsZoom = reader.Current.ContainsNext("Snap", 40);
@@ -254,7 +254,7 @@ namespace ZenreVex.ParseAndProcess
         /// </summary>
         public HandLightParseResult LightParse(StringBuilder hh, IList<string> ss)
         {
-            var result = new HandLightParseResult(Rooms.Pacific, hh, Enums.HhFormats.Pacific);
+            var result = new HandLightParseResult(Rooms.Pacific, hh, Poker.Enums.HhFormats.Pacific);
             var reader = new StrokesReader(ss);
 
             result.GameNumber = reader.Current.SkipAfter("for Game").ReadLong().Value;
@@ -267,7 +267,7 @@ namespace ZenreVex.ParseAndProcess
             if (spinner != null && spinner.Length < 6 && RoomsHelper.IsRoomAbbreviation(spinner))
             {
                 result.Room = RoomsHelper.RoomFromAbbreviation(spinner);
-                result.HhFormat = Enums.HhFormats.Pacific;
+                result.HhFormat = Poker.Enums.HhFormats.Pacific;
             }
 
             var playerDatas = reader.Skip(2).SkipUntil(s => s.StartsWith("Seat"))

@@ -8,13 +8,13 @@ namespace ZenreVex.ParseAndProcess
     /// <summary>
     /// Builds preflop statistics from the first action of each player.
     /// </summary>
-    public class ParseHhHelper
+    public static class ParseHhHelper
     {
         /// <summary>
         /// Only a player's first counted action sets his flags; later ones add at most a raise
         /// flag.
         /// </summary>
-        public static List<PlayerLightParseData> GetPlayerLightParseData(List<ActionParsedData> actions, string smallBlindNickname)
+        public static List<PlayerLightParseData> GetPlayerLightParseData(this List<ActionParsedData> actions, string smallBlindNickname)
         {
             var dictPlayers = new Dictionary<string, PlayerLightParseData>();
             var isPreflopRaised = false;
@@ -124,7 +124,7 @@ namespace ZenreVex.ParseAndProcess
         /// Tells the action from its first letters and skips past the word and the space, e.g.
         /// "calls " is 6 chars but "call " is 5.
         /// </summary>
-        public static ActionTypes? ReadActionTypeByChars(StringReader reader)
+        public static ActionTypes? ReadActionTypeByChars(this StringReader reader)
         {
             if (!reader.HasCurrent)
                 return null;

@@ -3,12 +3,12 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.ParseAndProcess
 {
-	public class PlanetConverterHelper
+	public static class PlanetConverterHelper
 	{
 		/// <summary>
 		/// Returns null when the table name is null or no abbreviation matches.
 		/// </summary>
-		public static Rooms? ReadRoomConvertedFrom(string? tableName)
+		public static Rooms? ReadRoomConvertedFrom(this string? tableName)
 		{
 			if (tableName is null)
 			{

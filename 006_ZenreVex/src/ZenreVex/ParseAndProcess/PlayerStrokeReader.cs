@@ -24,7 +24,7 @@ namespace ZenreVex.ParseAndProcess
 			_parser = reader;
 		}
 
-		public PlayerStrokeReader Skip(int count)
+		public PlayerStrokeReader Skip(int count = 1)
 		{
 			_parser.Skip(count);
 

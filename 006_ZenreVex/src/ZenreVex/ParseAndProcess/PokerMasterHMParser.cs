@@ -3,6 +3,7 @@ using System.Text;
 using System.Collections.Generic;
 using System.Linq;
 using Common;
+using ZenreVex.Common;
 using ZenreVex.Omaha;
 using ZenreVex.ParseAndProcess.Fluent;
 using dalbeRel;
@@ -51,7 +52,7 @@ namespace ZenreVex.ParseAndProcess
                 if (!reader.Current.ContainsNext("Freeroll"))
                 {
                     result.TournamentInfo.Currency = reader.Current.Skip(2).ReadCurrencyFromStart() ?? Currencies.Dollar;
-                    result.TournamentInfo.BuyIn = reader.Current.ReadDouble(null);
+                    result.TournamentInfo.BuyIn = reader.Current.ReadDouble();
 
                     // Buy-ins that start with 'F' or are followed by " SC" are not cash, so the
                     // currency becomes points.
@@ -65,14 +66,14 @@ namespace ZenreVex.ParseAndProcess
                     // BuyIn; for example, 10+5+1 gives BuyIn 15, Bounty 5, Rake 1.
                     if (reader.Current.SkipSpaces().Current == '+')
                     {
-                        double v = reader.Current.Skip(1).ReadDouble(null);
+                        double v = reader.Current.Skip(1).ReadDouble();
 
                         if (reader.Current.SkipSpaces().Current == '+')
                         {
                             result.TournamentInfo.HasBounty = true;
                             result.TournamentInfo.Bounty = v;
                             result.TournamentInfo.BuyIn += v;
-                            result.TournamentInfo.Rake = reader.Current.Skip(1).SkipSpaces().ReadDouble(null);
+                            result.TournamentInfo.Rake = reader.Current.Skip(1).SkipSpaces().ReadDouble();
                         }
                         else
                         {
@@ -99,8 +100,8 @@ namespace ZenreVex.ParseAndProcess
             else
             {
                 result.Currency = Currencies.Yuan;
-                result.SBAmount = reader.Current.ReadDouble(null);
-                result.BBAmount = reader.Current.ReadDouble(null);
+                result.SBAmount = reader.Current.ReadDouble();
+                result.BBAmount = reader.Current.ReadDouble();
                 // The cash game date follows the last '-' in the header, since the text before it
                 // may hold other dashes.
                 result.DatePlayed = reader.Current.SkipTo(reader.CurrentStroke.LastIndexOf('-')).Skip(1).ReadDateTime("yyyy/MM/dd H:mm:ss");
@@ -176,7 +177,7 @@ namespace ZenreVex.ParseAndProcess
 
                     if (h.Reader.Next("the ante"))
                     {
-                        double ante = h.Reader.Skip(9).ReadDouble(null);
+                        double ante = h.Reader.Skip(9).ReadDouble();
 
                         // When several antes are posted, the largest one is kept as the hand's
                         // ante.
@@ -217,7 +218,7 @@ namespace ZenreVex.ParseAndProcess
                     if (bigIsPosted && smallIsPosted && h.Reader.Next("straddle"))
                     {
                         h.Player.PostedStraddle = true;
-                        result.FirstStraddle = h.Reader.SkipAfter("straddle ").ReadDouble(null);
+                        result.FirstStraddle = h.Reader.SkipAfter("straddle ").ReadDouble();
                     }
                 }
             }
@@ -425,7 +426,7 @@ namespace ZenreVex.ParseAndProcess
 
                                 if (h.SkipAfter("ected ").HasCurrent)
                                 {
-                                    player.PotWonAtSd += h.ReadDouble(null);
+                                    player.PotWonAtSd += h.ReadDouble();
                                     foundEnoughDataAtEndOfHand = true;
                                 }
                                 else
@@ -445,7 +446,7 @@ namespace ZenreVex.ParseAndProcess
                                         if (h.SkipAfter("and won ").HasCurrent)
                                         {
                                             foundEnoughDataAtEndOfHand = true;
-                                            player.PotWonAtSd += h.ReadDouble(null);
+                                            player.PotWonAtSd += h.ReadDouble();
 
                                             // With run-it-twice, a seat line can report two wins,
                                             // and both are added to PotWonAtSd. For example, "and
@@ -453,7 +454,7 @@ namespace ZenreVex.ParseAndProcess
                                             if (result.ContainsRunItTwice.GetValueOrDefault()
                                                        && h.SkipAfter(", and won").HasCurrent)
                                             {
-                                                player.PotWonAtSd += h.ReadDouble(null);
+                                                player.PotWonAtSd += h.ReadDouble();
                                             }
                                         }
                                     }
@@ -494,7 +495,7 @@ namespace ZenreVex.ParseAndProcess
                         if (player != null)
                         {
                             player.TournamentInfo.DidRebuy = true;
-                            player.TournamentInfo.RebuyAmount = s.Skip("re-buys and receives ".Length).SkipAfter("for").ReadDouble(null);
+                            player.TournamentInfo.RebuyAmount = s.Skip("re-buys and receives ".Length).SkipAfter("for").ReadDouble();
 
                             // The 0.01 tolerance allows for rounding. A rebuy larger than one
                             // buy-in with rake is taken to be a double rebuy.
@@ -515,7 +516,7 @@ namespace ZenreVex.ParseAndProcess
             HandLightParseResult result = new HandLightParseResult(Rooms.PokerMaster, hh, HhFormats.HMPokerMaster);
             StrokesReader reader = new StrokesReader(ss);
 
-            result.GameNumber = reader.Current.Skip(11).SkipAfter('#').ReadLong(null).Value;
+            result.GameNumber = reader.Current.Skip(11).SkipAfter('#').ReadLong().Value;
 
             bool hasCurrency = reader.Current.SkipAfter('/').Current.IsCurrencyChar();
             result.DatePlayed = reader.Current.SkipTo(reader.Current.Stroke.LastIndexOf('-') + 2).ReadDateTime("yyyy/MM/dd H:mm:ss");
@@ -601,7 +602,7 @@ namespace ZenreVex.ParseAndProcess
 
             if (readStacksize)
             {
-                result.Stacksize = reader.Skip(2).ReadDouble(null);
+                result.Stacksize = reader.Skip(2).ReadDouble();
             }
 
             if (reader.Skip(10).ContainsNext("out") || reader.ContainsNext("is s"))
@@ -634,12 +635,12 @@ namespace ZenreVex.ParseAndProcess
                 // For a raise, the amount is the total after "to".
                 if (reader.Action.Type == Poker.ActionTypes.Raise)
                 {
-                    reader.Action.Amount = reader.Reader.SkipAfter('o').Skip(1).ReadDouble(null);
+                    reader.Action.Amount = reader.Reader.SkipAfter('o').Skip(1).ReadDouble();
                 }
                 else
                     if (!reader.Action.Type.Value.IsFoldOrCheck())
                 {
-                    reader.Action.Amount = reader.Reader.Skip(1).ReadDouble(null);
+                    reader.Action.Amount = reader.Reader.Skip(1).ReadDouble();
                 }
             }
 

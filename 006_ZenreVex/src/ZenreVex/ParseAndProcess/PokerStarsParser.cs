@@ -4,13 +4,13 @@ using System.Text;
 using System.Collections.Generic;
 using dalbeRel;
 using Common;
+using ZenreVex.Common;
 using ZenreVex.Omaha;
 using ZenreVex.ParseAndProcess.Fluent;
 using ZenreVex.ParseAndProcess.Parsers;
 using ZenreVex.ParseAndProcess.Interfaces;
 using ZenreVex.Poker;
 using ZenreVex.Poker.Enums;
-using ZenreVex.Poker.Rooms;
 
 namespace ZenreVex.ParseAndProcess
 {

@@ -1,8 +1,5 @@
-using ZenreVex.PacketParser;
 using dalbeRel;
 using System.Collections.Generic;
-using ZenreVex.Utils;
-using ZenreVex.Utils.Squirrel;
 using System.Windows;
 using ProtoBuf;
 

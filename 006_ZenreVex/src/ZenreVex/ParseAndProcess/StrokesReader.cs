@@ -114,7 +114,7 @@ namespace ZenreVex.ParseAndProcess
             return Current;
         }
 
-        public StrokesReader Skip(int count)
+        public StrokesReader Skip(int count = 1)
         {
             for (int i = 0; i < count; i++)
                 ReadStroke();
@@ -312,7 +312,7 @@ namespace ZenreVex.ParseAndProcess
         {
             // Candidates are gathered first because removing while enumerating players would
             // throw. A null IsSittingOut keeps the player. BindPlayers must run first.
-            players.ToList(p => p.IsSittingOut.HasValue && p.IsSittingOut.Value).ForEach(p =>
+            players.Where(p => p.IsSittingOut.HasValue && p.IsSittingOut.Value).ToList().ForEach(p =>
             {
                 players.Remove(p);
                 PlayersSorted.Remove(p);

@@ -1,6 +1,6 @@
 using Common;
 using Common.CompositeEvents;
-using Common.Workflow;
+using static Common.Workflow;
 using ZenreVex.Config;
 using ZenreVex.Poker;
 using System;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ZenreVex.ParseAndProcess.Entities;
 using ZenreVex.Poker;
-using ZenreVex.Poker.Parsers;
 
 namespace ZenreVex.ParseAndProcess
 {

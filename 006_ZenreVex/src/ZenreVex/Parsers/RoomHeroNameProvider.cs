@@ -18,7 +18,7 @@ namespace ZenreVex.Parsers
         public RoomHeroNameProvider(ZenreVex.Poker.Rooms room)
         {
             this.room = room;
-            Common.Workflow.EventAggregator.GetEvent<ZenreVex.Import.HandAutoImported>().Subscribe(OnHandAutoImported);
+            global::Common.Workflow.EventAggregator.GetEvent<ZenreVex.Import.HandAutoImported>().Subscribe(OnHandAutoImported);
         }
 
         private void OnHandAutoImported(HandModels.HandRecord hand)

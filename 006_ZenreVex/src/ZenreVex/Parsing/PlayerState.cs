@@ -14,7 +14,7 @@ using Card = dalbeRel.Card;
 
 namespace ZenreVex.Parsing
 {
-	public class PlayerState : IEquatable<string>, IHasSeatNmb, IPlayerRecord
+	public class PlayerState : IEquatable<string>, IHasSeatNmb
 	{
         #region Свойства
 
@@ -106,6 +106,7 @@ namespace ZenreVex.Parsing
         public Positions SeatPosition { get; set; }
         [Initial]
         public int SeatNumber { get; set; }
+        public int SeatNmb { get => SeatNumber; set => SeatNumber = value; }
         [Initial]
         public int Index { get; set; }
         [Dynamic]
@@ -207,6 +208,13 @@ namespace ZenreVex.Parsing
         public double Refunded { get; set; }
         [Final]
         public double Bounty { get; set; }
+
+        /// <summary>
+        /// The player's buy-in at a postflop-only table, and the part of it that counts for locked
+        /// packages; no room parser reads them.
+        /// </summary>
+        public double BuyIn { get; set; }
+        public double BuyInForLockedPackages { get; set; }
         [Final]
         public double Antes { get; set; }
         [Dynamic]
@@ -355,10 +363,10 @@ namespace ZenreVex.Parsing
             // In-queue and out-of-queue posts add the same hand-level blind amount, and a player
             // with both flags still adds it once.
             if (this.PostedBigBlind || this.PostedBigBlindOutOfQueue)
-                blind += hand.A().j();
+                blind += hand.BigBlindAmount;
 
             if (this.PostedSmallBlind || this.PostedSmallBlindOutOfQueue)
-                blind += hand.A().k();
+                blind += hand.SmallBlindAmount;
 
             // A straddle is counted when the player posted one or when the player went to
             // showdown, the same showdown test used by GetStraddleAmount.
@@ -366,8 +374,8 @@ namespace ZenreVex.Parsing
                || this.GetWentToShowdown())
                 blind += this.StraddleAmount;
 
-            if (hand.A().I())
-                blind += hand.b();
+            if (hand.Ante > 0)
+                blind += hand.Ante;
 
             return blind;
         }

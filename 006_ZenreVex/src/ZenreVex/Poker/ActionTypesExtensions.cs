@@ -209,22 +209,22 @@ namespace ZenreVex.Poker
         }
 
         /// <summary>
-        /// Maps onto the plural-named ActionType enum; any other member throws
+        /// Maps onto the ActionType enum; any other member throws
         /// NotImplementedException.
         /// </summary>
         public static ActionTypes ToActionTypes(this ActionType type)
         {
             switch (type)
             {
-                case ActionType.Folds:
+                case ActionType.Fold:
                     return ActionTypes.Fold;
-                case ActionType.Calls:
+                case ActionType.Call:
                     return ActionTypes.Call;
-                case ActionType.Bets:
+                case ActionType.Bet:
                     return ActionTypes.Bet;
-                case ActionType.Checks:
+                case ActionType.Check:
                     return ActionTypes.Check;
-                case ActionType.Raises:
+                case ActionType.Raise:
                     return ActionTypes.Raise;
                 default:
                     throw new NotImplementedException();
@@ -236,15 +236,15 @@ namespace ZenreVex.Poker
             switch (type)
             {
                 case ActionTypes.Fold:
-                    return ActionType.Folds;
+                    return ActionType.Fold;
                 case ActionTypes.Call:
-                    return ActionType.Calls;
+                    return ActionType.Call;
                 case ActionTypes.Bet:
-                    return ActionType.Bets;
+                    return ActionType.Bet;
                 case ActionTypes.Check:
-                    return ActionType.Checks;
+                    return ActionType.Check;
                 case ActionTypes.Raise:
-                    return ActionType.Raises;
+                    return ActionType.Raise;
                 default:
                     throw new NotImplementedException();
             }

@@ -2,6 +2,7 @@ using System;
 using dalbeRel;
 using App.Choices;
 using HandModels;
+using HandRecord = HandModels.HandRecord;
 using ZenreVex.Common;
 using System.Linq;
 using System.Xml.Serialization;
@@ -290,34 +291,34 @@ namespace ZenreVex.Poker
         
         public bool Hits(HandRecord hand)
         {
-            var conditions = hand.A();
-            bool straddlePoster = hand.N.Any(player => player.PostedStraddle);
+            var game = hand.GameType;
+            bool straddlePoster = hand.Players.Any(player => player.PostedStraddle);
             // Undefined combo rules accept whatever rule the resolver returns. Otherwise the
             // resolved rule must equal ShortDeckComboRules exactly.
-            bool shortDeckRulesDefined = IsUndefinedShortDeckRules || ComboRulesResolver.A(conditions.c) == ShortDeckComboRules;
+            bool shortDeckRulesDefined = IsUndefinedShortDeckRules || ComboRulesResolver.Resolve(game.PokerGame) == ShortDeckComboRules;
             // Each flag that is set adds one requirement, and a cleared flag adds none. An
             // instance with every flag false is limited only by its ranges, the short-deck rule
             // check and Room.
             if (
-                (IsTourney && !conditions.c.A) ||
-                (IsCash && conditions.c.A) ||
-                !PlayersInHandRange.Contains(hand.N.Count, 1e-05) ||
-                !TableSizeRange.Contains(conditions.a, 1e-05) ||
-                (IsCap && !conditions.c.C) ||
-                (IsZoom && !conditions.c.b) ||
-                (IsNoLimit && (conditions.c.c || conditions.c.B)) ||
-                (IsPotLimit && !conditions.c.c) ||
-                (IsLimit && !conditions.c.B) ||
-                (IsTexasHoldem && !conditions.c.D) ||
-                (IsOmaha && !conditions.c.a) ||
-                (IsOmahaFive && !conditions.c.E) ||
+                (IsTourney && !game.IsTournament) ||
+                (IsCash && game.IsTournament) ||
+                !PlayersInHandRange.Contains(hand.Players.Count, 1e-05) ||
+                !TableSizeRange.Contains(hand.TableSize, 1e-05) ||
+                (IsCap && game.IsCap != true) ||
+                (IsZoom && game.IsZoom != true) ||
+                (IsNoLimit && (game.IsPotLimit == true || game.IsLimit == true)) ||
+                (IsPotLimit && game.IsPotLimit != true) ||
+                (IsLimit && game.IsLimit != true) ||
+                (IsTexasHoldem && game.PokerGame != PokerGames.Holdem) ||
+                (IsOmaha && game.PokerGame != PokerGames.Omaha) ||
+                (IsOmahaFive && game.PokerGame != PokerGames.OmahaFive) ||
                 (HasStraddlePoster && !straddlePoster) ||
-                (IsShortDeckFamily && !conditions.c.G()) ||
+                (IsShortDeckFamily && !game.PokerGame.IsShortDeckFamily()) ||
                 !shortDeckRulesDefined ||
-                !BBAmountRange.Contains(conditions.j(), 1e-05) ||
-                !AnteRange.Contains(conditions.h(), 1e-05) ||
-                (IsNoLimitOrPotLimit && !conditions.c.c && (conditions.c.B || conditions.c.C)) ||
-                (Room != null && hand.a() != (Rooms) Room)
+                !BBAmountRange.Contains(hand.BigBlindAmount, 1e-05) ||
+                !AnteRange.Contains(hand.Ante, 1e-05) ||
+                (IsNoLimitOrPotLimit && game.IsPotLimit != true && (game.IsLimit == true || game.IsCap == true)) ||
+                (Room != null && hand.Room != (Rooms) Room)
             )
             {
                 return false;

@@ -368,7 +368,7 @@ namespace ZenreVex.Poker
         /// </summary>
         public static string ToStringRepresentation(this Positions positions)
         {
-            List<Positions> posList = positions.GetFlags().ToList<Positions>();
+            List<Positions> posList = EnumHelper.GetFlags(positions).NotEqual(Positions.None).ToList();
             if (posList.Count == 1)
                 return positions.ToString();
 
@@ -376,7 +376,7 @@ namespace ZenreVex.Poker
                 return null;
 
             string str = null;
-            posList.SortBy<Positions>((x) => -(int)x);
+            posList.SortBy((x) => -(int)x);
             Positions last = posList.Last();
             Positions first = posList.First();
             Positions positions2 = first;

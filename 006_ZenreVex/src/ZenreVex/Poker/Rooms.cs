@@ -1,11 +1,5 @@
-using ZenreVex.Build;
 using ZenreVex.Common;
-using ZenreVex.Forms.PlayerInfo;
-using ZenreVex.Forms.StickyNotes;
 using ZenreVex.Hud;
-using ZenreVex.Model.BundleModel.FilterData;
-using ZenreVex.PlayerLabels;
-using ZenreVex.Poker.Autoreg;
 
 namespace ZenreVex.Poker
 {

@@ -232,7 +232,7 @@ namespace ZenreVex.Poker
                 return IsMtt = true;
             }
 
-            if (hand.AdditionalTournamentInfo.IsDoubleOrNothing)
+            if (hand.AdditionalTournamentInfo.IsDoubleOrNothing == true)
             {
                 return IsMtt = false;
             }

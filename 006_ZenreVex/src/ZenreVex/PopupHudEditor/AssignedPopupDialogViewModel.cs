@@ -51,7 +51,7 @@ namespace ZenreVex.PopupHudEditor
         private IHasId _selectedPopupObject;
         private RelayCommand<IHasId> _selectPopupObectCommand;
 
-        public AssignedPopupDialogViewModel()
+        public AssignedPopupDialogViewModel(int assignedPopupId = 0)
         {
             _popupProfiles = Workflow.Get<EntityRepository<PopupProfile>>();
             // Only popup profiles that contain the hud's current stat page are listed; later saves
@@ -66,6 +66,8 @@ namespace ZenreVex.PopupHudEditor
             Workflow.EventAggregator.GetEvent<MultiEntityModified<PopupProfile>>().Subscribe(h => { Popups.Replace(h2 => h2.PopupProfile == h, new AssignablePopupViewModel(h)); });
             // Stores whatever row was clicked, a whole popup or a single stat page.
             SelectPopupObectCommand = new RelayCommand<IHasId>(h => { SelectedPopupObject = h; });
+            // The popup or tab already assigned starts selected.
+            SelectedPopupObject = Popups.Cast<IHasId>().Concat(Popups.SelectMany(h => h.StatPages.OfType<IHasId>())).FirstOrDefault(h => assignedPopupId != 0 && h.Id == assignedPopupId);
         }
     }
 }

@@ -108,6 +108,7 @@ namespace ZenreVex.PopupHudEditor
             Profile.Popup = RootPopup.GetModel();
 
             Profile.SaveEntity();
+            Workflow.EventAggregator.GetEvent<MultiEntityModified<T>>().Publish(Profile);
         }
 
         /// <summary>

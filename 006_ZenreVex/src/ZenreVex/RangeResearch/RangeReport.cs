@@ -63,7 +63,7 @@ namespace ZenreVex.RangeResearch
                 }
                 if (CustomPopup != null)
                 {
-                    var filters = CustomPopup.GetFiltersToImportDistinct(new HashSet<int>()).Select(x => x.FindEntity<Filter>()).NotNull();
+                    var filters = CustomPopup.GetFiltersToImport(new HashSet<int>()).Distinct().Select(x => x.FindEntity<Filter>()).NotNull();
                     foreach (var filter in filters)
                     {
                         yield return filter;

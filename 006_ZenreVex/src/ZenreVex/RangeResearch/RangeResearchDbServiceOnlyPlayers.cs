@@ -3,6 +3,7 @@ using Gurock.SmartInspect;
 using ZenreVex.Common;
 using ZenreVex.DataModel;
 using ZenreVex.Database;
+using QueryExtensions = Common.QueryExtensions;
 using ZenreVex.Poker;
 using Npgsql;
 using System;
@@ -97,7 +98,7 @@ namespace ZenreVex.RangeResearch
 			}
 			catch (Exception e)
 			{
-				LogSessions.RangeResearch.LogExceptionUnique($"in {nameof(RangeResearchDb)}.{nameof(GetReportData)}", e, level: Level.Warning);
+				LogSessions.RangeResearch.LogExceptionUnique($"in {nameof(RangeResearchDbServiceOnlyPlayers)}.{nameof(GetReportData)}", e, level: Level.Warning);
 				return null;
 			}
 		}
@@ -146,7 +147,7 @@ namespace ZenreVex.RangeResearch
 				}
 				catch (Exception e)
 				{
-					LogSessions.RangeResearch.LogExceptionUnique($"in {nameof(RangeResearchDb)}.{nameof(DeleteReport)}", e, level: Level.Warning);
+					LogSessions.RangeResearch.LogExceptionUnique($"in {nameof(RangeResearchDbServiceOnlyPlayers)}.{nameof(DeleteReport)}", e, level: Level.Warning);
 				}
 			}
 

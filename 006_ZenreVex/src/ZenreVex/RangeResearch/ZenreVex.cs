@@ -9,7 +9,6 @@ using ZenreVex.Helpers;
 using ZenreVex.Import.Entities;
 using ZenreVex.Model;
 using ZenreVex.Poker;
-using ZenreVex.ProtoSerialization;
 using Npgsql;
 using ProtoBuf;
 

@@ -1,7 +1,5 @@
 using System.Windows;
-using ZenreVex.Preflop.Assistant.ViewModel;
 using ZenreVex.Replayer;
-using ZenreVex.ViewModels;
 
 namespace ZenreVex.Replayer
 {

@@ -4,7 +4,6 @@ using Common;
 using dalbeRel;
 using dalbeRel.Evaluation;
 using ZenreVex.Config;
-using ZenreVex.Manager;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Parsing;
 using ZenreVex.Poker;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using HandModels;
 using ZenreVex.Common;
-using ZenreVex.Common.Infrastructure;
 using ZenreVex.DataView;
 using ZenreVex.Database;
 using ZenreVex.Model;

@@ -28,7 +28,7 @@ namespace ZenreVex.Replayer
       var model = new ReplayerHandListItem
       {
         Hand = hand,
-        FinalPot = hand.PotSize,
+        FinalPot = hand.FinalPot,
         FocusedPlayer = heroname != null? hand.GetPlayerByName(heroname) : hand.HeroPlayer,
         HasShowdown = hand.Showdown
       };

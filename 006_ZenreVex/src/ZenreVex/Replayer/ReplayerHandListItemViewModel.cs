@@ -2,9 +2,9 @@ using System.Windows.Media;
 using Common;
 using HandModels;
 using ZenreVex.Common;
-using ZenreVex.Common.Infrastructure;
 using ZenreVex.Database;
 using ZenreVex.Model;
+using ZenreVex.DataView;
 
 namespace ZenreVex.Replayer
 {
@@ -65,8 +65,8 @@ namespace ZenreVex.Replayer
     /// decimals plus the currency abbreviation, e.g. 5 becomes "5.00" followed by the abbreviation.
     /// </summary>
     public string AmountText => Model.HeroDidVpip
-                                  ? $"{Model.HeroAmountWon.Rounded(2):F2}{Model.Hand.GetTableInfo().Currency.ToAbbreviation()}"
-                                  : $"{Model.FinalPot.Rounded(2):F2}{Model.Hand.GetTableInfo().Currency.ToAbbreviation()}";
+                                  ? $"{Model.HeroAmountWon.Rounded(2):F2}{Model.Hand.Currency.GetValueOrDefault().ToAbbreviation()}"
+                                  : $"{Model.FinalPot.Rounded(2):F2}{Model.Hand.Currency.GetValueOrDefault().ToAbbreviation()}";
 
 
     /// <summary>

@@ -1,5 +1,4 @@
 using ZenreVex.Model;
-using ZenreVex.Model.HandHistory;
 
 namespace ZenreVex.Replayer
 {

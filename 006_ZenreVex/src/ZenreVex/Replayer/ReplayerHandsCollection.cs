@@ -43,7 +43,7 @@ namespace ZenreVex.Replayer
 			if (Filter != null && !Filter.Hits(hand))
 				return null;
 
-			if (this.Any(h => h.Model.Hand.id == handIdViewProps.HandId))
+			if (this.Any(h => h.Model.Hand.HandId == handIdViewProps.HandId))
 			{
 				LogSessions.Replayer.LogWarning("Trying to add duplicate hand into ReplayerHandsCollection with handId = " + handIdViewProps.HandId);
 				return null;

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media.Imaging;
 using Common;
+using ZenreVex.Common;
 using ZenreVex.Replayer.Chips;
 using Newtonsoft.Json;
 

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using Common;
+using ZenreVex.Common;
 
 namespace ZenreVex.Replayer
 {

@@ -45,7 +45,7 @@ namespace ZenreVex.Replayer
                     {
                         IsEditorsPreview = props.Context.IsEditorsPreview
                     };
-                    replayer.HudController.ShowHud(props.CurrentHand.Hand, props.CurrentHand.PlayerInFocus);
+                    replayer.HudController.SetHand(props.CurrentHand.Hand, props.CurrentHand.PlayerInFocus);
                 };
             }
             replayer.Show();

@@ -3,13 +3,11 @@ using Gurock.SmartInspect;
 using HandModels;
 using ZenreVex.Common;
 using ZenreVex.Config;
-using ZenreVex.ConfigSchemas;
 using ZenreVex.DataView;
 using ZenreVex.Database;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
 using ZenreVex.PopupHudEditor;
-using ZenreVex.Services;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -144,7 +142,7 @@ namespace ZenreVex.Replayer
 
                     // value is dereferenced here, so assigning null throws before the later null
                     // check is reached.
-                    Title = $"{value.Hand.GetGameInfo().RoomName} {value.Hand.GetGameInfo().GetGametypeName()}{(string.IsNullOrWhiteSpace(value.Hand.HandId) ? "" : " - " + value.Hand.HandId)} - {value.Hand.StartTime}";
+                    Title = $"{value.Hand.GetGameInfo().RoomName} {value.Hand.GetGameInfo().GetGametypeName()}{(value.Hand.HandId == 0 ? "" : " - " + value.Hand.HandId)} - {value.Hand.StartTime}";
 
                     if (!string.IsNullOrWhiteSpace(value.NicknameOnPrefferedSeat))
                         Title += " - " + value.NicknameOnPrefferedSeat;

@@ -85,6 +85,7 @@ namespace ZenreVex.Replayer
         private void OnClosed(object sender, System.EventArgs e)
         {
             _viewModel?.OnReplayerClosed();
+            Dispose();
         }
 
         /// <summary>

@@ -3,9 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Gurock.SmartInspect;
 using UpToYou.Client;
-using ZenreVex.Common;
-using Gurock.SmartInspect;
-using UpToYou.Client;
 using UpToYou.Core;
 using ZenreVex.Common;
 using System.IO;
@@ -22,8 +19,8 @@ namespace ZenreVex.Updater
         /// until restart.
         /// </summary>
         public static IFilesHostClient FilesHost = UpdateRing is null
-            ? new DownloadFileHostClient("https://packages.example/files") 
-            : new DownloadFileHostClient("https://packages.example/files-" + UpdateRing);
+            ? new DownloadFileHostClient(ConfigUpdates.Instance.FilesHostUrl)
+            : new DownloadFileHostClient(ConfigUpdates.Instance.FilesHostUrl + "-" + UpdateRing);
         /// <summary>
         /// The ring is the extension of the first updatering.* file, e.g. updatering.beta gives
         /// beta; null when no such file exists, and the directory is scanned on every access.

@@ -9,7 +9,6 @@ using ZenreVex.HandScreening;
 using ActionFiltering;
 using HandFrameBuilding;
 using Gurock.SmartInspect;
-using Common.SmartInspect;
 
 namespace App.Hud.Display
 {

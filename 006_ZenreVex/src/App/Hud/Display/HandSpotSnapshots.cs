@@ -9,7 +9,6 @@ using Placeholders;
 using HandFrameBuilding;
 using ZenreVex;
 using JalriVo;
-using ZenreVex.HUD.Model;
 
 namespace App.Hud.Display
 {

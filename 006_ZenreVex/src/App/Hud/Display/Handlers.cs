@@ -16,7 +16,7 @@ namespace App.Hud.Display
 		/// <summary>
 		/// Returns a native pointer or handle as an IntPtr; IntPtr.Zero is the usual "none" value.
 		/// </summary>
-		IntPtr Convert(HandRecord action);
+		IntPtr Convert(HandModels.HandRecord action);
 	}
 
 	public interface IResolver

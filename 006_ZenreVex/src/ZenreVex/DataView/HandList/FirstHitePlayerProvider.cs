@@ -21,7 +21,7 @@ namespace ZenreVex.DataView.HandList
 			var playerNickname = _playersProvider.GetFirstPlayerNickname(hand);
 			if (playerNickname != null)
 			{
-				return new NicknameRoom() {Nickname = playerNickname, Room = hand.GameDescription.Room};
+				return new NicknameRoom() {Nickname = playerNickname, Room = hand.Room};
 			}
 			// With no nickname found, an empty NicknameRoom is returned instead of null, so
 			// callers can still read its fields.

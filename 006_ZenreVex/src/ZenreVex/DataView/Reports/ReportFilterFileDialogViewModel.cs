@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Common;
 using System.Windows.Input;
-using ZenreVex.DataView.Header;
-using ZenreVex.DataView.LogicalTree.Filters;
 using ZenreVex.Config;
 
 namespace ZenreVex.DataView.Reports

@@ -1,9 +1,7 @@
 using System;
 using System.Xml.Serialization;
-using ZenreVex.DataView.LogicalTree.Filters;
 using ZenreVex.DataView;
 using ZenreVex.DataView.LogicalTree;
-using ZenreVex.DataView.Header;
 using Common;
 
 namespace ZenreVex.DataView.Reports

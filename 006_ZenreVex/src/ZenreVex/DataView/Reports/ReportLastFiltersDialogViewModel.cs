@@ -5,9 +5,6 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Windows.Input;
 using Common;
-using ZenreVex.DataView.Header;
-using ZenreVex.DataView.Helpers;
-using ZenreVex.DataView.LogicalTree.Filters;
 using ZenreVex.Config;
 
 namespace ZenreVex.DataView.Reports

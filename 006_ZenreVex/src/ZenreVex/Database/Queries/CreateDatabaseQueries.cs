@@ -1,4 +1,5 @@
 using System;
+using Common;
 
 namespace ZenreVex.Database.Queries
 {
@@ -186,7 +187,7 @@ namespace ZenreVex.Database.Queries
 		/// </summary>
 		public static void UpdateDatabase()
 		{
-			PgDatabaseHelper.AddColumnIfNotExists("player_pdi", "winnings_summary", "text");
+			PgDatabaseHelper.AddColumnIfNotExists("player_pdi", "winnings_summary", "bytea");
 		}
 
 		/// <summary>

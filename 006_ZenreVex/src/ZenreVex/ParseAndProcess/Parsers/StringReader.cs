@@ -7,6 +7,7 @@ using System.Text.RegularExpressions;
 using Common;
 using ZenreVex.Common;
 using ZenreVex.Poker;
+using ZenreVex.DataView;
 using dalbeRel;
 
 namespace ZenreVex.ParseAndProcess.Parsers
@@ -131,7 +132,7 @@ namespace ZenreVex.ParseAndProcess.Parsers
             return this;
         }
 
-        public StringReader Skip(int count)
+        public StringReader Skip(int count = 1)
         {
             Index = Index + count;
             return this;

@@ -21,7 +21,7 @@ namespace ZenreVex.PopupHudEditor.AddItemsToolbar
                     new PreflopDiagramOptions()// note, not set diagram Id
                     {
                         SizeId = ConfigPreflopDiagram.Instance.LastCreatedDiagramSizeId
-                    }, UndoRedoManager.HasRedoOperations), UndoRedoManager);
+                    }, null, UndoRedoManager), UndoRedoManager, null);
         }
 
         public AddPreflopDiagramButtonViewModel(Func<UndoRedoManager> getUndoRedoManager) :

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Common;
 using ZenreVex.DataView;
-using ZenreVex.Common.Infrastructure;
 
 namespace ZenreVex.Common.Controls.ViewModels
 {

@@ -2,8 +2,6 @@ using System;
 using System.Windows;
 using ZenreVex.Config;
 using ZenreVex.Model;
-using ZenreVex.DataView.PopupPlugin;
-using ZenreVex.DataView.Scroll;
 using Placeholders;
 
 namespace ZenreVex.DataView.LogicalTree.Helpers

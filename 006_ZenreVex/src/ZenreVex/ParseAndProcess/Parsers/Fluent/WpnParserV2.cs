@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using Common;
+using ZenreVex.Common;
 using dalbeRel;
 using ZenreVex.Omaha;
 using ZenreVex.ParseAndProcess.Interfaces;

@@ -1,0 +1,26 @@
+using System.Windows.Input;
+
+namespace Common
+{
+    public static class KeyExtensions
+    {
+        /// <summary>Ctrl, Alt, Shift or a Windows key (either side).</summary>
+        public static bool IsModifier(this Key key)
+        {
+            switch (key)
+            {
+                case Key.LeftCtrl:
+                case Key.RightCtrl:
+                case Key.LeftAlt:
+                case Key.RightAlt:
+                case Key.LeftShift:
+                case Key.RightShift:
+                case Key.LWin:
+                case Key.RWin:
+                    return true;
+                default:
+                    return false;
+            }
+        }
+    }
+}

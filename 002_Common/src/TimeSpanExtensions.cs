@@ -1,0 +1,13 @@
+using System;
+
+namespace Common
+{
+    public static class TimeSpanExtensions
+    {
+        /// <summary>How many times the divisor fits into the span, e.g. 6 minutes / 10 minutes = 0.6.</summary>
+        public static double Divide(this TimeSpan span, TimeSpan divisor)
+        {
+            return span.Ticks / (double) divisor.Ticks;
+        }
+    }
+}

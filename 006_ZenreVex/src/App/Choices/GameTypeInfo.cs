@@ -1,0 +1,42 @@
+namespace App.Choices
+{
+    /// <summary>
+    /// The kind of game a table plays: variant, limit, tournament or cash, fast-fold, and whether
+    /// the program tracks it. Two infos are equal when all their flags are.
+    /// </summary>
+    public class GameTypeInfo
+    {
+        public bool IsHoldem;
+        public bool IsOmaha;
+        public bool IsOtherVariant;
+        public bool IsTourney;
+        public bool IsFast;
+        public bool IsFixedLimit;
+        public bool IsCap;
+        public bool IsTracked;
+
+        public bool IsTournament { get => IsTourney; set => IsTourney = value; }
+
+        public GameTypeInfo Clone() => (GameTypeInfo)MemberwiseClone();
+
+        public override bool Equals(object obj)
+        {
+            return obj is GameTypeInfo other
+                   && IsHoldem == other.IsHoldem
+                   && IsOmaha == other.IsOmaha
+                   && IsOtherVariant == other.IsOtherVariant
+                   && IsTourney == other.IsTourney
+                   && IsFast == other.IsFast
+                   && IsFixedLimit == other.IsFixedLimit
+                   && IsCap == other.IsCap;
+        }
+
+        public override int GetHashCode() => (IsHoldem, IsOmaha, IsOtherVariant, IsTourney, IsFast, IsFixedLimit, IsCap).GetHashCode();
+
+        public static bool operator ==(GameTypeInfo left, GameTypeInfo right) => Equals(left, right);
+
+        public static bool operator !=(GameTypeInfo left, GameTypeInfo right) => !Equals(left, right);
+
+        public override string ToString() => $"{(IsOmaha ? "Omaha" : IsHoldem ? "Holdem" : "Other")}{(IsFixedLimit ? " FL" : "")}{(IsTourney ? " tourney" : " cash")}{(IsFast ? " fast" : "")}";
+    }
+}

@@ -1,0 +1,42 @@
+namespace App.Choices
+{
+    /// <summary>
+    /// Who a seat's player is: numeric uuid, shown id and nickname, plus the seat when known.
+    /// </summary>
+    public class PlayerId
+    {
+        public long Uuid;
+        public string ShowId;
+        public string NickValue;
+        public int SeatNmb;
+        public bool IsHeroVerified;
+
+        public long dfi { get => Uuid; set => Uuid = value; }
+        public string dfj { get => ShowId; set => ShowId = value; }
+        public string dfk { get => NickValue; set => NickValue = value; }
+        public bool dfh { get => IsHeroVerified; set => IsHeroVerified = value; }
+        public string Nick => NickValue;
+        public string Name => NickValue;
+        public long HeroUuid => Uuid;
+
+        public bool IsNotEmpty() => Uuid != 0 || ShowId != null || !string.IsNullOrEmpty(NickValue);
+
+        /// <summary>
+        /// True when both ids name the same player: equal uuid, else equal shown id, else equal nickname.
+        /// </summary>
+        public bool FromRecord(PlayerId other)
+        {
+            if (other == null)
+                return false;
+            if (Uuid != 0 && other.Uuid != 0)
+                return Uuid == other.Uuid;
+            if (ShowId != null && other.ShowId != null)
+                return ShowId == other.ShowId;
+            return !string.IsNullOrEmpty(NickValue) && NickValue == other.NickValue;
+        }
+
+        public bool A(PlayerId other) => FromRecord(other);
+
+        public override string ToString() => $"{NickValue} uuid={Uuid} show={ShowId} seat={SeatNmb}";
+    }
+}

@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+using System.Linq;
+using HandModels;
+using ProtoBuf;
+
+namespace App.Choices
+{
+    /// <summary>
+    /// Protobuf contract: the state of a PokerMaster room as the server sends it (RoomStateChange.Room):
+    /// settings, the players by seat, the stage of the hand, its game number and the board.
+    /// Tags 1 to 5 are the wire contract.
+    /// </summary>
+    [ProtoContract]
+    public class StateDetails
+    {
+        [ProtoMember(1)]
+        public RoomSettings Settings { get; set; } = new RoomSettings();
+
+        [ProtoMember(2)]
+        public List<ScPlayerState> Players { get; set; } = new List<ScPlayerState>();
+
+        [ProtoMember(3)]
+        public Priority Command { get; set; }
+
+        [ProtoMember(4)]
+        public long GameNumber { get; set; }
+
+        [ProtoMember(5)]
+        public int[] BoardCardCodes { get; set; }
+
+        public RoomSettings a => Settings;
+        public RoomSettings Blinds => Settings;
+        public List<ScPlayerState> D => Players;
+        public Priority b => Command;
+        public LetterCaseSet A => Settings.GameType;
+        public long F => GameNumber;
+        public long G() => GameNumber;
+        public long GetGameNumber() => GameNumber;
+
+        /// <summary>
+        /// The board as card names ("AhKd7c"); null when no board was sent.
+        /// </summary>
+        public string GetBoard() => BoardCardCodes == null ? null : Cards.GetCardsName(BoardCardCodes);
+
+        public string j() => GetBoard();
+
+        public bool IsStraddleEnabled() => Settings.Straddle > 0;
+
+        /// <summary>
+        /// The players on a seat: neither folded nor an empty slot.
+        /// </summary>
+        public IEnumerable<ScPlayerState> GetSeatedPlayers() => Players.Where(p => p != null && !p.IsUnused());
+
+        public ScPlayerState FindPlayer(long uuid) => Players.FirstOrDefault(p => p?.Player != null && p.Player.HandId == uuid);
+
+        public int GetSeatIndex(long uuid) => Players.FindIndex(p => p?.Player != null && p.Player.HandId == uuid);
+
+        public int GetSeatIndex(string nick) => Players.FindIndex(p => p?.Player != null && p.GetNickname() == nick);
+
+        public override string ToString() => $"#{GameNumber} {Command} [{Settings}] players: {string.Join(", ", Players)}";
+    }
+}

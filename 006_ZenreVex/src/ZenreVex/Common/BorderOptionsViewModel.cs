@@ -1,0 +1,41 @@
+using Common;
+
+namespace ZenreVex.Common
+{
+    /// <summary>
+    /// Edits a BorderOptions: width, colour and which sides are drawn.
+    /// </summary>
+    public class BorderOptionsViewModel : ViewModelBase<BorderOptions>
+    {
+        private double edgeValue;
+        private string borderBrush;
+        private BorderTypes borderType;
+
+        public BorderOptionsViewModel(BorderOptions model) : base(model)
+        {
+        }
+
+        public double EdgeValue { get => edgeValue; set { edgeValue = value; RaisePropertyChanged(); } }
+
+        public string BorderBrush { get => borderBrush; set { borderBrush = value; RaisePropertyChanged(); } }
+
+        public BorderTypes BorderType { get => borderType; set { borderType = value; RaisePropertyChanged(); } }
+
+        public override void SetModel(BorderOptions model)
+        {
+            base.SetModel(model);
+            EdgeValue = model.EdgeValue;
+            BorderBrush = model.Brush;
+            BorderType = model.BorderType;
+        }
+
+        public override BorderOptions GetModel(BorderOptions model)
+        {
+            model = model ?? new BorderOptions();
+            model.EdgeValue = EdgeValue;
+            model.Brush = BorderBrush;
+            model.BorderType = BorderType;
+            return model;
+        }
+    }
+}

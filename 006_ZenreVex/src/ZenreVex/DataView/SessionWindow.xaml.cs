@@ -1,0 +1,15 @@
+using MaterialBrataRo;
+
+namespace ZenreVex.DataView
+{
+    /// <summary>
+    /// The sessions window; its view model is a SessionsWindowViewModel.
+    /// </summary>
+    public partial class SessionWindow : MaterialWindow
+    {
+        public SessionWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}

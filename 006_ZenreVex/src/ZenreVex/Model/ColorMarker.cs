@@ -1,0 +1,24 @@
+using ProtoBuf;
+
+namespace ZenreVex.Model
+{
+    /// <summary>
+    /// A colour marker the user can put on a player; IsReg says whether it is the kind of marker
+    /// given by default to regulars (otherwise to fish). Color is a "#RRGGBB" string.
+    /// </summary>
+    [ProtoContract]
+    public class ColorMarker
+    {
+        [ProtoMember(1)]
+        public int Id;
+
+        [ProtoMember(2)]
+        public string Name;
+
+        [ProtoMember(3)]
+        public string Color;
+
+        [ProtoMember(4)]
+        public bool IsReg;
+    }
+}
