@@ -50,6 +50,12 @@ namespace Common
             return items.Where(predicate).Take(2).Count() <= 1;
         }
 
+        /// <summary>True when the sequence has at least count items.</summary>
+        public static bool CountAtLeast<T>(this IEnumerable<T> items, int count)
+        {
+            return items.Take(count).Count() >= count;
+        }
+
         /// <summary>True when at least count items match.</summary>
         public static bool CountAtLeast<T>(this IEnumerable<T> items, int count, Func<T, bool> predicate)
         {

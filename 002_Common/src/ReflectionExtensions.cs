@@ -30,5 +30,21 @@ namespace Common
         {
             return member.IsDefined(typeof(T), true);
         }
+
+        /// <summary>
+        /// Copies onto target every public instance field whose value in source differs from its value in a new T.
+        /// </summary>
+        public static void CopyNonDefaultValuesTo<T>(this T source, T target) where T : new()
+        {
+            var defaults = new T();
+            foreach (var field in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                var value = field.GetValue(source);
+                if (!Equals(value, field.GetValue(defaults)))
+                {
+                    field.SetValue(target, value);
+                }
+            }
+        }
     }
 }

@@ -14,6 +14,12 @@ namespace Common
         }
 
         /// <summary>The string without its last character; an empty string stays empty.</summary>
+        /// <summary>The text cut to at most maxLength characters, the cut marked with "...".</summary>
+        public static string CutOverflow(this string str, int maxLength)
+        {
+            return str == null || str.Length <= maxLength ? str : str.Substring(0, Math.Max(0, maxLength - 3)) + "...";
+        }
+
         public static string CutLastChar(this string str)
         {
             return string.IsNullOrEmpty(str) ? str : str.Substring(0, str.Length - 1);
@@ -25,6 +31,12 @@ namespace Common
             var brush = (Brush)new BrushConverter().ConvertFromInvariantString(color);
             brush.Freeze();
             return brush;
+        }
+
+        /// <summary>The shared frozen brush of a color text, taken from the given cache (the default cache when null).</summary>
+        public static Brush ToBrush(this string color, BrushCache brushCache)
+        {
+            return (brushCache ?? BrushCache.Default).GetBrush(color);
         }
 
         public static bool IsNotEmpty(this string str)

@@ -9,5 +9,11 @@ namespace Common
         {
             return span.Ticks / (double) divisor.Ticks;
         }
+
+        /// <summary>The span taken factor times, e.g. 60 seconds * 3 = 180 seconds.</summary>
+        public static TimeSpan Multiply(this TimeSpan span, double factor)
+        {
+            return TimeSpan.FromTicks((long)(span.Ticks * factor));
+        }
     }
 }

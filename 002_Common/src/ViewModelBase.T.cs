@@ -13,6 +13,14 @@ namespace Common
         }
 
         /// <summary>
+        /// A view model without a model yet, placed under its parent.
+        /// </summary>
+        public ViewModelBase(object parent)
+        {
+            Parent = parent;
+        }
+
+        /// <summary>
         /// Keeps the model and, when setModel is true, fills the view model from it at once.
         /// </summary>
         public ViewModelBase(T model, bool setModel = true, object parent = null)

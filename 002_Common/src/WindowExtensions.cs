@@ -7,6 +7,12 @@ namespace Common
     public static class WindowExtensions
     {
         /// <summary>Runs the action (a forced garbage collection) after the window has closed.</summary>
+        public static T TopMost<T>(this T window, bool topmost) where T : Window
+        {
+            window.Topmost = topmost;
+            return window;
+        }
+
         public static T ToForceGCOnClosed<T>(this T window, Action collect) where T : Window
         {
             window.Closed += (s, e) => collect();

@@ -43,6 +43,14 @@ namespace dalbeRel
         }
 
         /// <summary>
+        /// The cards' abbreviations one after another ("AhKd"); empty for no cards.
+        /// </summary>
+        public static string ToCardsString(this IEnumerable<Card> cards)
+        {
+            return cards == null ? string.Empty : string.Concat(cards.Select(c => c.Abbreviation));
+        }
+
+        /// <summary>
         /// Both lists hold the same cards, in any order.
         /// </summary>
         public static bool ContainsSameCardsAs(this List<Card> cards, List<Card> other)

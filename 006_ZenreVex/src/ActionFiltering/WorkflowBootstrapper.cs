@@ -1,7 +1,7 @@
 using Common;
 using ZenreVex.Common;
 using ZenreVex.PokerMaster.Helpers;
-using Hand2NoteTrafficBridge;
+using CalsaLiaTrafficBridge;
 
 namespace ActionFiltering
 {

@@ -565,7 +565,7 @@ public class HandStateProcessor
 				context.Logger?.LogVerbose($"Player at seat #{item.SeatNumber} has unknown stacksize (frame is not skipped) ({"HandStateScreenedBuilder"}). ");
 			}
 		}
-		state.seats = new SeatStacksizeCollection(array);
+		state.seats = new SeatStacksizes(array);
 		return state;
 	}
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Placeholders;
 using App.Choices;
 using ActionFiltering;
-using ZenreVex.Common;
 using HandHistoryExport;
 using dalbeRel;
 using Gurock.SmartInspect;

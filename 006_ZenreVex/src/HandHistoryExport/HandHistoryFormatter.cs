@@ -10,6 +10,7 @@ using ZenreVex.ParseAndProcess;
 using ZenreVex.Parsing;
 using ZenreVex.Poker;
 using HandModels;
+using static JalriVo.Common.StringExtensions;
 using Streets = dalbeRel.Streets;
 
 namespace HandHistoryExport
@@ -27,7 +28,7 @@ namespace HandHistoryExport
         /// Renders the hand as text. The uncalled-bet, summary and end lines are written only when
         /// the hand is marked as not partial.
         /// </summary>
-        public string FormatHandHistory(HandRecord hand)
+        public override string FormatHandHistory(HandRecord hand)
         {
             StringBuilder hh = new StringBuilder();
 

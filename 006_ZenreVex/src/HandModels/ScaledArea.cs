@@ -24,8 +24,8 @@ namespace HandModels
         /// <summary>
         /// Inner sizes and areas use the unscaled margins; ScaledContentSize uses the scaled ones.
         /// </summary>
-        public Size InnerSize
-        { get { return new Size(InnerArea.Width, InnerArea.Height); } }
+        public Size InnerSize()
+        { return new Size(InnerArea().Width, InnerArea().Height); }
 
         public Size PrescaledSize
         { get { return new Size(PrescaledArea.Width, PrescaledArea.Height); } }
@@ -33,15 +33,12 @@ namespace HandModels
         public Size ScaledContentSize
         { get { return new Size(ScaledArea2.Width - 2 * ScaledMarginX, ScaledArea2.Height - 2 * ScaledMarginY); } }
 
-        public Rect InnerArea
+        public Rect InnerArea()
         {
-            get
-            {
-                return new Rect(PrescaledArea.Left + MarginX,
-                                     PrescaledArea.Top + MarginY,
-                                     PrescaledArea.Width - 2 * MarginX,
-                                     PrescaledArea.Height - 2 * MarginY);
-            }
+            return new Rect(PrescaledArea.Left + MarginX,
+                                 PrescaledArea.Top + MarginY,
+                                 PrescaledArea.Width - 2 * MarginX,
+                                 PrescaledArea.Height - 2 * MarginY);
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace HandModels
 			var region = area.ToSeat(bitmap.Size);
 			// A four-colour deck gives one suit per colour. A two-colour deck gives a red or black
 			// pair that is settled by shape.
-			var suits = GetPossibleSuits(bitmap.GetPixel(region.CenterX(), region.CenterY())).ToList();
+			var suits = GetPossibleSuits(bitmap.GetPixel(region.CenterX, region.CenterY)).ToList();
 			if (suits.Count == 1)
 			{
 				suit = suits[0];
@@ -53,7 +53,7 @@ namespace HandModels
 			suit = default(Suits);
 			// Scans upward from the centre, checking a half-width row starting at the centre
 			// column.
-			var top = FindTopEdge(bitmap, region.CenterX(), region.CenterY(), region.Width / 2, region.Y, color => color.IsRed(32, 200, 32));
+			var top = FindTopEdge(bitmap, region.CenterX, region.CenterY, region.Width / 2, region.Y, color => color.IsRed(32, 200, 32));
 			if (top == -1)
 			{
 				return false;
@@ -67,7 +67,7 @@ namespace HandModels
 		private static bool DetectBlackSuit(FastBitmap bitmap, Region region, out Suits suit)
 		{
 			suit = default(Suits);
-			var top = FindTopEdge(bitmap, region.CenterX(), region.CenterY(), region.Width / 2, region.Y, color => color.IsBlack(44, 5));
+			var top = FindTopEdge(bitmap, region.CenterX, region.CenterY, region.Width / 2, region.Y, color => color.IsBlack(44, 5));
 			if (top == -1)
 			{
 				return false;

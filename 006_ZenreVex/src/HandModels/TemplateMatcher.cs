@@ -28,7 +28,7 @@ namespace HandModels
 			{
 				using (var bitmap2 = bitmap.MatchTemplate(template, TemplateMatchModes.CCoeff))
 				{
-					bitmap2.MinMaxLoc(out var minVal, out var maxVal);
+					bitmap2.MinMaxLoc(out double minVal, out double maxVal);
 					// The frame matches when the best correlation score is above 0.9.
 					if (maxVal > 0.9)
 					{

@@ -546,7 +546,7 @@ namespace HudViews
                                 {
                                     // Only a table that reports it is updating is reset with the
                                     // new state.
-                                    if (psiWithSameItem.FirstChild is StatsTableViewLogical statTable && statTable.IsUpdating())
+                                    if (psiWithSameItem.FirstChild is StatsTableViewLogical statTable && statTable.IsUpdating)
                                     {
                                         // Only an existing panel's table is reset; the panel
                                         // itself is not rebuilt.
@@ -1129,7 +1129,7 @@ namespace HudViews
         {
             // Returns the first stats table view built for this table object, or null.
             return Children.OfType<StatPageItemViewLogical>().SelectMany(e => e.Children.OfType<FrameworkElementLogical>()).OfType<StatsTableViewLogical>().FirstOrDefault(s =>
-                 s.Table() == table);
+                 s.Table == table);
         }
 
         // Этот метод пересчитывает позиции элементов HUD в соответствии с новым размером стола
@@ -1155,7 +1155,7 @@ namespace HudViews
                     else if (child is HudMenuPresenter menuPresenter)
                     {
                         // The menu is placed from its stored position parameters.
-                        point = HudPositioning.GetPosition(menuPresenter.PositionParams(), tableArea.InnerSize(),
+                        point = HudPositioning.GetPosition(menuPresenter.PositionParams, tableArea.InnerSize(),
                             tableArea.MarginX, tableArea.MarginY, null);
                     }
                     // Для элемента автохуда вычисляем позицию по его параметрам

@@ -41,7 +41,7 @@ namespace Placeholders
         public bool HasHands;
 
         public bool? GetActionFilter() => this.actionFilter;
-        public int GetCellNumber() => DataView.PreflopDiagramHelper.GetCellNmb(this.Row, this.Column);
+        public int GetCellNumber() => ZenreVex.DataView.PreflopDiagramHelper.GetCellNmb(this.Row, this.Column);
 
         /// <summary>
         /// With no filter both lists are counted; if either list is null the sum is null and the
@@ -94,7 +94,7 @@ namespace Placeholders
 
             // The cell weight divides the count so cells holding more combinations are not
             // coloured darker just for their size.
-            var cellWeight = DataView.PreflopDiagramHelper.GetCellWeight(index);
+            var cellWeight = ZenreVex.DataView.PreflopDiagramHelper.GetCellWeight(index);
 
             if (this.IsMixed || this.IsRaiseOnly)
             {

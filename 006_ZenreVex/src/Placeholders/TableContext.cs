@@ -49,7 +49,7 @@ namespace Placeholders
         public TableStatePacket ScreenedHand;
         public event Action<GameNumberHolder> GameNumberChanged;
         public SessionAdvanced Logger;
-        public LogObjectWriter PokerMasterLog;
+        public ScreenLogBuffer PokerMasterLog;
         public DealerDumpInfo DealerDump;
         public int ExpectedDumpTotal;
         public int DroppedCount;

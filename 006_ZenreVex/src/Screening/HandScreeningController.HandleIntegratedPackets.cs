@@ -191,13 +191,13 @@ namespace Screening
 		/// </summary>
 		private static IntPtr FindPokerClientHndl(IntPtr hndl)
 		{
-			Rect? parentRect = WinApiHelper.SafeNativeMethods.GetClientArea(hndl);
+			Rect? parentRect = Common.WinApiHelper.SafeNativeMethods.GetClientArea(hndl);
 			if (parentRect != null)
 			{
-				IEnumerable<nint> windowHandles = WinApiHelper.SafeNativeMethods.FindChildWindows(hndl);
+				IEnumerable<nint> windowHandles = Common.WinApiHelper.SafeNativeMethods.FindChildWindows(hndl);
 				foreach (IntPtr childHndl in windowHandles)
 				{
-					Rect? childRect = WinApiHelper.SafeNativeMethods.GetClientArea(childHndl);
+					Rect? childRect = Common.WinApiHelper.SafeNativeMethods.GetClientArea(childHndl);
 					if (childRect == null)
 						continue;
 

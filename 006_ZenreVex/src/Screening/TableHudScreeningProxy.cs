@@ -9,6 +9,7 @@ using Gurock.SmartInspect;
 using HandHistoryExport;
 using HandModels;
 using Placeholders;
+using HandRecord = HandModels.HandRecord;
 using Microsoft.Practices.Prism.Events;
 using Common;
 using ZenreVex;
@@ -139,7 +140,7 @@ public class TableHudScreeningProxy : TableProxyBase
 			currentRoom = room;
 			// Each new writer adds a subscription that keeps its saver's folder in step with
 			// config changes.
-			Workflow.EventAggregator.GetEvent<CompositeEvents.SingletonChanged<ConfigRooms>>().Subscribe(delegate(ConfigRooms config)
+			Workflow.EventAggregator.GetEvent<Common.CompositeEvents.SingletonChanged<ConfigRooms>>().Subscribe(delegate(ConfigRooms config)
 			{
 				saver.RootFolder = config.GetLiveHandsSavingDirectory(Rooms.PokerMaster);
 			});

@@ -6,6 +6,7 @@ using ZenreVex.Common;
 using ZenreVex.PokerMaster;
 using ZenreVex.PokerMaster.Helpers;
 using HandModels;
+using CalsaLiaTrafficBridge;
 
 namespace App.Choices;
 

@@ -9,6 +9,7 @@ using ZenreVex.Model;
 using ZenreVex.Parsing;
 using HandModels;
 using Placeholders;
+using HandRecord = HandModels.HandRecord;
 using static ZenreVex.Common.DispatcherHelper;
 
 namespace Hud.Stats

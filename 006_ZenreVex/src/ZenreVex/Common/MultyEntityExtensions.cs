@@ -71,6 +71,11 @@ namespace ZenreVex.Common
             return en.Select(GetFilter);
         }
 
+        public static IEnumerable<T> GetEntities<T>(this IEnumerable<int> ids) where T : MultiEntity
+        {
+            return ids.Select(FindEntity<T>);
+        }
+
         /// <summary>
         /// A locked entity gets the locked extension, but GetFilePath always uses the normal one,
         /// so the two can disagree for locked entities.

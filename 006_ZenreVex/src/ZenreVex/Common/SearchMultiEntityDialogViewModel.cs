@@ -40,7 +40,7 @@ namespace ZenreVex.Common
                 .Select(x => new MultiEntityViewModel<T>(x))
                 .ToObservableCollection();
 
-            SearchBox = new Common.SearchDialog.SearchBoxViewModel(_searchController = new SearchController(this, new SearchHitPolicyWordByWord()));
+            SearchBox = new Common.SearchDialog.SearchBoxViewModel(_searchController = new SearchController(this, new SearchHitPolicyWordByWord(), null));
             SearchBox.SearchTextChanged += HandleSearchTextChanged;
             _searchController.SearchResultsUpdated += HandleSearchResultsUpdated;
         }

@@ -98,7 +98,7 @@ namespace ZenreVex.Common
 
         public void OpenHelpExecute()
         {
-            UrlHelper.OpenUrl(ConfigLanguage.Instance.Language == Language.English ? "http://docs.example/Help/pages/CustomStats/Expression/" : "http://docs.example/Help/ru/pages/CustomStats/Expression/", LogSessions.Main);
+            UrlHelper.OpenUrl(ConfigLanguage.Instance.Language == Languages.English ? "http://docs.example/Help/pages/CustomStats/Expression/" : "http://docs.example/Help/ru/pages/CustomStats/Expression/", LogSessions.Main);
         }
 
         private void VerifyExecute()

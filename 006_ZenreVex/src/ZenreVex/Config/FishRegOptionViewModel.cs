@@ -24,22 +24,22 @@ namespace ZenreVex.Config
         public override void SetModel(FishRegOption model)
         {
             VpipRange =
-                new RangeViewModel(model.VpipRange, null)
+                new RangeViewModel(model.VpipRange)
                     {
                         IsRightInfinityPossible = false
                     };
             PfrRange =
-                new RangeViewModel(model.PfrRange, null)
+                new RangeViewModel(model.PfrRange)
                     {
                         IsRightInfinityPossible = false
                     };
             LimpRange =
-                new RangeViewModel(model.LimpRange, null)
+                new RangeViewModel(model.LimpRange)
                     {
                         IsRightInfinityPossible = false
                     };
             VpipPfrDifference =
-                new RangeViewModel(model.VpipPfrDifference, null)
+                new RangeViewModel(model.VpipPfrDifference)
                     {
                         IsRightInfinityPossible = false
                     };

@@ -1,11 +1,9 @@
 using System.Collections.ObjectModel;
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 using CalsaLia.Views.Config.GameTypes;
 using ZenreVex.Common;
 using ZenreVex.Config.GameTypes;
-using ZenreVex.ExtensionMethods;
-using ZenreVex.Localization;
 using ZenreVex.Model;
 using dalbeRel;
 

@@ -4,8 +4,6 @@ using System.Linq;
 using Common;
 using ZenreVex.Common;
 using ZenreVex.Common.UndoRedo.Zenmenia;
-using ZenreVex.ExtensionMethods;
-using ZenreVex.Localization;
 using ZenreVex.Poker;
 using dalbeRel;
 

@@ -263,7 +263,7 @@ namespace ZenreVex.DataModel
             return this;
         }
 
-        public StatData Update(FilterStatValue checkData, bool insert = true, bool allowDuplicatesInDiagram = false)
+        public StatData Update(FilterStatValue checkData, bool isNew = true, bool allowDuplicatesInDiagrams = false)
         {
             // Without an opportunity, nothing is recorded at all, not even amount won, cases or
             // win counts.
@@ -320,7 +320,7 @@ namespace ZenreVex.DataModel
                             preflopDiagramData.AddHand(
                                 pocketCardsHoldem,
                                 checkData.hand.GroupId,
-                                insert,
+                                isNew,
                                 checkData.isVsHero,
                                 checkData.hand.playedAt.ToDateHash(),
                                 checkData.heroAction == ActionTypes.Raise,
@@ -328,7 +328,7 @@ namespace ZenreVex.DataModel
                                 checkData.actionProfit,
                                 checkData.villainNextActionOrig == ActionTypes.Raise || checkData.villainNextActionOrig == ActionTypes.Bet,
                                 checkData.heroId,
-                                allowDuplicatesInDiagram);
+                                allowDuplicatesInDiagrams);
                         }
 
                         // Preflop hands are filed under every board group that is a case or where
@@ -378,7 +378,7 @@ namespace ZenreVex.DataModel
 
                         postflopDiagramData.AddHand(checkData.hand.GroupId, 
                             checkData.heroActionPossibilities, 
-                            insert,
+                            isNew,
                             checkData.isVsHero,
                             checkData.notGroupedBoardsGroupIds, 
                             checkData.hand.playedAt.ToDateHash(), 
@@ -386,7 +386,7 @@ namespace ZenreVex.DataModel
                             checkData.actionProfit, 
                             checkData.villainNextActionOrig == ActionTypes.Raise || checkData.villainNextActionOrig == ActionTypes.Bet, 
                             checkData.heroId, 
-                            allowDuplicatesInDiagram);
+                            allowDuplicatesInDiagrams);
                     }
 
                     // Postflop hands are filed only under board groups that are cases, or under

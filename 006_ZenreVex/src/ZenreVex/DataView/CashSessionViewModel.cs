@@ -59,7 +59,7 @@ namespace ZenreVex.DataView
             this.Length = cashSession.DateEnds - cashSession.DateStarts;
             // The hand list gets a cloned copy of the hand data, while the graph above uses the
             // session's own list.
-            this.Hands = new HandsTabsViewModel(cashSession.HandDatasCloned(), (IPlayerProvider) new FirstHitePlayerProvider(this.Players), null, null);
+            this.Hands = new HandsTabsViewModel(cashSession.HandDatasCloned(), (IFocusedPlayerProvider) new FirstHitePlayerProvider(this.Players), null, null);
         }
 
         public DateTime DateStarts

@@ -54,7 +54,7 @@ namespace ZenreVex.DataView
                     }
                     // Sorting on negated ticks puts the latest start first: ticks 200 and 100
                     // become -200 and -100.
-                    return psd.ReportData.CashDatas.Where(c => ReportDateRange.Hits(c.Timestamp)).GetSessions(out summary).Select(c => new CashSessionViewModel(c, Players)).ToList().SortBy(c => -c.DateStarts.Ticks);
+                    return SessionsHelper.GetSessions(psd.ReportData.CashDatas.Where(c => ReportDateRange.Hits(c.Timestamp)), out summary).Select(c => new CashSessionViewModel(c, Players)).ToList().SortBy(c => -c.DateStarts.Ticks);
                 }
             }
         }

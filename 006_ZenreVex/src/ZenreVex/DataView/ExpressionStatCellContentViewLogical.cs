@@ -82,7 +82,7 @@ namespace ZenreVex.DataView
                 {
                     var statValue = Convert.ToDouble(value, CultureInfo.InvariantCulture);
                     // With the option set, 100 is shown as 99, e.g. 99.999 becomes 99.
-                    if (ConfigDataViewGeneral.Instance.Display99InsteadOf100 && DoubleExtensions.IsAlmostEqual(statValue, 100))
+                    if (ConfigDataViewGeneral.Instance.Display99InsteadOf100 && global::Common.DoubleExtensions.IsAlmostEqual(statValue, 100))
                         statValue = 99;
                     // Values below the threshold keep one decimal, e.g. 12.34 shows as 12.3;
                     // larger ones are rounded to whole numbers.

@@ -68,7 +68,7 @@ namespace ZenreVex.DataView
 							// division yields NaN or infinity rather than throwing.
 							statGrid.AddChild((Math.Round(cellData.HitedHandsCount * 100 / (double)data.TotalHands) + "%").ToTextBlock(_defaultFontOptions), 1, i)?
 								.WithMargin(8, 4, 0, 0)
-								.WithHandListOnHover(HandIdViewProps.FromHandIds(cellData.ListHitedHandsIds, h => h.Group(cellData.FilterGroup).Player(iFocusedPlayerProvider).DetectPlayerBasedOnFilter(context.GetUseCustomFilter()).NoteGroups(noteGroups).Filter(filterId).CustomFilter(context.GetCustomFilter())));
+								.WithPopupOnHover(HandIdViewProps.FromHandIds(cellData.ListHitedHandsIds, h => h.Group(cellData.FilterGroup).Player(iFocusedPlayerProvider).DetectPlayerBasedOnFilter(context.GetUseCustomFilter()).NoteGroups(noteGroups).Filter(filterId).CustomFilter(context.GetCustomFilter())));
 							// Full-width background track; the coloured bar in the same cell is
 							// drawn over it because it is added later.
 							statGrid.AddChild(new Rectangle {Width = WidthInTotalWidth, Height = HeightInTotalWidth, Fill = backgroundBrush}, 2, i)?.WithMargin(8, 4, 0, 0);
@@ -77,7 +77,7 @@ namespace ZenreVex.DataView
 							statGrid.AddChild(new Rectangle {Width = cellData.HitedHandsCount * WidthInTotalWidth / data.TotalHands, Height = HeightInTotalWidth,
 									Fill = BrushCache.FilterGroupsBrushes.GetBrush(cellData.FilterGroup.Color)}, 2, i)?
 								.WithMargin(8, 4, 0, 0).AlignToLeft()
-								.WithHandListOnHover(HandIdViewProps.FromHandIds(cellData.ListHitedHandsIds, h => h.Player(iFocusedPlayerProvider).DetectPlayerBasedOnFilter(context.GetUseCustomFilter()).NoteGroups(noteGroups).Group(cellData.FilterGroup).Filter(filterId).CustomFilter(context.GetCustomFilter())));
+								.WithPopupOnHover(HandIdViewProps.FromHandIds(cellData.ListHitedHandsIds, h => h.Player(iFocusedPlayerProvider).DetectPlayerBasedOnFilter(context.GetUseCustomFilter()).NoteGroups(noteGroups).Group(cellData.FilterGroup).Filter(filterId).CustomFilter(context.GetCustomFilter())));
 							// Count label in the same bar cell, centred over both rectangles.
 							statGrid.AddChild((cellData.HitedHandsCount + "/" + data.TotalHands).ToTextBlock(_defaultFontOptions), 2, i)?.AlignToCenter().WithMargin(0, 4, 0, 0);
 						}

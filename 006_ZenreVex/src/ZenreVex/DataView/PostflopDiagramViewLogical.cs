@@ -117,7 +117,7 @@ namespace ZenreVex.DataView
             }
 
             // weak
-            ShowWeakHandsPercent = m_diagram.IsOptionsPersonal()
+            ShowWeakHandsPercent = m_diagram.IsOptionsPersonal
                 ? m_diagram.ShowWeakHandsPercent
                 : ConfigPostflopDiagram.Instance.ShowWeakHandsPercent;
 
@@ -349,7 +349,7 @@ namespace ZenreVex.DataView
         {
             var hand = handGrouped.Hand;
             return HandViewProps.Create(hand)
-                .Player(m_context.IsDirty ? hand.AvatarKey?.A : m_data.Nickname)
+                .Player(m_context.IsDirty ? m_context.CurrentRoom.Nickname : m_data.Nickname)
                 .Player(FocusedPlayerProviderFactory.FromContext(m_data, m_context))
                 .Group(handGrouped.Group)
                 .NoteGroups(m_context.GetNoteGroups())

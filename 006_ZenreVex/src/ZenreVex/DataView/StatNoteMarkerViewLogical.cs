@@ -1,5 +1,5 @@
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 using System.Linq;
 using System.Windows;
 using System.Windows.Shapes;

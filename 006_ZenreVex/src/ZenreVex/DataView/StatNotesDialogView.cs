@@ -10,6 +10,7 @@ using ZenreVex.Import;
 using HandModels;
 using MaterialBrataRo;
 using Placeholders;
+using HandRecord = HandModels.HandRecord;
 
 namespace ZenreVex.DataView
 {

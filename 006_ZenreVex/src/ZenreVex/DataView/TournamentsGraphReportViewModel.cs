@@ -1,7 +1,8 @@
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Common.Workflow;
+using static Common.Workflow;
+using Common;
 using ZenreVex.Database;
 using ZenreVex.DataModel;
 using ZenreVex.Poker;

@@ -62,11 +62,11 @@ namespace ZenreVex.Hud
             }
         }
 
-        public override void OnDynamicMessagesSequenceProcessed(DynamicMessagesParsedSequence msg)
+        public override void OnDynamicMessagesSequenceProcessed(DynamicMessagesSequence msg)
         {
             lock (lockObject)
             {
-                if (msg != null && msg.room == Room)
+                if (msg != null && msg.Room == Room)
                 {
                     // Any live sequence for this room reactivates the indicator, even one with a
                     // zero handle.
@@ -74,8 +74,8 @@ namespace ZenreVex.Hud
 
                     // Zero handles are never stored, matching the import side, which never looks
                     // them up.
-                    if (!handsProcessedWhenHasNotBeenStarted.Contains(msg.tableHwnd) && msg.tableHwnd != IntPtr.Zero)
-                        handsProcessedWhenHasNotBeenStarted.Add(msg.tableHwnd);
+                    if (!handsProcessedWhenHasNotBeenStarted.Contains(msg.TableHwnd) && msg.TableHwnd != IntPtr.Zero)
+                        handsProcessedWhenHasNotBeenStarted.Add(msg.TableHwnd);
                 }
             }
         }

@@ -120,7 +120,7 @@ namespace ZenreVex.Hud
             lock (syncObj)
             {
                 // Other rooms share the same event, so anything that isn't this room is ignored.
-                if (hand.Room() == Room)
+                if (hand.Room == Room)
                 {
                     if (hand.IsPassed)
                     {
@@ -150,7 +150,7 @@ namespace ZenreVex.Hud
         /// Any feed message for this room marks the indicator active and records its game number,
         /// so the matching imported hand won't deactivate it. Null messages are ignored.
         /// </summary>
-        public virtual void OnDynamicMessagesSequenceProcessed(DynamicMessagesSequenceInfo msg)
+        public virtual void OnDynamicMessagesSequenceProcessed(DynamicMessagesSequence msg)
         {
             lock (syncObj)
             {

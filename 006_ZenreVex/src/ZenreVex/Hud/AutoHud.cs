@@ -1,4 +1,5 @@
 using Common;
+using JetBrains.Annotations;
 using Placeholders;
 using ZenreVex.Common;
 using ZenreVex.Config;

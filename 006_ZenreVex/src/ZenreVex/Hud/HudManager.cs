@@ -108,6 +108,7 @@ namespace ZenreVex.Hud
                         {
                             hudManager.Log.EnterThread(msg.SideSoftware.ToAbbr() + ": " + msg.IndexString);
                             hudManager.ProcessDynamicMessages(msg);
+                            Workflow.EventAggregator.GetEvent<DynamicMessagesSequenceProcessed>().Publish(msg);
                             hudManager.Log.LeaveThread(msg.SideSoftware.ToAbbr() + ": " + msg.IndexString);
                         });
                 }

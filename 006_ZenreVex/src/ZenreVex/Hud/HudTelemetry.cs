@@ -81,16 +81,16 @@ namespace ZenreVex.Hud
         {
             return new TableTelemetryData()
             {
-                IsLimit = hand.Room.Profile.GameType.IsLimit,
-                IsNoLimit = !hand.Room.Profile.GameType.IsPotLimit && !hand.Room.Profile.GameType.IsLimit,
-                IsPotLimit = hand.Room.Profile.GameType.IsPotLimit,
-                IsCap = hand.Room.Profile.GameType.IsCap,
-                PokerGame = hand.Room.Profile.GameType.GetPokerGame(),
-                TableSize = hand.Room.TableSize,
-                IsTourney = hand.Room.Profile.GameType.IsTourney,
-                IsZoom = hand.Room.Profile.GameType.IsZoom,
-                BuyInInCents = (hand.Room.Profile.GameType.IsTourney && hand.Tournament != null) ? (int)(hand.Tournament.BuyIn * 100) : 0,
-                BigBlindInCents = hand.Room.Profile.GameType.IsTourney ? 0 : (int)(hand.Room.BigBlind * 100),
+                IsLimit = hand.GameType.IsLimit == true,
+                IsNoLimit = hand.GameType.IsPotLimit != true && hand.GameType.IsLimit != true,
+                IsPotLimit = hand.GameType.IsPotLimit == true,
+                IsCap = hand.GameType.IsCap == true,
+                PokerGame = hand.PokerGame,
+                TableSize = hand.TableSize,
+                IsTourney = hand.GameType.IsTourney == true,
+                IsZoom = hand.IsZoom,
+                BuyInInCents = (hand.GameType.IsTourney == true && hand.Tournament != null) ? (int)(hand.Tournament.BuyIn * 100) : 0,
+                BigBlindInCents = hand.GameType.IsTourney == true ? 0 : (int)(hand.BigBlindAmount * 100),
                 Room = hand.room
             };
         }

@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using Common;
 using ZenreVex.Config;
 
@@ -20,6 +21,8 @@ namespace ZenreVex.Import
             Workflow.RegisterInstance(new HandsCounterDataProvider());
 
             Workflow.RegisterInstance(new AutoImportWorker());
+            // Hands stored but not built yet are built once the application has loaded.
+            Workflow.EventAggregator.GetEvent<ApplicationLoaded>().Subscribe(h => Task.Run(() => BuildStatsWorker.StartIfUnbuiltHands()));
 
             ConfigHeronames.I.SubscribeToAutoImport();
         }

@@ -1,6 +1,5 @@
 using Gurock.SmartInspect;
 using ZenreVex.Common;
-using ZenreVex.Common.ProfileSettings.Postflop;
 using ZenreVex.Config;
 using ZenreVex.Model;
 using ZenreVex.Poker;

@@ -1,5 +1,6 @@
 using dalbeRel;
 using ZenreVex.Common;
+using JalriVo.Common;
 using ProtoBuf;
 
 namespace ZenreVex.Integration

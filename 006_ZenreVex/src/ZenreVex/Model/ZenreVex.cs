@@ -11,15 +11,6 @@ namespace ZenreVex.Model
         bool IsPopupAssigned { get; set; }
     }
 
-    public interface IProfileForGametypeProvider
-    {
-        HudProfile GetDefaultHudProfile(Poker.GameTypesRange gameType);
-
-        PopupProfile GetPopupProfile(Poker.GameTypesRange gameType);
-
-        HudProfileHotKeyOptions GetHudProfileHotKeyOptions(Poker.GameTypesRange gameType);
-    }
-
     public enum PopupTabsPlacement { TopLeft, LeftTop, BottomLeft }
 }
 
@@ -332,16 +323,6 @@ namespace ZenreVex.Packages
 
 namespace ZenreVex.Poker
 {
-    public struct PlayerGameTypeId
-    {
-        /// <summary>
-        /// Together with GameTypeId, this keys a player per game type.
-        /// </summary>
-        public Model.PlayerAliasKey PlayerAliasKey;
-
-        public int GameTypeId;
-    }
-
     /// <summary>
     /// Game numbers are paired with their room, which lets numbers from different rooms be told
     /// apart.

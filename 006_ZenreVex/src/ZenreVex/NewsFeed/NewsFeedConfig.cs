@@ -49,6 +49,12 @@ namespace ZenreVex.NewsFeed
             get { return lastViewedNewsId; }
             set { lastViewedNewsId = value; }
         }
+
+        /// <summary>
+        /// Address of the news server's GetNews method; the language is added as a query parameter.
+        /// </summary>
+        [ProtoMember(2)]
+        public string Url { get; set; } = "http://newsprovider.example/NewsFeedAPI/GetNews";
     }
 
     public class NewsFeedBodyConverter : MarkupConverter

@@ -11,7 +11,7 @@ namespace ZenreVex.NewsFeed
 		/// Static initializer runs once per process, so the language is captured at first use;
 		/// later language changes don't alter the request.
 		/// </summary>
-		private static string url = $"http://newsprovider.example//NewsFeedAPI//GetNews?language={(int)ConfigLanguage.Instance.Language}";
+		private static string url = $"{ConfigNewsFeed.Instance.Url}?language={(int)ConfigLanguage.Instance.Language}";
 
 		public async Task<ZenreVex.NewsFeed.NewsFeed> DownloadAsync()
 		{

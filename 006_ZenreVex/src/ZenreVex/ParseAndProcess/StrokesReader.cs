@@ -86,24 +86,28 @@ namespace ZenreVex.ParseAndProcess
             return this;
         }
 
+        /// <summary>
+        /// The run of lines starting with s, from the current one; leaves the reader on the first
+        /// line after the run.
+        /// </summary>
         public IEnumerable<StringReader> StartedWith(string s)
         {
-            while (HasCurrentStroke)
+            while (HasCurrentStroke && CurrentStroke.StartsWith(s))
             {
-                if (CurrentStroke.StartsWith(s))
-                    yield return Current;
+                yield return Current;
 
                 ReadStroke();
             }
         }
 
+        /// <summary>
+        /// The run of lines starting with s, from the next one; leaves the reader on the first line
+        /// after the run.
+        /// </summary>
         public IEnumerable<StringReader> NextStartedWith(string s)
         {
-            while (ReadStroke())
-            {
-                if (CurrentStroke.StartsWith(s))
-                    yield return Current;
-            }
+            while (ReadStroke() && CurrentStroke.StartsWith(s))
+                yield return Current;
         }
 
         public StringReader ReadUntil(string s)

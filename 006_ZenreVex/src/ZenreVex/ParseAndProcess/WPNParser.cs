@@ -62,7 +62,7 @@ namespace ZenreVex.ParseAndProcess
             // other branch.
             if (!reader.Current.Skip(1).ContainsNext(", Table"))
             {
-                res.TableName = reader.Current.ReadUntil(reader.CurrentStroke.LastIndexOf('('));
+                res.TableName = reader.Current.ReadUntil(reader.CurrentStroke.LastIndexOf('(')).TrimEnd();
 
                 if (reader.Current.ContainsNext("-max"))
                     reader.Current.SkipTo(reader.Current.Stroke.LastIndexOf("-max", StringComparison.InvariantCulture)).MoveBack(2).ReadTableSize();

@@ -1,5 +1,4 @@
 using ZenreVex.Common;
-using ZenreVex.PopupHudEditor.HudTypes;
 
 namespace ZenreVex.PopupHudEditor
 {

@@ -853,13 +853,13 @@ namespace ZenreVex.PopupHudEditor
         public void Receive(ExpressionStat expressionStat)
         {
             IsHighLighted = false;
-            SetContent(new ExpressionStatCellContentViewModel(new StatCellContent<ExpressionStat>(expressionStat), UndoRedoManager, this));
+            SetContent(new ExpressionStatCellContentViewModel(new StatCellContent<ExpressionStat>(expressionStat.Id), UndoRedoManager, this));
         }
 
         public void Receive(Filter filter)
         {
             IsHighLighted = false;
-            SetContent(new FilterCellContentViewModel(new StatCellContent<Filter>(filter), UndoRedoManager, this));
+            SetContent(new FilterCellContentViewModel(new StatCellContent<Filter>(filter.Id), UndoRedoManager, this));
         }
 
         public void Receive(StatsTableCellViewModel cell)

@@ -6,7 +6,6 @@ using Common;
 using ZenreVex.Model;
 using ZenreVex.Common;
 using ZenreVex.Common.UndoRedo.Zenmenia;
-using H2NLocalization;
 
 namespace ZenreVex.PopupHudEditor
 {

@@ -6,10 +6,12 @@ using ZenreVex.Model;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
 using Common;
+using ZenreVex.Common;
 using ZenreVex.Config;
 using ZenreVex.Import.Entities;
 using HandModels;
 using Placeholders;
+using HandRecord = HandModels.HandRecord;
 
 namespace ZenreVex.RangeResearch
 {
@@ -49,7 +51,7 @@ namespace ZenreVex.RangeResearch
             if (_calculateForAllPlayers)
             {
                 // Full parse for every player; a null result means the hand cannot be used.
-                var all = HandRecord.A(hhData.HhDatabaseId, hhData.Room, hhData.Hh, null, strokes);
+                var all = HandRecord.A(hhData.HhDatabaseId, hhData.Room, new System.Text.StringBuilder(hhData.Hh), null, strokes);
                 if (all == null)
                 {
                     return null;
@@ -76,7 +78,7 @@ namespace ZenreVex.RangeResearch
                     var playersInfo = heroPlayer.Where(x => _players.Contains(x.Nickname.ToNicknameRoom(hhData.Room))).ToList();
                     if (playersInfo.Count > 0)
                     {
-                        var st = HandRecord.A(hhData.HhDatabaseId, hhData.Room, hhData.Hh, null, strokes);
+                        var st = HandRecord.A(hhData.HhDatabaseId, hhData.Room, new System.Text.StringBuilder(hhData.Hh), null, strokes);
                         if (st == null)
                         {
                             return null;

@@ -24,7 +24,7 @@ namespace ZenreVex.Replayer
       // is true.
       if (FilterByTable)
       {
-        if (hand.HandDescriptor != TableFilterHand.HandDescriptor)
+        if (hand.TableName != TableFilterHand.TableName)
           return false;
       }
 

@@ -4,6 +4,7 @@ using ZenreVex.Common;
 using ZenreVex.Database;
 using ZenreVex.Model;
 using ZenreVex.Replayer.Helpers;
+using ZenreVex.DataView.HandList;
 
 namespace ZenreVex.Replayer
 {

@@ -39,11 +39,11 @@ namespace ZenreVex.Replayer
             NicknameOnPrefferedSeat = nicknameOnPrefferedSeat;
             IsMini = isMini;
 
-            ReplayerProfile = ConfigReplayer.I.GetReplayerProfile(hand.SiteId());
+            ReplayerProfile = ConfigReplayer.I.GetReplayerProfile(hand.Room);
             TableImage = ReplayerProfile.TableBitmapSource;
 
             HandStates = ReplayHandStatesHelper.GetStates(hand, nicknameOnPrefferedSeat);
-            TableSize = hand.Players.PokerFormat().MaxPlayers;
+            TableSize = hand.TableSize;
 
             PotFontSize = ReplayerProfile.PotFotSize;
 
@@ -389,7 +389,7 @@ namespace ZenreVex.Replayer
         /// </summary>
         public void OnReplayerSizeChanged()
         {
-            Seats?.ForEach(h => h?.Arrange(ReplayerSize, ReplayerProfile, TableSize, Hand.SiteId().GameType()));
+            Seats?.ForEach(h => h?.Arrange(ReplayerSize, ReplayerProfile, TableSize, Hand.PokerGame));
 
             if (ReplayerProfile != null)
             {

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using Common;
+using ZenreVex.Common;
 
 namespace ZenreVex.Replayer
 {

@@ -408,7 +408,7 @@ namespace ZenreVex.Replayer
 
             SetBetAmount(state);
 
-            Position = state.Player.position;
+            Position = state.Player.SeatPosition;
             IsDealer = state.IsDealer;
             IsFolded = state.IsFolded;
             IsActive = state.IsActive;

@@ -7,7 +7,6 @@ using Gurock.SmartInspect;
 using System.Linq;
 using ZenreVex.ParseAndProcess.Helpers;
 using Common;
-using Common.SmartInspect;
 using System.Collections.Generic;
 
 namespace App.Hud.Display

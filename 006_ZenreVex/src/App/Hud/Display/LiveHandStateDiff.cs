@@ -238,7 +238,7 @@ namespace App.Hud.Display
 								// one or its rules have no locked players.
 								if (!RoomAttributeExtensions.IsStandardRoom(handStateLive.HandHistory.GameInfo.Room) || !handStateLive.HandHistory.GameInfo.Rules.HasLockedPlayers())
 								{
-									if (!DoubleExtensions.IsLessOrEqual(Math.Abs(summaryLiveAmountWonSumm), handStateLive.HandHistory.GameInfo.Blinds.Ante, 1E-05))
+									if (!global::Common.DoubleExtensions.IsLessOrEqual(Math.Abs(summaryLiveAmountWonSumm), handStateLive.HandHistory.GameInfo.Blinds.Ante, 1E-05))
 									{
 										throw new InvalidHandDataException($"AmountWon sum should be zero but was {summaryLiveAmountWonSumm};\b{summaryLive}", null)
 										{
@@ -278,7 +278,7 @@ namespace App.Hud.Display
 								// snapshot.
 								if (nextPossibleActionLive2 == null || !nextPossibleActionLive2.IsSingleAlmostPoint())
 								{
-									if (stacksizeState.HasActiveSeatInfo() && seatWithState != null && !stacksizeState.IsSeatActive(seatWithState.GetSeatNmb()))
+									if (stacksizeState.HasActiveSeatInfo && seatWithState != null && !stacksizeState.IsSeatActive(seatWithState.GetSeatNmb()))
 									{
 										tableContext.Logger?.LogWarning($"Next possible action is undefined ({"HandStateStackSizeBuilder"}) for player at seat #{seatWithState?.GetSeatNmb()}");
 									}

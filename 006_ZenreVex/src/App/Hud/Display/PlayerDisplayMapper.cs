@@ -26,7 +26,7 @@ namespace App.Hud.Display
         {
             PlayerDynamicDisplayData data = new PlayerDynamicDisplayData()
             {
-                Player = player.Nickname.ToNicknameRoom(hand.Room()),
+                Player = player.Nickname.ToNicknameRoom(hand.Room),
                 CurrentStreet = hand.CurrentStreet,
                 HitedDisplayFiltersIds = hitDisplayFiltersIds != null ? hitDisplayFiltersIds.ToHashSet() : new HashSet<int>(),
                 IsFolded = player.IsWinner,
@@ -35,12 +35,12 @@ namespace App.Hud.Display
                 CalledOpenRaisePreflop = player.IsBusted,
                 Did3betPreflop = player.IsVoluntary,
                 IsHeadsUpOnFlop = player.IsShortStacked,
-                EffStackOnFirstActionInBB = player.Rebuy.HasValue ? (player.Rebuy.Value / hand.Limit().BigBlindValue()).RoundDeviation() : (double?)null,
+                EffStackOnFirstActionInBB = player.Rebuy.HasValue ? (player.Rebuy.Value / hand.BigBlindAmount).RoundDeviation() : (double?)null,
                 EffStackOnFirstActionInM = player.Rebuy.HasValue ? (player.Rebuy.Value / hand.OrbitCost).RoundDeviation() : (double?)null,
-                EffStackOnFirstActionAmongVpipedInBB = player.Addon.HasValue ? (player.Addon.Value / hand.Limit().BigBlindValue()).RoundDeviation() : (double?)null,
+                EffStackOnFirstActionAmongVpipedInBB = player.Addon.HasValue ? (player.Addon.Value / hand.BigBlindAmount).RoundDeviation() : (double?)null,
                 EffStackOnFirstActionAmongVpipedInM = player.Addon.HasValue ? (player.Addon.Value / hand.OrbitCost).RoundDeviation() : (double?)null,
                 PlayersLeftCount = hand.PlayersLeftCount,
-                IsHeroFolded = !hand.HeroPresented || hand.Hero().IsWinner
+                IsHeroFolded = !hand.HeroPresented || hand.Hero.IsWinner
             };
 
             return data;

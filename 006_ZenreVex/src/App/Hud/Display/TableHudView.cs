@@ -88,7 +88,7 @@ namespace App.Hud.Display
                 return;
 
             hudWindowSource = WindowController.ShowHudBaseOnWindow(hudData.WindowHandle, _mainControl,
-                options.ScaledArea2(), options.ScaledMarginX(), options.ScaledMarginY(), false);
+                options.ScaledArea2, options.ScaledMarginX, options.ScaledMarginY, false);
 
             // Only a real native handle marks the overlay as shown; the hand handlers check this
             // flag.
@@ -244,10 +244,10 @@ namespace App.Hud.Display
                     var options = HudGeometry.GetHudArea(hudWindowArea.Value);
 
                     SafeNativeMethods.MoveWindow(hudWindowSource.Handle,
-                        ((int)options.ScaledArea2().Left).FromDpiPixelsToPixels(),
-                        ((int)options.ScaledArea2().Top).FromDpiPixelsToPixels(),
-                        ((int)options.ScaledArea2().Width).FromDpiPixelsToPixels(),
-                        ((int)options.ScaledArea2().Height).FromDpiPixelsToPixels(), true);
+                        ((int)options.ScaledArea2.Left).FromDpiPixelsToPixels(),
+                        ((int)options.ScaledArea2.Top).FromDpiPixelsToPixels(),
+                        ((int)options.ScaledArea2.Width).FromDpiPixelsToPixels(),
+                        ((int)options.ScaledArea2.Height).FromDpiPixelsToPixels(), true);
                 }
             }
             catch (Exception ex)

@@ -46,7 +46,7 @@ namespace ZenreVex.Replayer.Chips
         public static List<List<ReplayerChip>> GetChipHeaps(List<ReplayerChip> chips, int maxHeapCount, int maxChipsInHeap)
         {
             var heaps = new List<List<ReplayerChip>>();
-            var chipsValues = chips.Distinct(x => x.Value).ToList();
+            var chipsValues = chips.Select(x => x.Value).Distinct().ToList();
             for (int i = 0; i < chipsValues.Count; i++)
             {
                 if (i < maxHeapCount)

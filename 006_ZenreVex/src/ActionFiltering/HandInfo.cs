@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using App.Choices;
+
+namespace ActionFiltering
+{
+    /// <summary>
+    /// What a live hand is: its table settings, game number and date, its players, the hero and
+    /// the table's button and pot as last seen.
+    /// </summary>
+    public class HandInfo
+    {
+        /// <summary>
+        /// The button seat and the pots on the table.
+        /// </summary>
+        public class TableState
+        {
+            public int? ButtonSeat;
+            public PotState Pot = new PotState();
+        }
+
+        /// <summary>
+        /// The main pot and the side pots, in the order they were built.
+        /// </summary>
+        public class PotState
+        {
+            public List<double> Pots = new List<double>();
+
+            public double GetTotalPotSize() => Pots.Sum();
+        }
+
+        public TableSettings VariantInfo = new TableSettings();
+        public HandPlayers Players = new HandPlayers();
+        public TableState Table = new TableState();
+
+        private long _gameNumber;
+        private DateTime _date;
+        private bool _hasHero;
+        private long _heroUuid;
+
+        public TableSettings Settings => VariantInfo;
+        public TableSettings TableInfo => VariantInfo;
+        public HandPlayers hqy { get => Players; set => Players = value; }
+        public TableSettings hqp { get => VariantInfo; set => VariantInfo = value; }
+        public TableSettings TableSettings { get => VariantInfo; set => VariantInfo = value; }
+
+        public long GetGameNumber() => _gameNumber;
+        public void SetGameNumber(long gameNumber) => _gameNumber = gameNumber;
+        public long B() => GetGameNumber();
+        public long GameNumber() => GetGameNumber();
+
+        public DateTime GetDate() => _date;
+        public void SetDate(DateTime date) => _date = date;
+
+        public bool HasHero() => _hasHero;
+        public void SetHasHero(bool hasHero) => _hasHero = hasHero;
+
+        public long GetHeroUuid() => _heroUuid;
+        public void SetHeroUuid(long heroUuid) => _heroUuid = heroUuid;
+
+        public string GetHeroNick() => VariantInfo.HeroName;
+        public void SetHeroNick(string heroNick) => VariantInfo.HeroName = heroNick;
+
+        public int? GetButtonNumber() => Table.ButtonSeat;
+
+        public GameTypeInfo GetGameType() => VariantInfo.GameType;
+
+        public double? GetBigBlind() => VariantInfo.Blinds?.BigBlind;
+
+        public bool HasStraddle() => VariantInfo.Blinds?.Straddles?.HasStraddle == true;
+
+        public override string ToString() => $"#{_gameNumber} {VariantInfo}{(_hasHero ? " hero " + GetHeroNick() : "")}";
+    }
+}

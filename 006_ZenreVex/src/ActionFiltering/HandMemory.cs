@@ -1,0 +1,132 @@
+using System.Collections.Generic;
+using System.Linq;
+using dalbeRel;
+using ZenreVex.Poker;
+using JalriVo;
+
+namespace ActionFiltering
+{
+    /// <summary>
+    /// The players of a live hand in acting order and what each has done on the current street; it
+    /// tells whose turn it is and moves the hand on to the next street.
+    /// </summary>
+    public class HandMemory
+    {
+        private List<HandPlayer> _players = new List<HandPlayer>();
+        public int? ActiveSeat;
+        public double? BigBlind;
+        public int? ButtonSeat;
+        public double Pot;
+
+        public static HandMemory InitFromHandFrameFastLoad(HandFrame handFrame)
+        {
+            var memory = new HandMemory();
+            memory.Refresh(handFrame);
+            return memory;
+        }
+
+        /// <summary>
+        /// Takes the frame's players in preflop acting order: after the last forced blind, round
+        /// the table by seat. Each starts with his posted blind in and the rest (less any ante) behind.
+        /// </summary>
+        public void Refresh(HandFrame handFrame)
+        {
+            var known = _players.ToDictionary(p => p.GetSeatNmb());
+            var frames = handFrame.GetPlayers().OrderBy(p => p.Info.GetSeatNmb()).ToList();
+            var players = frames.Select(f => known.TryGetValue(f.Info.GetSeatNmb(), out var p) ? p : CreatePlayer(f.Info)).ToList();
+            var lastForced = players.LastOrDefault(p => p.Info.IsStraddle()) ?? players.LastOrDefault(p => p.Info.IsBigBlind());
+            int start = lastForced == null ? 0 : players.IndexOf(lastForced) + 1;
+            _players = players.Skip(start).Concat(players.Take(start)).ToList();
+        }
+
+        private static HandPlayer CreatePlayer(PlayerInfo info)
+        {
+            double posted = info.StraddleAmount > 0 ? info.StraddleAmount : info.BigBlindAmount > 0 ? info.BigBlindAmount : info.SmallBlindAmount;
+            return new HandPlayer(info) { StreetAmount = posted, Stack = info.Stack - posted };
+        }
+
+        public void ObtainMemory(int? activeSeat, double? bigBlind, int? buttonSeat, double pot)
+        {
+            ActiveSeat = activeSeat;
+            BigBlind = bigBlind;
+            ButtonSeat = buttonSeat;
+            Pot = pot;
+        }
+
+        public List<HandPlayer> GetPlayers() => _players;
+        public void a(HandPlayer player) => _players.Add(player);
+        public HandPlayer GetPlayerBySeatNmb(int seatNmb) => _players.FirstOrDefault(p => p.GetSeatNmb() == seatNmb);
+        public HandPlayer A(int seatNmb) => GetPlayerBySeatNmb(seatNmb);
+        public IEnumerable<HandPlayer> GetPlayersWith(PlayerInfo info) => _players.Where(p => p.Info.A(info));
+
+        /// <summary>
+        /// How many players have not folded.
+        /// </summary>
+        public int A() => _players.Count(p => p.IsInHand());
+
+        public double MaxStreetAmount => _players.Count == 0 ? 0 : _players.Max(p => p.StreetAmount);
+
+        /// <summary>
+        /// The first player in acting order who is still in the hand, has chips behind and either
+        /// has not acted on this street or has not matched the highest amount; null when the street
+        /// is closed.
+        /// </summary>
+        public HandPlayer GetNextPlayer()
+        {
+            if (A() < 2)
+                return null;
+            double max = MaxStreetAmount;
+            var canAct = _players.Where(p => p.IsInHand() && !p.IsAllIn).ToList();
+            // A single player with chips who already matches everything has nobody left to act against.
+            if (canAct.Count == 1 && canAct[0].HasActed && canAct[0].StreetAmount >= max - 1e-6)
+                return null;
+            return canAct.FirstOrDefault(p => !p.HasActed || p.StreetAmount < max - 1e-6);
+        }
+
+        /// <summary>
+        /// The players before the given one, nearest first, going round and ending with the player
+        /// himself.
+        /// </summary>
+        public IEnumerable<HandPlayer> b(PlayerInfo info)
+        {
+            int index = _players.FindIndex(p => p.Info.A(info));
+            for (int i = 1; i <= _players.Count; i++)
+                yield return _players[((index - i) % _players.Count + _players.Count) % _players.Count];
+        }
+
+        /// <summary>
+        /// Applies a resolved action: chips move from the stack into the street, the action is
+        /// remembered and the player is moved to the end of the acting order.
+        /// </summary>
+        public void Apply(ActionLive action)
+        {
+            var player = GetPlayerBySeatNmb(action.SeatNmb);
+            var type = action.Type.Value.ToActionTypes();
+            double total = type == ActionTypes.Raise ? action.Amount ?? 0 : player.StreetAmount + (action.Amount ?? 0);
+            player.Stack -= total - player.StreetAmount;
+            player.StreetAmount = total;
+            player.ActionType = type;
+            player.ResultActionType = type;
+            player.HasActed = true;
+            player.IsFolded |= type == ActionTypes.Fold;
+        }
+
+        /// <summary>
+        /// Starts a new street: nothing is in yet and the first player after the button acts first.
+        /// </summary>
+        public void NextStreet()
+        {
+            foreach (var player in _players)
+            {
+                player.StreetAmount = 0;
+                player.HasActed = false;
+                player.ActionType = null;
+                player.ResultActionType = null;
+            }
+            var bySeat = _players.OrderBy(p => p.GetSeatNmb()).ToList();
+            int start = ButtonSeat.HasValue ? bySeat.FindIndex(p => p.GetSeatNmb() > ButtonSeat.Value) : 0;
+            if (start < 0) start = 0;
+            _players = bySeat.Skip(start).Concat(bySeat.Take(start)).ToList();
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace ActionFiltering
+{
+    /// <summary>
+    /// The players a hand state holds, looked up by seat.
+    /// </summary>
+    public class HandPlayerList
+    {
+        public List<HandPlayer> Items;
+
+        public HandPlayerList(List<HandPlayer> items)
+        {
+            Items = items ?? new List<HandPlayer>();
+        }
+
+        public IEnumerable<HandPlayer> All() => Items;
+
+        /// <summary>
+        /// Null when nobody sits at the seat.
+        /// </summary>
+        public HandPlayer FindBySeat(int seatNmb) => Items.FirstOrDefault(p => p.GetSeatNmb() == seatNmb);
+
+        /// <summary>
+        /// Throws when nobody sits at the seat.
+        /// </summary>
+        public HandPlayer BySeat(int seatNmb) => FindBySeat(seatNmb) ?? throw new InvalidOperationException($"No player at seat #{seatNmb}");
+
+        public int CountSeated() => Items.Count;
+
+        /// <summary>
+        /// The chips the player has put in on the current street.
+        /// </summary>
+        public double GetStreetCommitment(HandPlayer player) => player.StreetAmount;
+    }
+}

@@ -1,0 +1,44 @@
+using dalbeRel;
+using ZenreVex;
+using ZenreVex.Poker;
+
+namespace ActionFiltering
+{
+    /// <summary>
+    /// One player in one frame: stack behind, chips in on the frame's street, the action shown and
+    /// what he won.
+    /// </summary>
+    public class PlayerFrame
+    {
+        public PlayerInfo Info;
+        public double Stack;
+        public double InvestedAmount;
+        public PlayerFrameActionType ActionType;
+        public PlayerFrameActionType LiveActionType;
+        public PlayerFrameActionType ResultStreetAction;
+        public IPocketCards Cards;
+        public double PotWon;
+        public double ReturnedBet;
+
+        public PlayerInfo hlx { get => Info; set => Info = value; }
+        public double hlz { get => InvestedAmount; set => InvestedAmount = value; }
+        public double BehindSeatSize => Stack;
+        public double Winnings { get => PotWon; set => PotWon = value; }
+        public IPocketCards Hand => Cards;
+
+        /// <summary>
+        /// The action shown for the street; the same value as ActionType.
+        /// </summary>
+        public PlayerFrameActionType FrameStreetAction { get => ActionType; set => ActionType = value; }
+        public PlayerFrameActionType hma => LiveActionType;
+
+        public double A() => BehindSeatSize;
+        public ActionTypes? a() => FrameStreetAction.ActionType;
+        public ActionTypes? B() => ResultStreetAction.ActionType;
+        public bool b() => FrameStreetAction.ActionType == ActionTypes.Fold;
+
+        public object Clone() => MemberwiseClone();
+
+        public override string ToString() => $"#{Info?.GetSeatNmb()} behind={Stack} in={InvestedAmount} {ActionType}";
+    }
+}

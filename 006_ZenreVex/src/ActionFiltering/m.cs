@@ -1,0 +1,30 @@
+using ZenreVex.Common;
+using ZenreVex.Poker;
+
+namespace ActionFiltering
+{
+    /// <summary>
+    /// One candidate action of a player: its type, the range of the amount put in and the range of
+    /// the player's street total after it. ActionResolver narrows these against the table frames.
+    /// </summary>
+    public class m
+    {
+        public HandPlayer Player;
+        public ActionTypes ActionType;
+        public Range Amount = Range.ZeroToInf;
+        public Range Total = Range.ZeroToInf;
+
+        public m(HandPlayer player, ActionTypes actionType)
+        {
+            Player = player;
+            ActionType = actionType;
+        }
+
+        public HandPlayer A { get => Player; set => Player = value; }
+        public ActionTypes hry { get => ActionType; set => ActionType = value; }
+        public Range a { get => Amount; set => Amount = value; }
+        public Range hrx { get => Total; set => Total = value; }
+
+        public override string ToString() => $"{ActionType} {Amount} (total {Total}) seat {Player?.GetSeatNmb()}";
+    }
+}

@@ -1,0 +1,43 @@
+using ZenreVex.Poker;
+
+namespace App.Choices
+{
+    /// <summary>
+    /// What a live hand knows about its table: room, stakes, name, size, currency and game type.
+    /// </summary>
+    public class TableSettings
+    {
+        public Rooms Room;
+        public BlindSettings Blinds = new BlindSettings();
+        public string TableId;
+        public string TableName;
+        public string HeroName;
+        public int TableSize;
+        public Currencies Currency;
+        public GameTypeInfo GameType = new GameTypeInfo();
+
+        public Rooms Network { get => Room; set => Room = value; }
+        public BlindSettings Stakes { get => Blinds; set => Blinds = value; }
+        public BlindSettings Limit => Blinds;
+        public GameTypeInfo Game => GameType;
+        public Rooms A => Room;
+        public int TableType => TableSize;
+
+        /// <summary>
+        /// The key a table is known by: its name.
+        /// </summary>
+        public string b => TableName;
+
+        public TableSettings Clone()
+        {
+            var copy = (TableSettings)MemberwiseClone();
+            copy.Blinds = Blinds?.Clone();
+            copy.GameType = GameType?.Clone();
+            return copy;
+        }
+
+        public TableSettings n() => Clone();
+
+        public override string ToString() => $"{Room} {TableName} ({TableId}) {TableSize}max {Blinds} {Currency} {GameType}";
+    }
+}

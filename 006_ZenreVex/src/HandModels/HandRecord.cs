@@ -1,0 +1,723 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using dalbeRel;
+using JalriVo;
+using ZenreVex;
+using ZenreVex.Common;
+using ZenreVex.Config;
+using ZenreVex.Database;
+using ZenreVex.Model;
+using ZenreVex.ParseAndProcess;
+using ZenreVex.Parsing;
+using ZenreVex.Poker;
+using ZenreVex.Poker.Enums;
+
+namespace HandModels
+{
+    /// <summary>
+    /// A full hand: what the room parser read from the hand history (Origin), with its players as
+    /// PlayerState and its streets as StreetSnapshot.
+    /// </summary>
+    public partial class HandRecord
+    {
+        /// <summary>
+        /// Shared by the Parse/Create calls that pass no helper of their own, so a run of hands from
+        /// one room reuses the parser that read the previous hand.
+        /// </summary>
+        private static readonly ParseHelper SharedParseHelper = new ParseHelper();
+
+        public HandParseResult Origin { get; }
+
+        /// <summary>
+        /// Id of the hand in the handhistory table; 0 when the hand does not come from the database.
+        /// </summary>
+        public int HandId;
+
+        /// <summary>
+        /// The hand history text, when the creator asked to keep it.
+        /// </summary>
+        public string _handHistory;
+
+        public List<PlayerState> Players { get; }
+
+        public List<StreetSnapshot> StreetList { get; set; }
+
+        /// <summary>
+        /// Blinds, ante and table type of the hand.
+        /// </summary>
+        public HandDetails Details { get; }
+
+        /// <summary>
+        /// The window of the table the hand was played at; set by the live-table code.
+        /// </summary>
+        public IntPtr TableHwnd;
+
+        /// <summary>
+        /// True for a copy cut back to an earlier state of the hand (HandHelper).
+        /// </summary>
+        public bool IsPartial;
+
+        /// <summary>
+        /// Pot at the end of the hand, filled by Process.
+        /// </summary>
+        public double Pot { get; private set; }
+
+        public HandRecord(HandParseResult origin, string handHistory = null)
+        {
+            Origin = origin;
+            Details = new HandDetails(origin);
+            _handHistory = handHistory;
+            Players = origin.PlayersParseData.Select(PlayerState.FromParsedData).ToList();
+            StreetList = origin.StreetsParseData.Select(StreetSnapshot.Create).ToList();
+            var hero = Hero;
+            if (hero == null && origin.HeroName != null)
+            {
+                hero = FindPlayer(origin.HeroName);
+                if (hero != null)
+                    hero.IsHero = true;
+            }
+            foreach (var player in Players)
+            {
+                player.IsButton = player.SeatNumber == origin.ButtonSeatNmb;
+                player.IsDealer = player.IsButton;
+            }
+            Process(null);
+        }
+
+        #region Creation
+
+        /// <summary>
+        /// Returns null when the text cannot be parsed; logs the failure unless logErrors is false.
+        /// keepText keeps the text in _handHistory.
+        /// </summary>
+        public static HandRecord Parse(string hh, IList<string> strokes = null, ParseHelper parseHelper = null, Rooms? room = null, bool logErrors = true, bool keepText = true)
+        {
+            return Parse(new StringBuilder(hh), strokes, parseHelper, room, logErrors, keepText);
+        }
+
+        public static HandRecord Parse(StringBuilder hh, IList<string> strokes = null, ParseHelper parseHelper = null, Rooms? room = null, bool logErrors = true, bool keepText = true)
+        {
+            try
+            {
+                return ParseOrThrow(hh, strokes, parseHelper, room, keepText);
+            }
+            catch (HandParsingException ex)
+            {
+                if (logErrors)
+                    LogSessions.Main.LogExceptionUnique("in HandRecord.Parse", ex);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// A hand stored in the database: its id, room and text.
+        /// </summary>
+        public static HandRecord Parse(int handId, Rooms room, string hh)
+        {
+            var hand = Parse(hh, null, null, room);
+            if (hand != null)
+                hand.HandId = handId;
+            return hand;
+        }
+
+        /// <summary>
+        /// Throws HandParsingException when the text cannot be parsed.
+        /// </summary>
+        public static HandRecord ParseOrThrow(string hh, IList<string> strokes = null, ParseHelper parseHelper = null, Rooms? room = null, bool keepText = true)
+        {
+            return ParseOrThrow(new StringBuilder(hh), strokes, parseHelper, room, keepText);
+        }
+
+        public static HandRecord ParseOrThrow(StringBuilder hh, IList<string> strokes = null, ParseHelper parseHelper = null, Rooms? room = null, bool keepText = true)
+        {
+            var parsed = (parseHelper ?? SharedParseHelper).Parse(hh, strokes, room);
+            return new HandRecord(parsed, keepText ? hh.ToString() : null);
+        }
+
+        public static HandRecord Create(string hh, IList<string> strokes = null, ParseHelper parseHelper = null, Rooms? room = null, bool keepText = true) => ParseOrThrow(hh, strokes, parseHelper, room, keepText);
+
+        public static HandRecord Create(StringBuilder hh, IList<string> strokes = null, ParseHelper parseHelper = null, Rooms? room = null, bool keepText = true) => ParseOrThrow(hh, strokes, parseHelper, room, keepText);
+
+        public static HandRecord Create(int handId, Rooms room, string hh)
+        {
+            var hand = ParseOrThrow(hh, null, null, room);
+            hand.HandId = handId;
+            return hand;
+        }
+
+        public static HandRecord ParseHand(string hh, IList<string> strokes = null, ParseHelper parseHelper = null, Rooms? room = null, bool logErrors = true) => Parse(hh, strokes, parseHelper, room, logErrors);
+
+        /// <summary>
+        /// A fresh record of the same parsed hand.
+        /// </summary>
+        public static HandRecord A(HandParseResult origin) => new HandRecord(origin);
+
+        public static HandRecord A(StringBuilder hh) => Create(hh);
+
+        /// <summary>
+        /// A hand opened from a live table's start: its seats, stacks, blinds and button, no
+        /// street yet (LiveHandConverter adds them).
+        /// </summary>
+        public static HandRecord A(StartHandLive start)
+        {
+            var origin = new HandParseResult((Rooms)start.RoomId, new StringBuilder(), HhFormats.Undefined)
+            {
+                GameNumber = start.GameNumber,
+                DatePlayed = start.Date,
+                TableName = start.TableName,
+                TableSize = start.TableSize,
+                IsTourney = start.IsTourney,
+                IsOmaha = start.IsOmaha,
+                IsOmahaFive = start.IsOmahaFive,
+                IsShortDeck = start.IsShortDeck,
+                IsShortDeckSbt = start.IsShortDeckSbt,
+                IsLimit = start.IsLimit,
+                IsPotLimit = start.IsPotLimit,
+                IsCap = start.IsCap,
+                IsZoom = start.IsZoom,
+                // The two enums share their names but for Pounds and Rouble.
+                Currency = Enum.TryParse(start.Currency.ToString(), out Currencies currency) ? currency
+                    : start.Currency == JalriVo.Currency.Pounds ? Currencies.Pound : Currencies.Ruble,
+                SBAmount = start.SBAmount,
+                BBAmount = start.BBAmount,
+                Ante = start.Ante,
+                FirstStraddle = start.HasStraddle ? start.Straddle : (double?)null,
+                HeroName = start.Hero?.Nickname,
+                ButtonSeatNmb = start.FindDealer()?.SeatNmb,
+                PlayersParseData = start.Seats.Select(s => new PlayerParsedData
+                {
+                    Nickname = s.Nickname,
+                    Stacksize = s.Stacksize,
+                    SeatNmb = s.SeatNmb,
+                    IsHero = s.IsHero,
+                    PocketCards = s.PocketCards?.TryParsePocketCards(),
+                    PostedSmallBlind = s.PostedSmallBlind,
+                    PostedBigBlind = s.PostedBigBlind,
+                    PostedSmallBlindOutOfQueue = s.PostedSmallBlindOutOfQueue,
+                    PostedBigBlindOutOfQueue = s.PostedBigBlindOutOfQueue,
+                    PostedStraddle = s.PostedStraddle,
+                }).ToList(),
+            };
+            return new HandRecord(origin);
+        }
+
+        public static HandRecord A(int handId, Rooms room, StringBuilder hh, ParseHelper parseHelper, IList<string> strokes)
+        {
+            var hand = ParseOrThrow(hh, strokes, parseHelper, room);
+            hand.HandId = handId;
+            return hand;
+        }
+
+        #endregion
+
+        #region Hand
+
+        public int k { get => HandId; set => HandId = value; }
+
+        public long GameNumber => Origin.GameNumber;
+
+        public Rooms Room => Origin.Room;
+
+        public Rooms GetRoom() => Origin.Room;
+
+        public string TableName => Origin.TableName;
+
+        public string TableId => Origin.TableName;
+
+        /// <summary>
+        /// The number of the table within its tournament; null when the room wrote none (the
+        /// window is then found by TableName).
+        /// </summary>
+        public string TotalRoomId => Origin.TableNumber?.ToString();
+
+        /// <summary>
+        /// The table size the room wrote; the number of seated players when it wrote none.
+        /// </summary>
+        public int TableSize => Origin.TableSize ?? Players.Count;
+
+        public DateTime DatePlayed => Origin.DatePlayed ?? DateTime.MinValue;
+
+        public DateTime TableStartUtc => DatePlayed;
+
+        public DateTime GameDate => DatePlayed;
+        public DateTime Date => DatePlayed;
+        public DateTime DateTime => DatePlayed;
+        public DateTime DateUtc => DatePlayed;
+        public DateTime HandDate => DatePlayed;
+        public DateTime GameDateTime => DatePlayed;
+        public DateTime StartTime => DatePlayed;
+        public DateTime TimeStart => DatePlayed;
+
+        public long HandID => GameNumber;
+        public long HandNumber => GameNumber;
+
+        /// <summary>
+        /// The game, limit, blinds and tournament flags the parser read.
+        /// </summary>
+        public HandParseResult GameType => Origin;
+
+        /// <summary>
+        /// Format and converter the history was written in.
+        /// </summary>
+        public HandParseResult HistoryInfo => Origin;
+
+        public string RawText => _handHistory;
+        public string RawHandHistory => _handHistory;
+        public string HandHistoryText => _handHistory;
+
+        public Currencies? Currency => Origin.Currency;
+
+        public PokerGames PokerGame => Origin.PokerGame;
+
+        public bool IsZoom => Origin.IsZoom == true;
+
+        public bool IsCashGame => Origin.IsCash;
+
+        public TournamentInfoParsed Tournament => Origin.TournamentInfo;
+
+        public TournamentInfoParsed AdditionalTournamentInfo => Origin.TournamentInfo;
+
+        public double BigBlindAmount => Origin.BBAmount ?? 0;
+
+        public double SmallBlindAmount => Origin.SBAmount ?? 0;
+
+        public double Ante => Origin.Ante ?? 0;
+
+        /// <summary>
+        /// Blinds and antes of one orbit: the divisor of M.
+        /// </summary>
+        public double OrbitCost => SmallBlindAmount + BigBlindAmount + Ante * Players.Count;
+        public double M => OrbitCost;
+        public double MValue => OrbitCost;
+
+        /// <summary>
+        /// Players who were paid a prize in this hand.
+        /// </summary>
+        public int TotalPrizePools => Players.Count(p => p.TournamentInfo != null && p.TournamentInfo.Prize > 0);
+
+        /// <summary>
+        /// The board of the last street dealt; null when the hand ended preflop.
+        /// </summary>
+        public Board Board => StreetList.LastOrDefault(s => s.Board != null)?.Board;
+
+        public Board FinalBoard => Board;
+        public Board TableCards => Board;
+
+        /// <summary>
+        /// The board cards as they stood on the street; none before the flop.
+        /// </summary>
+        public List<Card> GetBoardCardsForStreet(Streets street) => street < Streets.Flop || Board == null || street > Board.Street ? new List<Card>() : Board.GetBoardOnStreet(street).Cards;
+
+        public bool IsRunItTwice => Origin.ContainsRunItTwice == true;
+        public bool RunItTwiceOccured => IsRunItTwice;
+
+        public Streets LastStreet => StreetList.Count == 0 ? Streets.Preflop : StreetList.Last().Street;
+        public Streets CurrentStreet => LastStreet;
+        public Streets TotalStreetPlayed => LastStreet;
+
+        public StreetSnapshot GetStreet(Streets street) => StreetList.FirstOrDefault(s => s.Street == street);
+
+        public StreetSnapshot this[Streets street] => GetStreet(street);
+
+        /// <summary>
+        /// The actions of the hand, street by street.
+        /// </summary>
+        public List<StreetSnapshot> ActionsInHand => StreetList;
+
+        /// <summary>
+        /// The last street whose board is dealt, so hand strength can be worked out up to it.
+        /// </summary>
+        public Streets LastStreetCalcHS => Board?.Street ?? Streets.Preflop;
+
+        /// <summary>
+        /// The players who acted on the street; null when the hand did not reach it.
+        /// </summary>
+        public List<PlayerState> GetPlayersOnStreet(Streets street) => GetStreet(street)?.DistinctNicknames().Select(FindPlayer).ToList();
+
+        /// <summary>
+        /// More than one player was left at the end, so the hand went to showdown.
+        /// </summary>
+        public bool IsShowdown => Players.Count(p => p.GetWentToShowdown()) > 1;
+        public bool Showdown => IsShowdown;
+        public bool ShowdownMade => IsShowdown;
+        public bool ShowdownOccured => IsShowdown;
+
+        public bool HasStraddle => Players.Any(p => p.PostedStraddle);
+
+        public Rooms RoomName => Room;
+        public Rooms room => Room;
+
+        public HandDetails GetBettingAction() => Details;
+
+        /// <summary>
+        /// The most specific game type profile whose range takes this hand: one none of whose
+        /// subtypes takes it too. Null when no profile takes it.
+        /// </summary>
+        public GameTypeProfile GameTypeProfile
+        {
+            get
+            {
+                var hits = ConfigGameTypes.I.GameTypeProfiles.Where(p => p.GameTypesRange.Hits(this)).ToList();
+                return hits.FirstOrDefault(p => !ConfigGameTypes.I.GetSubtypes(p).Any(hits.Contains));
+            }
+        }
+
+        /// <summary>
+        /// Some player's pocket cards are known.
+        /// </summary>
+        public bool IsHandKnown => Players.Any(p => p.HasPocketCards);
+
+        /// <summary>
+        /// The hand was built action by action from a live table rather than from a finished
+        /// history.
+        /// </summary>
+        public bool IsDynamic => StreetList.Any(s => s.Actions.Any(a => a.IsDynamicallyProcessed));
+
+        public HandRecord AutoShuffle => this;
+
+        /// <summary>
+        /// The stacks of all players together, in big blinds.
+        /// </summary>
+        public double ChipsumPlayers => BigBlindAmount > 0 ? Players.Sum(p => p.Stack) / BigBlindAmount : 0;
+
+        public bool SomebodyPostedBlindsOutOfQueue => Players.Any(p => p.PostedBigBlindOutOfQueue || p.PostedSmallBlindOutOfQueue);
+
+        public double FinalPot => Pot;
+
+        /// <summary>
+        /// The antes and blinds in the pot before the first action.
+        /// </summary>
+        public double InitialPot => StreetList.Count == 0 ? 0 : StreetList[0].Stack;
+
+        public PlayerState ButtonPlayer => Players.FirstOrDefault(p => p.IsButton);
+        public PlayerState SmallBlindPlayer => Players.FirstOrDefault(p => p.PostedSmallBlind);
+        public PlayerState BigBlindPlayer => Players.FirstOrDefault(p => p.PostedBigBlind);
+        public PlayerState StraddlePlayer => Players.FirstOrDefault(p => p.PostedStraddle);
+
+        /// <summary>
+        /// The fish flags need the reg helper passed to Process; without one nobody is a fish.
+        /// </summary>
+        public bool IsFishOnBb => IsFish(Players.FirstOrDefault(p => p.SeatPosition == Positions.BB));
+        public bool IsFishOnSb => IsFish(Players.FirstOrDefault(p => p.SeatPosition == Positions.SB));
+        public bool IsFishOnStraddle => IsFish(StraddlePlayer);
+        public bool IsRegOnStraddle => StraddlePlayer != null && regs.Contains(StraddlePlayer.Nickname);
+
+        public HandGame Game => new HandGame(this);
+
+        public bool IsTournament => !IsCashGame;
+
+        /// <summary>
+        /// Amounts are chips rather than money: tournaments and play money.
+        /// </summary>
+        public bool UsesChips => IsTournament || Currency == Currencies.PlayMoney || Currency == Currencies.Chips;
+        public bool IsSitOut => Players.Any(p => p.IsSittingOut);
+        public bool IsFlopSeen => LastStreet >= Streets.Flop;
+        public bool IsMultiway => GetPlayersOnStreet(Streets.Flop)?.Count > 2;
+        public bool IsStraddled => HasStraddle;
+        public bool IsKnockout => Tournament?.HasBounty == true;
+        public bool IsShortDeck => Details.TableType.IsShortDeck || Details.TableType.IsShortDeckSbt;
+
+        /// <summary>
+        /// Hold'em hands, whose pocket cards have a cell in the preflop chart.
+        /// </summary>
+        public bool HasPreflopCells() => Origin.IsTexasHoldem;
+
+        public bool IsAllInOnFlop() => GetStreet(Streets.Flop)?.Actions.Any(a => a.IsAllin) == true;
+
+        /// <summary>
+        /// Position of the last player who bet or raised; null when nobody did.
+        /// </summary>
+        public Positions? LastAggressorPosition => StreetList.SelectMany(s => s.Actions).LastOrDefault(a => a.Type == ActionTypes.Raise || a.Type == ActionTypes.Bet)?.Position;
+
+        private readonly HashSet<string> regs = new HashSet<string>();
+        private readonly HashSet<string> fishes = new HashSet<string>();
+
+        private bool IsFish(PlayerState player) => player != null && fishes.Contains(player.Nickname);
+
+        #endregion
+
+        #region Players
+
+        public string HeroName => Hero?.Nickname ?? Origin.HeroName;
+
+        public PlayerState Hero => Players.FirstOrDefault(p => p.IsHero);
+
+        public PlayerState HeroPlayer => Hero;
+
+        public string PlayerName => HeroName;
+
+        public bool IsAnyStyleHero => Hero != null;
+        public bool IsHeroInHand => Hero != null;
+        public bool HeroPresented => Hero != null;
+        public bool HeroOnStraddle => Hero?.PostedStraddle == true;
+        public bool HasMyKnownCards => Hero?.PocketCards != null;
+        public PlayerState GetHero() => Hero;
+
+        public int PlayersCount => Players.Count;
+        public List<PlayerState> PlayerList => Players;
+
+        public PlayerState GetPlayerByName(string nickname) => FindPlayer(nickname);
+        public PlayerState GetUsername(string nickname) => FindPlayer(nickname);
+        public PlayerState GetPlayerByPosition(Positions position) => Players.FirstOrDefault(p => p.SeatPosition == position);
+
+        public PlayerState FindPlayer(string nickname) => Players.FirstOrDefault(p => p.Nickname == nickname);
+
+        /// <summary>
+        /// Throws when no player has the nickname.
+        /// </summary>
+        public PlayerState GetPlayer(string nickname) => FindPlayer(nickname) ?? throw new InvalidOperationException("No player " + nickname + " in hand #" + GameNumber);
+
+        public PlayerState GetPlayerBySeat(int seatNumber) => Players.FirstOrDefault(p => p.SeatNumber == seatNumber);
+
+        #endregion
+
+        #region Short names callers use
+
+        public HandDetails A() => Details;
+        public Rooms a() => Room;
+        public double b() => Ante;
+        public PlayerState c(string nickname) => FindPlayer(nickname);
+        public PlayerState D(int seatNumber) => GetPlayerBySeat(seatNumber);
+        public DateTime d => DatePlayed;
+        public bool E() => HasStraddle;
+        public double e => Pot;
+        public int G() => PlayersCount;
+        public bool I => IsShowdown;
+        public int Id => HandId;
+        public double m => M;
+        public List<PlayerState> N => Players;
+        public List<StreetSnapshot> n { get => StreetList; set => StreetList = value; }
+        public string O => TableName;
+        public PlayerState S => StraddlePlayer;
+        public PlayerState aj() => ButtonPlayer;
+        public PlayerState ak() => BigBlindPlayer;
+        public PlayerState aK() => SmallBlindPlayer;
+        public PlayerState al() => StraddlePlayer;
+
+        #endregion
+
+        #region Processing
+
+        /// <summary>
+        /// Back to the deal: the preflop street without actions, no later street.
+        /// </summary>
+        public void ResetToInitialState()
+        {
+            StreetList.RemoveAll(s => s.Street > Streets.Preflop);
+            StreetList.ForEach(s => s.Actions.Clear());
+        }
+
+        /// <summary>
+        /// Drops the streets after the given one.
+        /// </summary>
+        public void CutAfterStreet(Streets street) => StreetList.RemoveAll(s => s.Street > street);
+
+        /// <summary>
+        /// Drops the actions after the given one on its street, and the later streets.
+        /// </summary>
+        public void CutAfterAction(ActionInHand action)
+        {
+            CutAfterStreet(action.Street);
+            var actions = GetStreet(action.Street).Actions;
+            actions.RemoveRange(actions.IndexOf(action) + 1, actions.Count - actions.IndexOf(action) - 1);
+        }
+
+        /// <summary>
+        /// Fills what the parser does not write: each player's position (from the big blind, or
+        /// from the button), who went to showdown, each street's initial pot (Stack) and players
+        /// (SeatNumber), and for each action its position, index, stacks, pot, sizes in big
+        /// blinds, M and pots, what it could have been, its neighbours and, when a reg helper is
+        /// given, whether a regular or a fish made it.
+        /// </summary>
+        public void Process(IRegHelper regHelper)
+        {
+            var dealt = Players.Where(p => !p.IsSittingOut).OrderBy(p => p.SeatNumber).ToList();
+            var buttonIndex = Math.Max(0, dealt.FindIndex(p => p.SeatNumber == Origin.ButtonSeatNmb));
+            var bbIndex = dealt.FindIndex(p => p.PostedBigBlind);
+            if (bbIndex < 0)
+                bbIndex = (buttonIndex + (dealt.Count == 2 ? 1 : 2)) % Math.Max(1, dealt.Count);
+            for (var r = 0; r < dealt.Count; r++)
+            {
+                var i = (r - bbIndex + dealt.Count) % dealt.Count;
+                dealt[r].SeatPosition = i == 0 ? Positions.BB : (Positions)(1 << (dealt.Count - i));
+                dealt[r].Position = dealt[r].SeatPosition;
+            }
+
+            regs.Clear();
+            fishes.Clear();
+            if (regHelper != null)
+                foreach (var player in Players)
+                    (regHelper.IsReg(player.Nickname, Room, null) ? regs : fishes).Add(player.Nickname);
+
+            var stacks = Players.ToDictionary(p => p.Nickname, p => p.Stack - Ante);
+            var pot = Ante * Players.Count(p => !p.IsSittingOut);
+            var onStreet = Players.ToDictionary(p => p.Nickname, p => 0d);
+            foreach (var player in Players)
+            {
+                var blind = (player.PostedBigBlind || player.PostedBigBlindOutOfQueue ? BigBlindAmount : 0) + (player.PostedSmallBlind || player.PostedSmallBlindOutOfQueue ? SmallBlindAmount : 0);
+                onStreet[player.Nickname] = blind;
+                stacks[player.Nickname] -= blind;
+                pot += blind;
+            }
+
+            var isShortDeck = Details.TableType.IsShortDeck || Details.TableType.IsShortDeckSbt;
+            var hasStraddle = HasStraddle && !isShortDeck;
+            var heroByConfig = ConfigRooms.Instance.GetHeroname(Room) ?? HeroName;
+            var folded = new HashSet<string>();
+            var vpiped = new HashSet<string>();
+            var all = new List<ActionInHand>();
+            foreach (var street in StreetList)
+            {
+                if (street.Street > Streets.Preflop)
+                    foreach (var nickname in onStreet.Keys.ToList())
+                        onStreet[nickname] = 0;
+                var initialPot = pot;
+                street.Stack = initialPot;
+                street.SeatNumber = dealt.Count(p => !folded.Contains(p.Nickname));
+                street.Pot = initialPot;
+                var toCall = onStreet.Values.DefaultIfEmpty(0).Max();
+                var lastRaise = street.Street == Streets.Preflop ? BigBlindAmount : 0;
+                var raised = false;
+                ActionInHand previous = null;
+                ActionInHand previousNonFold = null;
+                for (var index = 0; index < street.Actions.Count; index++)
+                {
+                    var action = street.Actions[index];
+                    var player = FindPlayer(action.Nickname);
+                    var nick = action.Nickname;
+                    var stack = stacks[nick];
+                    var villains = dealt.Where(p => p.Nickname != nick && !folded.Contains(p.Nickname)).ToList();
+                    var vpipedVillains = villains.Where(p => vpiped.Contains(p.Nickname)).ToList();
+                    var cover = villains.Select(p => stacks[p.Nickname] + onStreet[p.Nickname] - onStreet[nick]).DefaultIfEmpty(0).Max();
+                    var effStack = Math.Min(stack, villains.Select(p => stacks[p.Nickname]).DefaultIfEmpty(0).Max());
+                    var effStackVpiped = Math.Min(stack, vpipedVillains.Select(p => stacks[p.Nickname]).DefaultIfEmpty(0).Max());
+
+                    action.IndexOnStreet = index;
+                    action.Position = player.SeatPosition;
+                    action.IsHero = player.IsHero;
+                    action.PostedStraddle = player.PostedStraddle;
+                    action.Stacksize = stack;
+                    action.PotBeforeAction = pot;
+                    action.EffPotBeforeAction = pot;
+                    action.InitialPotOnStreet = initialPot;
+                    action.AmountToCall = Math.Min(stack, Math.Max(0, toCall - onStreet[nick]));
+                    action.IsRaisePossible = stack > action.AmountToCall && villains.Any(p => stacks[p.Nickname] > 0);
+                    var minRaise = Math.Min(stack, toCall + Math.Max(lastRaise, BigBlindAmount) - onStreet[nick]);
+                    action.PossibleRaiseAmountRange = action.IsRaisePossible && toCall > 0 ? new Range(minRaise, stack) : new Range(0, 0);
+                    action.PossibleBetAmountRange = toCall <= 0 && stack > 0 ? new Range(Math.Min(BigBlindAmount, stack), stack) : new Range(0, 0);
+                    action.IsCallAllinPossible = action.AmountToCall > 0 && toCall - onStreet[nick] >= stack;
+                    action.IsCallNotAllinPossible = action.AmountToCall > 0 && toCall - onStreet[nick] < stack;
+                    action.IsRaiseNotAllinPossible = action.IsRaisePossible && minRaise < stack;
+                    action.StacksizeInBB = Ratio(stack, BigBlindAmount);
+                    action.StacksizeInM = Ratio(stack, M);
+                    action.StacksizeToInitialPot = Ratio(stack, initialPot);
+                    action.EffStacksize = effStack;
+                    action.EffStacksizeInBB = Ratio(effStack, BigBlindAmount);
+                    action.EffStacksizeInM = Ratio(effStack, M);
+                    action.EffStacksizeToPot = Ratio(effStack, pot);
+                    action.EffStacksizeToInitPot = Ratio(effStack, initialPot);
+                    action.EffStacksizeToPrevAction = Ratio(effStack, previous?.AmountEff ?? 0);
+                    action.EffStacksizeAmongVpiped = effStackVpiped;
+                    action.EffStacksizeAmongVpipedInBB = Ratio(effStackVpiped, BigBlindAmount);
+                    action.EffStacksizeAmongVpipedInM = Ratio(effStackVpiped, M);
+                    action.PlayersLeftInHand = (byte)(villains.Count + 1);
+                    action.VillainsLeftInHand = villains.Select(p => p.Nickname).ToList();
+                    action.IsHeroLeftInHand = villains.Any(p => p.IsHero);
+                    action.IsHeroByConfigLeftInHand = villains.Any(p => p.Nickname == heroByConfig);
+                    action.DoesOnlyUserLeftAsOpponent = villains.Count == 1 && villains[0].Nickname == heroByConfig;
+                    action.IsInPositionToPlayersLeft = villains.Count > 0 && villains.All(v => player.SeatPosition.IsInPositionPostflop(v.SeatPosition, dealt.Count, hasStraddle, isShortDeck));
+                    action.IsOutOfPositionToPlayersLeft = villains.Count > 0 && villains.All(v => v.SeatPosition.IsInPositionPostflop(player.SeatPosition, dealt.Count, hasStraddle, isShortDeck));
+                    action.IsInPositionToPlayersVpiped = vpipedVillains.Count > 0 && vpipedVillains.All(v => player.SeatPosition.IsInPositionPostflop(v.SeatPosition, dealt.Count, hasStraddle, isShortDeck));
+                    action.IsOutOfPositionToPlayersVpiped = vpipedVillains.Count > 0 && vpipedVillains.All(v => v.SeatPosition.IsInPositionPostflop(player.SeatPosition, dealt.Count, hasStraddle, isShortDeck));
+                    action.NotFoldHappedBefore = previousNonFold != null;
+                    action.IsNotFirstIn = previousNonFold != null;
+                    action.PreviousNonFoldAction = previousNonFold;
+                    action.IsFirstRaiseActionOnStreetPossible = !raised;
+                    action.IsFirstRaiseActionOnStreet = !raised && (action.Type == ActionTypes.Raise || action.Type == ActionTypes.Bet);
+                    action.IsFirstPlayersActionOnStreet = street.Actions.Take(index).All(a => a.Nickname != nick);
+                    action.IsLastPlayersActionOnStreet = street.Actions.Skip(index + 1).All(a => a.Nickname != nick);
+                    action.IsLastNotFoldActionOnStreet = action.Type != ActionTypes.Fold && street.Actions.Skip(index + 1).All(a => a.Type == ActionTypes.Fold);
+                    action.HadLimpOpportunity = street.Street == Streets.Preflop && !raised;
+                    action.IsLimp = action.HadLimpOpportunity && action.Type == ActionTypes.Call;
+                    if (regHelper != null)
+                    {
+                        action.IsReg = regs.Contains(nick);
+                        action.IsFish = !action.IsReg;
+                        action.IsFishOrAtLeast2RegsLeft = villains.Any(p => fishes.Contains(p.Nickname)) || villains.Count(p => regs.Contains(p.Nickname)) >= 2;
+                        action.IsRegVsFishAction = action.IsReg && villains.Any(p => fishes.Contains(p.Nickname));
+                    }
+
+                    // A raise is written as the total it raises to; other amounts are added.
+                    var invested = action.Type == ActionTypes.Raise ? Math.Max(0, action.Amount - onStreet[nick]) : action.Amount;
+                    action.AmountInvestedByAction = invested;
+                    action.AmountEff = villains.Count > 0 ? Math.Min(invested, Math.Max(0, cover)) : invested;
+                    action.BetAmountEff = action.AmountEff;
+                    action.AmountEffInBB = Ratio(action.AmountEff, BigBlindAmount);
+                    action.AmountEffInM = Ratio(action.AmountEff, M);
+                    action.AmountToPot = Ratio(action.AmountEff, pot);
+                    action.AmountToInitialPot = Ratio(action.AmountEff, initialPot);
+                    action.AmountToPrevAction = Ratio(action.AmountEff, previous?.AmountEff ?? 0);
+                    action.AmountToEffectiveStack = Ratio(action.AmountEff, effStack);
+                    action.IsAllin = action.ParsedData?.IsAllin == true || (invested > 0 && invested >= stack);
+                    // Within a tenth of the stack left behind counts as all-in.
+                    action.IsAlmostAllin = action.IsAllin || (invested > 0 && stack - invested <= 0.1 * stack);
+
+                    onStreet[nick] += invested;
+                    stacks[nick] -= invested;
+                    pot += invested;
+                    action.InvestmentInHand = player.Stack - Ante - stacks[nick];
+                    if (action.Type == ActionTypes.Raise || action.Type == ActionTypes.Bet)
+                    {
+                        lastRaise = Math.Max(lastRaise, onStreet[nick] - toCall);
+                        toCall = Math.Max(toCall, onStreet[nick]);
+                        raised = true;
+                    }
+                    if (street.Street == Streets.Preflop && (action.Type == ActionTypes.Call || action.Type == ActionTypes.Raise || action.Type == ActionTypes.Bet))
+                        vpiped.Add(nick);
+                    if (action.Type == ActionTypes.Fold)
+                        folded.Add(nick);
+                    else
+                        previousNonFold = action;
+                    previous = action;
+                    all.Add(action);
+                }
+            }
+
+            for (var i = 0; i < all.Count; i++)
+            {
+                var action = all[i];
+                action.NextPlayersAction = all.Skip(i + 1).FirstOrDefault(a => a.Nickname == action.Nickname);
+                action.NextVpipedVillainsAction = all.Skip(i + 1).FirstOrDefault(a => a.Nickname != action.Nickname && vpiped.Contains(a.Nickname));
+                var next = all.Skip(i + 1).FirstOrDefault(a => a.Street == action.Street);
+                action.NextPlayerToAct = next == null ? null : FindPlayer(next.Nickname);
+            }
+
+            // What each player put in, and the part of it nobody called (returned to him).
+            var investedInHand = Players.ToDictionary(p => p.Nickname, p => p.Stack - stacks[p.Nickname]);
+            var uncalled = Players.ToDictionary(p => p.Nickname, p => Math.Max(0, investedInHand[p.Nickname] - Players.Where(o => o != p).Select(o => investedInHand[o.Nickname]).DefaultIfEmpty(0).Max()));
+            Pot = pot - uncalled.Values.Sum();
+            var left = dealt.Where(p => !folded.Contains(p.Nickname)).ToList();
+            foreach (var player in Players)
+            {
+                // Rooms that write only the pot taken get the net amount from it: the pot won and
+                // the uncalled bet back, less all the player put in.
+                if (Origin.PlayersParseData.FirstOrDefault(d => d.Nickname == player.Nickname)?.AmountWon == null)
+                    player.AmountWon = player.PotWonAtShowdown - investedInHand[player.Nickname] + (Origin.PotWonIncludesReturnedBet ? 0 : uncalled[player.Nickname]);
+                player.SetWentToShowdown(left.Count > 1 && left.Contains(player));
+                player.LastStreet = StreetList.Where(s => s.Actions.Any(a => a.Nickname == player.Nickname)).Select(s => s.Street).DefaultIfEmpty(Streets.Preflop).Max();
+                player.CurrentStreet = folded.Contains(player.Nickname) ? player.LastStreet : LastStreet;
+                player.Index = (player.PocketCards as PocketCardsHoldem)?.GetPreflopCellNmb() ?? -1;
+            }
+        }
+
+        public void A(IRegHelper regHelper) => Process(regHelper);
+
+        private static double Ratio(double value, double divisor) => divisor > 0 ? value / divisor : 0;
+
+        #endregion
+
+        public override string ToString() => Room + " #" + GameNumber;
+    }
+}

@@ -1,0 +1,13 @@
+namespace ZenreVex.NewsFeed
+{
+    /// <summary>
+    /// The news panel of the main window; its DataContext is a NewsFeedViewModel.
+    /// </summary>
+    public partial class NewsFeedView
+    {
+        public NewsFeedView()
+        {
+            InitializeComponent();
+        }
+    }
+}
