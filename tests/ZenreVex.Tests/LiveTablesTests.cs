@@ -46,6 +46,33 @@ namespace ZenreVex.Tests
         [Fact]
         public void LiveActionsOfAHandBecomeTextTheParserReadsBack()
         {
+            var actions = ThreeHandedHand();
+
+            string text = new HandHistoryTextConverter("").Convert(actions).ToString();
+
+            Assert.Contains("Game ID: 700000001 0.5/1 Rio 12 (Hold'em) 6-max", text);
+            Assert.Contains("*** FLOP ***: [Kd 7c 2s]", text);
+            Assert.Contains("Player Alice bets (4)", text);
+            Assert.Contains("Uncalled bet (4) returned to Alice", text);
+
+            var hand = HandRecord.ParseOrThrow(text);
+            Assert.Equal(700000001L, hand.GameNumber);
+            Assert.Equal(new[] { "Alice", "Bob", "Carol" }, hand.Players.Select(p => p.Nickname));
+            Assert.Equal("Kd7c2s", hand.Board.Abbreviation);
+        }
+            [Fact]
+        public void LiveHandWrittenAsPokerStarsTextIsReadBackByTheProgramsParser()
+        {
+            string text = new JalriVo.HandHistoryConverter.PokerStarsLiveHhConverter("").Convert(ThreeHandedHand()).ToString();
+
+            var hand = HandRecord.ParseOrThrow(text);
+            Assert.Equal(700000001L, hand.GameNumber);
+            Assert.Equal(new[] { "Alice", "Bob", "Carol" }, hand.Players.Select(p => p.Nickname));
+            Assert.Equal("Kd7c2s", hand.Board.Abbreviation);
+        }
+
+        private static LiveHandActions ThreeHandedHand()
+        {
             var start = new StartHandLive
             {
                 GameNumber = 700000001,
@@ -64,7 +91,7 @@ namespace ZenreVex.Tests
             var summary = new SummaryLive();
             summary.AddPotWon(1, 6.5);
             summary.FindPlayerInfo(1).ReturnedBet = 4;
-            var actions = new LiveHandActions
+            return new LiveHandActions
             {
                 StartHandLive = start,
                 Actions = new List<ILiveAction>
@@ -80,18 +107,6 @@ namespace ZenreVex.Tests
                     new HandEndLive(),
                 },
             };
-
-            string text = new HandHistoryTextConverter("").Convert(actions).ToString();
-
-            Assert.Contains("Game ID: 700000001 0.5/1 Rio 12 (Hold'em) 6-max", text);
-            Assert.Contains("*** FLOP ***: [Kd 7c 2s]", text);
-            Assert.Contains("Player Alice bets (4)", text);
-            Assert.Contains("Uncalled bet (4) returned to Alice", text);
-
-            var hand = HandRecord.ParseOrThrow(text);
-            Assert.Equal(700000001L, hand.GameNumber);
-            Assert.Equal(new[] { "Alice", "Bob", "Carol" }, hand.Players.Select(p => p.Nickname));
-            Assert.Equal("Kd7c2s", hand.Board.Abbreviation);
         }
     }
 }
