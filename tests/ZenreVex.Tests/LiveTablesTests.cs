@@ -60,7 +60,8 @@ namespace ZenreVex.Tests
             Assert.Equal(new[] { "Alice", "Bob", "Carol" }, hand.Players.Select(p => p.Nickname));
             Assert.Equal("Kd7c2s", hand.Board.Abbreviation);
         }
-            [Fact]
+
+        [Fact]
         public void LiveHandWrittenAsPokerStarsTextIsReadBackByTheProgramsParser()
         {
             string text = new JalriVo.HandHistoryConverter.PokerStarsLiveHhConverter("").Convert(ThreeHandedHand()).ToString();
