@@ -1,0 +1,92 @@
+using System.IO;
+using Common;
+using Xunit;
+using ZenreVex.Database;
+using ZenreVex.DataModel;
+using ZenreVex.ParseAndProcess.Entities;
+using ZenreVex.Poker;
+
+namespace ZenreVex.Tests
+{
+    /// <summary>
+    /// Runs against the PostgreSQL on 127.0.0.1:5432 with the program's default server settings
+    /// (user postgres and the password ServerConnection carries); ConfigDbServer is pointed at it
+    /// as a custom server with a database of its own.
+    /// </summary>
+    public class DatabaseTests
+    {
+        private const string TestDatabase = "calsalia_tests";
+
+        private static ServerConnection Server => ConfigDbServer.I.ServerConnection;
+
+        private static void CreateDatabaseFromNothing()
+        {
+            ConfigDbServer.I.IsUsingCustomServer = true;
+            ConfigDbServer.I.CustomServerConnection = new ServerConnection();
+            ConfigDbServer.I.DatabaseName = TestDatabase;
+            PgDatabaseHelper.DropDatabase(Server, TestDatabase);
+
+            DatabaseLoader.CreateDatabaseIfNotExists(TestDatabase, Server, null).Wait();
+            ConnectionProvider.IConnectionProvider = ConfigDbServer.I;
+            DatabaseService.UpdateDatabase();
+            UpdateDbHelper.Update();
+            LargeObjectsTableHelper.CreateTableIfNotExists();
+        }
+
+        [Fact]
+        public void DatabaseIsCreatedAndUpdatedFromNothing()
+        {
+            CreateDatabaseFromNothing();
+
+            Assert.True(DatabaseService.IsBuilt(Server, TestDatabase));
+            Assert.Equal(20160521, DatabaseService.GetIntValue("dbversion"));
+            Assert.True(DatabaseService.IsDatabaseEmpty());
+            Assert.Equal(0, DatabaseService.GetHandsCount());
+            Assert.Equal(0, "select count(*) from gamenumbers_import".ExecuteInt());
+            Assert.Equal("bytea", "select data_type from information_schema.columns where table_name = 'player_pdi' and column_name = 'winnings_summary'".ExecuteString());
+
+            // A second start finds the database and keeps what it holds.
+            DatabaseService.SetValue(DatabaseService.ImportNumberKey, 7);
+            DatabaseLoader.CreateDatabaseIfNotExists(TestDatabase, Server, null).Wait();
+            UpdateDbHelper.Update();
+            Assert.Equal(7, DatabaseService.GetIntValue(DatabaseService.ImportNumberKey));
+        }
+
+        [Fact]
+        public void ImportedFileCountsAsImportedUntilItChanges()
+        {
+            CreateDatabaseFromNothing();
+            string file = Path.Combine(Path.GetTempPath(), "calsalia-imported-file.txt");
+            File.WriteAllText(file, "hand");
+
+            Assert.False(ImportedFilesService.IsFileImportedOrCatch(file));
+            ImportedFilesService.MarkFileAsImported(file);
+            Assert.True(ImportedFilesService.IsFileImportedOrCatch(file));
+
+            File.AppendAllText(file, " and another hand");
+            Assert.False(ImportedFilesService.IsFileImportedOrCatch(file));
+
+            File.Delete(file);
+            Assert.False(ImportedFilesService.IsFileImportedOrCatch(file));
+        }
+
+        [Fact]
+        public void ImportedTournamentSummaryInfoLoadsBack()
+        {
+            CreateDatabaseFromNothing();
+            var repository = new TournamentInfoRepository();
+            repository.ImportTournamentSummary(new TournamentSummaryParseData
+            {
+                Room = Rooms.PokerStars, TournamentId = 3123456789, BuyIn = 10, Rake = 1, TotalPlayers = 45, Currency = Currencies.Dollar
+            }, out var info);
+            repository.Save();
+
+            var loaded = new TournamentInfoRepository();
+            loaded.Load();
+            var tournament = loaded.Get(3123456789);
+            Assert.Equal(10f, tournament.BuyIn);
+            Assert.Equal(45, tournament.TotalPlayers);
+            Assert.Equal(Rooms.PokerStars, tournament.Room);
+        }
+    }
+}
