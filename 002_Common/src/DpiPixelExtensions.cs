@@ -24,5 +24,11 @@ namespace Common
         {
             return new Rect(rect.X / _m.M11, rect.Y / _m.M22, rect.Width / _m.M11, rect.Height / _m.M22);
         }
+
+        /// <summary>A length in device-independent units expressed in device pixels.</summary>
+        public static int FromDpiPixelsToPixels(this int value)
+        {
+            return (int)System.Math.Round(value * _m.M11);
+        }
     }
 }

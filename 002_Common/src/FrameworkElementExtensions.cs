@@ -41,6 +41,12 @@ namespace Common
             return border;
         }
 
+        public static T WithMaxHeight<T>(this T element, double maxHeight) where T : FrameworkElement
+        {
+            element.MaxHeight = maxHeight;
+            return element;
+        }
+
         public static T WithToolTip<T>(this T element, object toolTip) where T : FrameworkElement
         {
             element.ToolTip = toolTip;
@@ -110,6 +116,8 @@ namespace Common
         public static T AlignRightCenter<T>(this T element) where T : FrameworkElement => element.Align(HorizontalAlignment.Right, VerticalAlignment.Center);
 
         public static T AlignToCenter<T>(this T element) where T : FrameworkElement => element.Align(HorizontalAlignment.Center, VerticalAlignment.Center);
+
+        public static T AlignToStretchCenter<T>(this T element) where T : FrameworkElement => element.Align(HorizontalAlignment.Stretch, VerticalAlignment.Center);
 
         public static T AlignTopLeft<T>(this T element) where T : FrameworkElement => element.Align(HorizontalAlignment.Left, VerticalAlignment.Top);
 

@@ -22,5 +22,11 @@ namespace Common
                     return false;
             }
         }
+
+        /// <summary>True when Alt is among the pressed modifiers.</summary>
+        public static bool HasAlt(this ModifierKeys modifiers)
+        {
+            return (modifiers & ModifierKeys.Alt) == ModifierKeys.Alt;
+        }
     }
 }

@@ -45,7 +45,7 @@ namespace Common
 
         private string GetPath(TKey key)
         {
-            return _directory + "\\" + FileHelper.ReplaceRestrictedCharsInFileName(_fileName(key)) + _extension;
+            return Path.Combine(_directory, FileHelper.ReplaceRestrictedCharsInFileName(_fileName(key)) + _extension);
         }
     }
 }

@@ -35,6 +35,13 @@ namespace Common
             return obj.SerializeToBytes().SequenceEqual(other.SerializeToBytes());
         }
 
+        /// <summary>Runs the action on the object and returns the object, for use inside an expression.</summary>
+        public static T Do<T>(this T obj, System.Action<T> action)
+        {
+            action(obj);
+            return obj;
+        }
+
         public static bool IsDefault<T>(this T value) where T : struct
         {
             return value.Equals(default(T));

@@ -39,6 +39,29 @@ namespace Common
             return (brushCache ?? BrushCache.Default).GetBrush(color);
         }
 
+        /// <summary>"Black" on a light color and "White" on a dark one, for text drawn over that color.</summary>
+        public static string ToContrastBrushString(this string color)
+        {
+            var c = (System.Windows.Media.Color)ColorConverter.ConvertFromString(color);
+            var luminance = (0.299 * c.R + 0.587 * c.G + 0.114 * c.B) / 255;
+            return luminance > 0.5 ? "Black" : "White";
+        }
+
+        /// <summary>The brush of ToContrastBrushString.</summary>
+        public static Brush ToContrastBrush(this string color)
+        {
+            return color.ToContrastBrushString().ToBrush();
+        }
+
+        /// <summary>A frozen brush from a color text, drawn with the given opacity.</summary>
+        public static Brush ToBrush(this string color, double opacity)
+        {
+            var brush = ((Brush)new BrushConverter().ConvertFromInvariantString(color)).Clone();
+            brush.Opacity = opacity;
+            brush.Freeze();
+            return brush;
+        }
+
         public static bool IsNotEmpty(this string str)
         {
             return !string.IsNullOrEmpty(str);

@@ -33,5 +33,17 @@ namespace Common
         {
             return thickness.Shift(delta.Left, delta.Top, delta.Right, delta.Bottom);
         }
+
+        /// <summary>Each side divided by its own divisor.</summary>
+        public static Thickness Divide(this Thickness thickness, double left, double top, double right, double bottom)
+        {
+            return new Thickness(thickness.Left / left, thickness.Top / top, thickness.Right / right, thickness.Bottom / bottom);
+        }
+
+        /// <summary>True when no side is negative.</summary>
+        public static bool IsPositive(this Thickness thickness)
+        {
+            return thickness.Left >= 0 && thickness.Top >= 0 && thickness.Right >= 0 && thickness.Bottom >= 0;
+        }
     }
 }

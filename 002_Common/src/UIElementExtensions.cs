@@ -26,6 +26,17 @@ namespace Common
             return (T)element.FindParent(p => p is T);
         }
 
+        /// <summary>The nearest parent of type T in the logical tree, or null.</summary>
+        public static T FindParentLogical<T>(this DependencyObject element) where T : DependencyObject
+        {
+            for (var parent = element == null ? null : LogicalTreeHelper.GetParent(element); parent != null; parent = LogicalTreeHelper.GetParent(parent))
+            {
+                if (parent is T found)
+                    return found;
+            }
+            return null;
+        }
+
         /// <summary>The nearest parent matching the condition, or null.</summary>
         public static DependencyObject FindParent(this DependencyObject element, Func<DependencyObject, bool> condition)
         {

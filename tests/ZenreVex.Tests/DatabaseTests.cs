@@ -19,7 +19,7 @@ namespace ZenreVex.Tests
 
         private static ServerConnection Server => ConfigDbServer.I.ServerConnection;
 
-        private static void CreateDatabaseFromNothing()
+        internal static void CreateDatabaseFromNothing()
         {
             ConfigDbServer.I.IsUsingCustomServer = true;
             ConfigDbServer.I.CustomServerConnection = new ServerConnection();

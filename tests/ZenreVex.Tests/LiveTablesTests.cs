@@ -72,6 +72,94 @@ namespace ZenreVex.Tests
             Assert.Equal("Kd7c2s", hand.Board.Abbreviation);
         }
 
+        [Fact]
+        public void IntegratedModuleMessagesOfAHandBecomeTheLiveHand()
+        {
+            var start = new ZenreVex.Integration.IntegratedHandStartMsg
+            {
+                Room = ZenreVex.Poker.Rooms.PokerStars,
+                GameNumber = 700000002,
+                Date = new DateTime(2024, 3, 5, 19, 0, 0),
+                TableName = "Rio 12",
+                TableSize = 6,
+                SBAmount = 0.5,
+                BBAmount = 1,
+                Seats = new List<ZenreVex.Integration.IntegratedPlayerSeatInfo>
+                {
+                    new ZenreVex.Integration.IntegratedPlayerSeatInfo { SeatNmb = 0, Nickname = "Alice", Stacksize = 100, IsDealer = true, IsHero = true, PocketCards = "AhKh" },
+                    new ZenreVex.Integration.IntegratedPlayerSeatInfo { SeatNmb = 1, Nickname = "Bob", Stacksize = 100, PostedSmallBlind = true },
+                    new ZenreVex.Integration.IntegratedPlayerSeatInfo { SeatNmb = 2, Nickname = "Carol", Stacksize = 100, PostedBigBlind = true },
+                },
+            };
+            var session = new LiveHandSession(start, null);
+
+            session.OnReceived(start);
+            session.OnReceived(new ZenreVex.Integration.IntegratedActionMsg { GameNumber = 700000002, SeatNmb = 0, Type = ActionType.Raise, Amount = 3 });
+            session.OnReceived(new ZenreVex.Integration.IntegratedActionMsg { GameNumber = 700000002, SeatNmb = 1, Type = ActionType.Fold });
+            session.OnReceived(new ZenreVex.Integration.IntegratedActionMsg { GameNumber = 700000002, SeatNmb = 2, Type = ActionType.Call, Amount = 2 });
+            var hand = session.OnReceived(new ZenreVex.Integration.IntegratedDealMsg { GameNumber = 700000002, Street = ZenreVex.Integration.IntegratedMessageStreets.Flop, Board = "Kd7c2s" });
+
+            Assert.NotNull(hand);
+            Assert.Equal(700000002L, hand.GameNumber);
+            Assert.Equal(new[] { "Alice", "Bob", "Carol" }, hand.Players.Select(p => p.Nickname));
+            Assert.Equal(Streets.Flop, hand.n.Last().Street);
+            Assert.Equal(3, hand.n.First().Actions.Count);
+        }
+
+        [Fact]
+        public void LiveHandStateBecomesTheHandTheHudShows()
+        {
+            var info = new HandInfo();
+            info.SetGameNumber(700000003);
+            info.SetDate(new DateTime(2024, 3, 5, 20, 0, 0));
+            info.VariantInfo.Room = ZenreVex.Poker.Rooms.PokerStars;
+            info.VariantInfo.TableName = "Rio 12";
+            info.VariantInfo.TableSize = 6;
+            info.VariantInfo.Blinds.SmallBlind = 0.5;
+            info.VariantInfo.Blinds.BigBlind = 1;
+            var frame = new HandFrame { HandInfo = info };
+            foreach (var (seat, nick, sb, bb) in new[] { (1, "Alice", 0.0, 0.0), (2, "Bob", 0.5, 0.0), (3, "Carol", 0.0, 1.0) })
+            {
+                var player = new PlayerInfo { Stack = 100, SmallBlindAmount = sb, BigBlindAmount = bb, IsDealer = seat == 1 };
+                player.SetSeat(seat);
+                player.PlayerInfoCommon.NickValue = nick;
+                frame.State.Seating.Players.Add(new PlayerFrame { Info = player, Stack = 100 - sb - bb, InvestedAmount = sb + bb });
+            }
+            var state = LiveFrameConverter.BuildFrameData(frame);
+            state.Info = info;
+
+            // Actions as the frames resolve them: a raise gives its street total, a call the chips added.
+            state.AddAction(new ActionLive { SeatNmb = 1, Type = ActionType.Raise, Amount = 3 });
+            state.AddAction(new ActionLive { SeatNmb = 2, Type = ActionType.Fold });
+            state.AddAction(new ActionLive { SeatNmb = 3, Type = ActionType.Call, Amount = 2 });
+            state.AddAction(new DealLive { Street = Streets.Flop, Board = Board.Parse("Kd7c2s") });
+
+            var hand = state.hlc();
+
+            Assert.Equal(700000003L, hand.GameNumber);
+            Assert.Equal(new[] { "Alice", "Bob", "Carol" }, hand.Players.Select(p => p.Nickname));
+            Assert.Equal(Streets.Flop, state.CurrentStreet);
+            Assert.Equal(3, hand.n.First().Actions.Count);
+            Assert.Equal(2, ((ActionLive)state.LiveActions.Actions[0]).RaiseAmountDifference);
+        }
+
+        [Fact]
+        public void SuitOfAFourColourDeckCardIsReadFromTheScreen()
+        {
+            var area = RelativeRect.FromPixels(10, 10, 20, 20, new System.Drawing.Size(100, 100));
+            using (var screen = new System.Drawing.Bitmap(100, 100))
+            {
+                using (var g = System.Drawing.Graphics.FromImage(screen))
+                    g.Clear(System.Drawing.Color.FromArgb(30, 60, 200));
+                Assert.True(SuitDetector.DetectSuit(screen, area, out var suit));
+                Assert.Equal(Suits.Diamonds, suit);
+
+                using (var g = System.Drawing.Graphics.FromImage(screen))
+                    g.Clear(System.Drawing.Color.FromArgb(220, 220, 220));
+                Assert.False(SuitDetector.DetectSuit(screen, area, out _));
+            }
+        }
+
         private static LiveHandActions ThreeHandedHand()
         {
             var start = new StartHandLive

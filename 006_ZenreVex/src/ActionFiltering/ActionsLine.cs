@@ -11,6 +11,7 @@ using JalriVo.LiveActions;
 using HandHistoryExport;
 using HandModels;
 using Streets = dalbeRel.Streets;
+using m = ActionFiltering.ActionPossible;
 
 namespace ActionFiltering
 {

@@ -40,6 +40,7 @@ namespace ActionFiltering
         private long _heroUuid;
 
         public TableSettings Settings => VariantInfo;
+        public TableSettings GameInfo => VariantInfo;
         public TableSettings TableInfo => VariantInfo;
         public HandPlayers hqy { get => Players; set => Players = value; }
         public TableSettings hqp { get => VariantInfo; set => VariantInfo = value; }
@@ -49,6 +50,7 @@ namespace ActionFiltering
         public void SetGameNumber(long gameNumber) => _gameNumber = gameNumber;
         public long B() => GetGameNumber();
         public long GameNumber() => GetGameNumber();
+        public long GetHandNumber() => GetGameNumber();
 
         public DateTime GetDate() => _date;
         public void SetDate(DateTime date) => _date = date;
@@ -60,6 +62,11 @@ namespace ActionFiltering
         public void SetHeroUuid(long heroUuid) => _heroUuid = heroUuid;
 
         public string GetHeroNick() => VariantInfo.HeroName;
+
+        /// <summary>
+        /// The hero's seat; null without a hero or when he sits at no seat of the hand.
+        /// </summary>
+        public int? GetMySeatNumber() => _hasHero ? Players.Players.FirstOrDefault(p => p.GetNick() == GetHeroNick())?.GetSeatNmb() : null;
         public void SetHeroNick(string heroNick) => VariantInfo.HeroName = heroNick;
 
         public int? GetButtonNumber() => Table.ButtonSeat;

@@ -37,6 +37,14 @@ namespace ActionFiltering
             var lastForced = players.LastOrDefault(p => p.Info.IsStraddle()) ?? players.LastOrDefault(p => p.Info.IsBigBlind());
             int start = lastForced == null ? 0 : players.IndexOf(lastForced) + 1;
             _players = players.Skip(start).Concat(players.Take(start)).ToList();
+            UpdateCallAmounts();
+        }
+
+        private void UpdateCallAmounts()
+        {
+            double max = MaxStreetAmount;
+            foreach (var player in _players)
+                player.NeedCallAmount = System.Math.Max(0, System.Math.Min(max - player.StreetAmount, player.Stack));
         }
 
         private static HandPlayer CreatePlayer(PlayerInfo info)
@@ -54,6 +62,29 @@ namespace ActionFiltering
         }
 
         public List<HandPlayer> GetPlayers() => _players;
+        public List<HandPlayer> Players => _players;
+        public HandPlayer FindPlayerBySeatNmb(int seatNmb) => GetPlayerBySeatNmb(seatNmb);
+        public bool HasFolded(int seatNmb) => GetPlayerBySeatNmb(seatNmb)?.IsFolded == true;
+
+        /// <summary>
+        /// The player whose action the hand waits for; null when the street is closed.
+        /// </summary>
+        public HandPlayer FindSeatWithStateFalse() => GetNextPlayer();
+
+        /// <summary>
+        /// How many players are still in the hand.
+        /// </summary>
+        public int PlayersCount() => A();
+
+        /// <summary>
+        /// A copy with copies of the players.
+        /// </summary>
+        public HandMemory Clone()
+        {
+            var clone = (HandMemory)MemberwiseClone();
+            clone._players = _players.Select(p => p.Clone()).ToList();
+            return clone;
+        }
         public void a(HandPlayer player) => _players.Add(player);
         public HandPlayer GetPlayerBySeatNmb(int seatNmb) => _players.FirstOrDefault(p => p.GetSeatNmb() == seatNmb);
         public HandPlayer A(int seatNmb) => GetPlayerBySeatNmb(seatNmb);
@@ -109,6 +140,7 @@ namespace ActionFiltering
             player.ResultActionType = type;
             player.HasActed = true;
             player.IsFolded |= type == ActionTypes.Fold;
+            UpdateCallAmounts();
         }
 
         /// <summary>
@@ -127,6 +159,7 @@ namespace ActionFiltering
             int start = ButtonSeat.HasValue ? bySeat.FindIndex(p => p.GetSeatNmb() > ButtonSeat.Value) : 0;
             if (start < 0) start = 0;
             _players = bySeat.Skip(start).Concat(bySeat.Take(start)).ToList();
+            UpdateCallAmounts();
         }
     }
 }

@@ -17,6 +17,22 @@ namespace ActionFiltering
         public bool IsFolded;
         public string Hand;
 
+        /// <summary>
+        /// The screen showed this player in this seat.
+        /// </summary>
+        public bool IsSeatingVerified;
+        private bool _isVerified;
+
+        /// <summary>
+        /// The stack after the hand's result, once known.
+        /// </summary>
+        public double? Stacksize;
+
+        /// <summary>
+        /// The chips the player must add to match the street's highest amount, at most his stack.
+        /// </summary>
+        public double NeedCallAmount;
+
         public HandPlayer()
         {
         }
@@ -33,7 +49,43 @@ namespace ActionFiltering
         public ActionTypes? hpd { get => ResultActionType; set => ResultActionType = value; }
         public ZenreVex.IPocketCards hpe => ZenreVex.Common.StringExtensions.TryParsePocketCards(Hand);
 
+        public PlayerInfo Player => Info;
+        public PlayerInfo LiveSeat => Info;
+        public double Amount => StreetAmount;
+
+        /// <summary>
+        /// How the player answered what he faced, call or check; null when he opened the betting or
+        /// has not acted.
+        /// </summary>
+        public ActionTypes? FaceType => ActionType == ActionTypes.Call || ActionType == ActionTypes.Check ? ActionType : null;
+
+        public ZenreVex.IPocketCards PocketCards
+        {
+            get => ZenreVex.Common.StringExtensions.TryParsePocketCards(Hand);
+            set => Hand = value?.AbbreviationAhJs;
+        }
+
+        public bool HasPocketCards() => Hand != null;
+        public ZenreVex.IPocketCards Cards => PocketCards;
+        public double StartStacksize => Info.InitialStack;
+
+        /// <summary>
+        /// What the player has put in on this street; null until he acts on it.
+        /// </summary>
+        public double? BetAmount => HasActed ? StreetAmount : (double?)null;
+
+        public HandPlayerBets Bets => new HandPlayerBets { CurrentBetInHand = Info.InitialStack - Stack, CurrentBetOnStreet = StreetAmount };
+
+        public HandPlayer Clone() => (HandPlayer)MemberwiseClone();
+        public bool HasFinalStacksize() => Stacksize.HasValue;
+
+        public App.Choices.PlayerId GetPlayerId() => Info?.PlayerInfoCommon;
+        public void SetPlayerId(App.Choices.PlayerId playerId) => Info.PlayerInfoCommon = playerId;
+        public bool IsVerified() => _isVerified;
+        public void SetVerified(bool isVerified) => _isVerified = isVerified;
+
         public int GetSeatNmb() => Info.GetSeatNmb();
+        public int SeatNumber() => GetSeatNmb();
         public int a() => GetSeatNmb();
         public int GetSeatNumber() => GetSeatNmb();
         public double InitialStack => Info.InitialStack;

@@ -28,6 +28,15 @@ namespace ActionFiltering
         /// </summary>
         public HandPlayer BySeat(int seatNmb) => FindBySeat(seatNmb) ?? throw new InvalidOperationException($"No player at seat #{seatNmb}");
 
+        public HandPlayer GetBySeat(int seatNmb) => BySeat(seatNmb);
+        public HandPlayer FindBySeatNmbOrDefault(int seatNmb) => FindBySeat(seatNmb);
+
+        public HandPlayer FindByPlayerId(App.Choices.PlayerId playerId) => Items.FirstOrDefault(p => p.GetPlayerId() != null && p.GetPlayerId().Matches(playerId));
+        public bool ContainsPlayer(App.Choices.PlayerId playerId) => FindByPlayerId(playerId) != null;
+
+        public HandPlayer Dealer() => Items.FirstOrDefault(p => p.Info.IsDealer);
+        public HandPlayer Hero => Items.FirstOrDefault(p => p.GetPlayerId()?.IsHero == true);
+
         public int CountSeated() => Items.Count;
 
         /// <summary>

@@ -5,6 +5,7 @@ using JalriVo;
 using JalriVo.LiveActions;
 using ZenreVex.Common;
 using ZenreVex.Poker;
+using Gurock.SmartInspect;
 
 namespace ActionFiltering
 {
@@ -24,10 +25,30 @@ namespace ActionFiltering
         public bool IsCompleted;
         public IntPtr TableHandle;
 
+        /// <summary>
+        /// Betting is over: the screen showed the result.
+        /// </summary>
+        public bool IsActionCompleted;
+        public bool ShowdownCardsSent;
+        public bool GameNumberIncremented;
+        public FrameState FrameState;
+        public VisualHintsExtractor VisualHints;
+
+        /// <summary>
+        /// The session closed this hand (its end was sent); it takes no further actions.
+        /// </summary>
+        public bool HandIsCompletedFromSession;
+        public BoardState Community;
+        public WinnerSeats WinnerSeats = new WinnerSeats();
+
         public HandMemory hkr { get => HandMemory; set => HandMemory = value; }
         public HandInfo HandHistory { get => Info; set => Info = value; }
         public HandInfo hkq { get => Info; set => Info = value; }
         public HandPlayerList Players => new HandPlayerList(HandMemory?.GetPlayers());
+        public HandPlayerList Seats => Players;
+        public HandMemory Round => HandMemory;
+        public BoardState hkt { get => Community; set => Community = value; }
+        public ActionSequence ActionSequence => new ActionSequence(HandMemory);
         public Streets hku { get => CurrentStreet; set => CurrentStreet = value; }
         public Streets Street => CurrentStreet;
         public bool hkx { get => IsCompleted; set => IsCompleted = value; }
@@ -39,6 +60,130 @@ namespace ActionFiltering
         /// </summary>
         public HandModels.HandRecord hlc() => HandModels.HandRecord.A(this);
         public IntPtr hkz { get => TableHandle; set => TableHandle = value; }
+
+        /// <summary>
+        /// Every seat holds a known player.
+        /// </summary>
+        public bool AreSeatsKnown() => Players.Items.Count > 0 && Players.Items.All(p => p.GetPlayerId() != null && p.GetPlayerId().IsNotEmpty());
+
+        /// <summary>
+        /// True when a seat holds another player than in the given list, or the seats differ.
+        /// </summary>
+        public bool HasDifferentPlayers(HandPlayerList other)
+        {
+            if (other == null || other.Items.Count != Players.Items.Count)
+                return true;
+            return Players.Items.Any(p =>
+            {
+                var otherPlayer = other.FindBySeat(p.GetSeatNmb());
+                return otherPlayer == null || !Equals(otherPlayer.GetPlayerId()?.ToString(), p.GetPlayerId()?.ToString());
+            });
+        }
+
+        public InspectorViewerContext Log(InspectorViewerContext context)
+        {
+            context.StartGroup("HandState");
+            context.AppendKeyValue("GameNumber", Info.GetGameNumber());
+            context.AppendKeyValue("Street", CurrentStreet);
+            context.AppendKeyValue("IsActionCompleted", IsActionCompleted);
+            context.AppendKeyValue("IsCompleted", IsCompleted);
+            foreach (var player in Players.Items)
+                context.AppendKeyValue("Seat #" + player.GetSeatNmb(), player);
+            return context;
+        }
+
+        /// <summary>
+        /// The street's betting is closed and the next event is a deal.
+        /// </summary>
+        public bool IsStreetComplete() => IsBeginMode();
+
+        /// <summary>
+        /// Betting is over for good; the next events are shown cards and the summary.
+        /// </summary>
+        public bool IsLastState() => IsShowdown();
+
+        public bool IsFinalStreet() => CurrentStreet == Streets.River;
+
+        public ActionResolver FindNextPossibleActions(HandPlayer player) => GetActionResolver(player);
+
+        /// <summary>
+        /// The chips the player at the seat has put in during the hand so far.
+        /// </summary>
+        public double GetMyContribution(int seatNmb) => HandMemory.GetPlayerBySeatNmb(seatNmb).Bets.CurrentBetInHand;
+
+        public void Add(ILiveAction action) => AddAction(action);
+
+        /// <summary>
+        /// A copy whose players and actions can change without touching this state; the hand's
+        /// info is shared. With shareActions the copy adds its actions to this state's list.
+        /// </summary>
+        public HandState Clone(bool shareActions)
+        {
+            var clone = (HandState)MemberwiseClone();
+            clone.HandMemory = HandMemory.Clone();
+            if (!shareActions)
+            {
+                clone.LiveActions = new LiveHandActions
+                {
+                    StartHandLive = LiveActions.StartHandLive,
+                    IsInitialIncompleteHand = LiveActions.IsInitialIncompleteHand,
+                    Actions = LiveActions.Actions.ToList(),
+                };
+            }
+            return clone;
+        }
+
+        /// <summary>
+        /// The start of the hand for its live actions: table, stakes, and the players with the
+        /// stacks they began the hand with.
+        /// </summary>
+        public StartHandLive ToStartHandLive()
+        {
+            App.Choices.TableSettings settings = Info.VariantInfo;
+            BlindSettings blinds = settings.Blinds ?? new BlindSettings();
+            App.Choices.GameTypeInfo gameType = settings.GameType ?? GameType;
+            return new StartHandLive
+            {
+                RoomId = (int)settings.Room,
+                GameNumber = Info.GetGameNumber(),
+                Date = Info.GetDate(),
+                IsTourney = gameType?.IsTourney == true,
+                IsOmaha = gameType?.IsOmaha == true,
+                IsLimit = gameType?.IsFixedLimit == true,
+                IsZoom = gameType?.IsFast == true,
+                IsCap = gameType?.IsCap == true,
+                Currency = ToLiveCurrency(settings.Currency),
+                TableName = settings.TableName,
+                TableSize = settings.TableSize,
+                BBAmount = blinds.BigBlind,
+                SBAmount = blinds.SmallBlind,
+                Ante = blinds.Ante,
+                Straddle = blinds.Straddles?.FirstStraddle ?? 0,
+                Seats = HandMemory.GetPlayers().Select(p => p.Info).OrderBy(i => i.GetSeatNmb()).Select(i => new PlayerSeatInfoLive
+                {
+                    SeatNmb = i.GetSeatNmb(),
+                    Nickname = i.GetNick(),
+                    Stacksize = i.Stack,
+                    IsDealer = i.IsDealer,
+                    PocketCards = i.PocketCards,
+                    PostedSmallBlind = i.IsSmallBlind(),
+                    PostedBigBlind = i.IsBigBlind(),
+                    PostedStraddle = i.IsStraddle(),
+                    IsHero = Info.HasHero() && i.GetNick() == Info.GetHeroNick(),
+                }).ToList(),
+            };
+        }
+
+        private static Currency ToLiveCurrency(Currencies currency)
+        {
+            switch (currency)
+            {
+                case Currencies.Dollar: return Currency.Dollar;
+                case Currencies.Euro: return Currency.Euro;
+                case Currencies.Pound: return Currency.Pounds;
+                default: return Currency.Chips;
+            }
+        }
 
         public bool IsReadyForSending() => ReadyToSend || LiveActions.Actions.Count > 0 || HandMemory?.GetPlayers().Count > 0;
 
@@ -75,6 +220,7 @@ namespace ActionFiltering
                     break;
                 case DealLive dealLive:
                     CurrentStreet = dealLive.Street;
+                    Community = new BoardState { Board = dealLive.Board };
                     HandMemory.NextStreet();
                     break;
                 case ShowedCardsLive showedCards:
@@ -100,16 +246,16 @@ namespace ActionFiltering
             double allIn = player.StreetAmount + player.Stack;
             if (toCall > 1e-6)
             {
-                resolver.AddAction(new m(player, ActionTypes.Fold) { Amount = Range.FromPoint(0), Total = Range.FromPoint(player.StreetAmount) });
-                resolver.AddAction(new m(player, ActionTypes.Call) { Amount = Range.FromPoint(toCall), Total = Range.FromPoint(player.StreetAmount + toCall) });
+                resolver.AddAction(new ActionPossible(player, ActionTypes.Fold) { Amount = Range.FromPoint(0), Total = Range.FromPoint(player.StreetAmount) });
+                resolver.AddAction(new ActionPossible(player, ActionTypes.Call) { Amount = Range.FromPoint(toCall), Total = Range.FromPoint(player.StreetAmount + toCall) });
                 if (player.Stack > toCall + 1e-6)
-                    resolver.AddAction(new m(player, ActionTypes.Raise) { Amount = new Range(toCall, player.Stack), Total = new Range(max, allIn) });
+                    resolver.AddAction(new ActionPossible(player, ActionTypes.Raise) { Amount = new Range(toCall, player.Stack), Total = new Range(max, allIn) });
             }
             else
             {
-                resolver.AddAction(new m(player, ActionTypes.Check) { Amount = Range.FromPoint(0), Total = Range.FromPoint(player.StreetAmount) });
+                resolver.AddAction(new ActionPossible(player, ActionTypes.Check) { Amount = Range.FromPoint(0), Total = Range.FromPoint(player.StreetAmount) });
                 var open = max > 1e-6 ? ActionTypes.Raise : ActionTypes.Bet;
-                resolver.AddAction(new m(player, open) { Amount = new Range(0, player.Stack), Total = new Range(player.StreetAmount, allIn) });
+                resolver.AddAction(new ActionPossible(player, open) { Amount = new Range(0, player.Stack), Total = new Range(player.StreetAmount, allIn) });
             }
             return resolver;
         }

@@ -32,6 +32,17 @@ namespace ActionFiltering
         public PlayerFrameActionType FrameStreetAction { get => ActionType; set => ActionType = value; }
         public PlayerFrameActionType hma => LiveActionType;
 
+        /// <summary>
+        /// Settles the live action shown for the player.
+        /// </summary>
+        public void SetActionType(ActionTypes? actionType) => LiveActionType = new PlayerFrameActionType(actionType, true);
+        public ActionTypes? GetLiveActionValue() => LiveActionType.ActionType;
+
+        /// <summary>
+        /// Settles the street action.
+        /// </summary>
+        public void ApplyActionType(ActionTypes? actionType) => ActionType = new PlayerFrameActionType(actionType, true);
+
         public double A() => BehindSeatSize;
         public ActionTypes? a() => FrameStreetAction.ActionType;
         public ActionTypes? B() => ResultStreetAction.ActionType;

@@ -33,9 +33,15 @@ namespace ActionFiltering
 
         public int GetSeatNmb() => Seat.Number;
         public int a() => Seat.Number;
+        public int GetSeatNumber() => Seat.Number;
         public void SetSeat(int seatNmb) => Seat.Number = seatNmb;
         public void A(int seatNmb) => SetSeat(seatNmb);
         public string GetNick() => PlayerInfoCommon?.NickValue;
+
+        /// <summary>
+        /// True when the player is the one with the given (non-zero) uuid.
+        /// </summary>
+        public bool HasId(long uuid) => uuid != 0 && PlayerInfoCommon?.Uuid == uuid;
 
         public bool IsSmallBlind() => SmallBlindAmount > 0;
         public bool IsBigBlind() => BigBlindAmount > 0;

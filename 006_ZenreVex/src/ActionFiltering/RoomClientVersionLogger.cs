@@ -25,7 +25,7 @@ namespace ActionFiltering
 			this._rooms = rooms;
 			// Subscribes before listing running processes, so clients already running are also
 			// reported below.
-			monitor.AddMonitoredProcessStarted(this.OnRoomProcessStarted);
+			monitor.MonitoredProcessStarted += this.OnRoomProcessStarted;
 
 			monitor.AddRooms(rooms);
 

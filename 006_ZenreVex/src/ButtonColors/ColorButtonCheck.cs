@@ -1,6 +1,5 @@
 using Common;
 using HandModels;
-using o;
 
 namespace ButtonColors
 {
@@ -34,7 +33,7 @@ namespace ButtonColors
         {
             // Region coordinates are truncated, not rounded like Region's constructor, so this can
             // land one pixel away from the sampled rectangles.
-            if (bitmap.GetPixel((int)((double)bitmap.Width * Region.X), (int)((double)bitmap.Height * Region.Y)) == CoralRed)
+            if (bitmap.GetPixel((int)((double)bitmap.Width * Region().X), (int)((double)bitmap.Height * Region().Y)) == CoralRed)
             {
                 return true;
             }

@@ -278,7 +278,7 @@ namespace HandFrameBuilding {
                                         // Pockets are announced only when they differ from what
                                         // the hand player already holds, so repeated frames do not
                                         // resend them.
-                                        if (handPlayer.Player?.AbbreviationAhJs != s) {
+                                        if (handPlayer.PocketCards?.AbbreviationAhJs != s) {
                                             this._context.Logger?.LogVerbose(string.Format("Extracted pockets [{0}] for seat #{1}", s, seat_nmb), Color.AntiqueWhite);
                                             OnPocketsDetected?.Invoke(new PocketCardsMessage()
                                             {

@@ -301,7 +301,7 @@ public class HandStateProcessor
 		}
 	}
 
-	public void UpdateTableInfo(TableInfoMessage e, TableContext context)
+	public void UpdateTableInfo(TableChangedEventArgs e, TableContext context)
 	{
 		if (e == null)
 		{
@@ -339,7 +339,7 @@ public class HandStateProcessor
 		}
 	}
 
-	public void UpdateSeatPlayers(SeatPlayersMessage message, long gameNumber, TableContext context)
+	public void UpdateSeatPlayers(SeatsSet message, long gameNumber, TableContext context)
 	{
 		// A message for another game number is applied only while the context number is still zero
 		// and the pending hand is in use.

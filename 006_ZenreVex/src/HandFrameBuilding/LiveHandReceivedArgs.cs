@@ -28,5 +28,10 @@ namespace HandFrameBuilding
         public bool IsReady { get => IsRunning; set => IsRunning = value; }
         public bool IsFinal { get => IsEnabled; set => IsEnabled = value; }
         public bool HasSummary { get => IsPaused; set => IsPaused = value; }
+
+        /// <summary>
+        /// The seats' players were updated (sent with HasSummary).
+        /// </summary>
+        public bool a => IsPaused;
     }
 }

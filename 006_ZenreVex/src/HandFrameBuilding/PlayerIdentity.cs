@@ -40,6 +40,10 @@ namespace HandFrameBuilding
             }
         }
 
+        public PositiveAmountValidator PlayerUuid => Uuid;
+
+        public PlayerId ToPlayerId() => ToDto();
+
         public PlayerId ToDto() =>
             new PlayerId()
                 {

@@ -40,6 +40,8 @@ namespace HandFrameBuilding
 
 		public int TableType => TableSize;
 
+		public bool? IsFourCardGame => IsOmaha;
+
 		/// <summary>
 		/// Only this object's fields act as filters: a null field or a default Room matches
 		/// anything, and TableSize is never compared. For example, a pattern with only Currency set
@@ -56,6 +58,8 @@ namespace HandFrameBuilding
 			equals &= Currency == null || Currency == tableInfo.Currency;
 			return equals;
 		}
+
+		public TableSettings ToTableSettings() => ToSettings();
 
 		public TableSettings ToSettings()
 		{
@@ -113,7 +117,7 @@ namespace HandFrameBuilding
 		/// A null packet gives an empty TableInfo. IsTourney is never set here, so it stays null
 		/// and acts as a wildcard in MatchesSettings.
 		/// </summary>
-		public static TableInfo FromPacket(TableInfoMessage packet)
+		public static TableInfo FromPacket(ScreenedTableInfo packet)
 		{
 			if (packet == null)
 				return new TableInfo();

@@ -58,7 +58,7 @@ namespace HandHistoryExport
                 gameName = "Omaha 5 Cards";
             }
             
-            hh.AppendLine($"Game ID: {hand.GameNumber} {hand.A().B.A.ToStringInv()}/{hand.A().B.a.ToStringInv()} {tablePrefix}" +
+            hh.AppendLine($"Game ID: {hand.GameNumber} {hand.A().SB.ToStringInv()}/{hand.A().BB.ToStringInv()} {tablePrefix}" +
                           $"{hand.O} ({gameName}) {hand.A().a}-max");
             hh.AppendLine($"Seat {hand.aj().SeatNumber} is the button");
 
@@ -75,12 +75,12 @@ namespace HandHistoryExport
                 }
             }
 
-            hh.AppendLine($"Player {hand.aK().Nickname} has small blind ({hand.A().B.A.ToStringInv()})");
-            hh.AppendLine($"Player {hand.ak().Nickname} has big blind ({hand.A().B.a.ToStringInv()})");
+            hh.AppendLine($"Player {hand.aK().Nickname} has small blind ({hand.A().SB.ToStringInv()})");
+            hh.AppendLine($"Player {hand.ak().Nickname} has big blind ({hand.A().BB.ToStringInv()})");
 
             if (hand.E())
             {
-                hh.AppendLine($"Player {hand.al().Nickname} straddle ({hand.A().G().FirstStraddle.ToStringInv()})");
+                hh.AppendLine($"Player {hand.al().Nickname} straddle ({hand.A().FirstStraddle.ToStringInv()})");
             }
 
             foreach (PlayerState player in hand.N)

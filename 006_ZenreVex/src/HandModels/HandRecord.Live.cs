@@ -16,8 +16,18 @@ namespace HandModels
         public DynamicMessagesSequence DynamicMessage;
 
         /// <summary>
-        /// The hand as its live actions stand so far.
+        /// The hand as its live actions stand so far, begun from the state's table and players
+        /// when the actions carry no start of their own.
         /// </summary>
-        public static HandRecord A(HandState state) => new LiveHandConverter().Convert(state.LiveActions);
+        public static HandRecord A(HandState state)
+        {
+            var actions = new JalriVo.LiveActions.LiveHandActions
+            {
+                StartHandLive = state.LiveActions.StartHandLive ?? state.ToStartHandLive(),
+                IsInitialIncompleteHand = state.LiveActions.IsInitialIncompleteHand,
+                Actions = state.LiveActions.Actions,
+            };
+            return new LiveHandConverter().Convert(new LiveActionPostProcessor().Process(actions));
+        }
     }
 }

@@ -216,7 +216,7 @@ namespace HandModels
 
         public int k { get => HandId; set => HandId = value; }
 
-        public long GameNumber => Origin.GameNumber;
+        public long GameNumber { get => Origin.GameNumber; set => Origin.GameNumber = value; }
 
         public Rooms Room => Origin.Room;
 
@@ -446,6 +446,8 @@ namespace HandModels
 
         public PlayerState HeroPlayer => Hero;
 
+        public bool IsHero => Hero != null;
+
         public string PlayerName => HeroName;
 
         public bool IsAnyStyleHero => Hero != null;
@@ -495,6 +497,147 @@ namespace HandModels
         public PlayerState ak() => BigBlindPlayer;
         public PlayerState aK() => SmallBlindPlayer;
         public PlayerState al() => StraddlePlayer;
+
+        #endregion
+
+        #region Live tables and HUD
+
+        private global::App.Choices.TableSettings _tableSettings;
+        private global::App.Choices.HandBuildSourceInfo _sourceInfo;
+
+        /// <summary>
+        /// How the hand reached the program; a parsed hand carries its parse result.
+        /// </summary>
+        public global::App.Choices.HandBuildSourceInfo SourceInfo
+        {
+            get => _sourceInfo ??= new global::App.Choices.HandBuildSourceInfo { ParseResult = Origin };
+            set => _sourceInfo = value;
+        }
+
+        public global::App.Choices.HandBuildSourceInfo DownloadState => SourceInfo;
+        public global::App.Choices.HandBuildSourceInfo een => SourceInfo;
+        public global::App.Choices.HandBuildSourceInfo HhData => SourceInfo;
+        public global::App.Choices.HandBuildSourceInfo PlayerDynamicDisplayData => SourceInfo;
+
+        /// <summary>
+        /// The table as the live code knows it; taken from the parsed hand until the live code sets
+        /// its own.
+        /// </summary>
+        public global::App.Choices.TableSettings GetTableSettings() => _tableSettings ??= new global::App.Choices.TableSettings
+        {
+            Room = Room,
+            Blinds = new BlindSettings { SmallBlind = SmallBlindAmount, BigBlind = BigBlindAmount, Ante = Ante },
+            TableId = TableId,
+            TableName = TableName,
+            HeroName = HeroName,
+            TableSize = TableSize,
+            Currency = Currency ?? default,
+            GameType = new global::App.Choices.GameTypeInfo
+            {
+                IsHoldem = Origin.IsTexasHoldem,
+                IsOmaha = Origin.IsOmaha == true || Origin.IsOmahaFive == true,
+                IsTourney = Origin.IsTournament,
+                IsFast = IsZoom,
+                IsFixedLimit = Origin.IsLimit == true,
+                IsCap = Origin.IsCap == true
+            }
+        };
+
+        public void SetTableSettings(global::App.Choices.TableSettings settings) => _tableSettings = settings;
+        public global::App.Choices.TableSettings GetTableInfo() => GetTableSettings();
+        public global::App.Choices.GameTypeInfo GetGameType() => GetTableSettings().GameType;
+        public global::App.Choices.HandPlatformInfo GetPlatformInfo() => new global::App.Choices.HandPlatformInfo(Room);
+
+        /// <summary>
+        /// Set by the live builder while the hand has no action yet.
+        /// </summary>
+        public bool HasNoActions;
+        public bool IsOnHandStarted() => HasNoActions;
+        public bool IsHandHistoryInitAvailable => _handHistory != null;
+
+        public int? HeroSeat => Hero?.SeatNumber;
+
+        /// <summary>
+        /// Set by the live code when the table shows folded players, so their HUD stays.
+        /// </summary>
+        public bool DisplayFoldedPlayers;
+
+        /// <summary>
+        /// The hero played the hand: the side software reports such hands live, so an imported one
+        /// it never reported shows its feed is down.
+        /// </summary>
+        public bool IsPassed => Hero != null;
+        public bool is10Game => IsPassed;
+
+        public HandRecord aS() => this;
+
+        /// <summary>
+        /// Players that have not folded.
+        /// </summary>
+        public int PlayersLeftCount => Players.Count(p => !StreetList.Any(s => s.Actions.Any(a => a.Nickname == p.Nickname && a.Type == ActionTypes.Fold)));
+
+        /// <summary>
+        /// The game types the hand's filters are prepared for.
+        /// </summary>
+        public GameTypesRange FiltersOwner => GameTypeProfile?.GameTypesRange;
+
+        public void LogDebugInfo(global::Common.SessionAdvanced session)
+        {
+            session.LogMessage($"{this} {TableName} {TableSize}max hero {HeroName} players {Players.Count} source dynamic={SourceInfo.IsDynamic} live={SourceInfo.IsLive} screened={SourceInfo.IsScreenedHand}");
+        }
+
+        #endregion
+
+        #region Replayer
+
+        /// <summary>
+        /// The table the replayer lays the hand out on: its blinds and TableSize.
+        /// </summary>
+        public HandRecord PlayerPool => this;
+
+        /// <summary>
+        /// The game the replayer names in its title and deals equity for (RoomName, PokerGame).
+        /// </summary>
+        public HandRecord GameInfo => this;
+
+        public HandRecord GetGameInfo() => this;
+
+        /// <summary>
+        /// Stakes and game, as "0.05/0.1 Holdem".
+        /// </summary>
+        public string GetGametypeName() => FormattableString.Invariant($"{SmallBlindAmount}/{BigBlindAmount} {PokerGame}");
+
+        /// <summary>
+        /// The players in the order of their seats.
+        /// </summary>
+        public List<PlayerState> Seats => Players.OrderBy(p => p.SeatNumber).ToList();
+
+        public List<StreetSnapshot> StreetProps => StreetList;
+
+        /// <summary>
+        /// The hero's first action; null without a hero or when he did not act.
+        /// </summary>
+        public ActionInHand HeroPlayerAction => StreetList.SelectMany(s => s.Actions).FirstOrDefault(a => a.IsHero);
+
+        /// <summary>
+        /// The player whose seat the replayer turns to the preferred seat: the hero.
+        /// </summary>
+        public PlayerState PlayerOnPreferredSeat => Hero;
+
+        public Straddles Straddle => HasStraddle ? new Straddles { FirstStraddle = Details.FirstStraddle } : null;
+
+        /// <summary>
+        /// The two boards of a hand run twice; null when it was run once.
+        /// </summary>
+        public RunItTwiceBoard RunItTwice => IsRunItTwice
+            ? new RunItTwiceBoard(Origin.RunItTwiceStreet ?? Streets.Preflop, dalbeRel.Board.Parse(Origin.RunItTwiceFirstBoard), dalbeRel.Board.Parse(Origin.RunItTwiceSecondBoard))
+            : null;
+
+        /// <summary>
+        /// Where the hand was loaded from, so a list can tell hands of the same number apart; null
+        /// for a hand parsed from text.
+        /// </summary>
+        public IHandsProvider HandsProvider;
 
         #endregion
 

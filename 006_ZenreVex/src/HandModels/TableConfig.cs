@@ -5,7 +5,6 @@ using App.Choices;
 using D;
 using ZenreVex.Import.Observers;
 using ZenreVex.Layouts;
-using o;
 using PixelFilters;
 using graphics = System.Drawing;
 

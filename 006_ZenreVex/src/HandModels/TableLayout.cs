@@ -4,7 +4,6 @@ using App.Choices;
 using ButtonColors;
 using D;
 using ZenreVex.Import.Observers;
-using o;
 using PixelFilters;
 using drawing = System.Drawing;
 

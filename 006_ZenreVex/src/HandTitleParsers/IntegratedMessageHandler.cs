@@ -47,6 +47,7 @@ namespace HandTitleParsers
         private readonly CalsaLiaApiActivityMonitor apiActivityMonitor = Workflow.Get<CalsaLiaApiActivityMonitor>();
         private readonly ImportStateProvider importStateProvider = Workflow.Get<ImportStateProvider>();
         private readonly AutoImportHelper autoImportHelper = new AutoImportHelper();
+        private readonly App.Choices.HudHandler pokerMasterHudHandler = new App.Choices.HudHandler();
 
         public override void HandleMessage(IntegratedMessage msg)
         {
@@ -244,7 +245,7 @@ namespace HandTitleParsers
 
         private void HandlePokerMasterBodyPacket(PokerMasterBodyPacketIntegratedMessage msg)
         {
-
+            pokerMasterHudHandler.HandleScPacket((ErrorCode)msg.Cmd, Convert.FromBase64String(msg.Base64Data), new IntPtr(msg.WindowHandle));
         }
 
         #region Private methods

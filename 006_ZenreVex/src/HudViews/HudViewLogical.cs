@@ -93,7 +93,7 @@ namespace HudViews
             // The log session key falls back to the table's HandId when the profile name is null,
             // so a HUD without a profile still gets its own session.
             if (uid == null)
-                uid = hudData.Table?.HandId;
+                uid = hudData.Table?.HandId.ToString();
             SmartInspector = LogSessions.GetSession(uid);
             SmartInspector.EnterMethod($"HudViewLogical.cstr, hudArea = {hudArea}");
 
@@ -676,13 +676,13 @@ namespace HudViews
             // statistics keep the alias key.
             result.PlayerAliasKey = loadFromTable ? PlayerAliasKey.FromSinglePlayer(player.Nickname, hudData.Table.GetRoom()) : aliasKey;
             // Hands count and game-type data are both read for the table's current game type.
-            result.HandsCount = playerStatisticsData.GetHandsCount(hudData.Table.GameType.Id);
+            result.HandsCount = playerStatisticsData.GetHandsCount(hudData.Table.GameTypeProfile.Id);
 
             result.GameTypeStatData =
-                playerStatisticsData.GetGameTypeDataFull(hudData.Table.GameType.Id);
+                playerStatisticsData.GetGameTypeDataFull(hudData.Table.GameTypeProfile.Id);
             // The current table is stored as the hand for this view data.
             result.CurrentHand = hudData.Table;
-            result.GameTypeProfile = hudData.Table.GameType;
+            result.GameTypeProfile = hudData.Table.GameTypeProfile;
             // Every player's view data shares the same note group list.
             result.NoteGroups = this._noteGroups;
             // Notes are read by alias key, and read a second time to get the filter ids that have
@@ -776,7 +776,7 @@ namespace HudViews
 
                 // Each showdown seat is wrapped by the offset of that hand's hero, not by the
                 // table's current SeatOffset.
-                foreach (ShowdownCards item in info.GetPlayerCards())
+                foreach (ShowdownSeatState item in info.GetPlayerCards())
                 {
                     // The offset is the showdown hand's hero seat minus the preferred seat, or 0
                     // with no hero or a screened hand; it matches the rule in the constructor.
@@ -1019,8 +1019,8 @@ namespace HudViews
             // and the game-type data null.
             var statisticsViewKey = GetPlayerAliasKey(displayData.Player);
             var psdForStatisticsViewKey = PsdCacheHelper.GetPsd(statisticsViewKey);
-            var handsCount = psdForStatisticsViewKey?.GetHandsCount(HudData.Table.GameType.Id) ?? 0;
-            var gameTypeStatData = psdForStatisticsViewKey?.GetGameTypeDataFull(HudData.Table.GameType.Id);
+            var handsCount = psdForStatisticsViewKey?.GetHandsCount(HudData.Table.GameTypeProfile.Id) ?? 0;
+            var gameTypeStatData = psdForStatisticsViewKey?.GetGameTypeDataFull(HudData.Table.GameTypeProfile.Id);
 
             // Items that now match, and are not yet shown for this player, are added.
             foreach (var statPageItem in HudData.HudSettings.Popup.StatPages.SelectMany(e => e.StatPageItems).Where(item =>

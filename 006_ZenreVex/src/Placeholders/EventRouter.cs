@@ -20,16 +20,16 @@ namespace Placeholders
         {
             _context = context;
             _frameBuilder = new HandFrameBuilder(context);
-            _frameBuilder.AddGameNumberChangedHandler(OnFrame);
-            _frameBuilder.AddGameNumberChangedHandler(OnSeatPlayers);
-            _frameBuilder.AddGameNumberChangedHandler(OnTableInfo);
-            _frameBuilder.AddGameNumberChangedHandler(OnPocketCards);
-            _frameBuilder.AddGameNumberChangedHandler(OnTimeRange);
+            _frameBuilder.OnPlayerOnlyHandStateCreated += OnFrame;
+            _frameBuilder.OnSeatsSetChanged += OnSeatPlayers;
+            _frameBuilder.OnTableChanged += OnTableInfo;
+            _frameBuilder.OnPocketsDetected += OnPocketCards;
+            _frameBuilder.OnGameNumberChanged += OnTimeRange;
             // Subscribes to the processor, not the frame builder, unlike the surrounding
             // registrations.
             _processor.AddHandStateChanged(OnHandStateChanged);
-            _frameBuilder.AddGameNumberChangedHandler(OnActionBatch);
-            _frameBuilder.AddGameNumberChangedHandler(OnPlayersVerified);
+            _frameBuilder.OnSeatsVerified += OnActionBatch;
+            _frameBuilder.OnPlayersVerified += OnPlayersVerified;
         }
 
         private void OnHandStateChanged(HandActionContext e)
@@ -55,7 +55,7 @@ namespace Placeholders
             });
         }
 
-        public void Dispatch(FrameDump dump)
+        public void Dispatch(FrameDumpExtra dump)
         {
             _frameBuilder.ProcessFrameDump(dump);
         }
@@ -70,9 +70,9 @@ namespace Placeholders
             _processor.ProcessFrame(frame, _context);
         }
 
-        private void OnSeatPlayers(SeatPlayersUpdate update)
+        private void OnSeatPlayers(SeatsSetChangedEventArgs update)
         {
-            _processor.UpdateSeatPlayers(update.Players, update.GameNumber, _context);
+            _processor.UpdateSeatPlayers(update.SeatsSet, update.GameNumber, _context);
         }
 
         private void OnActionBatch(ActionBatch batch)
@@ -95,7 +95,7 @@ namespace Placeholders
             _processor.ApplyPocketCards(message, _context);
         }
 
-        private void OnTableInfo(TableInfoUpdate update)
+        private void OnTableInfo(TableChangedEventArgs update)
         {
             _processor.UpdateTableInfo(update, _context);
         }

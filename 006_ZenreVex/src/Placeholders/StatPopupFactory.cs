@@ -86,7 +86,7 @@ namespace Placeholders
 					return;
 				}
 				
-				var popup = CreateStatPopup(filterId, hudData, context);
+				var popup = CreateStatPopup(new StatCellContent(filterId), hudData, context);
 
 				if (popup == null)
 				{

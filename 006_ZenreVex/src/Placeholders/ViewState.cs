@@ -8,6 +8,7 @@ using ZenreVex.Config;
 using ZenreVex.DataModel;
 using ZenreVex.DataView;
 using ZenreVex.Hud;
+using ZenreVex.Hud.Controls;
 using ZenreVex.Model;
 using ZenreVex.Poker;
 using ZenreVex.RangeResearch;
@@ -27,7 +28,7 @@ namespace Placeholders
         public PlayerAliasKey? SelectedPlayerAlias;
         public PlayerAliasKey? SecondaryPlayerAlias;
         public NicknameRoom? SelectedRoom;
-        public HandTitleParsers.V DisplayMode;
+        public App.Hud.Display.HudTheme DisplayMode;
         public bool IsReadOnly;
         public bool ShowAllStats;
         public bool IsPinned;

@@ -18,6 +18,14 @@ namespace App.Choices
         public string Nick => NickValue;
         public string Name => NickValue;
         public long HeroUuid => Uuid;
+        public long NumericId => Uuid;
+        public string Nickname => NickValue;
+        public bool IsHero => IsHeroVerified;
+
+        /// <summary>
+        /// The shown id as a number; 0 when it is missing or not numeric.
+        /// </summary>
+        public long a() => long.TryParse(ShowId, out var showId) ? showId : 0L;
 
         public bool IsNotEmpty() => Uuid != 0 || ShowId != null || !string.IsNullOrEmpty(NickValue);
 
@@ -36,6 +44,7 @@ namespace App.Choices
         }
 
         public bool A(PlayerId other) => FromRecord(other);
+        public bool Matches(PlayerId other) => FromRecord(other);
 
         public override string ToString() => $"{NickValue} uuid={Uuid} show={ShowId} seat={SeatNmb}";
     }

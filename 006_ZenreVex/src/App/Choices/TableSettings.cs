@@ -16,6 +16,15 @@ namespace App.Choices
         public Currencies Currency;
         public GameTypeInfo GameType = new GameTypeInfo();
 
+        /// <summary>
+        /// The table is laid out for two HUD headers.
+        /// </summary>
+        public bool TwoTableLayout;
+
+        public TableReviewMode ReviewMode = new TableReviewMode();
+
+        public int MaxPlayers => TableSize;
+
         public Rooms Network { get => Room; set => Room = value; }
         public BlindSettings Stakes { get => Blinds; set => Blinds = value; }
         public BlindSettings Limit => Blinds;
@@ -33,6 +42,7 @@ namespace App.Choices
             var copy = (TableSettings)MemberwiseClone();
             copy.Blinds = Blinds?.Clone();
             copy.GameType = GameType?.Clone();
+            copy.ReviewMode = new TableReviewMode { IsActive = ReviewMode?.IsActive == true };
             return copy;
         }
 

@@ -61,7 +61,7 @@ public class StatisticsPopupViewLogical : PopupViewLogical
             DataContext = new MainPopupViewModel(GetData(), GetViewContext()),
             Background = Popup.Background.ToBrush(),
             TabsPlacement = Popup.TabsPlacement,
-            TabStripPlacement = Popup.TabsPlacement != PopupTabsPlacement.Center ? (Popup.TabsPlacement == PopupTabsPlacement.LeftTop ? Dock.Left : Dock.Bottom) : Dock.Top,
+            TabStripPlacement = Popup.TabsPlacement != PopupTabsPlacement.TopLeft ? (Popup.TabsPlacement == PopupTabsPlacement.LeftTop ? Dock.Left : Dock.Bottom) : Dock.Top,
             IsContentSwitchAnimated = false
         };
     }

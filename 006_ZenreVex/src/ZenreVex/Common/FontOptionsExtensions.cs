@@ -7,7 +7,7 @@ using ZenreVex.Model;
 
 namespace ZenreVex.Common
 {
-    public static class FontOptionsExtensions
+    public static partial class FontOptionsExtensions
     {
         public static Run WithFontOptions(this Run run, FontOptions font, BrushCache brushCache = null, double opacity = 1)
         {
@@ -86,11 +86,6 @@ namespace ZenreVex.Common
         public static TextBlock ToTextBlock(this string str, FontOptions fontOptions, BrushCache brushCache = null)
         {
             return new TextBlock(){Text = str}.WithFontOptions(fontOptions, brushCache);
-        }
-
-        public static DataView.TextBlockLogical ToTextBlockLogical(this string text, FontOptions fontOptions)
-        {
-            return new DataView.TextBlockLogical(text, fontOptions);
         }
 
         public static Run ToRun(this string str, FontOptions fontOptions, BrushCache brushCache = null, double opacity = 1)

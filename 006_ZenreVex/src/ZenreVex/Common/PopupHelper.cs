@@ -6,6 +6,8 @@ using ZenreVex.DataModel;
 using ZenreVex.DataView;
 using ZenreVex.Model;
 using Placeholders;
+using Popup = System.Windows.Controls.Primitives.Popup;
+using HandRecord = HandModels.HandRecord;
 
 namespace ZenreVex.Common
 {

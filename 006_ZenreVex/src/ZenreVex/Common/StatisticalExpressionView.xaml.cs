@@ -1,4 +1,3 @@
-using ZenreVex.PokerStat.Expressions;
 using System.Windows;
 using System.Windows.Controls;
 

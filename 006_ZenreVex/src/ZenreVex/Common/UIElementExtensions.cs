@@ -9,6 +9,11 @@ namespace ZenreVex.Common
   public static class UIElementExtensions
   {
     /// <summary>
+    /// The window that holds the element, or null (the same as the extension method of Common).
+    /// </summary>
+    public static Window FindParentWindow(DependencyObject element) => global::Common.UIElementExtensions.FindParentWindow(element);
+
+    /// <summary>
     /// Needs the application resource "ScrollViewerDarkStyle"; FindResource throws if it is absent.
     /// Only vertical scrolling is enabled.
     /// </summary>

@@ -42,7 +42,7 @@ namespace ZenreVex.DataView
             root.Width = ConfigDataViewGeneral.Instance.BadgesSize;
             // A missing or absent image file leaves the square badge empty instead of throwing
             // while loading the bitmap.
-            var child = badge.ImageFileName == null || !File.Exists(badge.ImageFilePath) ? null : new Image() { Source = new BitmapImage(new Uri(badge.ImageFilePath)) };
+            var child = badge.ImageFileName == null || !File.Exists(badge.ImageFilePath) ? null : new Image() { Source = ImageCache.GetImage(badge.ImageFilePath) };
             root.Child = child;
             root.Background = badge.Background.ToBrush();
             if (DisplayTooltip)

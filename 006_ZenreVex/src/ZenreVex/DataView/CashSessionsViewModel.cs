@@ -89,8 +89,8 @@ namespace ZenreVex.DataView
 
             lock (LockObject)
             {
-                // Only Hold hands inside the range, or any hand when there is no range, are taken.
-                if (hand.GameType.GameType != GameTypeEnum.Hold || (ReportDateRange != null && !ReportDateRange.Hits(hand.TimeStart)))
+                // Only Hold'em hands inside the range, or any hand when there is no range, are taken.
+                if (hand.PokerGame != PokerGames.Holdem || (ReportDateRange != null && !ReportDateRange.Hits(hand.TimeStart)))
                 {
                     LogSessions.AutoImport.LeaveMethod("CashSessionsViewModel.HandAutoImportedGlobalHandler");
                     return;

@@ -79,7 +79,7 @@ namespace ZenreVex.DataView
 
         /// <summary>
         /// Same table-level checks as the previous-hand variant, but without the hand-start and
-        /// filter conditions. The player count comes from hand.A instead of hand.G().
+        /// filter conditions.
         /// </summary>
         public static bool HitsPokerStarsPermittedOptions(HandRecord hand, DisplayOptions displayOptions)
         {
@@ -87,7 +87,7 @@ namespace ZenreVex.DataView
             {
                 if (!displayOptions.HasNonEmptyHotKey || displayOptions.HideOnHotKeyPressed)
                 {
-                    if (displayOptions.InitialPlayersRange.Contains(hand.A))
+                    if (displayOptions.InitialPlayersRange.Contains(hand.G()))
                     {
                         if (displayOptions.BBRange.Contains(hand.A().j()))
                         {
@@ -135,7 +135,7 @@ namespace ZenreVex.DataView
             {
                 if (HitsInitialOptions(hand, player, hero, displayOptions, playerHandsCount, playerIsFish, gameTypeStatData, contextFilterId))
                     if (displayOptions.CanHitOnHandStart())
-                        if (displayOptions.PlayersLeftRange.Contains(hand.U))
+                        if (displayOptions.PlayersLeftRange.Contains(hand.PlayersLeftCount))
                         {
                             return true;
                         }
@@ -153,7 +153,7 @@ namespace ZenreVex.DataView
             {
                 if (!displayOptions.HasNonEmptyHotKey || displayOptions.HideOnHotKeyPressed)
                 {
-                    if (displayOptions.InitialPlayersRange.Contains(hand.A))
+                    if (displayOptions.InitialPlayersRange.Contains(hand.G()))
                     {
                         if (displayOptions.BBRange.Contains(hand.A().j()))
                         {
@@ -170,9 +170,9 @@ namespace ZenreVex.DataView
                                     if (displayOptions.InitialStacksizeInMRange.Contains(player.Bet) && displayOptions.InitialStacksizeInBBRange.Contains(player.Ante) && displayOptions.EffInitialStacksizeInMRange.Contains(player.Folded) && displayOptions.EffInitialStacksizeInBBRange.Contains(player.Called)
                                         && displayOptions.EffInitialStackAmongNextPlayersInBB.Contains(player.Refund) && displayOptions.EffInitialStackAmongNextPlayersInM.Contains(player.Uncalled) && displayOptions.HandsRange.Contains(playerHandsCount))
                                     {
-                                        if (!displayOptions.IsInPositionToHero || hero != null && player.SeatPosition.IsInPositionPostflop(hero.SeatPosition, hand.A, hand.E(), hand.B().G()))
+                                        if (!displayOptions.IsInPositionToHero || hero != null && player.SeatPosition.IsInPositionPostflop(hero.SeatPosition, hand.G(), hand.E(), hand.IsShortDeck))
                                         {
-                                            if (!displayOptions.IsOutOfPositionToHero || hero != null && !player.SeatPosition.IsInPositionPostflop(hero.SeatPosition, hand.A, hand.E(), hand.B().G()))
+                                            if (!displayOptions.IsOutOfPositionToHero || hero != null && !player.SeatPosition.IsInPositionPostflop(hero.SeatPosition, hand.G(), hand.E(), hand.IsShortDeck))
                                             {
                                                 if (!displayOptions.IsReg || !playerIsFish)
                                                 {
@@ -184,12 +184,12 @@ namespace ZenreVex.DataView
                                                         {
                                                             if (hero != null && displayOptions.HerosInitialStacksizeInMRange.Contains(hero.Bet) || hero == null && displayOptions.HerosInitialStacksizeInMRange.IsZeroToInf)
                                                             {
-                                                                // ActsLastPreflop takes the argument that acts last
-                                                                // first. Swapping player and hero turns the
+                                                                // The first seat is checked to act after the second
+                                                                // preflop. Swapping player and hero turns the
                                                                 // in-position check into the out-of-position check.
-                                                                if (!displayOptions.IsInPositionToHeroPreflop || hero != null && hand.E().ActsLastPreflop(player, hero))
+                                                                if (!displayOptions.IsInPositionToHeroPreflop || hero != null && player.SeatPosition.IsInPositionPreflop(hero.SeatPosition, hand.E(), hand.IsShortDeck))
                                                                 {
-                                                                    if (!displayOptions.IsOutOfPositionToHeroPreflop || hero != null && hand.E().ActsLastPreflop(hero, player))
+                                                                    if (!displayOptions.IsOutOfPositionToHeroPreflop || hero != null && hero.SeatPosition.IsInPositionPreflop(player.SeatPosition, hand.E(), hand.IsShortDeck))
                                                                     {
                                                                         if (!displayOptions.IsZoom || hand.A().c.b)
                                                                         {
@@ -206,7 +206,7 @@ namespace ZenreVex.DataView
                                                                                         {
                                                                                             if (displayOptions.EffInitialStackVsHeroInM.IsZeroToInf || (hero != null && displayOptions.EffInitialStackVsHeroInM.Contains(System.Math.Min(player.Bet, hero.Bet))))
                                                                                             {
-                                                                                                if (displayOptions.Chipsum.Contains(hand.D))
+                                                                                                if (displayOptions.Chipsum.Contains(hand.ChipsumPlayers))
                                                                                                 {
                                                                                                     if (displayOptions.IncludingRooms == null || displayOptions.IncludingRooms.Contains(hand.a()))
                                                                                                     {
@@ -312,9 +312,9 @@ namespace ZenreVex.DataView
                                                             {
                                                                 if (displayOptions.HandsRange.Contains(handsCount))
                                                                 {
-                                                                    if (!displayOptions.IsInPositionToHero || hero != null && player.Position.IsInPositionPostflop(hero.Position, hand.G(), hand.E(), hand.B().G()))
+                                                                    if (!displayOptions.IsInPositionToHero || hero != null && player.Position.IsInPositionPostflop(hero.Position, hand.G(), hand.E(), hand.IsShortDeck))
                                                                     {
-                                                                        if (!displayOptions.IsOutOfPositionToHero || hero != null && !player.Position.IsInPositionPostflop(hero.Position, hand.G(), hand.E(), hand.B().G()))
+                                                                        if (!displayOptions.IsOutOfPositionToHero || hero != null && !player.Position.IsInPositionPostflop(hero.Position, hand.G(), hand.E(), hand.IsShortDeck))
                                                                         {
                                                                             if (!displayOptions.IsReg || !playerIsFish)
                                                                             {
@@ -335,7 +335,7 @@ namespace ZenreVex.DataView
                                                                                                     {
                                                                                                         if (displayOptions.HitsOpportunities(gameTypeStatData, contextFilterId))
                                                                                                         {
-                                                                                                            if (displayOptions.Chipsum.Contains(hand.D))
+                                                                                                            if (displayOptions.Chipsum.Contains(hand.ChipsumPlayers))
                                                                                                             {
                                                                                                                 if (displayOptions.IncludingRooms == null || displayOptions.IncludingRooms.Contains(hand.a()))
                                                                                                                 {

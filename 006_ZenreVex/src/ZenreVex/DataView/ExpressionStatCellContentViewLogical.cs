@@ -89,7 +89,7 @@ namespace ZenreVex.DataView
                     Text = (statValue < ConfigDataViewGeneral.Instance.MaxValueToDisplayOneDecimal ? Math.Round(statValue, 1).ToString(CultureInfo.InvariantCulture) : Math.Round(statValue).ToString(CultureInfo.InvariantCulture)).AddPrecedingZeroIfNeeded(context);
                     // Values over 1000 are replaced by a formatted integer, dropping any decimals.
                     if (statValue > 1_000)
-                        Text = ((int)statValue).GetFormatted();
+                        Text = BigNumberHelper.GetFormatted((int)statValue);
                     if (statCellContent.ColorRanges != null && statCellContent.ColorRanges.Count > 0)
                         FontOptions.Foreground = ColorRangesHelper.GetColor(statCellContent.ColorRanges, Convert.ToDouble(value, CultureInfo.InvariantCulture)) ?? FontOptions.Foreground;
                 }

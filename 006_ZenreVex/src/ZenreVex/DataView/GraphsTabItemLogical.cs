@@ -47,7 +47,7 @@ namespace ZenreVex.DataView
                 Padding = new Thickness(8, 4, 8, 4),
                 Content = (_isTourney
                 ? new TournamentsWinGraphsByPeriod(_data.TournamentSummaries, _data.ReportData) as MaterialBrataRo.MaterialTabControl
-                : new CashGraphsByPeriods(_data.ReportData) as MaterialBrataRo.MaterialTabControl).AlignLeftTop()
+                : new CashGraphsByPeriods(_data.ReportData) as MaterialBrataRo.MaterialTabControl).AlignTopLeft()
             };
         }
     }

@@ -42,6 +42,25 @@ namespace ZenreVex.DataView
             return el;
         }
 
+        /// <summary>
+        /// The preflop diagram of the options, in a popup the size of the diagram.
+        /// </summary>
+        public static T WithPreflopDiagramOnHover<T>(this T el, PreflopDiagramOptions options, StatisticsViewData data, Placeholders.ViewState context,
+            bool vsHero = false, int betSizingId = 0, bool? isRaiseDiagram = null, bool[] preflopRange = null) where T : UIElement
+        {
+            var edge = PreflopDiagramAllowedSizes.GetPreflopDiagramSize(options.SizeId).Edge;
+            return el.WithPopupOnHover(edge, edge, options, data, context, vsHero, betSizingId, isRaiseDiagram, preflopRange);
+        }
+
+        /// <summary>
+        /// The postflop diagram of the data proxy with its hands.
+        /// </summary>
+        public static T WithPostflopDigramOnHover<T>(this T el, PostflopDiagramDataProxy diagramDataProxy, Placeholders.ViewState context,
+            IFocusedPlayerProvider focusedPlayer, List<NoteGroup> noteGroups, int filter, IEnumerable<HandGrouped> hands) where T : UIElement
+        {
+            return el.WithPopupOnHover(diagramDataProxy, focusedPlayer, noteGroups, context, filter, true, hands);
+        }
+
         public static T WithPopupOnHover<T>(this T el, PostflopDiagramDataProxy diagramDataProxy, IFocusedPlayerProvider focusedPlayer,
             List<NoteGroup> noteGroups, Placeholders.ViewState context, int filter, bool isPostflop, IEnumerable<HandGrouped> hands) where T : UIElement
         {

@@ -1,5 +1,6 @@
 using Common;
 using ZenreVex.Common;
+using ZenreVex.Config;
 using ZenreVex.DataModel;
 using ZenreVex.DataView.HandList;
 using ZenreVex.Model;
@@ -19,6 +20,40 @@ namespace ZenreVex.DataView
         private readonly bool showOnlyHeroCellHands;
 
         public static Brush SeparatorBrush = "#26ffffff".ToBrush();
+
+        /// <summary>
+        /// The stat's values and its postflop diagram, then the action profit of each hand group,
+        /// the bet sizings and the boards. The diagrams' hands follow the same faced-raise-or-bet
+        /// setting as the HUD's postflop diagram.
+        /// </summary>
+        public PostflopStatPopupView(int filterId, StatisticsViewData data, Placeholders.ViewState context, Filter customFilter = null) : base(filterId, data, context, customFilter)
+        {
+            heroCellHandFilter = filterId;
+            showOnlyHeroCellHands = (context.GetUseCustomFilter()
+                ? ConfigPostflopDiagram.Instance.ExcludeIfFacedRaiseOrBetInRangeResearch
+                : ConfigPostflopDiagram.Instance.ExcludeIfFacedRaiseOrBetInHudPopups) && !context.isHero;
+
+            var grid = new Grid().AddColumns(5, GridLength.Auto).AddRows(3, GridLength.Auto);
+            Children.Add(grid);
+            AddNextActionStats(grid, 0);
+            grid.AddChild(TitleTextBlock("Stat Value"), 0, 1);
+            grid.AddChild(StatTextBlock(Data.StatData.StatValue.ValueString, Data.StatData.Opportunities), 1, 1);
+            AddFinalStats(grid, 2);
+
+            this.AddChild(AddPostflopView().PackedIntoExpander(GetHeaderTextBlock("Postflop Diagram")).SaveExpansionState(ConfigPopupsOnStats.Instance, "IsPostflopDiagramExpanded")).WithMargin(0, 8, 0, 0);
+
+            var groups = (Data.IsOmahaFamily ? Filter.GetPostflopGroupsIdsOmaha() : Filter.GetPostflopGroupsIdsHoldem()).GetEntities<FilterGroup>().ToList();
+            if (groups.Count > 0 && Data.StatData.PostflopDiagramData != null)
+            {
+                var detailsGrid = AddItemGrid(groups,
+                    () => Data.StatData.GetPostlopDiagramDataProxy(Filter, Data.IsOmahaFamily, null, !Context.GetUseCustomFilter(), showOnlyHeroCellHands),
+                    () => new Grid().AddColumns(4, GridLength.Auto));
+                this.AddChild(detailsGrid.PackedIntoExpander(GetHeaderTextBlock("Action Profit Details")).SaveExpansionState(ConfigPopupsOnStats.Instance, "IsPostflopActionProfitDetailsExpanded")).WithMargin(0, 8, 0, 0);
+            }
+
+            AddBetSizingInfo();
+            AddBoardsInfo();
+        }
 
         private Grid AddItemGrid(List<FilterGroup> filterGroups, PostflopDiagramDataProxy postflopDataProvider, Grid grid, int i = 0)
         {
@@ -66,7 +101,7 @@ namespace ZenreVex.DataView
                 return;
             if (this.Data.StatData.BetSizingDataSet != null && this.Data.StatData.BetSizingDataSet.Datas.Length != 0 && betSizingOptions.Count > 0)
             {
-                Grid expander = new Grid().AddColumns(5);
+                Grid expander = new Grid().AddColumns(5, GridLength.Auto);
                 bool flag = false;
                 int row = 0;
                 int num = 0;
@@ -83,7 +118,7 @@ namespace ZenreVex.DataView
                         // whose sizings are all skipped produces no empty "Bet Sizing" section.
                         if (!flag)
                         {
-                            StackPanelExtensions.AddChild<MaterialExpander>(this, expander.PackedIntoExpander(this.GetHeaderTextBlock("Bet Sizing")).SaveExpansionState<MaterialExpander>(ConfigPopupsOnStats.Instance, "IsBetSizingsExpanded")).WithMargin<MaterialExpander>(0.0, 8.0, 0.0, 0.0);
+                            GridExtensions.AddChild<MaterialExpander>(this, expander.PackedIntoExpander(this.GetHeaderTextBlock("Bet Sizing")).SaveExpansionState<MaterialExpander>(ConfigPopupsOnStats.Instance, "IsBetSizingsExpanded")).WithMargin<MaterialExpander>(0.0, 8.0, 0.0, 0.0);
                             flag = true;
                         }
                         // A separator goes between rows only, never before the first, and only
@@ -125,10 +160,10 @@ namespace ZenreVex.DataView
             List<int> boardGroupIds = this.Filter.GetBoardGroupIds();
             if (boardGroupIds.Count == 0)
                 return;
-            Grid grid = new Grid().AddColumns(5);
+            Grid grid = new Grid().AddColumns(5, GridLength.Auto);
             // Unlike bet sizing, the Boards expander is added up front whenever any board group id
             // exists, so it can appear with no rows if every group is skipped.
-            StackPanelExtensions.AddChild<MaterialExpander>(this, grid.PackedIntoExpander(this.GetHeaderTextBlock("Boards")).SaveExpansionState<MaterialExpander>(ConfigPopupsOnStats.Instance, "IsBoardsExpanded")).WithMargin<MaterialExpander>(0.0, 8.0, 0.0, 0.0);
+            GridExtensions.AddChild<MaterialExpander>(this, grid.PackedIntoExpander(this.GetHeaderTextBlock("Boards")).SaveExpansionState<MaterialExpander>(ConfigPopupsOnStats.Instance, "IsBoardsExpanded")).WithMargin<MaterialExpander>(0.0, 8.0, 0.0, 0.0);
             int num = 0;
             for (int index = 0; index < boardGroupIds.Count; ++index)
             {

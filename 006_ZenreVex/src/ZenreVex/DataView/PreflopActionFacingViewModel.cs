@@ -15,10 +15,8 @@ namespace ZenreVex.DataView
 
             switch (action)
             {
-                // Any, Other and unlisted values keep the default row 0, column 0, the same cell
-                // as Unopened.
-                case PreflopActionFacing.Any:
-                    break;
+                // Other and unlisted values keep the default row 0, column 0, the same cell as
+                // Unopened.
                 case PreflopActionFacing.Unopened:
                     this.GridRow = 0;
                     this.GridColumn = 0;

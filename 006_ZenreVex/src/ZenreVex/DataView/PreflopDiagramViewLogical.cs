@@ -92,15 +92,15 @@ namespace ZenreVex.DataView
 
             var preflopDiagramDataProxy = diagramHandCountMemoryLight?.GetDataProxy(
                 vsHero, betSizingId,
-                excludeVsLosses: !context.GetUseCustomFilter(),
-                independentPreflopRange: AlternativPreflopRange?.Range,
-                excludeRaiseOrBetInRange: (context.GetUseCustomFilter()
+                toSort: !context.GetUseCustomFilter(),
+                preflopRange: AlternativPreflopRange?.Range,
+                exludeIfFacedRaiseOrBet: (context.GetUseCustomFilter()
                                                 ? ConfigPreflopDiagram.Instance.
                                                     ExcludeIfFacedRaiseOrBetInRangeResearch
                                                 : ConfigPreflopDiagram.Instance.
                                                     ExcludeIfFacedRaiseOrBetInHudPopups) && !context.isHero,
-                excludeSummaryStakeZero: !context.GetUseCustomFilter(),
-                excludeMaxStackInFilter: context.ColumnCount);
+                selectDistinctHands: !context.GetUseCustomFilter(),
+                heroId: context.ColumnCount);
             if (preflopDiagramDataProxy != null)
             {
                 // The stored filter takes priority. The custom filter is used only in

@@ -48,7 +48,7 @@ namespace ZenreVex.DataView {
       var expander = new EdgeBorder();
       // Below tier 2 the section is shown locked and its content is never built.
       expander.IsLocked = !AccessGuard.IsTier2();
-      AddChild(expander);
+      this.AddChild(expander);
 
 
       if (!expander.IsLocked) {
@@ -149,13 +149,13 @@ namespace ZenreVex.DataView {
             this
             .AddHorizontalStackPanel()
             .WithChildren(
-               new PreflopDiagramViewLogical(preflopOptions, Data, Context, forcedIsAlternative: true).GetRootView().PackIntoClippingBorder(),
-               new PreflopDiagramViewLogical(preflopOptions, Data, Context, forcedIsAlternative: false).GetRootView().PackIntoClippingBorder().WithMargin(16, 0, 0, 0))
+               new PreflopDiagramViewLogical(preflopOptions, Data, Context, isRaiseDiagram: true).GetRootView().PackIntoClippingBorder(),
+               new PreflopDiagramViewLogical(preflopOptions, Data, Context, isRaiseDiagram: false).GetRootView().PackIntoClippingBorder().WithMargin(16, 0, 0, 0))
             .AlignToLeft()
             .WithMargin(0, 8, 0, 0);
         } else {
           return
-            AddChild(
+            this.AddChild(
               new PreflopDiagramViewLogical(preflopOptions, Data, Context).GetRootView()
               .PackIntoClippingBorder()
               .WithMargin(0, 8, 0, 0)
@@ -211,7 +211,7 @@ namespace ZenreVex.DataView {
             // The Bet Sizing expander is attached only when the first row qualifies, so no empty
             // section appears.
             if (!added) {
-              AddChild(innerGrid.PackedIntoExpander(GetHeaderTextBlock("Bet Sizing")).SaveExpansionState(ConfigPopupsOnStats.Instance, "IsBetSizingsExpanded")).WithMargin(0, 8, 0, 0);
+              this.AddChild(innerGrid.PackedIntoExpander(GetHeaderTextBlock("Bet Sizing")).SaveExpansionState(ConfigPopupsOnStats.Instance, "IsBetSizingsExpanded")).WithMargin(0, 8, 0, 0);
               added = true;
             }
 

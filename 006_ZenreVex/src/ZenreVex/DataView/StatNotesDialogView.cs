@@ -52,7 +52,7 @@ namespace ZenreVex.DataView
 
             StatNotesList = new StatNotesListView(filterId, data, context, 400, 600)
                 .CollapsedIf(notesToShow.Count == 0)
-                .AlignLeftTop();
+                .AlignTopLeft();
 
             // Clicking inside the notes pins the window so it stays open while the user edits.
             StatNotesList.PreviewMouseDown += (sender, e) =>

@@ -78,7 +78,7 @@ namespace ZenreVex.DataView
 
         public NoteManualView InsertNote(Note note, int index)
         {
-            var nm = new NoteManualView(note, _playerInFocus, _minNoteWidth, _maxInitialNoteWidth).AlignLeftTop();
+            var nm = new NoteManualView(note, _playerInFocus, _minNoteWidth, _maxInitialNoteWidth).AlignTopLeft();
             nm.noteBox.IsEmptyChanged += OnTextBoxIsEmptyChanged;
             NoteItems.Items.Insert(index, nm);
 

@@ -7,13 +7,13 @@ using Placeholders;
 
 namespace ZenreVex.DataView
 {
-    public class StatValueHelper
+    public static class StatValueHelper
     {
         /// <summary>
         /// Pads only one-character strings, so "5" becomes "05". The read-only context follows the
         /// HUD setting, and the other context follows the popup setting.
         /// </summary>
-        public static string AddPrecedingZeroIfNeeded(string statValue, ViewState context)
+        public static string AddPrecedingZeroIfNeeded(this string statValue, ViewState context)
         {
             if (statValue.Length != 1) return statValue;
 

@@ -44,7 +44,7 @@ namespace ZenreVex.DataView
             var foldActions = new List<ActionInHand>();
             foreach (var action in streetData.Actions)
             {
-                if (action.Type == ActionType.Fold)
+                if (action.Type == ZenreVex.Poker.ActionTypes.Fold)
                 {
                     foldCounter++;
                     foldActions.Add(action);

@@ -44,7 +44,7 @@ namespace ZenreVex.DataView
 						ContentTemplate = (DataTemplate)Application.Current.FindResource("ColorMarkerDialogNoteIconTemplate"),
 						HorizontalAlignment = HorizontalAlignment.Left,
 					},
-					new LastHandsDialogView(playerAliasKey, maxRecordsCount: MaxLastHandsCount, noteGroups: ViewModel.GetNoteGroups().ToList()).PackedIntoDarkScrollViewer(false)
+					new LastHandsDialogView(playerAliasKey, maxHandsCount: MaxLastHandsCount, noteGroups: ViewModel.GetNoteGroups().ToList()).PackedIntoDarkScrollViewer(false)
 						.WithMaxHeight(300)
 						.WithMargin(0, 8, 0, 0)
 				),

@@ -46,8 +46,8 @@ namespace ZenreVex.Database
 
         public string GetPath(NicknameRoom player)
         {
-            return PathsProvider.GetAbsoluteDir<PlayerNotes>() + "\\" + GetFileName(player) +
-                   PathsProvider.GetExtension<PlayerNotes>();
+            return System.IO.Path.Combine(PathsProvider.GetAbsoluteDir<PlayerNotes>(), GetFileName(player) +
+                   PathsProvider.GetExtension<PlayerNotes>());
         }
 
         public string GetFileName(NicknameRoom player)

@@ -5,7 +5,6 @@ using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.FilterEditor;
 using ZenreVex.Model;
 using Common;
-using HudLib.Poker.Hud;
 
 namespace ZenreVex.FilterEditor
 {

@@ -8,7 +8,6 @@ using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.FilterEditor;
 using ZenreVex.Model;
 using Common;
-using HudLib.Poker.Hud;
 using ZenreVex.Helpers;
 
 namespace ZenreVex.FilterEditor

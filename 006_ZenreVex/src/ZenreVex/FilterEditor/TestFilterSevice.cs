@@ -2,8 +2,6 @@ using System;
 using System.Windows;
 using Common;
 using ZenreVex.Common;
-using ZenreVex.Explorer;
-using ZenreVex.Logger;
 using ZenreVex.Model;
 
 namespace ZenreVex.FilterEditor
@@ -22,7 +20,7 @@ namespace ZenreVex.FilterEditor
             }
 
             var vm = new TestFilterViewModel(filter);
-            var window = new TestFilterWindow {DataContext = vm}.SetToOpenNearMouseToFitMonitor();
+            var window = new TestFilterWindow {DataContext = vm}.SetToOpenNearMouseToFitMonitor(0, 0);
             window.Height = 700;
 
             window.Show();

@@ -13,6 +13,7 @@ using Microsoft.Practices.Prism.Events;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using JetBrains.Annotations;
 
 namespace ZenreVex.Hud
 {

@@ -102,6 +102,18 @@ namespace ZenreVex.Hud
     /// </summary>
     public static class HudPositioning
     {
+        /// <summary>
+        /// Where a HUD element goes in the HUD area: the position saved for it (ConfigHudPositions)
+        /// or else its seat origin, both as fractions of the area, scaled to the area and shifted by
+        /// its margins.
+        /// </summary>
+        public static Point GetPosition(HudElementPositionParams pars, Size areaSize, double marginX, double marginY, string tableTheme)
+        {
+            var relative = ConfigHudPositions.Instance.GetPosition(pars)
+                           ?? HudOriginsProvider.GetOrigin(pars.SeatNmb, pars.TableSize, pars.Room, tableTheme);
+            return new Point(relative.X * areaSize.Width + marginX, relative.Y * areaSize.Height + marginY);
+        }
+
 
         /// <summary>
         /// Sets commands is needed for in-play HUD positioning

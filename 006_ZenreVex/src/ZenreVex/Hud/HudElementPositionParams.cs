@@ -34,6 +34,16 @@ namespace ZenreVex.Hud
         }
 
         /// <summary>
+        /// A stat page item, known by its id in the page; saved positions key it by a Guid made of
+        /// that id.
+        /// </summary>
+        public HudElementPositionParams(Rooms room, int tableSize, GameTypesRange gameTypesRange, int seatNmb,
+            int elementIdInPage, bool isReplayer, bool isShownCards = false, bool isAutoHud = false)
+            : this(room, tableSize, gameTypesRange, seatNmb, new Guid(elementIdInPage, 0, 0, new byte[8]), isReplayer, isShownCards, isAutoHud)
+        {
+        }
+
+        /// <summary>
         /// The same element at the same place, on a real table or in the replayer.
         /// </summary>
         public bool EqualsIgnoringIsReplayer(HudElementPositionParams other)

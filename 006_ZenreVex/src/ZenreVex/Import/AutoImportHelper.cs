@@ -50,6 +50,9 @@ namespace ZenreVex.Import
 			PsdCache psdCache = Workflow.Get<PsdCache>();
 			var matlab = new HandBatchWriter(psdCache);
 			int parsedCorrectCount = 0, parsedHandsCount = DatabaseService.GetHandsCount();
+			// Hands imported here are built at once. When every stored hand was built before, the
+			// last built hand moves past the new ones, so the build-stats run does not count them again.
+			bool wereAllHandsBuilt = DatabaseService.GetIntValue(DatabaseService.HhIdOfLastBuiltHandKey) >= parsedHandsCount;
 			DateTime minDatePlayed = DateTime.MaxValue, maxDatePlayed = DateTime.MinValue;
 
 			using (var handLightsSaveChunk = new SaveHandLightServiceCopyIn(DatabaseService.GetIntValue(DatabaseService.ImportNumberKey)))
@@ -111,6 +114,8 @@ namespace ZenreVex.Import
 				}
 			}
 
+			if (wereAllHandsBuilt && parsedCorrectCount > 0)
+				DatabaseService.SetValue(DatabaseService.HhIdOfLastBuiltHandKey, parsedHandsCount);
 			matlab.FlushQueue();
 			// The sentinels are still unchanged when no dated hand was imported, so the stored
 			// range is left alone. The range only ever widens.

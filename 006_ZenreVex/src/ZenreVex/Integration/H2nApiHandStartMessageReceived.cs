@@ -5,7 +5,7 @@ namespace ZenreVex.Integration
     /// <summary>
     /// Prism event raised with a hand-start message from the API.
     /// </summary>
-    public class H2nApiHandStartMessageReceived : CompositePresentationEvent<Hand2NoteApiMessageReceivedEventArgs>
+    public class H2nApiHandStartMessageReceived : CompositePresentationEvent<CalsaLiaApiMessageReceivedEventArgs>
     {
     }
 }

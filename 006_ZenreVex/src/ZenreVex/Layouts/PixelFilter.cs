@@ -27,8 +27,10 @@ namespace ZenreVex.Layouts
 		/// </summary>
 		public bool MatchesBitmap(Bitmap bitmap)
 		{
-			return bitmap.GetPixels(Area.ToSeat(bitmap.Size)).All(IsMatch);
+			return Area.ToSeat(bitmap.Size).EnumerateBitmap(bitmap).All(IsMatch);
 		}
+
+		bool IScreenCheck.IfContains(Bitmap bitmap) => MatchesBitmap(bitmap);
 
 		#endregion
 

@@ -67,7 +67,7 @@ namespace ZenreVex.Model
         public ActionInFilter()
         { }
 
-        public ActionInFilter(ActionTypes type, bool isPlayersAction, Dictionary<ActionParameters, double> pars = null)
+        public ActionInFilter(ActionTypes type, bool isPlayersAction = true, Dictionary<ActionParameters, double> pars = null)
         {
             Type = type;
             IsPlayersAction = isPlayersAction;

@@ -97,7 +97,8 @@ namespace ZenreVex.ParseAndProcess
         /// </summary>
         public StreetParsedData AddNextStreet(string boardAbbreviation, List<ActionParsedData> actions = null)
         {
-            var board = Board.Parse(boardAbbreviation);
+            // The parsers hand over only the new card of the turn and the river: it joins the board so far.
+            var board = Board.Parse(StreetsParseData.LastOrDefault(s => s.Board != null)?.Board.Abbreviation + boardAbbreviation);
             var street = new StreetParsedData(board.Street, board, actions);
             StreetsParseData.Add(street);
             return street;

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using App.Hud.Display;
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 using ZenreVex.Common;
 using ZenreVex.Config;
 using ZenreVex.Hud;

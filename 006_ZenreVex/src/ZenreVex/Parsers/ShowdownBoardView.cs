@@ -7,7 +7,7 @@ using ZenreVex.Hud;
 using System.Windows;
 using System.Windows.Controls;
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 using Placeholders;
 
 namespace ZenreVex.Parsers

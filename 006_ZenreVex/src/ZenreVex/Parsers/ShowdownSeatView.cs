@@ -7,7 +7,7 @@ using App.Hud.Display;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using Common.Workflow;
+using static Common.Workflow;
 using ZenreVex;
 using Placeholders;
 

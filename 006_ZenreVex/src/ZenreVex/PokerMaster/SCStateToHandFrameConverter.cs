@@ -9,6 +9,7 @@ using ZenreVex.Poker;
 using ZenreVex.PokerMaster.Helpers;
 using HandHistoryExport;
 using HandModels;
+using CalsaLiaTrafficBridge;
 
 namespace ZenreVex.PokerMaster
 {

@@ -20,6 +20,7 @@ namespace ZenreVex.PopupHudEditor
         {
             RegisterViewModel<TextCellContent>((m, u, p) => new TextCellContentViewModel(m, u, p));
             RegisterViewModel<NicknameCellContent>((m, u, p) => new NicknameCellContentViewModel(m, u, p));
+            RegisterViewModel<CashWinRateCellContent>((m, u, p) => new CashWinRateContentViewModel(m, u, p));
             RegisterViewModel<StacksizeCellContent>((m, u, p) => new StacksizeCellContentViewModel(m, u, p));
             RegisterViewModel<EffStacksizeCellContent>((m, u, p) => new EffStacksizeCellContentViewModel(m, u, p));
             RegisterViewModel<StatCellContent<Filter>>((m, u, p) => new FilterCellContentViewModel(m, u, p));

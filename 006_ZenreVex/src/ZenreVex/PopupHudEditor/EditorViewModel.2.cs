@@ -4,12 +4,10 @@ using System.Windows;
 using System.Windows.Input;
 using Common;
 using ZenreVex.Common;
-using ZenreVex.Common.Popup;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Database;
 using ZenreVex.Model;
 using ZenreVex.PopupHudEditor.AddItemsToolbar;
-using ZenreVex.ViewModel;
 
 namespace ZenreVex.PopupHudEditor;
 
@@ -49,6 +47,7 @@ public partial class EditorViewModel : ObservableObject, ITemplatedEntityDialogO
 
     public EditorViewModel()
     {
+        Hud.Active = this;
         AddTableDialog = new AddTableDialogViewModel(this);
 
         //@font-style
@@ -125,6 +124,11 @@ public partial class EditorViewModel : ObservableObject, ITemplatedEntityDialogO
             RaisePropertyChanged(nameof(RootPopup));
         }
     }
+
+    /// <summary>
+    /// The tab shown in the selected popup.
+    /// </summary>
+    public StatPage CurrentStatPage => SelectedPopup?.SelectedStatPage?.Model;
 
     public PopupViewModel SelectedPopup
     {
@@ -426,6 +430,15 @@ public partial class EditorViewModel : ObservableObject, ITemplatedEntityDialogO
         SwitchIsCollapsedFiltersCommand = new RelayCommand(ToggleFiltersPanel);
         UndoCommand = new RelayCommand(UndoLast, CanUndo);
         RedoCommand = new RelayCommand(RedoLast, CanRedo);
+    }
+
+    /// <summary>
+    /// A plain editor has nothing to preview in; the profile editors show their popup.
+    /// </summary>
+    public virtual bool PreviewCanExecute() => false;
+
+    public virtual void PreviewExecute()
+    {
     }
 
     public ICommand PreviewCommand { get; set; }

@@ -21,7 +21,9 @@ namespace ZenreVex.PopupHudEditor
 
             // Forces a collection once the editor closes, since the window can hold large view
             // models.
-            Closed += (sender, args) => Common.GCHelper.CollectAndLog();
+            // The editor remembers which side panels were collapsed when its window closes.
+            Closing += (sender, args) => (DataContext as global::Common.IParentWindowClosingObserver)?.OnParentWindowClosing();
+            Closed += (sender, args) => global::Common.GCHelper.CollectAndLog();
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)

@@ -1,7 +1,6 @@
 using Common;
 using ZenreVex.Common;
 using ZenreVex.Model;
-using Hand2NoteHudEditor;
 using System;
 using System.Windows;
 using System.Windows.Controls;

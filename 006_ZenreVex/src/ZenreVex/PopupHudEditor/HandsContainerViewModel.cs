@@ -8,7 +8,7 @@ namespace ZenreVex.PopupHudEditor
     /// </summary>
     public class HandsContainerViewModel : FilterContainerViewModel<HandsContainer>
     {
-        public HandsContainerViewModel(HandsContainer model, UndoRedoManager undoRedoManager, object parent) : base(model, undoRedoManager, parent)
+        public HandsContainerViewModel(HandsContainer model, UndoRedoManager undoRedoManager, object parent = null) : base(model, undoRedoManager, parent)
         {
         }
     }

@@ -270,20 +270,20 @@ namespace ZenreVex.PopupHudEditor
                     if (!playerEffStacksize.Left.IsAlmostZero(1e-05))
                         action.Pars.AddOrSet(isEffStackAmongVpiped
                             ? (isEffStackInBB
-                                ? ActionParameters.PlayerMinEffStacksizeAmongVpipedInBB
-                                : ActionParameters.PlayerMinEffStacksizeAmongVpipedInM)
+                                ? ActionParameters.EffStacksizeAmongVpipedInBBLeft
+                                : ActionParameters.EffStacksizeAmongVpipedInMLeft)
                             : (isEffStackInBB
-                                ? ActionParameters.PlayerMinEffStacksizeInBB
-                                : ActionParameters.PlayerMinEffStacksizeInM), playerEffStacksize.Left);
+                                ? ActionParameters.EffStacksizeInBBLeft
+                                : ActionParameters.EffStacksizeInMLeft), playerEffStacksize.Left);
 
                     if (!double.IsPositiveInfinity(playerEffStacksize.Right))
                         action.Pars.AddOrSet(isEffStackAmongVpiped
                             ? (isEffStackInBB
-                                ? ActionParameters.PlayerMaxEffStacksizeAmongVpipedInBB
-                                : ActionParameters.PlayerMaxEffStacksizeAmongVpipedInM)
+                                ? ActionParameters.EffStacksizeAmongVpipedInBBRight
+                                : ActionParameters.EffStacksizeAmongVpipedInMRight)
                             : (isEffStackInBB
-                                ? ActionParameters.PlayerMaxEffStacksizeInBB
-                                : ActionParameters.PlayerMaxEffStacksizeInM), playerEffStacksize.Right);
+                                ? ActionParameters.EffStacksizeInBBRight
+                                : ActionParameters.EffStacksizeInMRight), playerEffStacksize.Right);
                 }
 
             if (!playerInitialStacksize.IsZeroToInf)
@@ -291,14 +291,14 @@ namespace ZenreVex.PopupHudEditor
                 {
                     if (!playerInitialStacksize.Left.IsAlmostZero(1e-05))
                         action.Pars.AddOrSet(isInitialStacksizeInBB
-                                ? ActionParameters.PlayerMinInitialStacksizeInBB
-                                : ActionParameters.PlayerMinInitialStacksizeInM,
+                                ? ActionParameters.StacksizeInBBLeft
+                                : ActionParameters.StacksizeInMLeft,
                             playerInitialStacksize.Left);
 
                     if (!double.IsPositiveInfinity(playerInitialStacksize.Right))
                         action.Pars.AddOrSet(isInitialStacksizeInBB
-                                ? ActionParameters.PlayerMaxInitialStacksizeInBB
-                                : ActionParameters.PlayerMaxInitialStacksizeInM,
+                                ? ActionParameters.StacksizeInBBRight
+                                : ActionParameters.StacksizeInMRight,
                             playerInitialStacksize.Right);
                 }
 

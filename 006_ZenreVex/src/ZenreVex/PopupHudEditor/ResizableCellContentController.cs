@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using ZenreVex.Common;
 using ZenreVex.Common.UndoRedo;
-using ZenreVex.Common.UndoRedo.Commands;
 using System;
 using ZenreVex.Model;
 using Common;

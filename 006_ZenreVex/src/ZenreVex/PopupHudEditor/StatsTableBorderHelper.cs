@@ -32,9 +32,9 @@ namespace ZenreVex.PopupHudEditor
                 isCellSharedBetweenBottomNeighbour = isCellSharedBetweenBottomNeighbour || StatsTableBorderHelper.IsCellNeighbourOnBottom(cell, possibleNeighbour);
             }
 
-            // OuterOnly draws only the edges that touch no other cell, i.e. the outline of the
+            // Outer draws only the edges that touch no other cell, i.e. the outline of the
             // cell group.
-            if(options.BorderType == BorderTypes.OuterOnly)
+            if(options.BorderType == BorderTypes.Outer)
                 return ThicknessHelper.Create(
                     !isCellSharedBetweenLeftNeighbour,
                     !isCellSharedBetweenTopNeighbour,
@@ -69,7 +69,7 @@ namespace ZenreVex.PopupHudEditor
                     false,
                     !isCellSharedBetweenBottomNeighbour).Multiply(options.EdgeValue);
 
-            // Inner is the reverse of OuterOnly: only edges shared with a neighbour get a border.
+            // Inner is the reverse of Outer: only edges shared with a neighbour get a border.
             if(options.BorderType == BorderTypes.Inner)
                 return ThicknessHelper.Create(
                     isCellSharedBetweenLeftNeighbour,

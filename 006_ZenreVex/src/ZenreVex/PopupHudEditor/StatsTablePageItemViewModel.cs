@@ -16,7 +16,7 @@ namespace ZenreVex.PopupHudEditor
 		private readonly StatsTableViewModel statsTable;
 		private readonly UndoRedoManager undoRedoManager;
 
-		public StatsTablePageItemViewModel( StatPageItem model, StatsTableViewModel statsTable, UndoRedoManager undoRedoManager, object parent )
+		public StatsTablePageItemViewModel( StatPageItem model, StatsTableViewModel statsTable, UndoRedoManager undoRedoManager, object parent = null )
 			: base( model, statsTable, undoRedoManager, parent )
 		{
 			this.statsTable = statsTable;

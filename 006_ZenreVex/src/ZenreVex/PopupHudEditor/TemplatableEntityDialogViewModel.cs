@@ -22,6 +22,18 @@ namespace ZenreVex.PopupHudEditor
         protected bool IsDeleting;
         private TViewModel customEntity;
 
+        public TemplatableEntityDialogViewModel(ITemplatedEntityDialogObserver<T> dialogObserver, Func<T, TViewModel> getViewModelFromEntity)
+        {
+            DialogObserver = dialogObserver;
+            this.getViewModelFromEntity = getViewModelFromEntity;
+            Factory = Workflow.Get<Factory<Template<T>>>();
+            Repository = Workflow.Get<EntityRepository<Template<T>>>();
+            Templates = new ListViewModel<Template<T>, TemplateViewModel<T, TViewModel>>(Repository.Entities.ToList(), null,
+                template => new TemplateViewModel<T, TViewModel>(template, getViewModelFromEntity));
+            Templates.SelectedItemChanged += OnTemplateSelected;
+            InitCommands();
+        }
+
         /// <summary>
         /// Any edit of the custom entity applies it at once and moves the selection back to it.
         /// </summary>

@@ -15,7 +15,7 @@ namespace App.Hud.Display
 
         public GameTableRegistry()
         {
-            Common.Workflow.EventAggregator.GetEvent<TableGameDetectedEvent>().Subscribe(OnTableGameDetected);
+            Common.Workflow.EventAggregator.GetEvent<ZenreVex.Hud.TableGameStartedEvent>().Subscribe(OnTableGameDetected);
         }
 
         public IntPtr? FindTableByGame(long gameNumber)
@@ -54,7 +54,7 @@ namespace App.Hud.Display
             }
         }
 
-        private void OnTableGameDetected(TableGameDetected detected)
+        private void OnTableGameDetected(ZenreVex.Hud.TableGameStartedArgs detected)
         {
             if (detected.Room == ZenreVex.Poker.Rooms.PartyPoker)
             {

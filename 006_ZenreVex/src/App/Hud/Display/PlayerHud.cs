@@ -26,12 +26,12 @@ namespace App.Hud.Display
         public HudProfile HudSettings;
         public HandSources Sources;
         public ReplayerViewModel Replayer;
-        public PopupProxy PopupRelay;
+        public ObjectReference<PopupProfile> PopupRelay;
         public PopupProfile PopupSettings;
         public Dictionary<string, List<int>> PlayerSeatIndexes;
         public bool ShowDynamicMessages;
         public DynamicMessagesSequence MessageSequence;
-        public HudAnimator Animator;
+        public ShowdownInfo Animator;
         public List<string> VisiblePlayerNames;
         public bool IsCompact;
         public bool IsInteractive;
@@ -40,6 +40,11 @@ namespace App.Hud.Display
         public GameTypesRange GetGameTypesRange() => GameTypeSettings.GameTypesRange;
 
         public bool HasHistoryText() => !string.IsNullOrWhiteSpace(HistoryText);
+
+        /// <summary>
+        /// No player has dynamic display data yet.
+        /// </summary>
+        public bool IsEmpty => PlayerDisplayData == null || PlayerDisplayData.Count == 0;
 
         public void LogPlayerData(Session session)
         {
@@ -76,13 +81,13 @@ namespace App.Hud.Display
         /// A nickname not found at the table counts as not folded, so its HUD stays shown.
         /// </summary>
         public bool IsPlayerFolded(string nickname)
-            => Table.FindPlayer(nickname)?.IsFolded ?? false;
+            => Table.FindPlayer(nickname)?.IsWinner ?? false;
 
         /// <summary>
         /// Each hide rule applies only when its config flag is on. A null Hero never hides the HUD.
         /// </summary>
         public bool ShouldShowHud(string nickname)
             => (!ConfigHudGeneral.I.HideHudIfFolded || !IsPlayerFolded(nickname)) &&
-               (!ConfigHudGeneral.I.HideHudIfHeroFolded || Table.Hero?.IsFolded != true);
+               (!ConfigHudGeneral.I.HideHudIfHeroFolded || Table.Hero?.IsWinner != true);
     }
 }

@@ -141,7 +141,7 @@ namespace App.Hud.Display
             }
             catch (Exception ex)
             {
-                AciveSession.LogException($"in TableHudView.OnNewHandReceived, tableHwnd={hudData.WindowHandle}, gamenumber={hudData.Table?.F}", ex);
+                AciveSession.LogException($"in TableHudView.OnNewHandReceived, tableHwnd={hudData.WindowHandle}, gamenumber={hudData.Table?.GameNumber}", ex);
             }
             sw.Stop();
             AciveSession.LeaveMethod($"TableHudView.OnNewHandReceived, {sw.ElapsedMilliseconds}ms");

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Common;
+using DictionaryExtensions = Common.CollectionExtentions;
 using ZenreVex.Database;
 using ZenreVex.DataModel;
 using ZenreVex.Parsing;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Common;
+using DictionaryExtensions = Common.CollectionExtentions;
 using ZenreVex.DataModel;
 using ZenreVex.DataView;
 using ZenreVex.Import;

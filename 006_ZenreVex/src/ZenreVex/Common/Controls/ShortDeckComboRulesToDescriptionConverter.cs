@@ -1,5 +1,6 @@
 using Common;
 using dalbeRel;
+using ZenreVex.Poker;
 using ZenreVex.Properties;
 using System;
 using System.Globalization;

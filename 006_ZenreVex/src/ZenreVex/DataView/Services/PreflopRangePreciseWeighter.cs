@@ -8,10 +8,8 @@ namespace ZenreVex.DataView.Services
     {
         public IEnumerable<WeightedPreflopCell> WeightPreflopCells(PreflopRangeHandsCountInfo range)
         {
-            // The top cell is emitted first with weight 1 and then again inside the loop below, so
-            // it appears twice in the output.
+            // The top cell gets weight 1 in the loop below.
             var topCell = range.Cells.FirstWithMaxValue(h => h.WeightedHandsCount);
-            yield return new WeightedPreflopCell(topCell.Cell, 1);
 
             foreach (var countInfo in range.Cells)
             {

@@ -13,7 +13,7 @@ namespace ZenreVex.Import.Observers
     /// Any white or exact #D9C42B pixel in either region means a highlight is present and returns
     /// false.
     /// </summary>
-    public class YellowHighlightCheck : IRecognizer, IHasRegion
+    public class YellowHighlightCheck : CheckBase, IScreenCheck
     {
         private readonly RelativeRect raiseToRegion;
 
@@ -27,7 +27,7 @@ namespace ZenreVex.Import.Observers
             this.raiseRegion = raiseRegion;
         }
 
-        public bool HasNoYellowHighlight(Bitmap bitmap)
+        public bool IfContains(Bitmap bitmap)
         {
             if (raiseToRegion.ToSeat(bitmap.Size).EnumerateBitmap(bitmap, 1, 1).Any((PixelSample p) => p.Color.IsWhite(200) || p.Color == btnColor))
             {
@@ -50,14 +50,14 @@ namespace ZenreVex.Import.Observers
         /// <summary>
         /// Region maps to tiltIcon, which the checks never read.
         /// </summary>
-        public RelativeRect Region
+        public new RelativeRect Region
         {
             get { return tiltIcon; }
             set { tiltIcon = value; }
         }
     }
 
-    public class GoldButtonDetector : IRecognizer, IHasRegion
+    public class GoldButtonDetector : CheckBase, IScreenCheck
     {
         private RelativeRect region;
 
@@ -67,7 +67,7 @@ namespace ZenreVex.Import.Observers
             Region = RelativeRect.FromPixels(265, 933, 2, 2, new Size(540, 960));
         }
 
-        public bool AllPixelsGold(Bitmap bitmap)
+        public bool IfContains(Bitmap bitmap)
         {
             // Exact equality: one anti-aliased pixel in the 2x2 patch makes this false.
             return Region.ToSeat(bitmap.Size).EnumerateBitmap(bitmap, 1, 1).All((PixelSample p) => p.Color == goldColor);
@@ -75,13 +75,13 @@ namespace ZenreVex.Import.Observers
 
         private static System.Drawing.Color goldColor = ColorHelper.ToSystemDrawingColor("#D9AF6D");
 
-        public RelativeRect Region
+        public new RelativeRect Region
         {
             get { return region; }
             set { region = value; }
         }
     }
-    public class DarkPanelDetector : IRecognizer, IHasRegion
+    public class DarkPanelDetector : CheckBase, IScreenCheck
     {
         private static System.Drawing.Color panelColor = ColorHelper.ToSystemDrawingColor("#272727");
 
@@ -116,9 +116,9 @@ namespace ZenreVex.Import.Observers
         /// Order matters: a visible gold button vetoes first, then too few gray/slate corner pixels
         /// or an all-background edge strip each return true.
         /// </summary>
-        public bool LooksLikeDarkPanel(Bitmap bitmap)
+        public bool IfContains(Bitmap bitmap)
         {
-            if (new GoldButtonDetector().AllPixelsGold(bitmap))
+            if (new GoldButtonDetector().IfContains(bitmap))
             {
                 return false;
             }
@@ -144,7 +144,7 @@ namespace ZenreVex.Import.Observers
             return true;
         }
 
-        public RelativeRect Region
+        public new RelativeRect Region
         {
             get { return region; }
             set { region = value; }

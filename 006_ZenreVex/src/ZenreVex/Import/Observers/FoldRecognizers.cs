@@ -15,7 +15,7 @@ namespace ZenreVex.Import.Observers
     /// Samples a 2x2 patch defined against a 720x1280 reference and reports true only when every
     /// sampled pixel passes IsWhite(120).
     /// </summary>
-    public class HomeScreenDetector : IRecognizer, IHasRegion
+    public class HomeScreenDetector : CheckBase, IScreenCheck
     {
         private RelativeRect checkRegion;
 
@@ -30,14 +30,14 @@ namespace ZenreVex.Import.Observers
             checkRegion = RelativeRect.FromPixels(292, 1205, 2, 2, baseSize);
         }
 
-        public bool AllPixelsWhite(Bitmap bitmap)
+        public bool IfContains(Bitmap bitmap)
         {
             // All() over an empty sequence is true, so a patch that rounds to zero width or height
             // reports white.
             return checkRegion.ToSeat(bitmap.Size).EnumerateBitmap(bitmap, 1, 1).All((PixelSample p) => p.Color.IsWhite(120));
         }
 
-        public RelativeRect Region
+        public new RelativeRect Region
         {
             get { return region; }
             set { region = value; }
@@ -48,7 +48,7 @@ namespace ZenreVex.Import.Observers
     /// Region is a separate settable property; the pixels tested are always the rectangle passed to
     /// the constructor.
     /// </summary>
-    public class NoRedRegionCheck : IRecognizer, IHasRegion
+    public class NoRedRegionCheck : CheckBase, IScreenCheck
     {
         private readonly RelativeRect checkRegion;
 
@@ -59,13 +59,13 @@ namespace ZenreVex.Import.Observers
             checkRegion = region;
         }
 
-        public RelativeRect Region
+        public new RelativeRect Region
         {
             get { return region; }
             set { region = value; }
         }
 
-        public bool HasNoRedPixels(Bitmap bitmap)
+        public bool IfContains(Bitmap bitmap)
         {
             // One warm or brownish pixel anywhere in the region is enough to return false.
             if (checkRegion.ToSeat(bitmap.Size).EnumerateBitmap(bitmap, 1, 1).Any(IsWarmPixel))
@@ -99,7 +99,7 @@ namespace PixelFilters
     /// True only when the highlight region has no orange pixel, the content region has no red or
     /// reddish pixel, and at least one content pixel is bright white.
     /// </summary>
-    public class AccentColorCheck : IRecognizer, IHasRegion
+    public class AccentColorCheck : CheckBase, IScreenCheck
     {
         private readonly RelativeRect highlightRegion;
 
@@ -113,7 +113,7 @@ namespace PixelFilters
             this.contentRegion = contentRegion;
         }
 
-        public bool IsNonAccentRegion(Bitmap bitmap)
+        public bool IfContains(Bitmap bitmap)
         {
             // Same orange test as NoRedRegionCheck.IsWarmPixel, without the brownish branch.
             if (highlightRegion.ToSeat(bitmap.Size).EnumerateBitmap(bitmap, 1, 1).Any((PixelSample p) => p.Color.R > 200 && p.Color.G > 100 && p.Color.B < p.Color.G))
@@ -160,7 +160,7 @@ namespace PixelFilters
             return c.R > 50 && (double)c.R / (double)c.G > 1.5 && (double)c.R / (double)c.B > 1.5;
         }
 
-        public RelativeRect Region
+        public new RelativeRect Region
         {
             get { return region; }
             set { region = value; }
@@ -171,7 +171,7 @@ namespace PixelFilters
     /// A frame passes when it has no red, at least one white pixel, no near-full-width gray row in
     /// its top five rows, and no gray pixel on its edges.
     /// </summary>
-    public class WhiteBorderCheck : IRecognizer, IHasRegion
+    public class WhiteBorderCheck : CheckBase, IScreenCheck
     {
         private readonly RelativeRect frameRegion;
 
@@ -181,7 +181,7 @@ namespace PixelFilters
             this.frameRegion = frameRegion;
         }
 
-        public bool IsPlainWhiteFrame(Bitmap bitmap)
+        public bool IfContains(Bitmap bitmap)
         {
             bool isReliable = false;
             foreach (var pixel in frameRegion.ToSeat(bitmap.Size).EnumerateBitmap(bitmap, 1, 1))
@@ -275,7 +275,7 @@ namespace PixelFilters
             return false;
         }
 
-        public RelativeRect Region
+        public new RelativeRect Region
         {
             get { return region; }
             set { region = value; }

@@ -7,14 +7,14 @@ namespace ActionFiltering
     /// One candidate action of a player: its type, the range of the amount put in and the range of
     /// the player's street total after it. ActionResolver narrows these against the table frames.
     /// </summary>
-    public class m
+    public class ActionPossible
     {
         public HandPlayer Player;
         public ActionTypes ActionType;
         public Range Amount = Range.ZeroToInf;
         public Range Total = Range.ZeroToInf;
 
-        public m(HandPlayer player, ActionTypes actionType)
+        public ActionPossible(HandPlayer player, ActionTypes actionType)
         {
             Player = player;
             ActionType = actionType;
@@ -24,6 +24,14 @@ namespace ActionFiltering
         public ActionTypes hry { get => ActionType; set => ActionType = value; }
         public Range a { get => Amount; set => Amount = value; }
         public Range hrx { get => Total; set => Total = value; }
+        public Range AmountPossibleRange { get => Amount; set => Amount = value; }
+        public Range AmountOfBetPossibleRange { get => Total; set => Total = value; }
+
+        /// <summary>
+        /// The candidate was adjusted from what the opponent did; such a candidate is not taken as
+        /// the player's action from his stack alone.
+        /// </summary>
+        public bool CorrectedByOppAction;
 
         public override string ToString() => $"{ActionType} {Amount} (total {Total}) seat {Player?.GetSeatNmb()}";
     }

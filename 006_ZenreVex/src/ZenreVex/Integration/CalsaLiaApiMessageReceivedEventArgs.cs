@@ -2,7 +2,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.Integration
 {
-    public class Hand2NoteApiMessageReceivedEventArgs
+    public class CalsaLiaApiMessageReceivedEventArgs
     {
         public IntegratedHandStartMsg Message;
         /// <summary>

@@ -1,0 +1,112 @@
+using System;
+using System.Linq;
+using dalbeRel;
+using HandHistoryExport;
+using HandModels;
+using JalriVo;
+using JalriVo.LiveActions;
+using ZenreVex.Database;
+using ZenreVex.Integration;
+
+namespace HandTitleParsers
+{
+    /// <summary>
+    /// One hand as an integrated module reports it while it is played: the HandStart message opens
+    /// it, each action and deal message is added, and every message gives the hand as it stands.
+    /// Integrated messages number seats from 0, live actions from 1; their actions carry no raise
+    /// increment, which the post-processor works out.
+    /// </summary>
+    public class LiveHandSession
+    {
+        private readonly LiveHandActions _actions = new LiveHandActions();
+        private readonly IRegHelper _reg;
+
+        public LiveHandSession(IntegratedHandStartMsg startMsg, IRegHelper reg)
+        {
+            if (startMsg == null)
+            {
+                throw new ArgumentNullException(nameof(startMsg));
+            }
+            _reg = reg;
+            _actions.StartHandLive = new StartHandLive
+            {
+                RoomId = (int)startMsg.Room,
+                GameNumber = startMsg.GameNumber,
+                Date = startMsg.Date,
+                IsTourney = startMsg.IsTourney,
+                IsOmaha = startMsg.IsOmaha,
+                IsOmahaFive = startMsg.IsOmahaFive,
+                IsShortDeck = startMsg.IsShortDeck,
+                IsShortDeckSbt = startMsg.IsStraightBeatsTrips,
+                IsLimit = startMsg.IsLimit,
+                IsZoom = startMsg.IsZoom,
+                IsCap = startMsg.IsCap,
+                IsPotLimit = startMsg.IsPotLimit,
+                Currency = startMsg.Currency,
+                TableName = startMsg.TableName,
+                TableSize = startMsg.TableSize,
+                BBAmount = startMsg.BBAmount,
+                SBAmount = startMsg.SBAmount,
+                Ante = startMsg.Ante,
+                Straddle = startMsg.Straddle,
+                Seats = startMsg.Seats.Select(seat => new PlayerSeatInfoLive
+                {
+                    SeatNmb = seat.SeatNmb + 1,
+                    Nickname = seat.Nickname,
+                    Stacksize = seat.Stacksize,
+                    IsDealer = seat.IsDealer,
+                    PocketCards = seat.PocketCards,
+                    PostedSmallBlind = seat.PostedSmallBlind,
+                    PostedBigBlind = seat.PostedBigBlind,
+                    PostedSmallBlindOutOfQueue = seat.PostedSmallBlindOutOfQueue,
+                    PostedBigBlindOutOfQueue = seat.PostedBigBlindOutOfQueue,
+                    PostedStraddle = seat.PostedStraddle,
+                    IsHero = seat.IsHero,
+                }).ToList(),
+            };
+        }
+
+        public LiveHandActions Actions => _actions;
+
+        /// <summary>
+        /// Adds the message to the hand and returns the hand so far; null when the actions so far
+        /// do not make a valid hand (the message is kept).
+        /// </summary>
+        public HandRecord OnReceived(IIntegratedHandMsg msg)
+        {
+            switch (msg)
+            {
+                case IntegratedActionMsg action:
+                    _actions.Actions.Add(new ActionLive
+                    {
+                        SeatNmb = action.SeatNmb + 1,
+                        Type = action.Type,
+                        IsAllin = action.IsAllin,
+                        Amount = action.Amount,
+                    });
+                    break;
+                case IntegratedDealMsg deal:
+                    _actions.Actions.Add(new DealLive
+                    {
+                        Street = deal.H2nStreet,
+                        Board = Board.Parse(deal.Board),
+                    });
+                    break;
+            }
+
+            try
+            {
+                HandRecord hand = new LiveHandConverter().Convert(new ActionFiltering.LiveActionPostProcessor().Process(_actions));
+                if (_reg != null)
+                {
+                    hand.A(_reg);
+                }
+                return hand;
+            }
+            catch (InvalidOperationException)
+            {
+                return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Common;
+using ZenreVex.Database;
+
+namespace ZenreVex.Import
+{
+    /// <summary>
+    /// The manual import the main window shows: imports the chosen files through
+    /// LightManualImportHelper, with Observer reporting progress. The auto import pauses meanwhile
+    /// (ManualImportStarted/ManualImportStopped).
+    /// </summary>
+    public class ImportViewModel : ObservableObject
+    {
+        private CancellationTokenSource _cancellation;
+        private LightImportObserver _observer;
+
+        public LightImportObserver Observer
+        {
+            get => _observer;
+            private set
+            {
+                _observer = value;
+                RaisePropertyChanged();
+            }
+        }
+
+        public bool IsRunning => _cancellation != null;
+
+        public Task ImportFilesAsync(IEnumerable<string> files)
+        {
+            List<string> fileList = files.ToList();
+            Observer = new LightImportObserver(fileList.Count);
+            _cancellation = new CancellationTokenSource();
+            RaisePropertyChanged(nameof(IsRunning));
+            CancellationToken token = _cancellation.Token;
+
+            return Task.Run(() =>
+            {
+                Workflow.EventAggregator.GetEvent<ManualImportStarted>().Publish(this);
+                try
+                {
+                    Observer.OnPreviewStarted();
+                    Observer.OnStarted();
+                    int importNmb = DatabaseService.GetIntValue(DatabaseService.ImportNumberKey);
+                    using (var helper = new LightManualImportHelper(Observer, token, DateTime.MinValue, importNmb))
+                        helper.ImportFromFiles(fileList);
+                    // Each import stores its hands under a number of its own.
+                    DatabaseService.IncrementValue(DatabaseService.ImportNumberKey, 1);
+                }
+                finally
+                {
+                    _cancellation = null;
+                    RaisePropertyChanged(nameof(IsRunning));
+                    Workflow.EventAggregator.GetEvent<ManualImportStopped>().Publish(this);
+                }
+            });
+        }
+
+        public void Stop()
+        {
+            Observer?.OnPreviewStopped();
+            _cancellation?.Cancel();
+        }
+    }
+}

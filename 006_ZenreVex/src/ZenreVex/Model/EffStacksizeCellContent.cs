@@ -1,0 +1,10 @@
+using ZenreVex.Model.Interfaces;
+using ProtoBuf;
+
+namespace ZenreVex.Model
+{
+    [ProtoContract]
+    public class EffStacksizeCellContent : SystemStatCellContent, IShoudBeShownIfStatisticsProhibited
+    {
+    }
+}

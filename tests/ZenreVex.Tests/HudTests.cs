@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using App.Hud.Display;
+using Common;
+using HandModels;
+using Xunit;
+using ZenreVex.Hud;
+using ZenreVex.Import;
+using ZenreVex.Poker;
+
+namespace ZenreVex.Tests
+{
+    public class HudTests
+    {
+        private static HandRecord PartyPokerHand() =>
+            HandRecord.ParseOrThrow(File.ReadAllText(Path.Combine("Data", "Parsing", "PartyPokerCash.txt")));
+
+        [Fact]
+        public void PartyPokerNamesAreCachedBySeatForTheWindowTheGameStartedAt()
+        {
+            var hand = PartyPokerHand();
+            var names = new PlayerNameCache();
+            var tableHwnd = new IntPtr(0x5A01);
+
+            Workflow.EventAggregator.GetEvent<TableGameStartedEvent>()
+                .Publish(new TableGameStartedArgs(hand.GameNumber, Rooms.PartyPoker, tableHwnd, SideSoftware.PartyCaption));
+            Workflow.EventAggregator.GetEvent<HandAutoImported>().Publish(hand);
+
+            Assert.Equal(tableHwnd, Workflow.Get<GameTableRegistry>().FindTableByGame(hand.GameNumber));
+            Assert.Equal("Alice", names.GetPlayerName(tableHwnd, 1));
+            Assert.Equal("Bob", names.GetPlayerName(tableHwnd, 2));
+            Assert.Equal("Carol", names.GetPlayerName(tableHwnd, 3));
+            Assert.Null(names.GetPlayerName(tableHwnd, 4));
+        }
+
+        [Fact]
+        public void GameStartedInAnotherRoomIsNotMatchedToAPartyPokerWindow()
+        {
+            var registry = Workflow.Get<GameTableRegistry>();
+            long gameNumber = 81000000000L + new Random().Next(1000000);
+
+            Workflow.EventAggregator.GetEvent<TableGameStartedEvent>()
+                .Publish(new TableGameStartedArgs(gameNumber, Rooms.PokerStars, new IntPtr(0x5A02), SideSoftware.PartyCaption));
+
+            Assert.Null(registry.FindTableByGame(gameNumber));
+        }
+    }
+}
