@@ -23,6 +23,12 @@ namespace Common
             }
         }
 
+        /// <summary>Left, Right, Up or Down.</summary>
+        public static bool IsArrow(this Key key)
+        {
+            return key == Key.Left || key == Key.Right || key == Key.Up || key == Key.Down;
+        }
+
         /// <summary>True when Alt is among the pressed modifiers.</summary>
         public static bool HasAlt(this ModifierKeys modifiers)
         {

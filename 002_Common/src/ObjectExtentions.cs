@@ -11,6 +11,11 @@ namespace Common
             return new ObjectCopierProto().Clone(obj);
         }
 
+        public static bool Is<T>(this object obj)
+        {
+            return obj is T;
+        }
+
         public static T Cast<T>(this object obj)
         {
             return (T)obj;

@@ -160,6 +160,23 @@ namespace ZenreVex.Tests
             }
         }
 
+        [Fact]
+        public void BetReaderCheckRejectsABetAreaWithAWarmPixel()
+        {
+            var screenSize = new System.Drawing.Size(720, 1280);
+            // Read as a seat layout holds it: a CheckBase whose answer comes from the check itself.
+            CheckBase betReader = new ZenreVex.Import.Observers.NoRedRegionCheck(RelativeRect.FromPixels(699, 832, 4, 4, screenSize));
+            using (var screen = new System.Drawing.Bitmap(720, 1280))
+            {
+                using (var g = System.Drawing.Graphics.FromImage(screen))
+                    g.Clear(System.Drawing.Color.FromArgb(40, 40, 40));
+                Assert.True(betReader.Matches(screen));
+
+                screen.SetPixel(700, 833, System.Drawing.Color.FromArgb(250, 150, 20));
+                Assert.False(betReader.Matches(screen));
+            }
+        }
+
         private static LiveHandActions ThreeHandedHand()
         {
             var start = new StartHandLive

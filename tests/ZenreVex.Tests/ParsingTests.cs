@@ -5,6 +5,7 @@ using HandModels;
 using Xunit;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.ParseAndProcess.Helpers;
+using ZenreVex.ParseAndProcess.Parsers.Fluent;
 using ZenreVex.Poker;
 
 namespace ZenreVex.Tests
@@ -57,6 +58,10 @@ namespace ZenreVex.Tests
         [InlineData("WinamaxCash.txt", Rooms.Winamax, 100001000005L, "Nice 05")]
         [InlineData("WpnCash.txt", Rooms.WinningPokerNetwork, 700000001L, "Athens")]
         [InlineData("PartyPokerCash.txt", Rooms.PartyPoker, 80000000001L, "Athens")]
+        [InlineData("PartyPokerV2Cash.txt", Rooms.PartyPoker, 90000000001L, "Athens")]
+        [InlineData("WpnV2Cash.txt", Rooms.WinningPokerNetwork, 700000002L, "Athens")]
+        [InlineData("IPokerCash.xml", Rooms.IPoker, 600000001L, "Athens")]
+        [InlineData("PokerMasterCash.txt", Rooms.PokerMaster, 500000001L, "Athens")]
         public void CashHandOfOtherRoomsParsesIntoHandRecord(string sample, Rooms room, long gameNumber, string tableName)
         {
             var hand = HandRecord.ParseOrThrow(Sample(sample));
@@ -85,6 +90,10 @@ namespace ZenreVex.Tests
         [InlineData("WinamaxCash.txt", 100001000005L)]
         [InlineData("WpnCash.txt", 700000001L)]
         [InlineData("PartyPokerCash.txt", 80000000001L)]
+        [InlineData("PartyPokerV2Cash.txt", 90000000001L)]
+        [InlineData("WpnV2Cash.txt", 700000002L)]
+        [InlineData("IPokerCash.xml", 600000001L)]
+        [InlineData("PokerMasterCash.txt", 500000001L)]
         public void HandOfOtherRoomsLightParseCountsPreflopActions(string sample, long gameNumber)
         {
             var light = ParseLightHelper.ParseLight(new System.Text.StringBuilder(Sample(sample)));
@@ -96,11 +105,47 @@ namespace ZenreVex.Tests
             Assert.False(light.GetPlayerData("Bob").DidVpip);
         }
 
+        [Theory]
+        [InlineData("PartyPokerCash.txt", typeof(PartyPokerParser))]
+        [InlineData("PartyPokerV2Cash.txt", typeof(PartyPokerParserV2))]
+        [InlineData("WpnCash.txt", typeof(WPNParser))]
+        [InlineData("WpnV2Cash.txt", typeof(WpnParserV2))]
+        [InlineData("IPokerCash.xml", typeof(IPokerParser))]
+        [InlineData("PokerMasterCash.txt", typeof(PokerMasterHMParser))]
+        public void ParserIsDetectedFromTheTextsFormat(string sample, System.Type parserType)
+        {
+            var helper = new ParseHelper();
+
+            HandRecord.ParseOrThrow(Sample(sample), parseHelper: helper);
+
+            Assert.IsType(parserType, helper.LastParser);
+        }
+
         [Fact]
         public void HandWithActionOfUnseatedPlayerIsRejected()
         {
             Assert.Throws<HandParsingException>(() => HandRecord.ParseOrThrow(Sample("PokerStarsBroken.txt")));
             Assert.Null(HandRecord.Parse(Sample("PokerStarsBroken.txt"), logErrors: false));
+        }
+
+        [Fact]
+        public void TextOfNoKnownFormatIsRejectedByBothDispatchers()
+        {
+            const string text = "Some text\nthat is no hand history";
+
+            var error = Assert.Throws<HandParsingException>(() => HandRecord.ParseOrThrow(text, parseHelper: new ParseHelper()));
+            Assert.Contains("No appropriate parser", error.Message);
+            Assert.Throws<System.InvalidOperationException>(() => TournamentSummaryParseHelper.Parse(text));
+        }
+
+        [Fact]
+        public void PartyPokerV2HandWithoutWinnerIsRejected()
+        {
+            var unfinished = string.Join("\n", Sample("PartyPokerV2Cash.txt").Replace("\r", "").Split('\n').TakeWhile(l => !l.StartsWith("** Summary")));
+
+            var error = Assert.Throws<HandParsingException>(() => HandRecord.ParseOrThrow(unfinished, parseHelper: new ParseHelper()));
+            Assert.IsType<System.InvalidOperationException>(error.InnerException);
+            Assert.Contains("incomplete", error.InnerException.Message);
         }
 
         [Fact]
@@ -113,6 +158,39 @@ namespace ZenreVex.Tests
             Assert.Equal(3, summary.TotalPlayers);
             Assert.Equal(4.60, summary.BuyIn, 5);
             Assert.Equal("Alice", summary.PlayerDatas.Single(p => p.IsHero).Nickname);
+        }
+    
+
+        [Theory]
+        [InlineData("PacificSummary.txt", Rooms.Pacific, 4000000001L, 3, 10.0, 2, 12.0)]
+        [InlineData("WinamaxSummary.txt", Rooms.Winamax, 500000001L, 3, 4.60, 2, 6.0)]
+        public void HeroOnlySummaryOfOtherRoomsParsesThroughDispatcher(string sample, Rooms room, long tournamentId, int totalPlayers, double buyIn, int place, double prize)
+        {
+            var summary = TournamentSummaryParseHelper.Parse(Sample(sample));
+
+            Assert.Equal(room, summary.Room);
+            Assert.Equal(tournamentId, summary.TournamentId);
+            Assert.Equal(totalPlayers, summary.TotalPlayers);
+            Assert.Equal(buyIn, summary.BuyIn, 5);
+            var hero = summary.PlayerDatas.Single();
+            Assert.True(hero.IsHero);
+            Assert.Equal("Alice", hero.Nickname);
+            Assert.Equal(place, hero.Place);
+            Assert.Equal(prize, hero.Prize, 5);
+        }
+
+        [Fact]
+        public void PokerTrackerSummaryTakesRoomFromSiteLine()
+        {
+            var summary = TournamentSummaryParseHelper.Parse(Sample("PokerTrackerSummary.txt"));
+
+            Assert.True(summary.IsImportedFromPT4);
+            Assert.Equal(Rooms.PokerStars, summary.Room);
+            Assert.Equal(3000000002L, summary.TournamentId);
+            Assert.Equal(3, summary.TotalPlayers);
+            Assert.Equal(0.40, summary.Rake, 5);
+            Assert.Equal(new[] { "Alice", "Bob", "Carol" }, summary.PlayerDatas.OrderBy(p => p.Place).Select(p => p.Nickname));
+            Assert.Equal(4.14, summary.PlayerDatas.Single(p => p.Place == 2).Prize, 5);
         }
     }
 }

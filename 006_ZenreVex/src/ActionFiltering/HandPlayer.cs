@@ -29,6 +29,11 @@ namespace ActionFiltering
         public double? Stacksize;
 
         /// <summary>
+        /// The stack after the hand's result, or the stack left in front of the player while it is not known.
+        /// </summary>
+        public double FinalStack => Stacksize ?? Stack;
+
+        /// <summary>
         /// The chips the player must add to match the street's highest amount, at most his stack.
         /// </summary>
         public double NeedCallAmount;

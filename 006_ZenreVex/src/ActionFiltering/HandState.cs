@@ -46,6 +46,7 @@ namespace ActionFiltering
         public HandInfo hkq { get => Info; set => Info = value; }
         public HandPlayerList Players => new HandPlayerList(HandMemory?.GetPlayers());
         public HandPlayerList Seats => Players;
+        public HandSummary Summary => new HandSummary(Seats);
         public HandMemory Round => HandMemory;
         public BoardState hkt { get => Community; set => Community = value; }
         public ActionSequence ActionSequence => new ActionSequence(HandMemory);

@@ -40,14 +40,14 @@ namespace HandModels
         /// </summary>
         public string _handHistory;
 
-        public List<PlayerState> Players { get; }
+        public List<PlayerState> Players { get; set; }
 
         public List<StreetSnapshot> StreetList { get; set; }
 
         /// <summary>
         /// Blinds, ante and table type of the hand.
         /// </summary>
-        public HandDetails Details { get; }
+        public HandDetails Details { get; set; }
 
         /// <summary>
         /// The window of the table the hand was played at; set by the live-table code.
@@ -63,6 +63,13 @@ namespace HandModels
         /// Pot at the end of the hand, filled by Process.
         /// </summary>
         public double Pot { get; private set; }
+
+        /// <summary>
+        /// An empty hand the live builder fills in: no players, no street, no text.
+        /// </summary>
+        public HandRecord() : this(new HandParseResult(Rooms.Unrecognized, new StringBuilder(), HhFormats.Undefined))
+        {
+        }
 
         public HandRecord(HandParseResult origin, string handHistory = null)
         {
@@ -222,7 +229,14 @@ namespace HandModels
 
         public Rooms GetRoom() => Origin.Room;
 
-        public string TableName => Origin.TableName;
+        public string TableName { get => Origin.TableName; set => Origin.TableName = value; }
+
+        /// <summary>
+        /// The window title of the table, set by the live builder.
+        /// </summary>
+        public string TableTitle;
+
+        public TournamentInfoParsed TournamentInfo { get => Origin.TournamentInfo; set => Origin.TournamentInfo = value; }
 
         public string TableId => Origin.TableName;
 
@@ -364,6 +378,20 @@ namespace HandModels
             }
         }
 
+        private GameTypeProfile _profile;
+
+        /// <summary>
+        /// The profile the live builder picked for the hand; GameTypeProfile until it picks one.
+        /// </summary>
+        public GameTypeProfile Profile { get => _profile ?? GameTypeProfile; set => _profile = value; }
+
+        /// <summary>
+        /// The live builder has applied the table info, hero and profile: the hand may be shown.
+        /// </summary>
+        public bool IsPrepared;
+        public bool Status { get => IsPrepared; set => IsPrepared = value; }
+        public void SetPrepared(bool prepared) => IsPrepared = prepared;
+
         /// <summary>
         /// Some player's pocket cards are known.
         /// </summary>
@@ -440,9 +468,37 @@ namespace HandModels
 
         #region Players
 
-        public string HeroName => Hero?.Nickname ?? Origin.HeroName;
+        public string HeroName { get => Hero?.Nickname ?? Origin.HeroName; set => Origin.HeroName = value; }
 
-        public PlayerState Hero => Players.FirstOrDefault(p => p.IsHero);
+        /// <summary>
+        /// Setting it marks that player as the hero and no other.
+        /// </summary>
+        public PlayerState Hero
+        {
+            get => Players.FirstOrDefault(p => p.IsHero);
+            set
+            {
+                foreach (var player in Players)
+                    player.IsHero = player == value;
+            }
+        }
+
+        /// <summary>
+        /// Set by the live builder when the hero is seated and in the hand.
+        /// </summary>
+        public bool HasHero;
+
+        /// <summary>
+        /// The hero when he sits out: kept apart from Players, so HasHero stays false.
+        /// </summary>
+        public PlayerState SittingOutHero;
+
+        private List<PlayerState> _allPlayers;
+
+        /// <summary>
+        /// Everyone seated, sitting-out players included; Players unless the builder set its own.
+        /// </summary>
+        public List<PlayerState> AllPlayers { get => _allPlayers ?? Players; set => _allPlayers = value; }
 
         public PlayerState HeroPlayer => Hero;
 
@@ -572,6 +628,13 @@ namespace HandModels
         public HandRecord aS() => this;
 
         /// <summary>
+        /// The source flags the HUD reads to decide whose stats it may show.
+        /// </summary>
+        public global::App.Choices.HandBuildSourceInfo HsSerializable() => SourceInfo;
+
+        public global::App.Choices.HandBuildSourceInfo Result => SourceInfo;
+
+        /// <summary>
         /// Players that have not folded.
         /// </summary>
         public int PlayersLeftCount => Players.Count(p => !StreetList.Any(s => s.Actions.Any(a => a.Nickname == p.Nickname && a.Type == ActionTypes.Fold)));
@@ -639,6 +702,22 @@ namespace HandModels
         /// </summary>
         public IHandsProvider HandsProvider;
 
+        private bool _isProcessed;
+        /// <summary>
+        /// Whether Process has run, so the positions, stacks and action data it derives are set.
+        /// </summary>
+        public bool IsProcessed() => _isProcessed;
+
+        /// <summary>
+        /// Whether the board holds all five community cards.
+        /// </summary>
+        public bool AreAllCommunityCardsAvailable() => Board != null && Board.Cards.Count == 5;
+
+        /// <summary>
+        /// The game the hand's cards are evaluated in.
+        /// </summary>
+        public PokerGames GetOutputRoomType() => PokerGame;
+
         #endregion
 
         #region Processing
@@ -676,6 +755,7 @@ namespace HandModels
         /// </summary>
         public void Process(IRegHelper regHelper)
         {
+            _isProcessed = true;
             var dealt = Players.Where(p => !p.IsSittingOut).OrderBy(p => p.SeatNumber).ToList();
             var buttonIndex = Math.Max(0, dealt.FindIndex(p => p.SeatNumber == Origin.ButtonSeatNmb));
             var bbIndex = dealt.FindIndex(p => p.PostedBigBlind);
@@ -686,6 +766,13 @@ namespace HandModels
                 var i = (r - bbIndex + dealt.Count) % dealt.Count;
                 dealt[r].SeatPosition = i == 0 ? Positions.BB : (Positions)(1 << (dealt.Count - i));
                 dealt[r].Position = dealt[r].SeatPosition;
+            }
+            var dealtHero = dealt.FirstOrDefault(p => p.IsHero);
+            foreach (var player in dealt)
+            {
+                var biggestOther = dealt.Where(p => p != player).Select(p => p.Stack).DefaultIfEmpty(0).Max();
+                player.EffectiveStackSizeInBigBlinds = Ratio(Math.Min(player.Stack, biggestOther), BigBlindAmount);
+                player.EffStacksizeVsHero = dealtHero == null || dealtHero == player ? (double?)null : Ratio(Math.Min(player.Stack, dealtHero.Stack), BigBlindAmount);
             }
 
             regs.Clear();

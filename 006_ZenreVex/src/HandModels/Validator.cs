@@ -26,6 +26,34 @@ namespace HandModels
         /// <summary>
         /// Only UpperC maps to NL. Every other value, LowerC included, falls through to FL.
         /// </summary>
+        /// <summary>
+        /// The game family of a room's game name (HOLDEM, SHORTDECK... play as hold'em, OMAHAHILO5 as
+        /// Omaha); NotDefined for a name no game carries.
+        /// </summary>
+        public static PokerGames ParseGameType(string gameTypeName)
+        {
+            var game = ParseGameSubType(gameTypeName);
+            switch (game)
+            {
+                case PokerGames.ShortDeck:
+                case PokerGames.ShortDeckSbt:
+                    return PokerGames.Holdem;
+                case PokerGames.OmahaFive:
+                    return PokerGames.Omaha;
+            }
+
+            return game;
+        }
+
+        /// <summary>
+        /// The exact game of a room's game name, read through the names PokerGames carries.
+        /// </summary>
+        public static PokerGames ParseGameSubType(string gameTypeName)
+        {
+            PokerGames game;
+            return !string.IsNullOrWhiteSpace(gameTypeName) && Enum.TryParse(gameTypeName.Trim(), true, out game) ? game : PokerGames.NotDefined;
+        }
+
         public static PokerGames Street(this LetterCaseSet value)
         {
             if (value == LetterCaseSet.UpperC)
@@ -55,6 +83,17 @@ namespace HandModels
         {
             return value == Priority.Rank2 || value == Priority.Rank1 || value == Priority.Rank11 || value == Priority.Rank10;
         }
+
+        /// <summary>
+        /// The commands before the preflop betting (seating, deal, blinds): they only fill the
+        /// opening frame.
+        /// </summary>
+        public static bool IsInitialOnly(this Priority value) => IsFlop(value);
+
+        /// <summary>
+        /// The commands up to the preflop betting, before any street after it.
+        /// </summary>
+        public static bool IsTerminal(this Priority value) => IsPostflop(value);
 
         public static bool IsFinalStreet(this Priority value)
         {

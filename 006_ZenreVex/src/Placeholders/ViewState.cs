@@ -48,6 +48,7 @@ namespace Placeholders
         public bool UseCompactLayout;
         public bool UseCompactLayoutSecondary;
         public AutoHudContext AutoHudContext;
+        public AutoHudContext AutoHud => AutoHudContext;
         public RangeReport RangeReport;
         public bool IsHero;
         public bool isHero;

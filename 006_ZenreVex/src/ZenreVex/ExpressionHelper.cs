@@ -90,9 +90,8 @@ namespace ZenreVex
 
             name = name.ToLower();
 
-            // The first argument is read as the filter id from its parsed text, so it must be a
-            // literal such as value(12).
-            var filterId = args.Parameters[0].ToString().ToInt();
+            // The first argument is the filter id, a literal such as value(12).
+            var filterId = args.Parameters.Evaluate(0).ToString().ToInt();
 
             // With no stat data object, every lookup gives null and takes the path below.
             var statData = gameTypeStatData?.GetStatData(filterId);

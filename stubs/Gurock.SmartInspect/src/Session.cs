@@ -28,6 +28,12 @@ namespace Gurock.SmartInspect
         /// <summary>Entries below this level are dropped by this session.</summary>
         public Level Level { get; set; }
 
+        /// <summary>True while this session and its parent log at all, whatever the level.</summary>
+        public bool IsOn()
+        {
+            return Active && Parent != null && Parent.Enabled;
+        }
+
         public bool IsOn(Level level)
         {
             return Active && Parent != null && Parent.Enabled && level >= Level && level >= Parent.Level;

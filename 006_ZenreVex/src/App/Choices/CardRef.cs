@@ -118,6 +118,9 @@ namespace App.Choices
         public string o() => GetIdentifierText();
         public string n => Identifier;
         public long O() => ParseNumericId();
+        public string Nick => Identifier;
+        public long Uuid => HandId;
+        public string GetNick() => Identifier;
 
         public override string ToString()
         {

@@ -15,7 +15,22 @@ namespace App.Choices
         public bool IsCap;
         public bool IsTracked;
 
+        /// <summary>
+        /// The exact game within the family the flags tell (e.g. OmahaFive within Omaha).
+        /// </summary>
+        public dalbeRel.PokerGames SubType;
+
         public bool IsTournament { get => IsTourney; set => IsTourney = value; }
+
+        public GameTypeInfo() { }
+
+        public GameTypeInfo(dalbeRel.PokerGames game)
+        {
+            IsHoldem = game == dalbeRel.PokerGames.Holdem || game == dalbeRel.PokerGames.FL;
+            IsOmaha = game == dalbeRel.PokerGames.Omaha || game == dalbeRel.PokerGames.OmahaFive;
+            IsOtherVariant = !IsHoldem && !IsOmaha;
+            IsFixedLimit = game == dalbeRel.PokerGames.FL;
+        }
 
         public GameTypeInfo Clone() => (GameTypeInfo)MemberwiseClone();
 

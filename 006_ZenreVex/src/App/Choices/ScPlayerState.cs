@@ -96,6 +96,24 @@ namespace App.Choices {
 		public long D => this.Amount;
 		public string f() => this.GetCardsText();
 		public bool g() => this.IsDealer();
+		public CardRef User => this.Player;
+		public Format Role => this.Posting;
+		public long Invested => this.Amount;
+		public StageCode Stage => this.Action;
+		public string GetNick() => this.GetNickname();
+		public string GetCards() => this.GetCardsText();
+		public ActionType? GetActionValue() => this.GetActionType();
+
+		/// <summary>
+		/// An empty slot: nobody sits in it, so it has no player to read.
+		/// </summary>
+		public bool IsSittingOut() => this.Player == null;
+
+		/// <summary>
+		/// The seat as the server gives it (Position counts from 0); the hero sits on seat 1, at the
+		/// bottom centre of the PokerMaster table.
+		/// </summary>
+		public int GetSeatNumber(long heroUuid) => this.IsHero(heroUuid) ? 1 : this.Position + 1;
 
 		public ActionType? GetActionType() {
 			return ActionConverter.ToActionType(this.Action);

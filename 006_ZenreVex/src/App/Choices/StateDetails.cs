@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using dalbeRel;
 using HandModels;
 using ProtoBuf;
 
@@ -28,6 +29,12 @@ namespace App.Choices
         [ProtoMember(5)]
         public int[] BoardCardCodes { get; set; }
 
+        /// <summary>
+        /// The pots and who won them, sent with the end of the hand; null before.
+        /// </summary>
+        [ProtoMember(6)]
+        public WinInfo WinInfo { get; set; }
+
         public RoomSettings a => Settings;
         public RoomSettings Blinds => Settings;
         public List<ScPlayerState> D => Players;
@@ -54,6 +61,20 @@ namespace App.Choices
         public ScPlayerState FindPlayer(long uuid) => Players.FirstOrDefault(p => p?.Player != null && p.Player.HandId == uuid);
 
         public int GetSeatIndex(long uuid) => Players.FindIndex(p => p?.Player != null && p.Player.HandId == uuid);
+
+        public ScPlayerState FindPlayerByNick(string nick) => Players.FirstOrDefault(p => p?.Player != null && p.GetNickname() == nick);
+
+        /// <summary>
+        /// The street the command plays on; null for the commands before the deal and after the
+        /// river.
+        /// </summary>
+        public Streets? GetStreet() => Command.ToStreet();
+
+        /// <summary>
+        /// How far seats are turned after the hero is put first: none, as the PokerMaster layout
+        /// (ConfigPokerMaster.HudOrigins) starts every table size with the hero on seat 1.
+        /// </summary>
+        public static int GetSeatOffset(int tableSize) => 0;
 
         public int GetSeatIndex(string nick) => Players.FindIndex(p => p?.Player != null && p.GetNickname() == nick);
 

@@ -1,12 +1,16 @@
 using Common;
+using System;
+using System.Runtime.CompilerServices;
 
 namespace ZenreVex.Common
 {
     /// <summary>
     /// Edits a BorderOptions: width, colour and which sides are drawn.
     /// </summary>
-    public class BorderOptionsViewModel : ViewModelBase<BorderOptions>
+    public class BorderOptionsViewModel : ViewModelBase<BorderOptions>, IHasChangedEvent<BorderOptionsViewModel>
     {
+        public event Action<BorderOptionsViewModel> Changed;
+
         private double edgeValue;
         private string borderBrush;
         private BorderTypes borderType;
@@ -20,6 +24,15 @@ namespace ZenreVex.Common
         public string BorderBrush { get => borderBrush; set { borderBrush = value; RaisePropertyChanged(); } }
 
         public BorderTypes BorderType { get => borderType; set { borderType = value; RaisePropertyChanged(); } }
+
+        /// <summary>
+        /// Every edited property also raises Changed, so holders (templates, editors) can save.
+        /// </summary>
+        public override void RaisePropertyChanged([CallerMemberName] string propertyName = null)
+        {
+            base.RaisePropertyChanged(propertyName);
+            Changed?.Invoke(this);
+        }
 
         public override void SetModel(BorderOptions model)
         {

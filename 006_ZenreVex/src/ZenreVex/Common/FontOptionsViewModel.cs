@@ -1,12 +1,16 @@
 using Common;
+using System;
+using System.Runtime.CompilerServices;
 
 namespace ZenreVex.Common
 {
     /// <summary>
     /// Edits a FontOptions: size, colour, bold, underline.
     /// </summary>
-    public class FontOptionsViewModel : ViewModelBase<FontOptions>
+    public class FontOptionsViewModel : ViewModelBase<FontOptions>, IHasChangedEvent<FontOptionsViewModel>
     {
+        public event Action<FontOptionsViewModel> Changed;
+
         private double fontSize;
         private string foreground;
         private bool isBold;
@@ -29,6 +33,15 @@ namespace ZenreVex.Common
         public double UnderlineOffset { get => underlineOffset; set { underlineOffset = value; RaisePropertyChanged(); } }
 
         public double UnderlineOpacity { get => underlineOpacity; set { underlineOpacity = value; RaisePropertyChanged(); } }
+
+        /// <summary>
+        /// Every edited property also raises Changed, so holders (templates, editors) can save.
+        /// </summary>
+        public override void RaisePropertyChanged([CallerMemberName] string propertyName = null)
+        {
+            base.RaisePropertyChanged(propertyName);
+            Changed?.Invoke(this);
+        }
 
         public override void SetModel(FontOptions model)
         {

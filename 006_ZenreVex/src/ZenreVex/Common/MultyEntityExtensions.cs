@@ -60,6 +60,16 @@ namespace ZenreVex.Common
             return obj;
         }
 
+        /// <summary>
+        /// The entity's own name made unique among the saved entities of its type ("name 2", ...),
+        /// as the editors' Clone commands name the copy.
+        /// </summary>
+        public static string CreateCloneName<T>(this T entity) where T : MultiEntity
+        {
+            var names = Workflow.Get<EntityRepository<T>>().Entities.Select(x => x.Name).ToList();
+            return UniqueNameHelper.CreateNewName(entity.Name, names);
+        }
+
         public static string GetEntityTypeName<T>(this T obj)
             where T : MultiEntity
         {

@@ -188,19 +188,19 @@ namespace ZenreVex.DataView
                 GameNumber = hand.GameNumber,
                 HandHistory = hand.RawHandHistory,
                 DatePlayed = hand.DatePlayed,
-                SmallBlind = hand.GetGameHeader().GetSmallBlind(),
+                SmallBlind = hand.SmallBlindAmount,
                 GameType = HandPlotGameType.FromHand(hand),
                 Players = hand.Players.Select(h =>
                         PlayerHandPlotInfo.FromPlayerInHand(h, baseStatsProvider?.Get(h.Nickname, hand.GetRoom())))
                     .ToList(),
-                StreetInfos = hand.StreetsInfo.Where(h =>
-                        !hand.IsRunItTwice || !(h.Street > hand.RunItTwiceInfo.RunItTwiceStreet))
+                StreetInfos = hand.StreetList.Where(h =>
+                        !hand.IsRunItTwice || !(h.Street > hand.RunItTwice.RunItTwiceStreet))
                     .Select(StreetHandPlotInfo.FromStreetData)
                     .ToList(),
                 Showdown = ResultHandPlotInfo.FromHand(hand),
-                Currency = hand.GetGameHeader().Currency,
+                Currency = hand.Currency.GetValueOrDefault(),
                 RunItTwiceInfo = hand.IsRunItTwice
-                    ? RunItTwiceHandPlotInfo.FromRunItTwiceBoard(hand.RunItTwiceInfo)
+                    ? RunItTwiceHandPlotInfo.FromRunItTwiceBoard(hand.RunItTwice)
                     : null
             };
         }

@@ -3,26 +3,15 @@ using System.Globalization;
 using ZenreVex.Config;
 using Common;
 using ZenreVex.DataModel;
-using Placeholders;
 
 namespace ZenreVex.DataView
 {
-    public static class StatValueHelper
+    /// <summary>
+    /// The stat values (this file, used by the statistics data) and their display in a view
+    /// (StatValueHelper.2.cs, which needs the view state).
+    /// </summary>
+    public static partial class StatValueHelper
     {
-        /// <summary>
-        /// Pads only one-character strings, so "5" becomes "05". The read-only context follows the
-        /// HUD setting, and the other context follows the popup setting.
-        /// </summary>
-        public static string AddPrecedingZeroIfNeeded(this string statValue, ViewState context)
-        {
-            if (statValue.Length != 1) return statValue;
-
-            if (context.IsReadOnly && ConfigHudDataView.Instance.AddLeadingZeroToSingleDigitStats) return "0" + statValue;
-            if (!context.IsReadOnly && ConfigPopupDataView.Instance.AddLeadingZeroToSingleDigitStats) return "0" + statValue;
-            
-            return statValue;
-        }
-
         /// <summary>
         /// Counts are cut to int for Cases and Opps, but the percentage uses the full doubles.
         /// Near-zero opportunities give "--" and leave Value null.

@@ -111,6 +111,15 @@ namespace ZenreVex.Database
             return baseStats;
         }
 
+        /// <summary>
+        /// The alias that holds the player and is integrated into the HUD; null when there is none.
+        /// </summary>
+        public static PlayerAlias FindIntegratedAlias(string nickname, Rooms room)
+        {
+            var player = nickname.ToNicknameRoom(room);
+            return aliasRepository.ListEntities().FirstOrDefault(a => a.IntegrateIntoHud && a.Contains(player));
+        }
+
         public static void SubscribeOnAliasChange(Action<PlayerAlias> action)
         {
             MultiEntityHelper.SubscribeOnMultiEntityChanged(action);

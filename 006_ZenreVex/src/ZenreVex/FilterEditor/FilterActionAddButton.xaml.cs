@@ -99,10 +99,10 @@ namespace ZenreVex.FilterEditor
                     }
 
                     CloseButton.AnimateOpacity(1, 50, new System.Windows.Media.Animation.ExponentialEase() { EasingMode = System.Windows.Media.Animation.EasingMode.EaseOut },
-                    completed: () => CloseButton.Opacity = Popup.IsOpen ? 1 : 0);
+                    onCompleted: () => CloseButton.Opacity = Popup.IsOpen ? 1 : 0);
 
                     TitleText.AnimateOpacity(1, 50, new System.Windows.Media.Animation.ExponentialEase() { EasingMode = System.Windows.Media.Animation.EasingMode.EaseOut },
-                    completed: () => TitleText.Opacity = Popup.IsOpen ? 1 : 0);
+                    onCompleted: () => TitleText.Opacity = Popup.IsOpen ? 1 : 0);
 
                     // The buttons are staggered 50 ms apart: the first starts at 50 ms and the
                     // tenth at 500 ms, so the last ends at 600 ms.

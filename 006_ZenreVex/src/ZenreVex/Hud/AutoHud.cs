@@ -75,6 +75,19 @@ namespace ZenreVex.Hud
         }
 
         /// <summary>
+        /// Points the view data at the hand the HUD now shows and at its player's live data there.
+        /// </summary>
+        public void Init(App.Hud.Display.PlayerHud hudData)
+        {
+            if (StatisticsViewData == null || hudData?.Table == null)
+                return;
+            StatisticsViewData.CurrentHand = hudData.Table;
+            var nickname = StatisticsViewData.PlayerInHand?.Nickname;
+            if (nickname != null)
+                StatisticsViewData.PlayerDynamicDisplayData = hudData.FindPlayerData(nickname);
+        }
+
+        /// <summary>
         /// Null when there is no view data, no game-type data, or no stat for this filter.
         /// </summary>
         [CanBeNull]

@@ -19,7 +19,7 @@ namespace ZenreVex.Hud
             this.hand = hand;
             playerCards = hand.Players
                 .Where(p => p.GetWentToShowdown() && p.HasPocketCards)
-                .Select(p => new ShowdownSeatState { SeatNumber = p.SeatNumber, Position = p.PocketCards })
+                .Select(p => new ShowdownSeatState { SeatNumber = p.SeatNumber, Position = p.PocketCards, AdditionalTooltip = p.Nickname })
                 .ToList();
         }
 

@@ -10,6 +10,11 @@ namespace ZenreVex.Hud
         public IPocketCards Position;
         public double? Winrate;
 
+        /// <summary>
+        /// Shown when the pointer rests on the seat's cards: whose cards they are.
+        /// </summary>
+        public string AdditionalTooltip;
+
         public int GetSeat() => SeatNumber;
     }
 }

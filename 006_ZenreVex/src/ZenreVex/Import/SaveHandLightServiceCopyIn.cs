@@ -25,7 +25,11 @@ namespace ZenreVex.Import
 
         protected override void WriteIntoStream( HandLightParseResult hand, NpgsqlBinaryImporter writer )
         {
-            writer.Write( hand.DatePlayed , NpgsqlDbType.Timestamp );
+            // Npgsql writes no Nullable<DateTime>: the date goes as its value, or as null.
+            if ( hand.DatePlayed.HasValue )
+                writer.Write( hand.DatePlayed.Value, NpgsqlDbType.Timestamp );
+            else
+                writer.WriteNull();
             writer.Write( (short)hand.Room, NpgsqlDbType.Smallint );
             writer.Write( hand.GameNumber, NpgsqlDbType.Bigint );
             // Line endings are normalised to LF, and tab and NUL characters are stripped.

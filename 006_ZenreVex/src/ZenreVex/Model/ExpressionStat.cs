@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using ZenreVex.Common;
 using ZenreVex.Model.Interfaces;
 using ProtoBuf;
@@ -24,5 +25,15 @@ namespace ZenreVex.Model
         }
 
         public IEnumerable<int> GetFiltersToImport(HashSet<int> importedItemsIds) => Expression?.FiltersIds ?? new List<int>();
+
+        /// <summary>
+        /// The stat depends on the board (or on the hole cards) when one of the filters its
+        /// expression reads does.
+        /// </summary>
+        public bool DependsOnBoard() => GetFilters().Any(f => f.DependsOnBoard());
+
+        public bool DependsOnHoleCardsPs() => GetFilters().Any(f => f.DependsOnHoleCardsPs());
+
+        private IEnumerable<Filter> GetFilters() => (Expression?.FiltersIds ?? new List<int>()).Select(id => id.FindEntity<Filter>()).Where(f => f != null);
     }
 }

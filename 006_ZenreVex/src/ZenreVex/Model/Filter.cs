@@ -84,6 +84,14 @@ namespace ZenreVex.Model
 			return true;
 		}
 
+		public static Filter GetById(int id) => id.GetEntityOrThrow<Filter>();
+
+		/// <summary>
+		/// This filter first, then every saved filter it is an Alternative of.
+		/// </summary>
+		public List<Filter> SimilarFilters() =>
+			new[] {this}.Concat(Workflow.GetOrThrow<EntityRepository<Filter>>().Entities.Where(f => f.Id != Id && Alternative(f))).ToList();
+
 		public ActionInFilter FirstAction => StreetsSorted().SelectMany(s => s.ActionRows).SelectMany(r => r.Actions).FirstOrDefault();
 
 		public List<StreetFilterOptions> StreetsSorted()

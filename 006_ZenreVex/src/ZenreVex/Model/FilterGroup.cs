@@ -1,3 +1,4 @@
+using Common;
 using ZenreVex.Common;
 using ProtoBuf;
 
@@ -17,5 +18,22 @@ namespace ZenreVex.Model
 
         [ProtoMember(4)]
         public bool IsWeak;
+
+        private ushort _shortId;
+        /// <summary>
+        /// The short id the statistics store this group under, fetched once from the registered
+        /// repository (as Filter.ShortId).
+        /// </summary>
+        public ushort ShortId
+        {
+            get
+            {
+                if (_shortId == 0)
+                {
+                    _shortId = Workflow.Get<FilterGroupsIdRepository>().GetShort(Id);
+                }
+                return _shortId;
+            }
+        }
     }
 }

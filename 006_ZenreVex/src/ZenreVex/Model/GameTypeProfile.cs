@@ -28,6 +28,11 @@ namespace ZenreVex.Model
         [ProtoMember(7)]
         public HudProfileHotKeyOptions HudProfileHotKeyOptions = new HudProfileHotKeyOptions();
 
+        /// <summary>
+        /// Stands for the game type of a hand no profile takes; it is not stored.
+        /// </summary>
+        public static readonly GameTypeProfile Unrecognized = new GameTypeProfile { Name = "Unrecognized" };
+
         public override string ToString() => Name;
     }
 }

@@ -36,6 +36,18 @@ namespace ZenreVex.Model
 
         public bool ShowOnHero() => Content is StatsTable table && table.ShowOnHero;
 
+        public bool HasSameId(StatPageItem other) => IdInPage == other.IdInPage;
+
+        public DisplayOptions GetOrCreateDisplayOptions()
+        {
+            if (DisplayOptions == null)
+            {
+                DisplayOptions = new DisplayOptions();
+            }
+
+            return DisplayOptions;
+        }
+
         public IEnumerable<int> GetFiltersToImport(HashSet<int> importedItemsIds)
         {
             if (DisplayOptions != null)

@@ -37,5 +37,11 @@ namespace ZenreVex.ParseAndProcess
         public bool I() => Ante > 0;
         public int a => TableSize;
         public HandParseResult G() => parsed;
+
+        /// <summary>
+        /// The hand was read from a room's hand-history text (an imported file) rather than built
+        /// from a live table's start.
+        /// </summary>
+        public bool E => parsed.HH != null && parsed.HH.Length > 0;
     }
 }

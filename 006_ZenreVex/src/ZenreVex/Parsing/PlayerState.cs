@@ -239,6 +239,16 @@ namespace ZenreVex.Parsing
         public double AmountCollected { get; set; }
         [Dynamic]
         public double EffectiveStack { get; set; }
+        /// <summary>
+        /// The smaller of this player's starting stack and the biggest other dealt stack, in big
+        /// blinds; set when the hand is processed.
+        /// </summary>
+        public double? EffectiveStackSizeInBigBlinds { get; set; }
+        /// <summary>
+        /// The smaller of this player's and the hero's starting stacks, in big blinds; null for
+        /// the hero and when the hand has no hero.
+        /// </summary>
+        public double? EffStacksizeVsHero { get; set; }
 
         /// <summary>
         /// Effective stack minus the uncalled bet returned to the player.

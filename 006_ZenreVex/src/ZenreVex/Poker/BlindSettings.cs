@@ -29,6 +29,14 @@ namespace ZenreVex.Poker
 
         public bool HasAnte() => Ante > 0;
 
+        /// <summary>
+        /// The uuid of the player who posts the big blind; 0 while unknown.
+        /// </summary>
+        public long BigBlindId { get; set; }
+
+        public double GetBigBlindAmount() => BigBlind;
+        public long GetBigBlindId() => BigBlindId;
+
         public override bool Equals(object obj)
         {
             return obj is BlindSettings other

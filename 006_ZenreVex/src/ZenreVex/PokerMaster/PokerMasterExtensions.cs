@@ -126,11 +126,11 @@ namespace ZenreVex.PokerMaster
 
             // Blind amounts are capped by what is left after the ante, so a short stack posts only
             // its remainder; e.g. stack 30, ante 5, big blind 40 gives 25.
-            playerInfo.SmallBlindAmount = scState.Role == Format.Layout3
+            playerInfo.SmallBlindAmount = scState.Role == Format.Layout2
                 ? Math.Min(scState.Stack - settings.Ante, settings.SmallBlind)
                 : 0L;
 
-            playerInfo.BigBlindAmount = scState.Role == Format.Layout2
+            playerInfo.BigBlindAmount = scState.Role == Format.Layout3
                 ? Math.Min(scState.Stack - settings.Ante, settings.BigBlind)
                 : 0L;
 

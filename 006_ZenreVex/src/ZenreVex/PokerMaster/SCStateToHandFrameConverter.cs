@@ -303,7 +303,7 @@ namespace ZenreVex.PokerMaster
                 _handFrame.GetPlayerFrame(cardsOwner.GetNick()).Info.HasCards = true;
             }
 
-            var smallBlind = scState.FindSeatWithRoleB();
+            var smallBlind = scState.FindSeatWithRoleA();
             if (smallBlind != null)
             {
                 _handFrame.GetPlayerFrame(smallBlind.GetNick()).Info.SmallBlindAmount = scState.Room.Settings.SmallBlind;
@@ -313,10 +313,11 @@ namespace ZenreVex.PokerMaster
                 isComplete = false;
             }
 
-            var bigBlind = scState.FindSeatWithRoleA();
+            var bigBlind = scState.FindSeatWithRoleB();
             if (bigBlind != null)
             {
                 _handFrame.GetPlayerFrame(bigBlind.GetNick()).Info.BigBlindAmount = scState.Room.Settings.BigBlind;
+                _handFrame.HandInfo.VariantInfo.Blinds.BigBlindId = bigBlind.User.Uuid;
             }
             else
             {

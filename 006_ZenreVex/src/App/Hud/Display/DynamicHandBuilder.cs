@@ -181,6 +181,12 @@ namespace App.Hud.Display
 					{
 						var updatedHand = CloneHand(hand);
 						var street = updatedHand.GetStreet(msg.Street);
+						// The first deal of a street opens it.
+						if (street == null)
+						{
+							street = new StreetSnapshot { Street = msg.Street };
+							updatedHand.StreetList.Add(street);
+						}
 						// Later actions are filed under this street.
 						currentStreetByGame[sequence.GameNumber] = street.Street;
 

@@ -111,7 +111,7 @@ namespace App.Hud.Display
 			double handStack = head.Players.BySeat(seatNmb).Stack;
 			// A seat without a deficit gives null, which ends in the exception below.
 			double? stackSize = handStack - this.seats.GetDeficit(seatNmb);
-			return stackSize ?? throw new System.InvalidOperationException(
+			return stackSize ?? throw new UnknownStacksizeException(
 				$"Stacksize of seat #{seatNmb} is null");
 		}
 

@@ -4,9 +4,9 @@ namespace App.Hud.Display
 	/// One seat as a screen frame shows it: the stack behind, the bet in front, whether the seat is
 	/// empty, in the hand, to act or all in.
 	/// </summary>
-	public class SeatStacksize
+	public class SeatStacksize : PlayerStacksizeStateInfo
 	{
-		public int SeatNumber;
+		public int SeatNumber { get => SeatNmb; set => SeatNmb = value; }
 		public double? Stacksize;
 		public double? BetSize;
 		public bool IsInPlay;

@@ -26,6 +26,23 @@ namespace App.Hud.Display
 
 		public SeatStacksize GetActiveSeat() => Seats.FirstOrDefault(s => s != null && s.IsActive);
 
+		public SeatStacksize FindBySeat(int seatNmb) => GetSeat(seatNmb);
+
+		/// <summary>
+		/// The seats the screen shows in the hand.
+		/// </summary>
+		public SeatStacksize[] GetPlayersWithState() => InPlaySeats();
+
+		/// <summary>
+		/// The taken seats the screen shows out of the hand.
+		/// </summary>
+		public SeatStacksize[] GetPlayersWithoutState() => Seats.Where(s => s != null && !s.IsSeatOpened && !s.IsInPlay).ToArray();
+
+		/// <summary>
+		/// The seat the screen shows to act.
+		/// </summary>
+		public SeatStacksize GetPlayerWithoutStateForHand() => GetActiveSeat();
+
 		public int? ActiveSeatNumber => GetActiveSeat()?.SeatNumber;
 
 		public SeatStacksize GetDealer() => Seats.FirstOrDefault(s => s != null && s.IsDealer);

@@ -1,6 +1,10 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
+using CalsaLia.PokerMasterCore;
 using Common;
+using JalriVo.Traffic;
 using ProtoBuf;
 using ZenreVex.Config;
 
@@ -9,10 +13,11 @@ namespace ZenreVex.Asia.Config
     /// <summary>
     /// PokerMaster settings, stored at Config\PokerMaster.cg, and the PokerMaster table layout:
     /// overlay origins as fractions of a 720x1280 table. The layout is shared by the rooms that
-    /// reuse the PokerMaster client.
+    /// reuse the PokerMaster client. It also keeps the traffic keys and hero names of the hero
+    /// sessions, by uuid, so they survive a restart.
     /// </summary>
     [ProtoContract]
-    public class ConfigPokerMaster : SingleFileObject<ConfigPokerMaster>, IRoomHudOriginsConfig
+    public class ConfigPokerMaster : SingleFileObject<ConfigPokerMaster>, IRoomHudOriginsConfig, IPokerMasterSessionRepository
     {
         private static ConfigPokerMaster _i;
 
@@ -33,6 +38,42 @@ namespace ZenreVex.Asia.Config
 
         [ProtoMember(1, IsRequired = true)]
         public bool TwoColorDeck;
+
+        [ProtoMember(2)]
+        public Dictionary<long, byte[]> SessionKeys = new Dictionary<long, byte[]>();
+
+        [ProtoMember(3)]
+        public Dictionary<long, DateTime> SessionKeysVerified = new Dictionary<long, DateTime>();
+
+        [ProtoMember(4)]
+        public Dictionary<long, string> Heronames = new Dictionary<long, string>();
+
+        public void SaveKey(long uuid, TrafficKey key)
+        {
+            SessionKeys[uuid] = key.KeyBytes;
+            if (key.LastVerifiedDate.HasValue)
+                SessionKeysVerified[uuid] = key.LastVerifiedDate.Value;
+            else
+                SessionKeysVerified.Remove(uuid);
+            Save();
+        }
+
+        public IEnumerable<KeyValuePair<long, TrafficKey>> LoadKeys()
+        {
+            return SessionKeys.Select(pair => new KeyValuePair<long, TrafficKey>(pair.Key, new TrafficKey
+            {
+                KeyBytes = pair.Value,
+                LastVerifiedDate = SessionKeysVerified.TryGetValue(pair.Key, out var verified) ? verified : (DateTime?)null,
+            })).ToList();
+        }
+
+        public void SaveHeroname(long uuid, string heroname)
+        {
+            Heronames[uuid] = heroname;
+            Save();
+        }
+
+        public IEnumerable<KeyValuePair<long, string>> LoadHeronames() => Heronames.ToList();
 
         public ConfigPokerMaster() : base(new SaveLoadObjectProto(), $@"{Directories.Config}\PokerMaster.cg") { }
 
