@@ -4,8 +4,10 @@ using App.Hud.Display;
 using Common;
 using HandModels;
 using Xunit;
+using ZenreVex.DataView;
 using ZenreVex.Hud;
 using ZenreVex.Import;
+using ZenreVex.Model;
 using ZenreVex.Poker;
 
 namespace ZenreVex.Tests
@@ -43,6 +45,23 @@ namespace ZenreVex.Tests
                 .Publish(new TableGameStartedArgs(gameNumber, Rooms.PokerStars, new IntPtr(0x5A02), SideSoftware.PartyCaption));
 
             Assert.Null(registry.FindTableByGame(gameNumber));
+        }
+
+        [Fact]
+        public void HandReadFromAFileWhileAutoImportIsStoppedAddsNoTableStats()
+        {
+            var registry = new TableStatsRegistry();
+            var hand = PartyPokerHand();
+            hand.TableHwnd = new IntPtr(0x5A03);
+
+            Workflow.EventAggregator.GetEvent<PsdChanged>().Publish(new PsdChangedEventArgs
+            {
+                PlayerAliasKey = PlayerAliasKey.FromSinglePlayer("Alice", Rooms.PartyPoker),
+                Hand = hand
+            });
+
+            Assert.False(AutoImportWorker.IsStarted);
+            Assert.Null(registry.FindTableStats(hand.TableHwnd));
         }
     }
 }

@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Placeholders;
+using Xunit;
+using ZenreVex.DataView;
+using ZenreVex.DataView.Services;
+using ZenreVex.Poker.Entities;
+using ZenreVex.Poker;
+
+namespace ZenreVex.Tests
+{
+    public class DataViewTests
+    {
+        private static HandRecord Hand(DateTime time, int amountWonCents, int bigBlindCents = 100, int maxPlayers = 6, Positions position = Positions.BTN)
+        {
+            var hand = new HandRecord { Timestamp = time, AmountWon = amountWonCents, Stack = bigBlindCents, MaxPlayers = maxPlayers, PositionsInPot = position };
+            hand.Currency = Currencies.Dollar;
+            return hand;
+        }
+
+        [Fact]
+        public void CashSessionsSplitWhereTheGapReachesTheBreakLimit()
+        {
+            var start = new DateTime(2024, 1, 1, 20, 0, 0);
+            var hands = new List<HandRecord>
+            {
+                Hand(start, 100),
+                Hand(start.AddMinutes(10), -50),
+                Hand(start.AddMinutes(10 + SessionsHelper.MaxInactiveIntervalInSession.TotalMinutes), 200),
+            };
+
+            var sessions = SessionsHelper.GetSessions(hands, out var summary);
+
+            Assert.Equal(2, sessions.Count);
+            Assert.Equal(2, sessions[0].HandDatas.Count);
+            Assert.Equal(TimeSpan.FromMinutes(10), sessions[0].Length);
+            Assert.Equal(0.5, sessions[0].WinningsData.AmountWonInBB, 3);
+            Assert.Equal(3, summary.WinningsData.HandsCount);
+        }
+
+        [Fact]
+        public void WinGraphHasAPointPerHandInBigBlinds()
+        {
+            var start = new DateTime(2024, 1, 1, 20, 0, 0);
+            var hands = new List<HandRecord> { Hand(start, 200), Hand(start.AddMinutes(1), -100), Hand(start.AddMinutes(2), 300) };
+            var options = new WinGraphOptions { AmountUnits = AmountUnits.BigBlind };
+
+            var data = WinGraphHelper.GetWinGraphViewData(hands, options, out var summary);
+
+            // The first point is the zero line, then one point per hand, left to right.
+            Assert.Equal(4, data.WinGraphPoints.Count);
+            Assert.Equal(1.0, data.WinGraphPoints.Last().X, 6);
+            Assert.True(data.WinGraphPoints.Skip(1).Select(p => p.X).SequenceEqual(data.WinGraphPoints.Skip(1).Select(p => p.X).OrderBy(x => x)));
+            Assert.Equal(4.0, summary.NetWon, 6);
+            Assert.Equal(3, summary.HandsCount);
+        }
+
+        [Fact]
+        public void ReportRowsGroupByGameTypeAndPositionsSplitShortHandedFromFullRing()
+        {
+            var start = new DateTime(2024, 1, 1);
+            var shortHanded = Hand(start, 100, 50, 6, Positions.CO);
+            var sameGame = Hand(start.AddMinutes(1), -20, 50, 6, Positions.BB);
+            var fullRing = Hand(start.AddMinutes(2), 10, 50, 9, Positions.UTG1);
+
+            var results = new ResultsReportPolicy();
+            Assert.Equal(results.GetGroup(shortHanded), results.GetGroup(sameGame));
+            Assert.NotEqual(results.GetGroup(shortHanded), results.GetGroup(fullRing));
+
+            Assert.Equal(Positions.CO, new PositionsReportPolicy().GetGroup(shortHanded));
+            Assert.Null(new PositionsReportPolicy().GetGroup(fullRing));
+            Assert.Equal(Positions.UTG1, new PositionsFullRingReportPolicy().GetGroup(fullRing));
+        }
+
+        [Fact]
+        public void PreflopRangeCopiedOneCellOneWeightListsEachCellOnceAgainstTheMostPlayedOne()
+        {
+            // AA seen 6 times (once per combo), AKs twice out of its 4 combos: weights 100 and 50.
+            var aa = new PreflopRangeCellHoldem(0);
+            var aks = new PreflopRangeCellHoldem(1);
+            var range = new PreflopRangeHandsCountInfo(new[] { new PreflopCellHandsCountInfo(aa, 6), new PreflopCellHandsCountInfo(aks, 2) });
+
+            var text = new StandartSolverExporter().Export(new PreflopRangePreciseWeighter().WeightPreflopCells(range)).ToString();
+
+            Assert.Equal("[100.00]" + string.Join(", ", aa.PossibleHands) + "[/100.00], [50.00]" + string.Join(", ", aks.PossibleHands) + "[/50.00]", text);
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task HandListLoadsTheFirstChunkThenMoreWhenScrolledToTheEnd()
+        {
+            var list = new ZenreVex.Common.Controls.ViewModels.ScrollableObservableCollection<int>(Enumerable.Range(0, 45).ToList());
+
+            await list.LoadFirstPortion();
+            Assert.Equal(Enumerable.Range(0, 30), list);
+
+            list.OnVerticalScroll(500, 200, 100);
+            Assert.Equal(30, list.Count);
+
+            await list.LoadNextAsync(list.NextLoadingChunk);
+            await list.LoadNextAsync(list.NextLoadingChunk);
+            Assert.Equal(Enumerable.Range(0, 45), list);
+        }
+    }
+}
