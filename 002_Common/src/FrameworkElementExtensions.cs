@@ -121,6 +121,8 @@ namespace Common
 
         public static T AlignTopLeft<T>(this T element) where T : FrameworkElement => element.Align(HorizontalAlignment.Left, VerticalAlignment.Top);
 
+        public static T AlignLeftBottom<T>(this T element) where T : FrameworkElement => element.Align(HorizontalAlignment.Left, VerticalAlignment.Bottom);
+
         public static T AlignRightTop<T>(this T element) where T : FrameworkElement => element.Align(HorizontalAlignment.Right, VerticalAlignment.Top);
 
         /// <summary>Left alignment only; the vertical alignment stays.</summary>

@@ -144,6 +144,84 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void ScreenedSeatsOfAFrameBecomeAHandWithTheBlindsPosted()
+        {
+            var frame = new HandFrameBuilding.PartialHandFrame
+            {
+                Table = new HandFrameBuilding.TableInfo
+                {
+                    Room = ZenreVex.Poker.Rooms.PokerStars,
+                    TableName = "Rio 12",
+                    TableSize = 6,
+                    Stakes = new ZenreVex.Poker.BlindSettings { SmallBlind = 1, BigBlind = 2 },
+                },
+                GameNumber = 41,
+                Timestamp = new DateTime(2024, 3, 5, 21, 0, 0),
+            };
+            // The screen shows the stacks behind the blinds already posted.
+            foreach (var (seat, nick, stack) in new[] { (1, "Alice", 200.0), (3, "Bob", 149.0), (5, "Carol", 98.0) })
+            {
+                frame.Seats.Items.Add(new HandFrameBuilding.FrameSeat
+                {
+                    SeatNumber = seat,
+                    ParticipateInHand = true,
+                    Stack = stack,
+                    Dealer = seat == 1,
+                    Player = new HandFrameBuilding.PlayerIdentity { Nickname = new Placeholders.NameValidator(nick) },
+                });
+            }
+
+            var state = frame.ToHandState();
+
+            Assert.Equal(42L, state.Info.GetGameNumber());
+            Assert.Equal(1, state.Info.GetButtonNumber());
+            var players = state.Info.Players.Players.OrderBy(p => p.SeatNmb).ToList();
+            Assert.Equal(ZenreVex.Poker.Positions.BTN, players[0].Pos);
+            Assert.Equal(ZenreVex.Poker.Positions.SB, players[1].Pos);
+            Assert.Equal(ZenreVex.Poker.Positions.BB, players[2].Pos);
+            Assert.Equal(new[] { 200.0, 150.0, 100.0 }, players.Select(p => p.Stack));
+            // Three-handed the button is first to act preflop.
+            Assert.Equal(1, state.HandMemory.GetNextPlayer().GetSeatNmb());
+        }
+
+        [Fact]
+        public void ScreenedHandsReachTheTableOnceEachAndAHandWithoutNumberTakesTheOneBeforeTheNext()
+        {
+            var sink = new RecordingTableSink();
+            var table = new Placeholders.TableContext(ZenreVex.Poker.Rooms.PokerMaster, null, sink);
+            HandState Screened(long gameNumber, bool complete)
+            {
+                var hand = new HandState { IsComplete = complete };
+                hand.Info.SetGameNumber(gameNumber);
+                table.OnHandStateReceived(new HandFrameBuilding.LiveHandReceivedArgs { Context = table, Hand = hand });
+                return hand;
+            }
+
+            Screened(501, true);
+            Screened(501, true);
+            var unnumbered = Screened(0, true);
+            var next = Screened(503, false);
+
+            Assert.Equal(new[] { 501L, 502L }, sink.Completed.Select(h => h.Info.GetGameNumber()));
+            Assert.Same(unnumbered, sink.Completed[1]);
+            Assert.Same(next, Assert.Single(sink.Updated));
+        }
+
+        private class RecordingTableSink : Screening.TableProxyBase
+        {
+            public readonly List<HandState> Completed = new List<HandState>();
+            public readonly List<HandState> Updated = new List<HandState>();
+
+            public override void HandleLiveHand(HandFrameBuilding.LiveHandReceivedArgs args) => Updated.Add(args.Hand);
+
+            public override void HandleCompletedHand(HandFrameBuilding.CompletedHandArgs args) => Completed.Add(args.Hand);
+
+            public override void OnTableResolutionChanged(System.Drawing.Size size) { }
+
+            public override void HandleTableClosed(Placeholders.TableContext context) { }
+        }
+
+        [Fact]
         public void SuitOfAFourColourDeckCardIsReadFromTheScreen()
         {
             var area = RelativeRect.FromPixels(10, 10, 20, 20, new System.Drawing.Size(100, 100));

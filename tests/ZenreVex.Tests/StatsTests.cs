@@ -1,6 +1,11 @@
 using System;
+using System.IO;
+using System.Linq;
 using Common;
+using h2ncoreNet;
+using HandModels;
 using Xunit;
+using ZenreVex.Analyzing;
 using ZenreVex.DataModel;
 using ZenreVex.Model;
 
@@ -8,8 +13,10 @@ namespace ZenreVex.Tests
 {
     /// <summary>
     /// The statistics step itself (filter checks through FilterCheckProxyConverter) reads
-    /// ConfigPostflopDiagram, whose settings hold WPF brushes, so it does not run under Mono; these
-    /// tests take a player's statistics as the step leaves them (StatData per filter short id).
+    /// ConfigPostflopDiagram, whose settings hold WPF brushes, and deep-clones ActionInFilter, whose
+    /// description methods return WPF inlines, so it does not run under Mono; these tests take a
+    /// player's statistics as the step leaves them (StatData per filter short id), and check a
+    /// filter's hand-strength condition with the analyzer the step uses.
     /// </summary>
     public class StatsTests
     {
@@ -28,6 +35,26 @@ namespace ZenreVex.Tests
 
             Assert.Equal(4, Convert.ToInt32(ExpressionHelper.Evaluate(expression, stats)));
             Assert.Equal(66.67, Convert.ToDouble(ExpressionHelper.Evaluate(new StatisticalExpression($"value({raisesPreflop})", raisesPreflop), stats)), 2);
+        }
+
+        [Fact]
+        public void HandStrengthConditionOfFilterMatchesOnlyThePlayersHoldingIt()
+        {
+            var overpairOnFlop = new Filter();
+            overpairOnFlop.HandStregth.Card.Items.Add(new HandStrengthCardCell { FlopRelevantHandValueMask = RelevantHandValue.OverPair });
+            HandStrengthProxy condition = overpairOnFlop.HandStregth.Card.GetHandStrengthProxy();
+            // Alice's AK makes top pair on K72; on 782 her AA and Carol's KK are overpairs; Bob's
+            // and (in the first hand) Carol's cards are unknown.
+            var hands = new[] { Path.Combine("Parsing", "PokerStarsCash.txt"), Path.Combine("Replayer", "PokerStarsAllIn.txt") }
+                .Select(file => HandRecord.ParseOrThrow(File.ReadAllText(Path.Combine("Data", file))));
+
+            var matches = hands.SelectMany(hand =>
+            {
+                var analyzer = new HandStrengthAnalyzer(hand.Players, hand.TableCards?.Cards, hand.Details.TableType.GameType);
+                return hand.Players.Where(p => analyzer.HitsCase(condition, p.Nickname)).Select(p => hand.GameNumber + " " + p.Nickname);
+            });
+
+            Assert.Equal(new[] { "230000000002 Alice", "230000000002 Carol" }, matches);
         }
     }
 }

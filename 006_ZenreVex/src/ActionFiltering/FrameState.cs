@@ -14,7 +14,7 @@ namespace ActionFiltering
             public List<PlayerFrame> Players = new List<PlayerFrame>();
         }
 
-        public Streets Street;
+        public Streets Street = Streets.Preflop;
         public Board Board;
         public SeatingState Seating = new SeatingState();
 

@@ -38,6 +38,7 @@ namespace ActionFiltering
         private DateTime _date;
         private bool _hasHero;
         private long _heroUuid;
+        private string _heroShowId;
 
         public TableSettings Settings => VariantInfo;
         public TableSettings GameInfo => VariantInfo;
@@ -49,6 +50,20 @@ namespace ActionFiltering
         public long GetGameNumber() => _gameNumber;
         public void SetGameNumber(long gameNumber) => _gameNumber = gameNumber;
         public long B() => GetGameNumber();
+        public void A(long gameNumber) => SetGameNumber(gameNumber);
+        public void A(DateTime date) => SetDate(date);
+        public void A(bool hasHero) => SetHasHero(hasHero);
+        public void a(long heroUuid) => SetHeroUuid(heroUuid);
+        public void a(string heroShowId) => _heroShowId = heroShowId;
+        public void A(string heroNick) => SetHeroNick(heroNick);
+        public int? A() => GetButtonNumber();
+        public void A(int buttonSeat) => Table.ButtonSeat = buttonSeat;
+        public bool E() => HasStraddle();
+
+        /// <summary>
+        /// An amount in the whole units the screened stacks are read in.
+        /// </summary>
+        public int A(double amount) => (int)Math.Round(amount);
         public long GameNumber() => GetGameNumber();
         public long GetHandNumber() => GetGameNumber();
 

@@ -88,6 +88,37 @@ namespace ActionFiltering
         public void a(HandPlayer player) => _players.Add(player);
         public HandPlayer GetPlayerBySeatNmb(int seatNmb) => _players.FirstOrDefault(p => p.GetSeatNmb() == seatNmb);
         public HandPlayer A(int seatNmb) => GetPlayerBySeatNmb(seatNmb);
+        public HandPlayer a(int seatNmb) => GetPlayerBySeatNmb(seatNmb);
+        public List<HandPlayer> hmn => _players;
+
+        /// <summary>
+        /// The player whose stack lies within tolerance of the given one, the one at the given seat
+        /// first; null when no stack is that close.
+        /// </summary>
+        public HandPlayer A(double stack, int seatNmb, double tolerance) => _players.Where(p => System.Math.Abs(p.Stack - stack) <= tolerance).OrderBy(p => p.GetSeatNmb() == seatNmb ? 0 : 1).FirstOrDefault();
+
+        /// <summary>
+        /// Exactly one player's stack lies within tolerance of the given one.
+        /// </summary>
+        public bool A(double stack, double tolerance) => _players.Count(p => System.Math.Abs(p.Stack - stack) <= tolerance) == 1;
+
+        /// <summary>
+        /// Puts the players in acting order for the street: preflop (or a street not known yet)
+        /// after the last forced blind, later streets after the button.
+        /// </summary>
+        public void A(Streets street)
+        {
+            if (street != Streets.Undefined && street != Streets.Preflop)
+            {
+                NextStreet();
+                return;
+            }
+            var bySeat = _players.OrderBy(p => p.GetSeatNmb()).ToList();
+            var lastForced = bySeat.LastOrDefault(p => p.Info.IsStraddle()) ?? bySeat.LastOrDefault(p => p.Info.IsBigBlind());
+            int start = lastForced == null ? 0 : bySeat.IndexOf(lastForced) + 1;
+            _players = bySeat.Skip(start).Concat(bySeat.Take(start)).ToList();
+            UpdateCallAmounts();
+        }
         public IEnumerable<HandPlayer> GetPlayersWith(PlayerInfo info) => _players.Where(p => p.Info.A(info));
 
         /// <summary>

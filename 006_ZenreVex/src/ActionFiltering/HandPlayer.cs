@@ -85,6 +85,7 @@ namespace ActionFiltering
         public bool HasFinalStacksize() => Stacksize.HasValue;
 
         public App.Choices.PlayerId GetPlayerId() => Info?.PlayerInfoCommon;
+        public App.Choices.PlayerId B() => GetPlayerId();
         public void SetPlayerId(App.Choices.PlayerId playerId) => Info.PlayerInfoCommon = playerId;
         public bool IsVerified() => _isVerified;
         public void SetVerified(bool isVerified) => _isVerified = isVerified;

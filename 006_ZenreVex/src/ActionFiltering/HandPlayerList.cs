@@ -30,6 +30,7 @@ namespace ActionFiltering
 
         public HandPlayer GetBySeat(int seatNmb) => BySeat(seatNmb);
         public HandPlayer FindBySeatNmbOrDefault(int seatNmb) => FindBySeat(seatNmb);
+        public HandPlayer GetSeatByNumber(int seatNmb) => FindBySeat(seatNmb);
 
         public HandPlayer FindByPlayerId(App.Choices.PlayerId playerId) => Items.FirstOrDefault(p => p.GetPlayerId() != null && p.GetPlayerId().Matches(playerId));
         public bool ContainsPlayer(App.Choices.PlayerId playerId) => FindByPlayerId(playerId) != null;

@@ -46,6 +46,11 @@ namespace ActionFiltering
         public HandInfo hkq { get => Info; set => Info = value; }
         public HandPlayerList Players => new HandPlayerList(HandMemory?.GetPlayers());
         public HandPlayerList Seats => Players;
+
+        /// <summary>
+        /// The players with the stacks they end the hand with.
+        /// </summary>
+        public HandPlayerList PlayerStackInfos => Players;
         public HandSummary Summary => new HandSummary(Seats);
         public HandMemory Round => HandMemory;
         public BoardState hkt { get => Community; set => Community = value; }

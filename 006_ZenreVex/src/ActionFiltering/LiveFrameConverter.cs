@@ -31,6 +31,7 @@ namespace ActionFiltering
         public static HandState BuildFrameData(HandFrame handFrame, Gurock.SmartInspect.Session session = null)
         {
             var liveHand = new HandState();
+            liveHand.Info = handFrame.HandInfo;
             liveHand.GameType = handFrame.HandInfo.GetGameType();
             liveHand.HandMemory = HandMemory.InitFromHandFrameFastLoad(handFrame);
             liveHand.LiveHandSession = session;

@@ -15,7 +15,6 @@ namespace ActionFiltering
         public double InvestedAmount;
         public PlayerFrameActionType ActionType;
         public PlayerFrameActionType LiveActionType;
-        public PlayerFrameActionType ResultStreetAction;
         public IPocketCards Cards;
         public double PotWon;
         public double ReturnedBet;
@@ -31,6 +30,11 @@ namespace ActionFiltering
         /// </summary>
         public PlayerFrameActionType FrameStreetAction { get => ActionType; set => ActionType = value; }
         public PlayerFrameActionType hma => LiveActionType;
+
+        /// <summary>
+        /// The action the room shows for the player; the same value as LiveActionType.
+        /// </summary>
+        public PlayerFrameActionType ResultStreetAction { get => LiveActionType; set => LiveActionType = value; }
 
         /// <summary>
         /// Settles the live action shown for the player.

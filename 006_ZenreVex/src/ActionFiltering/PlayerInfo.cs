@@ -30,6 +30,11 @@ namespace ActionFiltering
         public PlayerId hrm { get => PlayerInfoCommon; set => PlayerInfoCommon = value; }
         public bool hrp { get => IsDealer; set => IsDealer = value; }
         public string hrq { get => PocketCards; set => PocketCards = value; }
+        public double hrr { get => Stack; set => Stack = value; }
+        public double hrs { get => BigBlindAmount; set => BigBlindAmount = value; }
+        public double hrt { get => SmallBlindAmount; set => SmallBlindAmount = value; }
+        public double hru { get => StraddleAmount; set => StraddleAmount = value; }
+        public Positions A() => Pos;
 
         public int GetSeatNmb() => Seat.Number;
         public int a() => Seat.Number;

@@ -18,6 +18,9 @@ namespace ByteReading
             return this.currentValue;
         }
 
+        public T0 Value() => Current();
+        public T0 GetValue() => Current();
+
         /// <summary>
         /// Validate is first called from the base constructor, so an override may rely only on its
         /// argument and not on fields of the derived class.

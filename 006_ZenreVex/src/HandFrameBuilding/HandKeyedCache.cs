@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using App.Choices;
+using u = HandFrameBuilding.FrameDumpExtra;
 
 namespace HandFrameBuilding;
 
@@ -48,6 +49,16 @@ public class HandKeyedCache
 			});
 		}
 	}
+
+	/// <summary>
+	/// The dump last registered for the table settings is kept as the table's current state.
+	/// </summary>
+	public void RegisterCurrentTable(TableSettings key, FrameDumpExtra frameDump) => SetValue(key, frameDump);
+
+	/// <summary>
+	/// The players and stacks of the dump last registered for the table settings; null when none was.
+	/// </summary>
+	public PlayerCollection GetStackSizes(TableSettings key) => GetValue(key)?.StackSizes;
 
 	private CacheEntry FindEntry(TableSettings key)
 	{

@@ -78,7 +78,7 @@ namespace HandFrameBuilding
 
 								// finkValueFound later decides whether pocket cards are read as
 								// two values or four.
-								if (state.GameType != null && Validator.IsValid(state.GameType.Current))
+								if (state.GameType != null && Validator.IsValid(state.GameType.Current()))
 									finkValueFound = true;
 							}
 
@@ -91,7 +91,7 @@ namespace HandFrameBuilding
 								// big blind of 20 gives 40, and a zero straddle field gives 0. It
 								// is left unset when the big blind was not read.
 								if (state.Stakes.BigBlind != null)
-									state.Stakes.Straddle = new ValidatedValue<int>(straddle > 0 ? state.Stakes.BigBlind.Current * 2 : 0);
+									state.Stakes.Straddle = new ValidatedValue<int>(straddle > 0 ? state.Stakes.BigBlind.Current() * 2 : 0);
 							}
 						}
 					}
@@ -248,7 +248,7 @@ namespace HandFrameBuilding
 
 									brs.SeekClamped(priorPositionB);
 
-									if (seat.HandInfo.PlayerId?.Current == -1)
+									if (seat.HandInfo.PlayerId?.Current() == -1)
 										brs.HasBytesBehind(11);
 
 									if (brs.HasBytesBehind(5).ReadShortInt32(out length, 0, 700))

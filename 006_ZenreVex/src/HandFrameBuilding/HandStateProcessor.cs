@@ -17,6 +17,7 @@ using ZenreVex.ParseAndProcess.Helpers;
 using JalriVo;
 using HandHistoryExport;
 using Placeholders;
+using CashTableParticipant = HandFrameBuilding.FrameSeat;
 
 namespace HandFrameBuilding;
 

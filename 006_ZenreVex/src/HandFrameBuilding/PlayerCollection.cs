@@ -54,6 +54,30 @@ namespace HandFrameBuilding
       return Players.FirstOrDefault((PlayerSeatState player) => player.IsDealer?.Current() ?? false);
     }
 
+    public int DealerSeatIndex() => IndexOfMarked();
+
+    public PlayerSeatState Dealer() => FirstMarked();
+
+    /// <summary>
+    /// The hero is the player ApplyFilter marked active.
+    /// </summary>
+    public PlayerSeatState Hero() => FirstActive();
+
+    public int? GetTablePositionIndex(PlayerId key) => FindIndexOf(key);
+
+    /// <summary>
+    /// The stacks at a table of seatCount seats. Players read without seat numbers (a dump's) sit
+    /// in list order.
+    /// </summary>
+    public StackSizesSet FindBySeat(int seatCount)
+    {
+      if (Players.All((PlayerSeatState player) => player?.Identity?.SeatNumber == null))
+      {
+        return new StackSizesSet(Enumerable.Range(0, seatCount).Select(index => index < Players.Count ? (double?)Players[index]?.StackSize?.Current() : null));
+      }
+      return ToSnapshot(seatCount).ToStackSizesSet();
+    }
+
     public B ToSnapshot(int seatCount)
     {
       // Seat numbers are 1-based, so array slot 0 holds seat 1; players numbered above seatCount

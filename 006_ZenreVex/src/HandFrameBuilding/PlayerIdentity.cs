@@ -40,7 +40,28 @@ namespace HandFrameBuilding
             }
         }
 
+        /// <summary>
+        /// Set by the seats set once the hero is known: this is (true) or is not (false) the hero.
+        /// </summary>
+        public bool? IsHeroSeat;
+
         public PositiveAmountValidator PlayerUuid => Uuid;
+
+        public PositiveAmountValidator HeroUuid => Uuid;
+
+        public bool? ixy => IsHeroSeat;
+
+        public PlayerId B() => ToPlayerId();
+
+        /// <summary>
+        /// Rooms whose players are told apart by uuid need a read uuid; others any identity.
+        /// </summary>
+        public bool A(bool byUuid) => byUuid ? Uuid != null && Uuid.Current() > 0 : HasIdentity();
+
+        /// <summary>
+        /// The seats set marked this player as the hero; rooms told apart by uuid also need his uuid read.
+        /// </summary>
+        public bool IsHero(bool byUuid) => IsHeroSeat == true && (!byUuid || A(true));
 
         public PlayerId ToPlayerId() => ToDto();
 
@@ -49,7 +70,8 @@ namespace HandFrameBuilding
                 {
                     dfi = (this.Uuid?.Current() ?? 0), 
                     dfj = (this.ShowId?.Current()), 
-                    dfk = (this.Nickname?.Current())
+                    dfk = (this.Nickname?.Current()),
+                    dfh = this.IsHeroSeat == true
                 };
 
         /// <summary>

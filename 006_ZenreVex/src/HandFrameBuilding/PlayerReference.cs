@@ -12,6 +12,9 @@ namespace HandFrameBuilding
         public NumericStringValidator ShowId;
         public NameValidator Nickname;
 
+        public PositiveAmountValidator PlayerId { get => Uuid; set => Uuid = value; }
+        public NumericStringValidator UserId { get => ShowId; set => ShowId = value; }
+
         public InspectorViewerContext WriteInspectorContext(InspectorViewerContext aggregator)
         {
             aggregator.AppendKeyValue("Uuid", (object) this.Uuid);

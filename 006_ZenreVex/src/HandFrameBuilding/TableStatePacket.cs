@@ -7,6 +7,7 @@ using Gurock.SmartInspect;
 using App.Choices;
 using dalbeRel;
 using ZenreVex.Common;
+using u = HandFrameBuilding.FrameDumpExtra;
 
 namespace HandFrameBuilding
 {
@@ -67,7 +68,7 @@ namespace HandFrameBuilding
                            jfb = this.GameNumber
                        };
 
-            Screening.f frame = new Screening.f();
+            Screening.ScreenedTableInfo frame = new Screening.ScreenedTableInfo();
             frame.A(this.Stakes);
             frame.A(this.TableSize);
             frame.A(this.TableId != null ? new ValidatedValue<string>(this.TableId.Current().ToString()) : null);

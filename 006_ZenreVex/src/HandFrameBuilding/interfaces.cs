@@ -11,6 +11,8 @@ using dalbeRel;
 using HandHistoryExport;
 using HandModels;
 using Placeholders;
+using ZenreVex.Poker;
+using C = HandFrameBuilding.FrameSeat;
 
 namespace HandFrameBuilding
 {
@@ -322,6 +324,8 @@ namespace HandFrameBuilding
 		{
 			Seats.Add(seat);
 		}
+
+		public void Add(SeatState seat) => AddSeat(seat);
 
 		[System.Runtime.CompilerServices.SpecialName]
 		public IEnumerable<SeatState> GetSeatsInPlay()
@@ -773,7 +777,7 @@ namespace HandFrameBuilding
 					handState.hkq.a(playerInfo.hrm.dfi);
 					handState.hkq.a(playerInfo.hrm.dfj);
 
-					handState.hkq.A(playerInfo.hrm.dfj ?? playerInfo.hrm.A);
+					handState.hkq.A(playerInfo.hrm.dfj ?? playerInfo.hrm.Nick);
 				}
 			}
 			// Runs once every player is added and before the blind loop below reads positions.

@@ -45,7 +45,7 @@ namespace HandModels
         /// against the last historyCount histories by seat key, not against this seat's own
         /// history.
         /// </summary>
-        public bool HasMatchingState(FrameSnapshot state, int seatNmb, int historyCount)
+        public bool HasMatchingState(FrameDumpExtra state, int seatNmb, int historyCount)
         {
             var stackSizesSet = state.StackSizes.FindBySeat(seatNmb);
 

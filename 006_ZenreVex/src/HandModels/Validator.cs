@@ -18,6 +18,14 @@ namespace HandModels
             return value == LetterCaseSet.UpperA || value == LetterCaseSet.ObserverMarkerAttribute;
         }
 
+        public static bool A(LetterCaseSet value) => GameType(value);
+        public static bool dxv(LetterCaseSet value) => IsSpecialType(value);
+
+        /// <summary>
+        /// A game dealt with four pocket cards.
+        /// </summary>
+        public static bool IsValid(LetterCaseSet value) => IsSpecialType(value);
+
         public static bool IsMultiTable(this LetterCaseSet value)
         {
             return value == LetterCaseSet.LowerD || value == LetterCaseSet.LowerA;
@@ -104,6 +112,9 @@ namespace HandModels
         /// Only Rank3 to Rank6 map to a street. Every other value yields null, which callers must
         /// handle.
         /// </summary>
+        public static Streets? dxw(Priority value) => ToStreet(value);
+        public static Streets? Apply(Priority value) => ToStreet(value);
+
         public static Streets? ToStreet(this Priority value)
         {
             switch (value)

@@ -22,17 +22,14 @@ namespace Placeholders
         public FlagValidator IsSmallBlind;
         public FlagValidator IsBigBlind;
 
-        public SeatSnapshot ToSnapshot()
+        public SeatInfo ToSnapshot()
         {
-            return new SeatSnapshot
+            return new SeatInfo
             {
                 SeatNumber = SeatNumber,
                 IsDealer = IsDealer?.Current() ?? false,
-                IsActive = IsActive?.Current() ?? false,
-                IsAllIn = IsAllIn?.Current() ?? false,
-                IsCommitted = IsAllIn?.Current() ?? false,
-                IsAllInKnown = IsAllIn?.Current() ?? false,
-                Chips = Chips?.Current(),
+                IsEmpty = Chips == null,
+                Stack = Chips?.Current(),
             };
         }
     }

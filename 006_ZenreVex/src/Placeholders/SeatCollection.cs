@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using HandFrameBuilding;
+using HandModels;
 
 namespace Placeholders
 {
@@ -29,23 +30,39 @@ namespace Placeholders
             get { return Items.Where(seat => seat.IsSittingOut?.Current() ?? false); }
         }
 
+        public IEnumerable<Seat> All => Items;
+
         /// <summary>
-        /// Seats are numbered from 1: index 0 holds seat 1. Missing seats stay null, and seats
+        /// A screen seat's dealer button is its IsActive flag, as the hand frame builder reads it.
+        /// </summary>
+        public int DealersCount() => Items.Count(seat => seat.IsActive?.Current() ?? false);
+
+        public bool IsAllInPlayerExists() => Items.Any(seat => seat.IsAllIn?.Current() ?? false);
+
+        public Seat HeroOrDefault() => Items.FirstOrDefault(seat => seat.IsHero?.Current() ?? false);
+
+        /// <summary>
+        /// The chips of seats 1..seatCount in seat order; a missing seat or unread chips is null.
+        /// </summary>
+        public StackSizesSet ToSeatMap(int seatCount)
+        {
+            return new StackSizesSet(Enumerable.Range(1, seatCount).Select(n => (double?)Items.FirstOrDefault(s => s.SeatNumber == n)?.Chips?.Current()));
+        }
+
+        /// <summary>
+        /// Seats are numbered from 1: index 0 holds seat 1. A missing seat is empty, and seats
         /// numbered above seatCount are left out.
         /// </summary>
-        public TableSnapshot BuildSnapshot(int seatCount)
+        public SeatSnapshot BuildSnapshot(int seatCount)
         {
-            var snapshots = new SeatSnapshot[seatCount];
+            var snapshots = new SeatInfo[seatCount];
             for (int i = 0; i < seatCount; i++)
             {
                 int seatNumber = i + 1;
                 Seat seat = Items.FirstOrDefault(s => s.SeatNumber == seatNumber);
-                if (seat != null)
-                {
-                    snapshots[i] = seat.ToSnapshot();
-                }
+                snapshots[i] = seat != null ? seat.ToSnapshot() : new SeatInfo { SeatNumber = seatNumber, IsEmpty = true };
             }
-            return new TableSnapshot(snapshots);
+            return new SeatSnapshot { SeatCount = seatCount, Seats = snapshots.ToList() };
         }
 
         public List<Seat> Items = new List<Seat>();

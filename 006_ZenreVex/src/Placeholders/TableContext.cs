@@ -54,7 +54,7 @@ namespace Placeholders
         public int ExpectedDumpTotal;
         public int DroppedCount;
         public Bitmap TableImage;
-        public ScreenFrame ScreenResult;
+        public ScreenChangeDetector ScreenResult;
         public SeatSnapshot TableRotation;
         public int DumpsReceived;
         public int DumpsChanged;
@@ -263,7 +263,7 @@ namespace Placeholders
             TableImage?.Dispose();
             this.TableImage = image;
         }
-        public void SetScreenResult(ScreenFrame frame)
+        public void SetScreenResult(ScreenChangeDetector frame)
         {
             ScreenResult?.Dispose();
             this.ScreenResult = frame;

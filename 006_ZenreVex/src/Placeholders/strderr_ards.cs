@@ -25,6 +25,8 @@ namespace Placeholders
         {
         }
 
+        public string AsString() => Current();
+
         /// <summary>
         /// Accepts at most 10 characters of even length that parse as cards, such as five
         /// two-character cards.

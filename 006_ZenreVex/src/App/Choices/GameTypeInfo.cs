@@ -34,6 +34,16 @@ namespace App.Choices
 
         public GameTypeInfo Clone() => (GameTypeInfo)MemberwiseClone();
 
+        /// <summary>
+        /// The exact game: SubType when set, else the family the flags tell.
+        /// </summary>
+        public dalbeRel.PokerGames g() => SubType != dalbeRel.PokerGames.NotDefined ? SubType : IsOmaha ? dalbeRel.PokerGames.Omaha : dalbeRel.PokerGames.Holdem;
+
+        /// <summary>
+        /// Short deck is dealt with a button ante and no blinds.
+        /// </summary>
+        public bool G() => g() == dalbeRel.PokerGames.ShortDeck || g() == dalbeRel.PokerGames.ShortDeckSbt;
+
         public override bool Equals(object obj)
         {
             return obj is GameTypeInfo other

@@ -28,6 +28,7 @@ namespace App.Choices
         public long a() => long.TryParse(ShowId, out var showId) ? showId : 0L;
 
         public bool IsNotEmpty() => Uuid != 0 || ShowId != null || !string.IsNullOrEmpty(NickValue);
+        public bool B() => IsNotEmpty();
 
         /// <summary>
         /// True when both ids name the same player: equal uuid, else equal shown id, else equal nickname.

@@ -62,7 +62,7 @@ namespace App.Choices
 
         public int GetSeatIndex(long uuid) => Players.FindIndex(p => p?.Player != null && p.Player.HandId == uuid);
 
-        public ScPlayerState FindPlayerByNick(string nick) => Players.FirstOrDefault(p => p?.Player != null && p.GetNickname() == nick);
+        public ScPlayerState FindPlayerByNick(string nick) => GetSeatedPlayers().FirstOrDefault(p => p.GetNickname() == nick);
 
         /// <summary>
         /// The street the command plays on; null for the commands before the deal and after the

@@ -30,6 +30,10 @@ namespace App.Choices
         public BlindSettings Limit => Blinds;
         public GameTypeInfo Game => GameType;
         public Rooms A => Room;
+        public BlindSettings B => Blinds;
+        public GameTypeInfo c => GameType;
+        public int a => TableSize;
+        public Straddles G() => Blinds.Straddles;
         public int TableType => TableSize;
 
         /// <summary>

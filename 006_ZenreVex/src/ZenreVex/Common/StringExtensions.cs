@@ -28,6 +28,11 @@ namespace ZenreVex.Common
 
         public static List<string> GetStrokes(this StringBuilder text) => text.ToString().GetStrokes();
 
+        /// <summary>
+        /// Nothing was read: no text, only white space, or the "0" a room shows for no id.
+        /// </summary>
+        public static bool IsZeroOrNullOrWhitespace(this string text) => text == "0" || string.IsNullOrWhiteSpace(text);
+
         public static string RemoveChar(this string text, char c) => text.Replace(c.ToString(), string.Empty);
 
 

@@ -32,7 +32,7 @@ namespace ZenreVex.Config
         /// <summary>
         /// Shown when a player has no marker of its own.
         /// </summary>
-        public static readonly ColorMarker EmptyColorMarker = new ColorMarker { Id = 0, Name = "", Color = "#00000000" };
+        public static readonly ColorMarker EmptyColorMarker = new ColorMarker { Id = Guid.Empty, Name = "", Color = "#00000000" };
 
         #endregion Static
 
@@ -47,8 +47,8 @@ namespace ZenreVex.Config
         {
             ColorMarkers = new List<ColorMarker>
             {
-                new ColorMarker { Id = 1, Name = "Reg", Color = "#FFFF0000", IsReg = true },
-                new ColorMarker { Id = 2, Name = "Fish", Color = "#FF00FF00", IsReg = false },
+                new ColorMarker { Id = new Guid("00000000-0000-0000-0000-000000000001"), Name = "Reg", Color = "#FFFF0000", IsReg = true },
+                new ColorMarker { Id = new Guid("00000000-0000-0000-0000-000000000002"), Name = "Fish", Color = "#FF00FF00", IsReg = false },
             };
             return this;
         }

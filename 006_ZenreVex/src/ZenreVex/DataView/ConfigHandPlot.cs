@@ -28,6 +28,11 @@ namespace ZenreVex.DataView
         public double HandViewColumnWidth = 400;
         [ProtoMember(7, IsRequired = true)]
         public double LeftToRightColumnWidthRatio = 2;
+        /// <summary>
+        /// The hand sharing site's form address that HandPostService posts hands to.
+        /// </summary>
+        [ProtoMember(8)]
+        public string HandShareUrl = "http://handshare.example/Hands/PostHand";
 
         private HandPlotOptions options;
 

@@ -39,7 +39,7 @@ namespace ZenreVex.DataView
 			// This sets the field rather than the property, so IsExpandedView_Changed does not
 			// fire here and the layout is applied explicitly below.
 			_isExpandedView = ZenreVex.DataView.ConfigHandPlot.I.IsHandWithNotesExpanded &&
-				Workflow.Get<RemarkedHandsRepository>().HasRemarks(hand.Header.TableName, hand.GameNumber);
+				Workflow.Get<RemarkedHandsRepository>().HasRemarks(hand.Room, hand.GameNumber);
 
 			UpdateLayout(IsExpandedView);
 		}

@@ -17,7 +17,7 @@ namespace ZenreVex.DataView
 
 			var content = new FormUrlEncodedContent(values);
 
-			var response = await client.PostAsync("http://handshare.example/Hands/PostHand", content);
+			var response = await client.PostAsync(ConfigHandPlot.I.HandShareUrl, content);
 
 			// HttpClient follows redirects by default, so the final request address is the page
 			// that the site redirected to, not the form address.

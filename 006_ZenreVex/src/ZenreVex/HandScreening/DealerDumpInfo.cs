@@ -10,6 +10,6 @@ namespace ZenreVex.HandScreening
     {
         public long GameNumber;
         public PlayerId DealerIdInfo;
-        public HandDump SourceDump;
+        public FrameDumpExtra SourceDump;
     }
 }

@@ -36,6 +36,11 @@ namespace HandFrameBuilding
 		public Action<HandScreeningPlayerUpdatedEventArgs> PlayerUpdated;
 
 		/// <summary>
+		/// How far a seat's stack in the hand may be from the stack a dump shows for the new player.
+		/// </summary>
+		public double StackSizeTolerance;
+
+		/// <summary>
 		/// Acts only when the packet's game number is nonzero and equals the current one. The
 		/// packet's state is still stored afterwards, unless there is no current hand.
 		/// </summary>
@@ -52,28 +57,28 @@ namespace HandFrameBuilding
 				PmScStatesSet stackSizes = _zeroStacksizeController.GetStates(statePacket.GameNumber.Value());
 				foreach (SeatState seatState in statePacket.Players.Seats)
 				{
-					PlayerId playerId = seatState.HandInfo.GetPlayerId();
+					PlayerId playerId = seatState.HandInfo.ToInfo();
 					// Seats without a player id, a chip count or a nonzero stack are skipped.
 					if (playerId.IsNotEmpty() &&
-					    seatState.HandInfo.ChipCount != null &&
-					    seatState.HandInfo.ChipCount.Value() != 0 &&
+					    seatState.HandInfo.Uuid != null &&
+					    seatState.HandInfo.Uuid.Value() != 0 &&
 					    seatState.StackSize != null &&
 					    seatState.StackSize.Value() != 0)
 					{
 						// A player already recorded with a zero stack in this game's stored states
 						// is not reassigned.
-						if (stackSizes == null || !stackSizes.ContainsZeroStacksizeState(seatState.HandInfo.GetPlayerId()))
+						if (stackSizes == null || !stackSizes.ContainsZeroStacksizeState(seatState.HandInfo.ToInfo()))
 						{
-							if (!handState.Seats.ContainsPlayer(seatState.HandInfo.GetPlayerId()) && seatState.StackSize != null)
+							if (!handState.Seats.ContainsPlayer(seatState.HandInfo.ToInfo()) && seatState.StackSize != null)
 							{
-								HandPlayer emptySeat = handState.Seats.All.FirstOrDefault(s => !s.GetPlayerId().IsNotEmpty());
+								HandPlayer emptySeat = handState.Seats.All().FirstOrDefault(s => !s.GetPlayerId().IsNotEmpty());
 								if (emptySeat != null && !statePacket.Players.ContainsPlayer(emptySeat.GetPlayerId()))
 								{
-									double stackSizeTolerance = handState.Info.Config.PlayerState.StackSizeTolerance;
+									double stackSizeTolerance = StackSizeTolerance;
 									// The empty seat is taken only when its stack is within
 									// tolerance of the packet stack. For example, with tolerance
 									// 0.5, a stack of 100 matches 100.4 but not 100.6.
-									if (handState.Seats.HasPlayerWithStack(emptySeat.Stack, stackSizeTolerance) &&
+									if (handState.HandMemory.A(emptySeat.Stack, stackSizeTolerance) &&
 									    Math.Abs(emptySeat.Stack - seatState.StackSize.Value()).IsLessOrEqual(stackSizeTolerance, 1e-05))
 									{
 										ChangeSeatPlayer(emptySeat.GetSeatNumber(), playerId, handState);
@@ -103,7 +108,7 @@ namespace HandFrameBuilding
 				}
 			}
 
-			// Stored states are dropped only when a hand with IsStateOk reaches
+			// Stored states are dropped only when a completed hand reaches
 			// RaiseNewPlayerAtSeatNoted.
 			_zeroStacksizeController.AddState(statePacket);
 		}
@@ -125,28 +130,26 @@ namespace HandFrameBuilding
 		/// </summary>
 		private void ChangeSeatPlayer(int seatNmb, PlayerId playerId, HandState handState)
 		{
-			HandPlayer pokerSiteSeat = handState.Seats.GetBySeatNumber(seatNmb);
+			HandPlayer pokerSiteSeat = handState.Seats.GetBySeat(seatNmb);
 			PlayerId prevId = pokerSiteSeat.GetPlayerId();
-			// Both the player and State.PlayerId are updated, so both places hold the new id.
-			pokerSiteSeat.UpdatePlayer(playerId);
-			pokerSiteSeat.State.PlayerId = playerId;
+			pokerSiteSeat.Info.PlayerInfoCommon = playerId;
 			_tableCtx.Logger?.LogMessageColored(
 				$"Player changed on seat #{seatNmb} to {playerId} from {prevId} (PmChangedPlayerSupervisor",
 				Color.AntiqueWhite);
-			_tableCtx.DealerState.Em.SaveNewName(playerId, seatNmb);
+			_tableCtx.DealerState.Seats?.SaveNewName(playerId, seatNmb);
 
 			PlayerUpdated?.Invoke(new HandScreeningPlayerUpdatedEventArgs{SeatNmb = seatNmb,GameNumber=handState.Info.GetGameNumber(), NewPlayerIdInfo = playerId, PrevPlayerIdInfo = prevId});
 			_tableCtx.OnHandStateReceived(new LiveHandReceivedArgs
 			{
-				IsPlayerUpdated = true,
-				TableCtx = _tableCtx,
+				HasSummary = true,
+				Context = _tableCtx,
 				Hand = handState
 			});
 		}
 
 		private void RaiseNewPlayerAtSeatNoted(LiveHandReceivedArgs args)
 		{
-			if (args.Hand.IsStateOk)
+			if (args.Hand.IsComplete)
 			{
 				_zeroStacksizeController.RemoveState(args.Hand.Info.GetGameNumber());
 			}

@@ -30,7 +30,7 @@ namespace ZenreVex.HandScreening
 				if (singleState == null || singleState.StackSize == null)
 					continue;
 
-				if (singleState.StackSize.Current == 0)
+				if (singleState.StackSize.Current() == 0)
 					return true;
 			}
 

@@ -22,5 +22,33 @@ namespace ZenreVex.ParseAndProcess
 
         public AmountWonCalcPlayerPars GetPlayerPars(string nickname) =>
             Players.FirstOrDefault(h => h.Nickname == nickname) ?? throw new InvalidOperationException("Player " + nickname + " not found");
+
+        /// <summary>
+        /// The pars of a live hand as it ended: a showdown when two players or more are still in the
+        /// hand; what each put in is his starting stack less his stack now.
+        /// </summary>
+        public static AmountWonCalcPars FromHandStateLive(ActionFiltering.HandState hand)
+        {
+            var players = hand.Players.Items;
+            bool hasShowdown = players.Count(p => p.IsInHand()) > 1;
+            return new AmountWonCalcPars
+            {
+                Room = hand.Info.Settings.Room,
+                IsCash = !hand.Info.Settings.GameType.IsTourney,
+                PokerGame = hand.Info.Settings.GameType.g(),
+                Stakes = hand.Info.Settings.Blinds,
+                Board = hand.Community?.Board,
+                HasShowdown = hasShowdown,
+                Players = players.Select(p => new AmountWonCalcPlayerPars
+                {
+                    Nickname = p.Info.GetNick(),
+                    SeatNmb = p.GetSeatNmb(),
+                    PocketCards = p.PocketCards,
+                    InvestmentInHand = p.Bets.CurrentBetInHand,
+                    IsFolded = p.IsFolded,
+                    WentToShowdown = hasShowdown && p.IsInHand()
+                }).ToList()
+            };
+        }
     }
 }

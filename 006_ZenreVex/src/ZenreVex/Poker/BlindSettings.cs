@@ -26,6 +26,14 @@ namespace ZenreVex.Poker
 
         public double Sb { get => SmallBlind; set => SmallBlind = value; }
         public double Bb { get => BigBlind; set => BigBlind = value; }
+        public double A => SmallBlind;
+        public double a => BigBlind;
+        public double B => Ante;
+
+        /// <summary>
+        /// The stakes are known: the big blind has been read.
+        /// </summary>
+        public bool c() => BigBlind > 0;
 
         public bool HasAnte() => Ante > 0;
 

@@ -114,6 +114,7 @@ namespace ZenreVex.PokerMaster
             {
                 Stack = scState.Stack,
                 HasCards = scState.HasCards(),
+                IsDealer = scState.IsDealer(),
                 PlayerInfoCommon =  new PlayerId
                 {
                     NickValue = scState.User.Nick,

@@ -16,6 +16,7 @@ using Gurock.SmartInspect;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.ParseAndProcess.Helpers;
 using Placeholders;
+using MyPlayerCache = HandFrameBuilding.FrameSeat;
 
 namespace App.Hud.Display
 {
@@ -93,22 +94,19 @@ namespace App.Hud.Display
 			else
 			{
 				// Winners come from two places, the per-seat won flags and FindWinner. Their won
-				// amounts are then cleared on both the frame and the stack state, so they are
-				// worked out again later.
-				handStateLive.WinnerSeats.AddRange(handFrame.Seats.Items.NotNull().Where((MyPlayerCache x) => x.SeatNmb.HasValue && x.HasWon.GetValueOrDefault()).Select((MyPlayerCache x) => x.SeatNmb.Value));
-				MyPlayerCache winningCache = handFrame.Seats.FindWinner();
-				if (winningCache != null && winningCache.SeatNmb.HasValue)
+				// amounts are then cleared on the stack state, so they are worked out again later.
+				handStateLive.WinnerSeats.AddRange(handFrame.Seats.Items.NotNull().Where((MyPlayerCache x) => x.SeatNumber.HasValue && x.Winner.GetValueOrDefault()).Select((MyPlayerCache x) => x.SeatNumber.Value));
+				MyPlayerCache winningCache = FindWinner(handFrame.Seats);
+				if (winningCache != null && winningCache.SeatNumber.HasValue)
 				{
-					handStateLive.WinnerSeats.Add(winningCache.SeatNmb.Value);
+					handStateLive.WinnerSeats.Add(winningCache.SeatNumber.Value);
 				}
 				foreach (int winningSeats in handStateLive.WinnerSeats.Seats)
 				{
-					MyPlayerCache winner = handFrame.Seats.FindBySeat(winningSeats);
+					MyPlayerCache winner = handFrame.Seats.GetSeat(winningSeats);
 					if (winner != null)
 					{
-						winner.HasWon = new bool?(value: true);
-						winner.IsWonInCurrentHand = new bool?(value: false);
-						winner.AmountWon = null;
+						winner.Winner = new bool?(value: true);
 					}
 
 					PlayerStacksizeStateInfo playerStacksizeState = stacksizeState.seats.FindBySeat(winningSeats);
@@ -235,8 +233,8 @@ namespace App.Hud.Display
 								// below; anything larger is treated as invalid data.
 								double summaryLiveAmountWonSumm = summaryLive.SummaryPlayerInfos.Sum((SummaryPlayerInfoLive x) => x.AmountWon.GetValueOrDefault());
 								// The zero-sum check is made only when the room is not a standard
-								// one or its rules have no locked players.
-								if (!RoomAttributeExtensions.IsStandardRoom(handStateLive.HandHistory.GameInfo.Room) || !handStateLive.HandHistory.GameInfo.Rules.HasLockedPlayers())
+								// one or the table plays without a straddle.
+								if (!RoomAttributeExtensions.IsStandardRoom(handStateLive.HandHistory.GameInfo.Room) || !handStateLive.HandHistory.HasStraddle())
 								{
 									if (!global::Common.DoubleExtensions.IsLessOrEqual(Math.Abs(summaryLiveAmountWonSumm), handStateLive.HandHistory.GameInfo.Blinds.Ante, 1E-05))
 									{
@@ -254,10 +252,10 @@ namespace App.Hud.Display
 								handStateDifference.pendingActions.Add(summaryLive);
 								handStateLive.IsCompleted = true;
 								// When the room has no alternative completion path, or no player
-								// is still in the hand without sitting out, a hand that is not
+								// is still in the hand, a hand that is not
 								// settled stays open after its summary. A HandEndLive is only sent
 								// otherwise.
-								if (!RoomAttributeExtensions.HasPokerMasterAlternative(handStateLive.HandHistory.GameInfo.Room) || !handStateLive.Round.Players.Any((HandPlayer x) => x.IsInHand() && !x.GetStatus().IsSittingOut))
+								if (!RoomAttributeExtensions.HasPokerMasterAlternative(handStateLive.HandHistory.GameInfo.Room) || !handStateLive.Round.Players.Any((HandPlayer x) => x.IsInHand()))
 								{
 									if (!handStateDifference.isSettled)
 									{
@@ -358,7 +356,7 @@ namespace App.Hud.Display
 					}
 				}
 
-				summaryPlayerInfo.IsWinner = summaryPlayerInfo.AmountWon.IsGreaterZero(1E-06);
+				summaryPlayerInfo.IsWinner = summaryPlayerInfo.AmountWon.GetValueOrDefault().IsGreaterZero(1E-06);
 				summaryLive.SummaryPlayerInfos.Add(summaryPlayerInfo);
 			}
 
@@ -380,11 +378,20 @@ namespace App.Hud.Display
 					SummaryPlayerInfoLive summaryPlayerInfoLive = summaryLive.FindPlayerInfo(playerResult.SeatNmb);
 					summaryPlayerInfoLive.AmountWon = playerResult.AmountWonInHand;
 					summaryPlayerInfoLive.PotWon = playerResult.PotWon;
-					summaryPlayerInfoLive.IsWinner = summaryPlayerInfoLive.AmountWon.IsGreaterZero(1E-06);
+					summaryPlayerInfoLive.IsWinner = summaryPlayerInfoLive.AmountWon.GetValueOrDefault().IsGreaterZero(1E-06);
 				}
 			}
 
 			return summaryLive;
+		}
+
+		/// <summary>
+		/// The only seat still in the hand when every other seat is out of it; null otherwise.
+		/// </summary>
+		private static MyPlayerCache FindWinner(c seats)
+		{
+			var inPlay = seats.Items.NotNull().Where(seat => seat.LooksInPlay()).ToList();
+			return inPlay.Count == 1 ? inPlay[0] : null;
 		}
 
 		private static bool IsVeryDifferent(HandState handState, HandStacksizeState stacksizeState, PartialHandFrame handFrame)
@@ -473,27 +480,27 @@ namespace App.Hud.Display
 			if (possibleActions.Actions.Count == 2 && possibleActions.Actions.Any((ActionPossible p) => p.ActionType == ActionTypes.Fold) && possibleActions.Actions.Any((ActionPossible p) => p.ActionType == ActionTypes.Check) && handDiff.currentHand.Street == Streets.River)
 			{
 				ActionPossible check = possibleActions.Actions.First((ActionPossible x) => x.ActionType == ActionTypes.Check);
-				MyPlayerCache checkSeat = handDiff.seatInfo.Seats.GetBySeat(check.Player.GetSeatNmb());
+				MyPlayerCache checkSeat = handDiff.seatInfo.Seats.GetSeat(check.Player.GetSeatNmb());
 				ActionPossible fold = possibleActions.Actions.First((ActionPossible x) => x.ActionType == ActionTypes.Fold);
-				MyPlayerCache foldSeat = handDiff.seatInfo.Seats.GetBySeat(fold.Player.GetSeatNmb());
+				MyPlayerCache foldSeat = handDiff.seatInfo.Seats.GetSeat(fold.Player.GetSeatNmb());
 				if (check.Player.GetSeatNmb() == fold.Player.GetSeatNmb())
 				{
 					if (handDiff.currentHand.Round.GetPlayers().Where((HandPlayer p) => p.GetSeatNmb() != fold.Player.GetSeatNmb()).All((HandPlayer p) => p.BetAmount.HasValue))
 					{
 						int seatNmb = check.Player.GetSeatNmb();
-						if (foldSeat.Cards.IsShowdown.GetValueOrDefault())
+						if (foldSeat.CardsInfo?.IsFaceDown == false)
 						{
 							if (handDiff.currentHand.Round.GetPlayers().Any((HandPlayer p) => p.GetSeatNmb() != seatNmb && p.IsInHand()))
 							{
 								possibleActions.RemoveAction(fold);
 							}
 						}
-						else if (foldSeat.IsShowdown() || handDiff.currentHand.Round.GetPlayerBySeatNmb(seatNmb).IsInHand() || (foldSeat.SeatNmb.HasValue && !handDiff.usesLastHandStacks && handDiff.stacksizeState.GetStacksizeDelta(foldSeat.SeatNmb.Value, handDiff.currentHand).IsLessZero(1E-05)))
+						else if (foldSeat.CardsInfo != null || handDiff.currentHand.Round.GetPlayerBySeatNmb(seatNmb).IsInHand() || (foldSeat.SeatNumber.HasValue && !handDiff.usesLastHandStacks && handDiff.stacksizeState.GetStacksizeDelta(foldSeat.SeatNumber.Value, handDiff.currentHand).IsLessZero(1E-05)))
 						{
 							possibleActions.RemoveAction(fold);
 						}
 
-						bool? isCheckSeatShown = checkSeat.Cards?.IsShowdown;
+						bool? isCheckSeatShown = !checkSeat.CardsInfo?.IsFaceDown;
 						if (isCheckSeatShown.GetValueOrDefault())
 						{
 							if (handDiff.currentHand.Round.GetPlayers().Any((HandPlayer p) => p.GetSeatNmb() != seatNmb && p.IsInHand()))
@@ -501,7 +508,7 @@ namespace App.Hud.Display
 								possibleActions.RemoveAction(check);
 							}
 						}
-						else if (!checkSeat.IsShowdown() && !handDiff.currentHand.Round.GetPlayerBySeatNmb(seatNmb).IsInHand())
+						else if (checkSeat.CardsInfo == null && !handDiff.currentHand.Round.GetPlayerBySeatNmb(seatNmb).IsInHand())
 						{
 							possibleActions.RemoveAction(check);
 						}
@@ -598,7 +605,7 @@ namespace App.Hud.Display
 			}
 			if (pAction.ActionType == ActionTypes.Fold)
 			{
-				bool? isFolded = handDiff.seatInfo.Seats.FindBySeat(seatNmb)?.IsFolded;
+				bool? isFolded = !handDiff.seatInfo.Seats.GetSeat(seatNmb)?.IsInPlay;
 				if (isFolded.GetValueOrDefault())
 				{
 					return false;

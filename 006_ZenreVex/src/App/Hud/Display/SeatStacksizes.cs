@@ -29,6 +29,11 @@ namespace App.Hud.Display
 		public SeatStacksize FindBySeat(int seatNmb) => GetSeat(seatNmb);
 
 		/// <summary>
+		/// Seats are numbered from the hero, who sits at seat 1 once he is known.
+		/// </summary>
+		public SeatStacksize FindHero() => GetSeat(1);
+
+		/// <summary>
 		/// The seats the screen shows in the hand.
 		/// </summary>
 		public SeatStacksize[] GetPlayersWithState() => InPlaySeats();

@@ -8,5 +8,8 @@ namespace ZenreVex.ParseAndProcess.Helpers
     public class InvalidHandDataException : Exception
     {
         public InvalidHandDataException(string message, Exception innerException = null) : base(message, innerException) { }
+
+        public long GameNumber;
+        public string TableName;
     }
 }

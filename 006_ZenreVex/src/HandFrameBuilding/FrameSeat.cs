@@ -1,0 +1,86 @@
+using ActionFiltering;
+
+namespace HandFrameBuilding
+{
+    /// <summary>
+    /// One seat of a partial hand frame as read from a screen: the player placed there by the
+    /// seats set and the flags and values the screen showed; a null value was not read.
+    /// </summary>
+    public class FrameSeat
+    {
+        public PlayerIdentity Player;
+        public int? SeatNumber;
+        public bool? ParticipateInHand;
+        public double? Stack;
+        public string PocketsAsString;
+
+        /// <summary>
+        /// The seat shows the all-in mark.
+        /// </summary>
+        public bool? Displayed;
+        public bool? Dealer;
+        public bool? SittingOut;
+        public bool? Winner;
+        public bool? Bet;
+
+        /// <summary>
+        /// The pockets were read face down; null when the facing was not read.
+        /// </summary>
+        public bool? IsFaceDown;
+
+        /// <summary>
+        /// The bet in front of the seat; null when it was not read.
+        /// </summary>
+        public double? BetSize;
+
+        /// <summary>
+        /// Nobody sits here: no player was placed and no stack was read.
+        /// </summary>
+        public bool IsEmpty => Player == null && !Stack.HasValue;
+
+        public bool? IsInPlay => ParticipateInHand;
+        public bool? IsSeatOpened => SittingOut;
+        public bool? IsActive => Bet;
+        public bool? IsAllIn => Displayed;
+        public double? Stacksize => Stack;
+        public string PocketCards => PocketsAsString;
+
+        /// <summary>
+        /// The seat's pockets as read; null when none were.
+        /// </summary>
+        public FrameSeat CardsInfo => PocketsAsString != null ? this : null;
+
+        /// <summary>
+        /// The in-hand flag when it was read; otherwise a seat not sitting out that shows a stack,
+        /// an all-in mark or pockets looks in play.
+        /// </summary>
+        public bool LooksInPlay() => ParticipateInHand ?? (SittingOut != true && (Stack.HasValue || Displayed == true || PocketsAsString != null));
+
+        public PlayerIdentity ixh => Player;
+        public int? ixg => SeatNumber;
+        public bool? b => ParticipateInHand;
+        public bool? B => Dealer;
+        public double? ixi => Stack;
+        public string ixj => PocketsAsString;
+        public bool? ixk => Displayed;
+
+        /// <summary>
+        /// The seat has a bet in front of it.
+        /// </summary>
+        public bool A() => Bet.GetValueOrDefault();
+
+        /// <summary>
+        /// The stack the screen showed becomes the player's stack behind.
+        /// </summary>
+        public void A(HandPlayer player)
+        {
+            player.Stack = Stack.GetValueOrDefault();
+        }
+
+        public override string ToString()
+        {
+            return string.Format("Seat #{0}: {1}; stack={2} pockets={3} inHand={4} dealer={5} allIn={6} bet={7} sittingOut={8} winner={9}",
+                SeatNumber, Player?.ToPlayerId(), Stack, PocketsAsString, ParticipateInHand, Dealer, Displayed, Bet, SittingOut, Winner);
+        }
+    }
+}

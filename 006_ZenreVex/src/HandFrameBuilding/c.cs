@@ -1,0 +1,80 @@
+using System.Collections.Generic;
+using System.Linq;
+using ActionFiltering;
+using App.Choices;
+using Gurock.SmartInspect;
+
+namespace HandFrameBuilding
+{
+    /// <summary>
+    /// The seats of a partial hand frame, looked up by seat number, player or dealer flag.
+    /// </summary>
+    public class c
+    {
+        public List<FrameSeat> Items = new List<FrameSeat>();
+
+        /// <summary>
+        /// How many seats take part in the hand; null until one is counted.
+        /// </summary>
+        public int? ParticipantCount;
+
+        public List<FrameSeat> ixn => Items;
+        public List<FrameSeat> Participants => Items;
+        public int SeatCount => Items.Count;
+
+        /// <summary>
+        /// Someone is to act: a seat shows its bet marker.
+        /// </summary>
+        public bool HasActivePlayer() => Items.Any(seat => seat.IsActive == true);
+
+        /// <summary>
+        /// How many seats had their in-hand flag read.
+        /// </summary>
+        public int KnownInPlayFlagsCount() => Items.Count(seat => seat.IsInPlay.HasValue);
+
+        public FrameSeat Dealer() => Items.FirstOrDefault(seat => seat.Dealer == true);
+
+        public FrameSeat GetDealerSeat() => Dealer();
+
+        /// <summary>
+        /// The seat the frame is anchored on: the dealer's.
+        /// </summary>
+        public FrameSeat a() => Dealer();
+
+        public FrameSeat GetSeat(int seatNmb) => Items.FirstOrDefault(seat => seat.SeatNumber == seatNmb);
+
+        public FrameSeat a(int seatNmb) => GetSeat(seatNmb);
+
+        public FrameSeat FindByPlayerId(PlayerId playerId) => Items.FirstOrDefault(seat => seat.Player != null && seat.Player.ToPlayerId().Matches(playerId));
+
+        /// <summary>
+        /// Brings an existing hand state up to the frame: the dealer's seat becomes the button, and
+        /// pockets read at a seat go to its player when he has none yet.
+        /// </summary>
+        public void A(HandState handState)
+        {
+            FrameSeat dealer = Dealer();
+            if (dealer?.SeatNumber != null)
+            {
+                handState.hkq.A(dealer.SeatNumber.Value);
+            }
+            foreach (FrameSeat seat in Items.Where(seat => seat.SeatNumber.HasValue && !string.IsNullOrWhiteSpace(seat.PocketsAsString)))
+            {
+                HandPlayer player = handState.hkr.a(seat.SeatNumber.Value);
+                if (player != null && !player.HasPocketCards())
+                {
+                    player.Hand = seat.PocketsAsString.Trim();
+                }
+            }
+        }
+
+        public InspectorViewerContext A(InspectorViewerContext context)
+        {
+            foreach (FrameSeat seat in Items)
+            {
+                context.AppendLine(seat?.ToString() ?? "NULL");
+            }
+            return context;
+        }
+    }
+}
