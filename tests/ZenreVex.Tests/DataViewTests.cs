@@ -101,5 +101,23 @@ namespace ZenreVex.Tests
             await list.LoadNextAsync(list.NextLoadingChunk);
             Assert.Equal(Enumerable.Range(0, 45), list);
         }
+
+        [Fact]
+        public void AutoImportedHandsStayUncheckedForTheirPlayersUntilAllAreSetChecked()
+        {
+            var hand = global::HandModels.HandRecord.ParseOrThrow(System.IO.File.ReadAllText(System.IO.Path.Combine("Data", "Parsing", "PokerStarsCash.txt")));
+            var player = ZenreVex.Model.PlayerAliasKey.FromSinglePlayer(hand.Players[0].Nickname, hand.Room);
+            var service = new UncheckedHandsService();
+            var counts = new List<int>();
+            service.UncheckedHandsCountChanged += e => { if (e.Player.Equals(player)) counts.Add(e.UncheckedHandsCount); };
+
+            global::Common.Workflow.EventAggregator.GetEvent<ZenreVex.Import.HandAutoImported>().Publish(hand);
+            Assert.Equal(1, service.GetUncheckedHandsCount(player));
+            Assert.Same(hand, service.GetUncheckedHands(player).Single());
+
+            service.SetAllHandsChecked(player);
+            Assert.Equal(0, service.GetUncheckedHandsCount(player));
+            Assert.Equal(new[] { 1, 0 }, counts);
+        }
     }
 }

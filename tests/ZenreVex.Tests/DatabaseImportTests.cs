@@ -1,4 +1,6 @@
 using System.IO;
+using System.Linq;
+using System.Threading;
 using Common;
 using Xunit;
 using ZenreVex.Common;
@@ -83,6 +85,18 @@ namespace ZenreVex.Tests
 
             Assert.Equal(3000000001L, summary.TournamentId);
             Assert.Equal(1, "select count(*) from tournament_summaries".ExecuteInt());
+        }
+
+        [Fact]
+        public void StoredTournamentSummariesAreBuiltOnceAfterTheImport()
+        {
+            TournamentSummaryFileIsImportedOnce();
+            var unbuiltSummaries = Workflow.Get<UnbuiltTournamentSummariesProvider>();
+
+            Assert.Equal(new[] { 3000000001L }, unbuiltSummaries.GetUnbuiltSummaries().Select(s => s.Data.TournamentId));
+            TournamentSummariesImportHelper.ImportSummaries(unbuiltSummaries.GetUnbuiltSummaries(), CancellationToken.None, null);
+
+            Assert.Empty(unbuiltSummaries.GetUnbuiltSummaries());
         }
     }
 }

@@ -59,15 +59,15 @@ namespace ZenreVex.Tests
             string file = Path.Combine(Path.GetTempPath(), "calsalia-imported-file.txt");
             File.WriteAllText(file, "hand");
 
-            Assert.False(ImportedFilesService.IsFileImportedOrCatch(file));
+            Assert.False(ImportedFilesService.IsFileImportedOrCatch(file, false));
             ImportedFilesService.MarkFileAsImported(file);
-            Assert.True(ImportedFilesService.IsFileImportedOrCatch(file));
+            Assert.True(ImportedFilesService.IsFileImportedOrCatch(file, false));
 
             File.AppendAllText(file, " and another hand");
-            Assert.False(ImportedFilesService.IsFileImportedOrCatch(file));
+            Assert.False(ImportedFilesService.IsFileImportedOrCatch(file, false));
 
             File.Delete(file);
-            Assert.False(ImportedFilesService.IsFileImportedOrCatch(file));
+            Assert.False(ImportedFilesService.IsFileImportedOrCatch(file, false));
         }
 
         [Fact]

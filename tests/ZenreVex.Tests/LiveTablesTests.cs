@@ -78,6 +78,7 @@ namespace ZenreVex.Tests
             var start = new ZenreVex.Integration.IntegratedHandStartMsg
             {
                 Room = ZenreVex.Poker.Rooms.PokerStars,
+                TableHwnd = 0x2A0,
                 GameNumber = 700000002,
                 Date = new DateTime(2024, 3, 5, 19, 0, 0),
                 TableName = "Rio 12",
@@ -101,6 +102,7 @@ namespace ZenreVex.Tests
 
             Assert.NotNull(hand);
             Assert.Equal(700000002L, hand.GameNumber);
+            Assert.Equal(new IntPtr(0x2A0), hand.TableHwnd);
             Assert.Equal(new[] { "Alice", "Bob", "Carol" }, hand.Players.Select(p => p.Nickname));
             Assert.Equal(Streets.Flop, hand.n.Last().Street);
             Assert.Equal(3, hand.n.First().Actions.Count);
@@ -127,6 +129,7 @@ namespace ZenreVex.Tests
             }
             var state = LiveFrameConverter.BuildFrameData(frame);
             state.Info = info;
+            state.TableHandle = new IntPtr(0x3B0);
 
             // Actions as the frames resolve them: a raise gives its street total, a call the chips added.
             state.AddAction(new ActionLive { SeatNmb = 1, Type = ActionType.Raise, Amount = 3 });
@@ -137,6 +140,7 @@ namespace ZenreVex.Tests
             var hand = state.hlc();
 
             Assert.Equal(700000003L, hand.GameNumber);
+            Assert.Equal(new IntPtr(0x3B0), hand.TableHwnd);
             Assert.Equal(new[] { "Alice", "Bob", "Carol" }, hand.Players.Select(p => p.Nickname));
             Assert.Equal(Streets.Flop, state.CurrentStreet);
             Assert.Equal(3, hand.n.First().Actions.Count);

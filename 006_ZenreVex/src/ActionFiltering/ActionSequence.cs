@@ -16,7 +16,11 @@ namespace ActionFiltering
             _memory = memory ?? new HandMemory();
         }
 
-        public IEnumerable<HandPlayer> GetAll() => _memory.GetPlayers();
+        /// <summary>
+        /// The players with an action in the memory (those who acted on its street); players who
+        /// have not acted keep what the frame shows.
+        /// </summary>
+        public IEnumerable<HandPlayer> GetAll() => GetCurrent();
 
         /// <summary>
         /// The players who have acted on the current street.

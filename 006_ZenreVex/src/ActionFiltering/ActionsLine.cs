@@ -427,6 +427,7 @@ namespace HandHistoryExport
                     foreach (SummaryPlayerInfoLive summaryPlayerInfo in summaryLive.SummaryPlayerInfos)
                     {
                         PlayerState player = hh.D(summaryPlayerInfo.SeatNmb);
+                        player.PotWonAtShowdown = summaryPlayerInfo.PotWon ?? 0;
                         if (summaryPlayerInfo.ShownCards != null)
                         {
                             player.PocketCards = summaryPlayerInfo.ShownCards.TryParsePocketCards();

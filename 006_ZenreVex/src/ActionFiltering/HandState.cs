@@ -159,7 +159,7 @@ namespace ActionFiltering
                 IsZoom = gameType?.IsFast == true,
                 IsCap = gameType?.IsCap == true,
                 Currency = ToLiveCurrency(settings.Currency),
-                TableName = settings.TableName,
+                TableName = settings.TableName ?? settings.TableId,
                 TableSize = settings.TableSize,
                 BBAmount = blinds.BigBlind,
                 SBAmount = blinds.SmallBlind,

@@ -19,7 +19,7 @@ namespace ActionFiltering
             IsUncertainBetOrRaise = false;
         }
 
-        public bool IsDefined => IsCertain;
+        public bool IsDefined => IsCertain || (!ActionType.HasValue && !IsUncertainBetOrRaise);
         public bool B => IsCertain;
         public bool IsTentative => !IsCertain;
         public bool IsKnown() => ActionType.HasValue;

@@ -27,7 +27,11 @@ namespace HandModels
                 IsInitialIncompleteHand = state.LiveActions.IsInitialIncompleteHand,
                 Actions = state.LiveActions.Actions,
             };
-            return new LiveHandConverter().Convert(new LiveActionPostProcessor().Process(actions));
+            var hand = new LiveHandConverter().Convert(new LiveActionPostProcessor().Process(actions));
+            hand.TableHwnd = state.TableHandle;
+            hand.SourceInfo.IsLive = true;
+            hand.SourceInfo.IsPartial = !state.IsCompleted;
+            return hand;
         }
     }
 }

@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using ActionFiltering;
+using App.Hud.Display;
 using Common;
+using Common.Services;
 using HandModels;
 using ZenreVex;
 using ZenreVex.Common;
@@ -48,6 +51,63 @@ namespace HandTitleParsers
         private readonly ImportStateProvider importStateProvider = Workflow.Get<ImportStateProvider>();
         private readonly AutoImportHelper autoImportHelper = new AutoImportHelper();
         private readonly App.Choices.HudHandler pokerMasterHudHandler = new App.Choices.HudHandler();
+        private readonly Dictionary<string, IntegratedProcessReader> moduleReaders = new Dictionary<string, IntegratedProcessReader>();
+
+        /// <summary>
+        /// The integrated modules run while their room client or an Android emulator runs: room
+        /// modules send JSON messages (HandleMessage), the emulator module sends raw PokerMaster
+        /// packets and screenshots (HandleRawMessage). Their readers hand everything to this handler.
+        /// </summary>
+        public IntegratedMessageHandler()
+        {
+            try
+            {
+                var emulatorWatcher = new EmulatorProcessWatcher(new ProcessWatcher());
+                string emulatorModule = IntegrationProcessRegistry.PrimaryEmulatorEntry.ProcessName;
+                emulatorWatcher.AddStartedListener(_ => StartModuleReader(emulatorModule, true));
+                emulatorWatcher.AddTerminatedListener(_ => StopModuleReader(emulatorModule));
+                if (emulatorWatcher.FindRunningEmulators().Count > 0)
+                    StartModuleReader(emulatorModule, true);
+                emulatorWatcher.StartWatching();
+
+                var rooms = IntegrationProcessRegistry.IntegrationRooms.Where(r => r.IsRoomProcessMonitored).ToList();
+                var roomMonitor = new ProcessRoomMonitor(rooms.Select(r => r.Room).ToList(), new ProcessWatcher());
+                roomMonitor.MonitoredProcessStarted += m => rooms.Where(r => r.Room == m.Room).ToList().ForEach(r => StartModuleReader(r.IntegratedProcessName, false));
+                roomMonitor.MonitoredProcessTerminated += m => rooms.Where(r => r.Room == m.Room).ToList().ForEach(r => StopModuleReader(r.IntegratedProcessName));
+                rooms.Where(r => roomMonitor.TryGetProcess(r.Room, out _)).ToList().ForEach(r => StartModuleReader(r.IntegratedProcessName, false));
+                roomMonitor.StartWatching();
+                new RoomClientVersionLogger(roomMonitor.MonitoredRooms, roomMonitor);
+            }
+            catch (Exception e)
+            {
+                LogSessions.Live.LogException("Failed to start watching rooms and emulators", e);
+            }
+        }
+
+        private void StartModuleReader(string processName, bool readRawBuffers)
+        {
+            lock (moduleReaders)
+            {
+                if (moduleReaders.ContainsKey(processName))
+                    return;
+                var reader = new IntegratedProcessReader(processName, false, this, LogSessions.Live, readRawBuffers);
+                moduleReaders.Add(processName, reader);
+                reader.Start();
+            }
+        }
+
+        private void StopModuleReader(string processName)
+        {
+            lock (moduleReaders)
+            {
+                if (moduleReaders.TryGetValue(processName, out var reader))
+                {
+                    moduleReaders.Remove(processName);
+                    reader.Stop();
+                    reader.Dispose();
+                }
+            }
+        }
 
         public override void HandleMessage(IntegratedMessage msg)
         {

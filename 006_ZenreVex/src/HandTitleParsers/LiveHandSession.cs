@@ -12,7 +12,8 @@ namespace HandTitleParsers
 {
     /// <summary>
     /// One hand as an integrated module reports it while it is played: the HandStart message opens
-    /// it, each action and deal message is added, and every message gives the hand as it stands.
+    /// it, each action and deal message is added, and every message gives the hand as it stands,
+    /// on the table window the HandStart named.
     /// Integrated messages number seats from 0, live actions from 1; their actions carry no raise
     /// increment, which the post-processor works out.
     /// </summary>
@@ -20,6 +21,7 @@ namespace HandTitleParsers
     {
         private readonly LiveHandActions _actions = new LiveHandActions();
         private readonly IRegHelper _reg;
+        private readonly IntPtr _tableHwnd;
 
         public LiveHandSession(IntegratedHandStartMsg startMsg, IRegHelper reg)
         {
@@ -28,6 +30,7 @@ namespace HandTitleParsers
                 throw new ArgumentNullException(nameof(startMsg));
             }
             _reg = reg;
+            _tableHwnd = new IntPtr(startMsg.TableHwnd);
             _actions.StartHandLive = new StartHandLive
             {
                 RoomId = (int)startMsg.Room,
@@ -97,6 +100,7 @@ namespace HandTitleParsers
             try
             {
                 HandRecord hand = new LiveHandConverter().Convert(new ActionFiltering.LiveActionPostProcessor().Process(_actions));
+                hand.TableHwnd = _tableHwnd;
                 if (_reg != null)
                 {
                     hand.A(_reg);

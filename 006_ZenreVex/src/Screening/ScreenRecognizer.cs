@@ -11,6 +11,7 @@ namespace Screening
 	/// Opens the screenshot a screen message carries as the table's current screen. A screen that
 	/// can't be opened, that comes before the table size is known or that shows nothing new gives
 	/// null; otherwise the table keeps the screen and a copy of its image for the next comparison.
+	/// A screen of another size than the last one tells the table its new size.
 	/// </summary>
 	public class ScreenRecognizer
 	{
@@ -38,6 +39,9 @@ namespace Screening
 				table.Logger?.LogException("Failed to open the screen", ex);
 				return null;
 			}
+
+			if (table.TableImage?.Size != bitmap.Size)
+				table.SetTableSize(bitmap.Size);
 
 			var frame = new ScreenChangeDetector(bitmap, tableSize, false, tableConfig);
 			if (!frame.HasScreenChanged(table.TableImage, table.Logger))

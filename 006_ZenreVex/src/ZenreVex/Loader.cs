@@ -141,6 +141,7 @@ namespace ZenreVex
 
 				    // The first-run updates run in the listed order, after StartupModule has been
 				    // initialised on the same background task.
+				    UpdateFirstRunner.Run(new Update3_1_17());
 				    UpdateFirstRunner.Run(new Update3_2_1_208());
 				    UpdateFirstRunner.Run(new Update3_2_2_100());
 				    UpdateFirstRunner.Run(new Update3_2_6_13());

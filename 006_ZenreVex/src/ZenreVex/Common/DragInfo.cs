@@ -16,7 +16,7 @@ namespace ZenreVex.Common
 
         /// <summary>
         /// Keys by the static type T, which can differ from the runtime type that AddDataAndCast
-        /// uses. Lookups must use the same type the item was stored under.
+        /// uses.
         /// </summary>
         public DragInfo AddData<T>(T data)
         {
@@ -27,9 +27,10 @@ namespace ZenreVex.Common
         public Point DropPoint;
 
         /// <summary>
-        /// The item stored under type T, or null.
+        /// The item stored under type T, else the first item that is a T (a stats table or preflop
+        /// diagram page item is stored under its own type and asked for as a page item), or null.
         /// </summary>
-        public T GetData<T>() where T : class => Datas.TryGetValue(typeof(T), out var data) ? data as T : null;
+        public T GetData<T>() where T : class => Datas.TryGetValue(typeof(T), out var data) ? data as T : Datas.Values.OfType<T>().FirstOrDefault();
 
         public void AddDataAndCast(object data)
         {

@@ -15,6 +15,8 @@ namespace ZenreVex.DataView
             Workflow.RegisterInstance(new ReportFilterFileInfoRepository(new ReportFilterSaveLoad()));
             // File and folder pickers for saving/loading filters and exporting hands.
             Workflow.RegisterInstance<IFileDialogs>(new FileDialogs());
+            // Hands auto-imported since a player's hands window was last closed.
+            Workflow.RegisterInstance<IUncheckedHandsService>(new UncheckedHandsService());
         }
     }
 }

@@ -20,7 +20,8 @@ namespace ZenreVex.DataView
     /// <summary>
     /// One hand as text for the player in focus, styled by ConfigHandView: date and stakes, the
     /// filter group, the player's position and cards, then street by street the board, the pot and
-    /// the player's actions, and what the player won. A double click opens the hand in the replayer.
+    /// the player's actions, and what the player won. A double click opens the hand in the replayer,
+    /// the context menu its details window.
     /// </summary>
     public class HandView : Border
     {
@@ -41,6 +42,10 @@ namespace ZenreVex.DataView
             Padding = new Thickness(4, 2, 4, 2);
             Child = BuildText();
             MouseLeftButtonDown += OnMouseLeftButtonDown;
+            // The hand details window, stepping through the list this hand is shown in.
+            var handDetails = new MenuItem { Header = Properties.Common.HandDetails };
+            handDetails.Click += (s, e) => { if (Hand != null) HandPlotService.OpenFromHandViewProps(Props); };
+            ContextMenu = new ContextMenu { Items = { handDetails } };
         }
 
         public HandView(HandRecord hand, string playerInFocus, FilterGroup filterGroup = null)

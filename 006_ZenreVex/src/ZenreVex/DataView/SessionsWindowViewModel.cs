@@ -140,6 +140,7 @@ namespace ZenreVex.DataView
                 if (this._IsTourneysMode == value) return;
                 this._IsTourneysMode = value;
                 this.RaisePropertyChanged(nameof(IsTourneysMode));
+                this.RaisePropertyChanged(nameof(SelectedSessions));
                 this.DoTourneyModeSelect();
             }
         }

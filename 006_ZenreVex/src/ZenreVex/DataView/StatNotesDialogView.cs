@@ -43,6 +43,7 @@ namespace ZenreVex.DataView
             Data = data;
             Context = context;
             FilterId = filterId;
+            Template = (ControlTemplate)new StatNotesDialogTemplates()["StatNotesDialogTemplate"];
 
             // The notes list is hidden when the player has no notes for this filter, and Add Note
             // makes it visible.

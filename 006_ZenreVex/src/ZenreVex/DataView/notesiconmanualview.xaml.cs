@@ -51,6 +51,8 @@ namespace ZenreVex.DataView
 			}.ReduceHeightToFitWorkingArea().ToMoveWindowByLeftMouse(withoutKeyboard: true).SetPinOnLeftClick().ToPinOnMoved(true).ToPinOnRightClick();
 			// Picking any marker closes the window.
 			viewModel.ColorMarkerChanged += c => window.Close();
+			// The picked marker is saved as the window closes.
+			window.Closing += delegate { viewModel.OnParentWindowClosing(); };
 			// Closing the window by any route marks all of this player's hands as checked.
 			window.Closed += delegate
 			{

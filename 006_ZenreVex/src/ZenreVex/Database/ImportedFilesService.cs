@@ -14,7 +14,7 @@ namespace ZenreVex.Database
 		/// <summary>
 		/// Returns exceptionResult when the file can't be read or the database query fails.
 		/// </summary>
-		public static bool IsFileImportedOrCatch(string filePath, bool exceptionResult = false)
+		public static bool IsFileImportedOrCatch(string filePath, bool exceptionResult)
 		{
 			try
 			{

@@ -31,12 +31,44 @@ namespace ZenreVex.Hud
         private ShowdownInfo lastShowdown;
         private int? selectedHudProfileId;
         private bool isDisposed;
+        private readonly TableHudHotKeyMonitor hotKeyMonitor = Workflow.Get<TableHudHotKeyMonitor>();
 
         public TableHudManager(IntPtr tableHwnd, Rooms room)
         {
             TableHwnd = tableHwnd;
             Room = room;
             Log = LogSessions.GetTableSession(tableHwnd);
+            hotKeyMonitor.HotKeyComboPressed += OnHotKeyComboPressed;
+            hotKeyMonitor.HotKeyComboReleased += OnHotKeyComboReleased;
+        }
+
+        /// <summary>
+        /// A hot key combo pressed over this table: the HUD shows or hides the stats bound to it.
+        /// </summary>
+        private void OnHotKeyComboPressed(IntPtr tableHwnd, HotKeyCombo combo)
+        {
+            if (tableHwnd != TableHwnd)
+                return;
+            DispatcherHelper.InvokeIfNotSTA(() =>
+            {
+                if (isDisposed || !view.isHudShown)
+                    return;
+                view.GetLogicalView()?.OnHotKeyComboPressed(combo);
+                view.HandleHandUpdate(null);
+            });
+        }
+
+        private void OnHotKeyComboReleased(IntPtr tableHwnd, HotKeyCombo combo)
+        {
+            if (tableHwnd != TableHwnd)
+                return;
+            DispatcherHelper.InvokeIfNotSTA(() =>
+            {
+                if (isDisposed || !view.isHudShown)
+                    return;
+                view.GetLogicalView()?.OnHotKeyComboReleased(combo);
+                view.HandleHandUpdate(null);
+            });
         }
 
         public void ProcessDynamicMessages(DynamicMessagesSequence msg)
@@ -220,8 +252,10 @@ namespace ZenreVex.Hud
 
             lastHudData = hudData;
             if (hudData.HudSettings?.Popup != null)
-                Workflow.Get<TableHudHotKeyMonitor>().AddTableToMonitoring(TableHwnd,
-                    hudData.HudSettings.Popup.StatPages.SelectMany(p => p.StatPageItems).Select(i => i.DisplayOptions?.HotKeyCombo));
+                hotKeyMonitor.AddTableToMonitoring(TableHwnd,
+                    hudData.HudSettings.Popup.StatPages.SelectMany(p => p.StatPageItems)
+                        .SelectMany(i => new[] { i.DisplayOptions?.HotKeyCombo }
+                            .Concat((i.Content as StatsTable)?.Cells.Select(c => c.DisplayOptions?.HotKeyCombo) ?? Enumerable.Empty<HotKeyCombo>())));
 
             HudViewLogical hudViewLogical = HudViewLogical.CreateAsync(hudData, HudGeometry.GetHudArea(clientArea.Value), this).Result;
 
@@ -241,6 +275,8 @@ namespace ZenreVex.Hud
             lock (@lock)
             {
                 isDisposed = true;
+                hotKeyMonitor.HotKeyComboPressed -= OnHotKeyComboPressed;
+                hotKeyMonitor.HotKeyComboReleased -= OnHotKeyComboReleased;
                 HudTelemetry.OnTableClosed(TableHwnd);
                 DispatcherHelper.InvokeIfNotSTA(view.Dispose);
             }

@@ -220,7 +220,7 @@ namespace ZenreVex.Import
 
 		public IEnumerable<HandLightParseResult> GetHandsToImportFromFile(string file)
 		{
-			if (!IsFileContainsTempData(file) && !ImportedFilesService.IsFileImportedOrCatch(file))
+			if (!IsFileContainsTempData(file) && !ImportedFilesService.IsFileImportedOrCatch(file, false))
 			{
 				var marker = false;
 				foreach (HandLightParseResult hs in HandsFromFilesProvider.GetHandsLightFromFile(file))

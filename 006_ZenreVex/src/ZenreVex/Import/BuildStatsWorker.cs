@@ -34,8 +34,9 @@ namespace ZenreVex.Import
 
         /// <summary>
         /// Starts a run with its observer when there are hands to build; returns null otherwise.
+        /// onEnded, when given, is called once the run completes or stops.
         /// </summary>
-        public static BuildStatsWorker StartIfUnbuiltHands()
+        public static BuildStatsWorker StartIfUnbuiltHands(Action<Worker> onEnded = null)
         {
             var unbuiltHandsProvider = Workflow.Get<IUnbuiltHandsProvider>();
             int count = unbuiltHandsProvider.GetUnbuiltHandsCount();
@@ -43,6 +44,11 @@ namespace ZenreVex.Import
                 return null;
             var worker = new BuildStatsWorker(unbuiltHandsProvider, Workflow.Get<PsdCache>(), Math.Max(1, Environment.ProcessorCount - 1));
             worker.EnumerationWorkerObserver = new BuildStatsObserver(new BuildStatsWorkerObserversController(count));
+            if (onEnded != null)
+            {
+                worker.Completed += onEnded;
+                worker.Stopped += onEnded;
+            }
             worker.Start();
             return worker;
         }

@@ -77,7 +77,7 @@ namespace ZenreVex.Import
 
                     // Files already recorded as imported are counted as duplicate files and are
                     // neither parsed nor re-marked.
-                    if ( ImportedFilesService.IsFileImportedOrCatch( file ) )
+                    if ( ImportedFilesService.IsFileImportedOrCatch( file, false ) )
                     {
                         _observer.OnDuplicateFile();
                     }

@@ -138,12 +138,13 @@ namespace ZenreVex.Model
 
         /// <summary>
         /// Reads every entity file of the directory (locked or plain) into a new repository, which
-        /// becomes the one Workflow hands out for T.
+        /// becomes the one Workflow hands out for T. The directory is relative to the program's
+        /// folder, as the trees' folders are.
         /// </summary>
         public static EntityRepository<T> LoadMultiEntities<T>(string directory, string extension, string name, bool includeSubDirectories)
             where T : MultiEntity, new()
         {
-            var repository = new EntityRepository<T>(new SaveLoadObjectProto(), directory, extension, PathsProvider.BinDirectory)
+            var repository = new EntityRepository<T>(new SaveLoadObjectProto(), global::ZenreVex.Config.Directories.Root + directory, extension, PathsProvider.BinDirectory)
                 .LoadAll(includeSubDirectories, LogSessions.Main);
             Workflow.RegisterInstance(repository);
             LogSessions.Main.LogMessage("{0} loaded: {1}", name, repository.Entities.Count);

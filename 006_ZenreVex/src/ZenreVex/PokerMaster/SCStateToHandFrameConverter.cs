@@ -113,6 +113,7 @@ namespace ZenreVex.PokerMaster
             {
                 Players = _handFrame.GetPlayers().ToList(m => m.Info),
             };
+            _handFrame.HandInfo.Table.ButtonSeat = seats.FirstOrDefault(m => m.Info.IsDealer)?.Info.GetSeatNmb();
 
             UpdateBlindsInfo(scState);
         }

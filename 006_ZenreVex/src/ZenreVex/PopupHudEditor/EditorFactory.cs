@@ -23,6 +23,8 @@ namespace ZenreVex.PopupHudEditor
             RegisterViewModel<CashWinRateCellContent>((m, u, p) => new CashWinRateContentViewModel(m, u, p));
             RegisterViewModel<StacksizeCellContent>((m, u, p) => new StacksizeCellContentViewModel(m, u, p));
             RegisterViewModel<EffStacksizeCellContent>((m, u, p) => new EffStacksizeCellContentViewModel(m, u, p));
+            RegisterViewModel<EffStacksizeVsHeroCellContent>((m, u, p) => new EffStacksizeVsHeroCellContentViewModel(m, u, p));
+            RegisterViewModel<BlindsVsStealCellContent>((m, u, p) => new BlindsVsStealCellContentViewModel(m, u, p));
             RegisterViewModel<StatCellContent<Filter>>((m, u, p) => new FilterCellContentViewModel(m, u, p));
             RegisterViewModel<StatCellContent<ExpressionStat>>((m, u, p) => new ExpressionStatCellContentViewModel(m, u, p));
             RegisterViewModel<HandsCounterCellContent>((m, u, p) => new HandsCounterCellContentViewModel(m, u, p));

@@ -84,7 +84,8 @@ namespace ZenreVex.Replayer
 
         private void OnClosed(object sender, System.EventArgs e)
         {
-            _viewModel?.OnReplayerClosed();
+            // The replayer service hands its view model in as the DataContext only.
+            (_viewModel ?? DataContext as ReplayerViewModel)?.OnReplayerClosed();
             Dispose();
         }
 

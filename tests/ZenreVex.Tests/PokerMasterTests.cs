@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using HandModels;
+using Xunit;
+
+namespace ZenreVex.Tests
+{
+    /// <summary>
+    /// PokerMaster live path: server state packets of one hand become the finished hand.
+    /// </summary>
+    public class PokerMasterTests
+    {
+        [Fact]
+        public void PokerMasterStatePacketsOfAHandBecomeTheFinishedHand()
+        {
+            global::Common.Workflow.RegisterInstance(new CalsaLiaTrafficBridge.PmHeroUuidFromTrafficProvider(new CalsaLiaTrafficBridge.PmHeroUuidsCache(null)));
+            var cache = new App.Choices.HandFrameCache();
+            var table = new IntPtr(4711);
+
+            // Hero on the button raises to 6, Bob (small blind) folds, Carol (big blind) folds.
+            var updates = new List<App.Choices.HandFrameCache.FrameUpdate>();
+            foreach (var state in new[]
+                     {
+                         PmState(Priority.Rank11, Seat(1, "Hero", 200, 0, 0, Format.Layout1, true), Seat(2, "Bob", 199, 1, 0, Format.Layout2), Seat(3, "Carol", 198, 2, 0, Format.Layout3)),
+                         PmState(Priority.Rank3, Seat(1, "Hero", 194, 6, StageCode.Stage8, Format.Layout1, true), Seat(2, "Bob", 199, 1, 0, Format.Layout2), Seat(3, "Carol", 198, 2, 0, Format.Layout3)),
+                         PmState(Priority.Rank3, Seat(1, "Hero", 194, 6, StageCode.Stage8, Format.Layout1, true), Seat(2, "Bob", 199, 1, StageCode.Stage1, Format.Layout2), Seat(3, "Carol", 198, 2, 0, Format.Layout3)),
+                         PmState(Priority.Rank3, Seat(1, "Hero", 194, 6, StageCode.Stage8, Format.Layout1, true), Seat(2, "Bob", 199, 1, StageCode.Stage1, Format.Layout2), Seat(3, "Carol", 198, 2, StageCode.Stage1, Format.Layout3)),
+                         Won(PmState(Priority.Rank8, Seat(1, "Hero", 203, 0, 0, Format.Layout1, true), Seat(2, "Bob", 199, 0, StageCode.Stage1, Format.Layout2), Seat(3, "Carol", 198, 0, StageCode.Stage1, Format.Layout3)), 1, "Hero", 5),
+                     })
+            {
+                // Each packet goes over the wire as protobuf, as the server sends it.
+                var packet = global::Common.ProtoHelper.Deserialize<App.Choices.RoomStateChange>(global::Common.ProtoHelper.SerializeToBytes(state));
+                updates.AddRange(cache.EnumerateUpdates(packet, table).Where(u => u != null));
+            }
+
+            // The last packet closes the hand: the HUD gets it as finished.
+            var last = updates.Last();
+            Assert.True(last.IsHudChanged);
+            var hand = last.Hand;
+            Assert.Equal(800000001L, hand.GameNumber);
+            Assert.Equal(new[] { "Hero", "Bob", "Carol" }, hand.Players.Select(p => p.Nickname));
+            Assert.Equal(new[] { "Hero Raise", "Bob Fold", "Carol Fold" }, hand.n.First().Actions.Select(a => a.Nickname + " " + a.Type));
+
+            // Saved as hand-history text, it is read back by the program's own parser.
+            var saver = new SavedHands();
+            new HandHistoryExport.HandWriter(new HandHistoryExport.HandHistoryFormatter("PM_"), saver, null, null).A(hand);
+            Assert.Equal("PokerMaster", saver.RoomName);
+            Assert.Equal("77", saver.TableName);
+            var parsed = HandRecord.ParseOrThrow(saver.Text);
+            Assert.Equal(800000001L, parsed.GameNumber);
+            Assert.Equal("PM_77", parsed.TableName);
+            Assert.Equal(new[] { "Hero Raise", "Bob Fold", "Carol Fold" }, parsed.n.First().Actions.Select(a => a.Nickname + " " + a.Type).Where(a => !a.EndsWith(" Post")));
+            Assert.Equal("Hero", parsed.Players.Single(p => p.AmountWon > 0).Nickname);
+        }
+
+        private class SavedHands : JalriVo.LiveActions.ILiveHandsSaver
+        {
+            public string Text, TableName, RoomName;
+
+            public void SaveLiveHh(string hh, DateTime datePlayed, string tableName, string roomName, string dirPath = null)
+            {
+                Text = hh;
+                TableName = tableName;
+                RoomName = roomName;
+            }
+
+            public bool IsSaved(long gameNumber, DateTime datePlayed, string tableName, string roomName, string dirPath = null) => Text != null;
+        }
+
+        private static App.Choices.RoomStateChange PmState(Priority command, params App.Choices.ScPlayerState[] seats)
+        {
+            return new App.Choices.RoomStateChange
+            {
+                HeroCardIds = new[] { 12, 25 },
+                Room = new App.Choices.StateDetails
+                {
+                    Settings = new App.Choices.RoomSettings { Id = 77, TableSize = 6, SmallBlind = 1, BigBlind = 2, GameTypeName = "HOLDEM" },
+                    Players = seats.ToList(),
+                    Command = command,
+                    GameNumber = 800000001,
+                },
+            };
+        }
+
+        private static App.Choices.ScPlayerState Seat(long uuid, string nick, long stack, long invested, StageCode stage, Format role, bool isHero = false)
+        {
+            return new App.Choices.ScPlayerState
+            {
+                Player = new App.Choices.CardRef { HandId = uuid, Identifier = nick },
+                Stack = stack,
+                Amount = invested,
+                Action = stage,
+                Posting = role,
+                DealerIndex = role == Format.Layout1 ? 1 : 0,
+                CardCodes = isHero ? new[] { 12, 25 } : null,
+            };
+        }
+
+        private static App.Choices.RoomStateChange Won(App.Choices.RoomStateChange state, long uuid, string nick, long amount)
+        {
+            state.Room.WinInfo = new App.Choices.WinInfo
+            {
+                Entries =
+                {
+                    new App.Choices.PotEntry { Players = new[] { new App.Choices.CardRef { HandId = uuid, Identifier = nick } }, Amounts = new[] { amount } },
+                },
+            };
+            return state;
+        }
+
+    }
+}
