@@ -104,8 +104,8 @@ namespace ZenreVex.Tests
             Assert.Equal(700000002L, hand.GameNumber);
             Assert.Equal(new IntPtr(0x2A0), hand.TableHwnd);
             Assert.Equal(new[] { "Alice", "Bob", "Carol" }, hand.Players.Select(p => p.Nickname));
-            Assert.Equal(Streets.Flop, hand.n.Last().Street);
-            Assert.Equal(3, hand.n.First().Actions.Count);
+            Assert.Equal(Streets.Flop, hand.StreetList.Last().Street);
+            Assert.Equal(3, hand.StreetList.First().Actions.Count);
         }
 
         [Fact]
@@ -143,7 +143,7 @@ namespace ZenreVex.Tests
             Assert.Equal(new IntPtr(0x3B0), hand.TableHwnd);
             Assert.Equal(new[] { "Alice", "Bob", "Carol" }, hand.Players.Select(p => p.Nickname));
             Assert.Equal(Streets.Flop, state.CurrentStreet);
-            Assert.Equal(3, hand.n.First().Actions.Count);
+            Assert.Equal(3, hand.StreetList.First().Actions.Count);
             Assert.Equal(2, ((ActionLive)state.LiveActions.Actions[0]).RaiseAmountDifference);
         }
 

@@ -40,7 +40,7 @@ namespace ZenreVex.Tests
             var hand = last.Hand;
             Assert.Equal(800000001L, hand.GameNumber);
             Assert.Equal(new[] { "Hero", "Bob", "Carol" }, hand.Players.Select(p => p.Nickname));
-            Assert.Equal(new[] { "Hero Raise", "Bob Fold", "Carol Fold" }, hand.n.First().Actions.Select(a => a.Nickname + " " + a.Type));
+            Assert.Equal(new[] { "Hero Raise", "Bob Fold", "Carol Fold" }, hand.StreetList.First().Actions.Select(a => a.Nickname + " " + a.Type));
 
             // Saved as hand-history text, it is read back by the program's own parser.
             var saver = new SavedHands();
@@ -50,7 +50,7 @@ namespace ZenreVex.Tests
             var parsed = HandRecord.ParseOrThrow(saver.Text);
             Assert.Equal(800000001L, parsed.GameNumber);
             Assert.Equal("PM_77", parsed.TableName);
-            Assert.Equal(new[] { "Hero Raise", "Bob Fold", "Carol Fold" }, parsed.n.First().Actions.Select(a => a.Nickname + " " + a.Type).Where(a => !a.EndsWith(" Post")));
+            Assert.Equal(new[] { "Hero Raise", "Bob Fold", "Carol Fold" }, parsed.StreetList.First().Actions.Select(a => a.Nickname + " " + a.Type).Where(a => !a.EndsWith(" Post")));
             Assert.Equal("Hero", parsed.Players.Single(p => p.AmountWon > 0).Nickname);
         }
 

@@ -50,7 +50,7 @@ namespace ZenreVex.Tests
 
             var matches = hands.SelectMany(hand =>
             {
-                var analyzer = new HandStrengthAnalyzer(hand.Players, hand.TableCards?.Cards, hand.Details.TableType.GameType);
+                var analyzer = new HandStrengthAnalyzer(hand.Players, hand.Board?.Cards, hand.Details.TableType.GameType);
                 return hand.Players.Where(p => analyzer.HitsCase(condition, p.Nickname)).Select(p => hand.GameNumber + " " + p.Nickname);
             });
 

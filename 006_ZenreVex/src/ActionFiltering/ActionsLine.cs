@@ -383,7 +383,7 @@ namespace HandHistoryExport
             {
                 Street = Streets.Preflop
             };
-            hh.n = new List<StreetSnapshot>
+            hh.StreetList = new List<StreetSnapshot>
             {
                 level
             };
@@ -397,7 +397,7 @@ namespace HandHistoryExport
                         Street = dealAction.Street,
                         BoardCards = dealAction.StreetCards,
                     };
-                    hh.n.Add(level);
+                    hh.StreetList.Add(level);
                 }
                 else if (action is ActionLive)
                 {
@@ -419,14 +419,14 @@ namespace HandHistoryExport
                 {
                     ShowedCardsLive showedCardsLive = (ShowedCardsLive) action;
 
-                    hh.D(showedCardsLive.SeatNmb).PocketCards = showedCardsLive.PoketCards.TryParsePocketCards();
+                    hh.GetPlayerBySeat(showedCardsLive.SeatNmb).PocketCards = showedCardsLive.PoketCards.TryParsePocketCards();
                 }
                 else if (action is SummaryLive)
                 {
                     SummaryLive summaryLive = (SummaryLive) action;
                     foreach (SummaryPlayerInfoLive summaryPlayerInfo in summaryLive.SummaryPlayerInfos)
                     {
-                        PlayerState player = hh.D(summaryPlayerInfo.SeatNmb);
+                        PlayerState player = hh.GetPlayerBySeat(summaryPlayerInfo.SeatNmb);
                         player.PotWonAtShowdown = summaryPlayerInfo.PotWon ?? 0;
                         if (summaryPlayerInfo.ShownCards != null)
                         {
@@ -437,7 +437,7 @@ namespace HandHistoryExport
             }
 
             // Falls back to RegHelper_EveryoneFish when no IRegHelper is registered.
-            hh.A(Workflow.Get<ZenreVex.Database.IRegHelper>() ?? new ZenreVex.DataView.RegHelper_EveryoneFish());
+            hh.Process(Workflow.Get<ZenreVex.Database.IRegHelper>() ?? new ZenreVex.DataView.RegHelper_EveryoneFish());
             return hh;
         }
     }

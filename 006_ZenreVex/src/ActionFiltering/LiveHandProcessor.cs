@@ -107,7 +107,7 @@ namespace ActionFiltering
                 _session?.LogString($"HH #{liveHandActions.GameNumber}", handHistoryText);
                 _liveHandsSaver?.SaveLiveHh(
                     handHistoryText, 
-                    handHistory.DateUtc, 
+                    handHistory.DatePlayed, 
                     handHistory.TableName, 
                     handHistory.Room.ToString(),
                     null);

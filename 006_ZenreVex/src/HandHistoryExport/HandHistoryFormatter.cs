@@ -32,7 +32,7 @@ namespace HandHistoryExport
         {
             StringBuilder hh = new StringBuilder();
 
-            hh.AppendLine("Game started at: " + hand.d.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture));
+            hh.AppendLine("Game started at: " + hand.DatePlayed.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture));
 
             string gameName = null;
 
@@ -59,8 +59,8 @@ namespace HandHistoryExport
             }
             
             hh.AppendLine($"Game ID: {hand.GameNumber} {hand.A().SB.ToStringInv()}/{hand.A().BB.ToStringInv()} {tablePrefix}" +
-                          $"{hand.O} ({gameName}) {hand.A().a}-max");
-            hh.AppendLine($"Seat {hand.aj().SeatNumber} is the button");
+                          $"{hand.TableName} ({gameName}) {hand.A().a}-max");
+            hh.AppendLine($"Seat {hand.ButtonPlayer.SeatNumber} is the button");
 
             foreach (PlayerState player in hand.N)
             {
@@ -75,12 +75,12 @@ namespace HandHistoryExport
                 }
             }
 
-            hh.AppendLine($"Player {hand.aK().Nickname} has small blind ({hand.A().SB.ToStringInv()})");
-            hh.AppendLine($"Player {hand.ak().Nickname} has big blind ({hand.A().BB.ToStringInv()})");
+            hh.AppendLine($"Player {hand.SmallBlindPlayer.Nickname} has small blind ({hand.A().SB.ToStringInv()})");
+            hh.AppendLine($"Player {hand.BigBlindPlayer.Nickname} has big blind ({hand.A().BB.ToStringInv()})");
 
             if (hand.E())
             {
-                hh.AppendLine($"Player {hand.al().Nickname} straddle ({hand.A().FirstStraddle.ToStringInv()})");
+                hh.AppendLine($"Player {hand.StraddlePlayer.Nickname} straddle ({hand.A().FirstStraddle.ToStringInv()})");
             }
 
             foreach (PlayerState player in hand.N)
@@ -115,7 +115,7 @@ namespace HandHistoryExport
             Streets street = Streets.Preflop;
             string boardCards = null;
 
-            foreach (StreetSnapshot streetSnapshot in hand.n)
+            foreach (StreetSnapshot streetSnapshot in hand.StreetList)
             {
                 street = streetSnapshot.Street;
 
@@ -159,7 +159,7 @@ namespace HandHistoryExport
                 }
             }
 
-            if (hand.een.IsPartial == false)
+            if (hand.SourceInfo.IsPartial == false)
             {
                 foreach (PlayerState player in hand.N.Where(p => p.ReturnedBet > 0))
                 {
@@ -168,7 +168,7 @@ namespace HandHistoryExport
                 }
 
                 hh.AppendLine("------ Summary ------");
-                hh.AppendLine("Pot: " + hand.e.ToStringInv() + ". Rake 0");
+                hh.AppendLine("Pot: " + hand.Pot.ToStringInv() + ". Rake 0");
                 if (boardCards != null)
                     hh.AppendLine($"Board: [{boardCards.SplitCards()}]");
 
@@ -205,7 +205,7 @@ namespace HandHistoryExport
                     hh.AppendLine(line);
                 }
 
-                hh.AppendLine("Game ended at: " + hand.d.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture));
+                hh.AppendLine("Game ended at: " + hand.DatePlayed.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture));
             }
 
             return hh.ToString();

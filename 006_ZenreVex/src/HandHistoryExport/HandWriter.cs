@@ -37,7 +37,7 @@ namespace HandHistoryExport
             {
                 string text = _formatter.FormatHandHistory(hand);
                 _session?.LogString($"HH #{hand.GameNumber}", text);
-                _saver?.SaveLiveHh(text, hand.DateUtc, hand.TableName, hand.Room.ToString(), null);
+                _saver?.SaveLiveHh(text, hand.DatePlayed, hand.TableName, hand.Room.ToString(), null);
                 _importer?.ImportLiveHand(text, hand);
             }
             catch (Exception e)

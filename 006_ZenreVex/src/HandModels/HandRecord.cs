@@ -154,14 +154,10 @@ namespace HandModels
             return hand;
         }
 
-        public static HandRecord ParseHand(string hh, IList<string> strokes = null, ParseHelper parseHelper = null, Rooms? room = null, bool logErrors = true) => Parse(hh, strokes, parseHelper, room, logErrors);
-
         /// <summary>
         /// A fresh record of the same parsed hand.
         /// </summary>
         public static HandRecord A(HandParseResult origin) => new HandRecord(origin);
-
-        public static HandRecord A(StringBuilder hh) => Create(hh);
 
         /// <summary>
         /// A hand opened from a live table's start: its seats, stacks, blinds and button, no
@@ -221,8 +217,6 @@ namespace HandModels
 
         #region Hand
 
-        public int k { get => HandId; set => HandId = value; }
-
         public long GameNumber { get => Origin.GameNumber; set => Origin.GameNumber = value; }
 
         public Rooms Room => Origin.Room;
@@ -238,8 +232,6 @@ namespace HandModels
 
         public TournamentInfoParsed TournamentInfo { get => Origin.TournamentInfo; set => Origin.TournamentInfo = value; }
 
-        public string TableId => Origin.TableName;
-
         /// <summary>
         /// The number of the table within its tournament; null when the room wrote none (the
         /// window is then found by TableName).
@@ -253,34 +245,6 @@ namespace HandModels
 
         public DateTime DatePlayed => Origin.DatePlayed ?? DateTime.MinValue;
 
-        public DateTime TableStartUtc => DatePlayed;
-
-        public DateTime GameDate => DatePlayed;
-        public DateTime Date => DatePlayed;
-        public DateTime DateTime => DatePlayed;
-        public DateTime DateUtc => DatePlayed;
-        public DateTime HandDate => DatePlayed;
-        public DateTime GameDateTime => DatePlayed;
-        public DateTime StartTime => DatePlayed;
-        public DateTime TimeStart => DatePlayed;
-
-        public long HandID => GameNumber;
-        public long HandNumber => GameNumber;
-
-        /// <summary>
-        /// The game, limit, blinds and tournament flags the parser read.
-        /// </summary>
-        public HandParseResult GameType => Origin;
-
-        /// <summary>
-        /// Format and converter the history was written in.
-        /// </summary>
-        public HandParseResult HistoryInfo => Origin;
-
-        public string RawText => _handHistory;
-        public string RawHandHistory => _handHistory;
-        public string HandHistoryText => _handHistory;
-
         public Currencies? Currency => Origin.Currency;
 
         public PokerGames PokerGame => Origin.PokerGame;
@@ -288,10 +252,6 @@ namespace HandModels
         public bool IsZoom => Origin.IsZoom == true;
 
         public bool IsCashGame => Origin.IsCash;
-
-        public TournamentInfoParsed Tournament => Origin.TournamentInfo;
-
-        public TournamentInfoParsed AdditionalTournamentInfo => Origin.TournamentInfo;
 
         public double BigBlindAmount => Origin.BBAmount ?? 0;
 
@@ -303,8 +263,6 @@ namespace HandModels
         /// Blinds and antes of one orbit: the divisor of M.
         /// </summary>
         public double OrbitCost => SmallBlindAmount + BigBlindAmount + Ante * Players.Count;
-        public double M => OrbitCost;
-        public double MValue => OrbitCost;
 
         /// <summary>
         /// Players who were paid a prize in this hand.
@@ -316,29 +274,18 @@ namespace HandModels
         /// </summary>
         public Board Board => StreetList.LastOrDefault(s => s.Board != null)?.Board;
 
-        public Board FinalBoard => Board;
-        public Board TableCards => Board;
-
         /// <summary>
         /// The board cards as they stood on the street; none before the flop.
         /// </summary>
         public List<Card> GetBoardCardsForStreet(Streets street) => street < Streets.Flop || Board == null || street > Board.Street ? new List<Card>() : Board.GetBoardOnStreet(street).Cards;
 
         public bool IsRunItTwice => Origin.ContainsRunItTwice == true;
-        public bool RunItTwiceOccured => IsRunItTwice;
 
         public Streets LastStreet => StreetList.Count == 0 ? Streets.Preflop : StreetList.Last().Street;
-        public Streets CurrentStreet => LastStreet;
-        public Streets TotalStreetPlayed => LastStreet;
 
         public StreetSnapshot GetStreet(Streets street) => StreetList.FirstOrDefault(s => s.Street == street);
 
         public StreetSnapshot this[Streets street] => GetStreet(street);
-
-        /// <summary>
-        /// The actions of the hand, street by street.
-        /// </summary>
-        public List<StreetSnapshot> ActionsInHand => StreetList;
 
         /// <summary>
         /// The last street whose board is dealt, so hand strength can be worked out up to it.
@@ -354,16 +301,8 @@ namespace HandModels
         /// More than one player was left at the end, so the hand went to showdown.
         /// </summary>
         public bool IsShowdown => Players.Count(p => p.GetWentToShowdown()) > 1;
-        public bool Showdown => IsShowdown;
-        public bool ShowdownMade => IsShowdown;
-        public bool ShowdownOccured => IsShowdown;
 
         public bool HasStraddle => Players.Any(p => p.PostedStraddle);
-
-        public Rooms RoomName => Room;
-        public Rooms room => Room;
-
-        public HandDetails GetBettingAction() => Details;
 
         /// <summary>
         /// The most specific game type profile whose range takes this hand: one none of whose
@@ -389,8 +328,6 @@ namespace HandModels
         /// The live builder has applied the table info, hero and profile: the hand may be shown.
         /// </summary>
         public bool IsPrepared;
-        public bool Status { get => IsPrepared; set => IsPrepared = value; }
-        public void SetPrepared(bool prepared) => IsPrepared = prepared;
 
         /// <summary>
         /// Some player's pocket cards are known.
@@ -403,16 +340,12 @@ namespace HandModels
         /// </summary>
         public bool IsDynamic => StreetList.Any(s => s.Actions.Any(a => a.IsDynamicallyProcessed));
 
-        public HandRecord AutoShuffle => this;
-
         /// <summary>
         /// The stacks of all players together, in big blinds.
         /// </summary>
         public double ChipsumPlayers => BigBlindAmount > 0 ? Players.Sum(p => p.Stack) / BigBlindAmount : 0;
 
         public bool SomebodyPostedBlindsOutOfQueue => Players.Any(p => p.PostedBigBlindOutOfQueue || p.PostedSmallBlindOutOfQueue);
-
-        public double FinalPot => Pot;
 
         /// <summary>
         /// The antes and blinds in the pot before the first action.
@@ -443,8 +376,7 @@ namespace HandModels
         public bool IsSitOut => Players.Any(p => p.IsSittingOut);
         public bool IsFlopSeen => LastStreet >= Streets.Flop;
         public bool IsMultiway => GetPlayersOnStreet(Streets.Flop)?.Count > 2;
-        public bool IsStraddled => HasStraddle;
-        public bool IsKnockout => Tournament?.HasBounty == true;
+        public bool IsKnockout => TournamentInfo?.HasBounty == true;
         public bool IsShortDeck => Details.TableType.IsShortDeck || Details.TableType.IsShortDeckSbt;
 
         /// <summary>
@@ -500,24 +432,11 @@ namespace HandModels
         /// </summary>
         public List<PlayerState> AllPlayers { get => _allPlayers ?? Players; set => _allPlayers = value; }
 
-        public PlayerState HeroPlayer => Hero;
-
         public bool IsHero => Hero != null;
 
-        public string PlayerName => HeroName;
-
-        public bool IsAnyStyleHero => Hero != null;
-        public bool IsHeroInHand => Hero != null;
-        public bool HeroPresented => Hero != null;
         public bool HeroOnStraddle => Hero?.PostedStraddle == true;
         public bool HasMyKnownCards => Hero?.PocketCards != null;
-        public PlayerState GetHero() => Hero;
 
-        public int PlayersCount => Players.Count;
-        public List<PlayerState> PlayerList => Players;
-
-        public PlayerState GetPlayerByName(string nickname) => FindPlayer(nickname);
-        public PlayerState GetUsername(string nickname) => FindPlayer(nickname);
         public PlayerState GetPlayerByPosition(Positions position) => Players.FirstOrDefault(p => p.SeatPosition == position);
 
         public PlayerState FindPlayer(string nickname) => Players.FirstOrDefault(p => p.Nickname == nickname);
@@ -536,23 +455,9 @@ namespace HandModels
         public HandDetails A() => Details;
         public Rooms a() => Room;
         public double b() => Ante;
-        public PlayerState c(string nickname) => FindPlayer(nickname);
-        public PlayerState D(int seatNumber) => GetPlayerBySeat(seatNumber);
-        public DateTime d => DatePlayed;
         public bool E() => HasStraddle;
-        public double e => Pot;
-        public int G() => PlayersCount;
-        public bool I => IsShowdown;
-        public int Id => HandId;
-        public double m => M;
         public List<PlayerState> N => Players;
-        public List<StreetSnapshot> n { get => StreetList; set => StreetList = value; }
-        public string O => TableName;
         public PlayerState S => StraddlePlayer;
-        public PlayerState aj() => ButtonPlayer;
-        public PlayerState ak() => BigBlindPlayer;
-        public PlayerState aK() => SmallBlindPlayer;
-        public PlayerState al() => StraddlePlayer;
 
         #endregion
 
@@ -571,8 +476,6 @@ namespace HandModels
         }
 
         public global::App.Choices.HandBuildSourceInfo DownloadState => SourceInfo;
-        public global::App.Choices.HandBuildSourceInfo een => SourceInfo;
-        public global::App.Choices.HandBuildSourceInfo HhData => SourceInfo;
         public global::App.Choices.HandBuildSourceInfo PlayerDynamicDisplayData => SourceInfo;
 
         /// <summary>
@@ -583,7 +486,7 @@ namespace HandModels
         {
             Room = Room,
             Blinds = new BlindSettings { SmallBlind = SmallBlindAmount, BigBlind = BigBlindAmount, Ante = Ante },
-            TableId = TableId,
+            TableId = TableName,
             TableName = TableName,
             HeroName = HeroName,
             TableSize = TableSize,
@@ -608,7 +511,6 @@ namespace HandModels
         /// Set by the live builder while the hand has no action yet.
         /// </summary>
         public bool HasNoActions;
-        public bool IsOnHandStarted() => HasNoActions;
         public bool IsHandHistoryInitAvailable => _handHistory != null;
 
         public int? HeroSeat => Hero?.SeatNumber;
@@ -623,16 +525,6 @@ namespace HandModels
         /// it never reported shows its feed is down.
         /// </summary>
         public bool IsPassed => Hero != null;
-        public bool is10Game => IsPassed;
-
-        public HandRecord aS() => this;
-
-        /// <summary>
-        /// The source flags the HUD reads to decide whose stats it may show.
-        /// </summary>
-        public global::App.Choices.HandBuildSourceInfo HsSerializable() => SourceInfo;
-
-        public global::App.Choices.HandBuildSourceInfo Result => SourceInfo;
 
         /// <summary>
         /// Players that have not folded.
@@ -659,13 +551,6 @@ namespace HandModels
         public HandRecord PlayerPool => this;
 
         /// <summary>
-        /// The game the replayer names in its title and deals equity for (RoomName, PokerGame).
-        /// </summary>
-        public HandRecord GameInfo => this;
-
-        public HandRecord GetGameInfo() => this;
-
-        /// <summary>
         /// Stakes and game, as "0.05/0.1 Holdem".
         /// </summary>
         public string GetGametypeName() => FormattableString.Invariant($"{SmallBlindAmount}/{BigBlindAmount} {PokerGame}");
@@ -675,17 +560,10 @@ namespace HandModels
         /// </summary>
         public List<PlayerState> Seats => Players.OrderBy(p => p.SeatNumber).ToList();
 
-        public List<StreetSnapshot> StreetProps => StreetList;
-
         /// <summary>
         /// The hero's first action; null without a hero or when he did not act.
         /// </summary>
         public ActionInHand HeroPlayerAction => StreetList.SelectMany(s => s.Actions).FirstOrDefault(a => a.IsHero);
-
-        /// <summary>
-        /// The player whose seat the replayer turns to the preferred seat: the hero.
-        /// </summary>
-        public PlayerState PlayerOnPreferredSeat => Hero;
 
         public Straddles Straddle => HasStraddle ? new Straddles { FirstStraddle = Details.FirstStraddle } : null;
 
@@ -712,11 +590,6 @@ namespace HandModels
         /// Whether the board holds all five community cards.
         /// </summary>
         public bool AreAllCommunityCardsAvailable() => Board != null && Board.Cards.Count == 5;
-
-        /// <summary>
-        /// The game the hand's cards are evaluated in.
-        /// </summary>
-        public PokerGames GetOutputRoomType() => PokerGame;
 
         #endregion
 
@@ -841,17 +714,17 @@ namespace HandModels
                     action.IsCallNotAllinPossible = action.AmountToCall > 0 && toCall - onStreet[nick] < stack;
                     action.IsRaiseNotAllinPossible = action.IsRaisePossible && minRaise < stack;
                     action.StacksizeInBB = Ratio(stack, BigBlindAmount);
-                    action.StacksizeInM = Ratio(stack, M);
+                    action.StacksizeInM = Ratio(stack, OrbitCost);
                     action.StacksizeToInitialPot = Ratio(stack, initialPot);
                     action.EffStacksize = effStack;
                     action.EffStacksizeInBB = Ratio(effStack, BigBlindAmount);
-                    action.EffStacksizeInM = Ratio(effStack, M);
+                    action.EffStacksizeInM = Ratio(effStack, OrbitCost);
                     action.EffStacksizeToPot = Ratio(effStack, pot);
                     action.EffStacksizeToInitPot = Ratio(effStack, initialPot);
                     action.EffStacksizeToPrevAction = Ratio(effStack, previous?.AmountEff ?? 0);
                     action.EffStacksizeAmongVpiped = effStackVpiped;
                     action.EffStacksizeAmongVpipedInBB = Ratio(effStackVpiped, BigBlindAmount);
-                    action.EffStacksizeAmongVpipedInM = Ratio(effStackVpiped, M);
+                    action.EffStacksizeAmongVpipedInM = Ratio(effStackVpiped, OrbitCost);
                     action.PlayersLeftInHand = (byte)(villains.Count + 1);
                     action.VillainsLeftInHand = villains.Select(p => p.Nickname).ToList();
                     action.IsHeroLeftInHand = villains.Any(p => p.IsHero);
@@ -885,7 +758,7 @@ namespace HandModels
                     action.AmountEff = villains.Count > 0 ? Math.Min(invested, Math.Max(0, cover)) : invested;
                     action.BetAmountEff = action.AmountEff;
                     action.AmountEffInBB = Ratio(action.AmountEff, BigBlindAmount);
-                    action.AmountEffInM = Ratio(action.AmountEff, M);
+                    action.AmountEffInM = Ratio(action.AmountEff, OrbitCost);
                     action.AmountToPot = Ratio(action.AmountEff, pot);
                     action.AmountToInitialPot = Ratio(action.AmountEff, initialPot);
                     action.AmountToPrevAction = Ratio(action.AmountEff, previous?.AmountEff ?? 0);
@@ -941,8 +814,6 @@ namespace HandModels
                 player.Index = (player.PocketCards as PocketCardsHoldem)?.GetPreflopCellNmb() ?? -1;
             }
         }
-
-        public void A(IRegHelper regHelper) => Process(regHelper);
 
         private static double Ratio(double value, double divisor) => divisor > 0 ? value / divisor : 0;
 

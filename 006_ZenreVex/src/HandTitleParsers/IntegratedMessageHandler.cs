@@ -207,7 +207,7 @@ namespace HandTitleParsers
                         {
                             if (msgSource == IntegratedMessageSources.CalsaLiaApi)
                             {
-                                liveHand.HhData.IsReceivedByCalsaLiaApi = true;
+                                liveHand.SourceInfo.IsReceivedByCalsaLiaApi = true;
                             }
 
                             IntegratedMessagesHubState.IsActive = true;
@@ -367,7 +367,7 @@ namespace HandTitleParsers
 
                             if (importedHands > 0) //> 0: prevent save hands which aren't imported
                             {
-                                liveHandsSaver.SaveLiveHh(receivedHhText, h.HandDate, h.TableName, handhistory.Room.ToString(), ConfigRooms.Instance.GetLiveHandsSavingDirectory(h.GetRoom()));
+                                liveHandsSaver.SaveLiveHh(receivedHhText, h.DatePlayed, h.TableName, handhistory.Room.ToString(), ConfigRooms.Instance.GetLiveHandsSavingDirectory(h.GetRoom()));
                                 // Only runs after a successful import, so the filter only records
                                 // hands that are in the database.
                                 packetsHandler.AddParsedHand(h);
@@ -376,8 +376,8 @@ namespace HandTitleParsers
                         else
                         {
                             //Manual import is going to import this hand from files, so it is only saved when not saved yet.
-                            if (!liveHandsSaver.IsSaved(h.GameNumber, h.HandDate, h.TableName, handhistory.Room.ToString(), ConfigRooms.Instance.GetLiveHandsSavingDirectory(h.GetRoom())))
-                                liveHandsSaver.SaveLiveHh(receivedHhText, h.HandDate, h.TableName, handhistory.Room.ToString(), ConfigRooms.Instance.GetLiveHandsSavingDirectory(h.GetRoom()));
+                            if (!liveHandsSaver.IsSaved(h.GameNumber, h.DatePlayed, h.TableName, handhistory.Room.ToString(), ConfigRooms.Instance.GetLiveHandsSavingDirectory(h.GetRoom())))
+                                liveHandsSaver.SaveLiveHh(receivedHhText, h.DatePlayed, h.TableName, handhistory.Room.ToString(), ConfigRooms.Instance.GetLiveHandsSavingDirectory(h.GetRoom()));
                         }
                     }
                 }

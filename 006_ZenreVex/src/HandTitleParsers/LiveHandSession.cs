@@ -103,7 +103,7 @@ namespace HandTitleParsers
                 hand.TableHwnd = _tableHwnd;
                 if (_reg != null)
                 {
-                    hand.A(_reg);
+                    hand.Process(_reg);
                 }
                 return hand;
             }

@@ -274,7 +274,7 @@ namespace Placeholders
             var combo = game.Combo;
 
             var record = new HandRecord();
-            record.Timestamp = hand.Date;
+            record.Timestamp = hand.DatePlayed;
             record.Sequence = sequence;
 
             // Chip games keep raw chip amounts. Other games store cents, rounded, e.g. 1.235
@@ -283,7 +283,7 @@ namespace Placeholders
             record.Cost = combo.UsesChips ? 0 : (int)Common.DoubleExtensions.Rounded(player.Rebate * 100, 0);
             record.Profit = combo.UsesChips ? (int)player.Prize : (int)Common.DoubleExtensions.Rounded(player.Prize * 100, 0);
             record.IsStealAttempt = player.IsFixed;
-            record.ReferenceHash = hand.HandNumber.GetHashCode();
+            record.ReferenceHash = hand.GameNumber.GetHashCode();
             record.Stack = combo.UsesChips ? (int)game.BigBlind : (int)Common.DoubleExtensions.Rounded(game.BigBlind * 100, 0);
             // Game.MaxPlayers is stored here, while the total seated players of this hand goes to
             // MinPlayers below.
@@ -294,7 +294,7 @@ namespace Placeholders
 
             record.IsSitOut = combo.IsSitOut;
             record.IsMultiway = combo.IsMultiway;
-            record.IsStraddled = combo.IsStraddled;
+            record.IsStraddled = combo.HasStraddle;
             record.IsTournament = combo.IsTournament;
             record.IsFlopSeen = combo.IsFlopSeen;
             record.MinPlayers = (byte)hand.Players.Count;
@@ -324,7 +324,7 @@ namespace Placeholders
             if (combo.UsesChips)
             {
                 record.IsRake = true;
-                record.TournamentId = hand.Tournament.TournamentId ?? 0;
+                record.TournamentId = hand.TournamentInfo.TournamentId ?? 0;
             }
             else
             {

@@ -54,14 +54,14 @@ public class TableHudScreeningProxy : TableProxyBase
 		HandRecord hand = args.A.hlc();
 		if (hand != null)
 		{
-			hand.een.IsScreenedHand = true;
+			hand.SourceInfo.IsScreenedHand = true;
 			// The game number becomes hand.O times 10000 plus the room's own number, so O "12" and
 			// game number 345 give 120345; a non-numeric O makes long.Parse throw.
-			if (RoomAttributeExtensions.HasPokerMasterAlternative(hand.a()) && !string.IsNullOrWhiteSpace(hand.O))
+			if (RoomAttributeExtensions.HasPokerMasterAlternative(hand.a()) && !string.IsNullOrWhiteSpace(hand.TableName))
 			{
-				hand.GameNumber = long.Parse(hand.O) * 10000L + hand.GameNumber;
+				hand.GameNumber = long.Parse(hand.TableName) * 10000L + hand.GameNumber;
 			}
-			hand.A(regHelper);
+			hand.Process(regHelper);
 			// The same lock guards HUD updates and writer creation, so live and completed hands
 			// never touch them at the same moment.
 			lock (syncRoot)
@@ -87,12 +87,12 @@ public class TableHudScreeningProxy : TableProxyBase
 		{
 			throw new InvalidOperationException("Screened hand gamenumber can't be zero");
 		}
-		if (RoomAttributeExtensions.HasPokerMasterAlternative(hand.a()) && !string.IsNullOrWhiteSpace(hand.O))
+		if (RoomAttributeExtensions.HasPokerMasterAlternative(hand.a()) && !string.IsNullOrWhiteSpace(hand.TableName))
 		{
-			hand.GameNumber = long.Parse(hand.O) * 10000L + hand.GameNumber;
+			hand.GameNumber = long.Parse(hand.TableName) * 10000L + hand.GameNumber;
 		}
-		hand.een.IsScreenedHand = true;
-		hand.A(regHelper);
+		hand.SourceInfo.IsScreenedHand = true;
+		hand.Process(regHelper);
 		lock (syncRoot)
 		{
 			HandWriter writer = GetHandWriter(args.A.hkq.hqp.A, (Session)args.jik.Logger);

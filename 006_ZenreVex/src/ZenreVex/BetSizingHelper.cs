@@ -105,10 +105,10 @@ namespace ZenreVex {
             else throw new InvalidOperationException();
 
             if (bs.InBB) {
-                return r.Divide(hand.GetBettingAction().BB);
+                return r.Divide(hand.Details.BB);
             }
             else if (bs.InM) {
-                return r.Divide(hand.MValue);
+                return r.Divide(hand.OrbitCost);
             }
             else if (bs.ToPot) {
                 return r.Divide(actionInHand.EffPotBeforeAction);

@@ -240,7 +240,7 @@ namespace Hud.Stats
                 if (cell.DisplayOptions.HasPokerStarsRestrictedOptions())
                     return false;
 
-                if ((statsViewData.CurrentHand.IsHandHistoryInitAvailable || statsViewData.CurrentHand.IsOnHandStarted()) && statsViewData.CurrentHand.PlayerDynamicDisplayData.IsDynamic)
+                if ((statsViewData.CurrentHand.IsHandHistoryInitAvailable || statsViewData.CurrentHand.HasNoActions) && statsViewData.CurrentHand.PlayerDynamicDisplayData.IsDynamic)
                     return DisplayOptionsHelper.HitsPokerStarsPermittedOptions(statsViewData.CurrentHand, cell.DisplayOptions);
 
                 if (!statsViewData.CurrentHand.PlayerDynamicDisplayData.IsDynamic)
@@ -251,10 +251,10 @@ namespace Hud.Stats
                 // When the compact secondary layout is off and the hand has started or its history
                 // is available, only the permitted-options check applies to a dynamic hand.
                 if (!frameworkElementOptions.UseCompactLayoutSecondary)
-                    if ((statsViewData.CurrentHand.IsHandHistoryInitAvailable || statsViewData.CurrentHand.IsOnHandStarted()) && statsViewData.CurrentHand.PlayerDynamicDisplayData.IsDynamic)
+                    if ((statsViewData.CurrentHand.IsHandHistoryInitAvailable || statsViewData.CurrentHand.HasNoActions) && statsViewData.CurrentHand.PlayerDynamicDisplayData.IsDynamic)
                         return DisplayOptionsHelper.HitsPokerStarsPermittedOptions(statsViewData.CurrentHand, cell.DisplayOptions);
 
-                if (statsViewData.CurrentHand.IsHandHistoryInitAvailable || statsViewData.CurrentHand.IsOnHandStarted())
+                if (statsViewData.CurrentHand.IsHandHistoryInitAvailable || statsViewData.CurrentHand.HasNoActions)
                     if (frameworkElementOptions.UseCompactLayoutSecondary && statsViewData.CurrentHand.PlayerDynamicDisplayData.IsDynamic)
                         return DisplayOptionsHelper.HitsOnHandStart(statsViewData.CurrentHand,
                                                                     statsViewData.PlayerInHand,
@@ -425,7 +425,7 @@ namespace Hud.Stats
                     DisplayOptionsHelper.HitsDynamicOptions(cell.DisplayOptions, playerDynamicDisplayData) &&
                     DisplayOptionsHelper.HitsInitialOptions(_statsViewData.CurrentHand,
                                                             _statsViewData.PlayerInHand,
-                                                            _statsViewData.CurrentHand.HeroPlayer,
+                                                            _statsViewData.CurrentHand.Hero,
                                                             cell.DisplayOptions,
                                                             _statsViewData.HandsCount,
                                                             !_statsViewData.IsReg,

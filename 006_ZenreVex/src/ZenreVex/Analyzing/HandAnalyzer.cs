@@ -87,21 +87,21 @@ namespace ZenreVex.Analyzing
             // The strength analyzer and the action hashes are built once from the hand. Every
             // filter checked against this instance reuses them.
             this.hand = hand;
-            handStrengthAnalyzer = new HandStrengthAnalyzer(hand.Players, hand.TableCards?.Cards,
+            handStrengthAnalyzer = new HandStrengthAnalyzer(hand.Players, hand.Board?.Cards,
                 hand.Details.TableType.GameType);
             // Action sequences are grouped by street and hash. The checks can then look up
             // candidates directly instead of scanning every action.
-            hashActionsInHand = ActionSubsBuilder.BuildSubs(hand.ActionsInHand);
+            hashActionsInHand = ActionSubsBuilder.BuildSubs(hand.StreetList);
             this.iActionHitsStatRanges = iActionHitsStatRanges;
 
             // A hero name configured for the room takes precedence over the hand's own hero flag.
             // When none is configured, the hand's flag and Hero are used.
-            string heroname = ConfigRooms.Instance.GetHeroname(hand.RoomName);
+            string heroname = ConfigRooms.Instance.GetHeroname(hand.Room);
             PlayerState hero = null;
             // The lookup assigns hero inside the expression, so hero is set only when a configured
             // name exists.
             IsHeroInHand = heroname == null
-                ? hand.IsHeroInHand
+                ? hand.IsHero
                 : (hero = hand.Players.FirstOrDefault(h => h.Nickname == heroname)) != null;
 
             // The blind flags stay false when the hero is absent, so the hero-on-blind hand
@@ -132,10 +132,10 @@ namespace ZenreVex.Analyzing
                 // when the filter needs them. A vs-hero filter also rejects hands that are unknown
                 // and not dynamic.
                 if ((filter.LastActionStreet.HasValue && (hand.IsShowdown ||
-                     filter.LastActionStreet.Value > hand.TotalStreetPlayed)) ||
+                     filter.LastActionStreet.Value > hand.LastStreet)) ||
                     filter.LastHandSrengthStreet > hand.LastStreetCalcHS ||
                     (!hand.IsHandKnown && filter.RequireKnownHand)
-                    || (filter.VsHeroFilter && !hand.IsHandKnown && !hand.AutoShuffle.IsDynamic))
+                    || (filter.VsHeroFilter && !hand.IsHandKnown && !hand.IsDynamic))
                     return null;
 
                 var checkResult = CheckHandOptions(hand, filter.BaseFilter.HandOptions);
@@ -259,10 +259,10 @@ namespace ZenreVex.Analyzing
             {
                 // Unlike CheckCases, showdown hands are not rejected here when LastActionStreet is
                 // set.
-                if (filter.LastActionStreet.HasValue && filter.LastActionStreet.Value > hand.TotalStreetPlayed ||
+                if (filter.LastActionStreet.HasValue && filter.LastActionStreet.Value > hand.LastStreet ||
                     filter.LastHandSrengthStreet > hand.LastStreetCalcHS ||
                     (!hand.IsHandKnown && filter.RequireKnownHand)
-                    || (filter.VsHeroFilter && !hand.IsHandKnown && !hand.AutoShuffle.IsDynamic))
+                    || (filter.VsHeroFilter && !hand.IsHandKnown && !hand.IsDynamic))
                     return null;
 
                 var checkResult = CheckHandOptions(hand, filter.BaseFilter.HandOptions);
@@ -935,31 +935,31 @@ namespace ZenreVex.Analyzing
                                 // expressed in multiples of hand.M.
                                 case ActionParameters.PossibleCallRangeInMLeft:
                                 {
-                                    if ((actionInHand.AmountToCall / hand.M).RoundDeviation() < par.Value
+                                    if ((actionInHand.AmountToCall / hand.OrbitCost).RoundDeviation() < par.Value
                                     ) checkIsOk = false;
                                     break;
                                 }
                                 case ActionParameters.PossibleCallRangeInMRight:
                                 {
-                                    if ((actionInHand.AmountToCall / hand.M).RoundDeviation() > par.Value
+                                    if ((actionInHand.AmountToCall / hand.OrbitCost).RoundDeviation() > par.Value
                                     ) checkIsOk = false;
                                     break;
                                 }
                                 case ActionParameters.PossibleRaiseRangeInMLeft:
                                 {
-                                    if ((actionInHand.PossibleRaiseAmountRange.Right / hand.M).RoundDeviation() < par.Value
+                                    if ((actionInHand.PossibleRaiseAmountRange.Right / hand.OrbitCost).RoundDeviation() < par.Value
                                     ) checkIsOk = false;
                                     break;
                                 }
                                 case ActionParameters.PossibleRaiseRangeInMRight:
                                 {
-                                    if ((actionInHand.PossibleRaiseAmountRange.Left / hand.M).RoundDeviation() > par.Value
+                                    if ((actionInHand.PossibleRaiseAmountRange.Left / hand.OrbitCost).RoundDeviation() > par.Value
                                     ) checkIsOk = false;
                                     break;
                                 }
                                 case ActionParameters.PossibleBetAmountInMLeft:
                                 {
-                                    if ((actionInHand.PossibleBetAmountRange.Right / hand.M).RoundDeviation() < par.Value
+                                    if ((actionInHand.PossibleBetAmountRange.Right / hand.OrbitCost).RoundDeviation() < par.Value
                                     ) checkIsOk = false;
                                     break;
                                 }
@@ -1161,9 +1161,9 @@ namespace ZenreVex.Analyzing
                             // hand who meets the ranges is enough. Otherwise the acting player
                             // must meet them.
                             if (iActionHitsStatRanges == null || (actionInFilter.IsStatRangesAppliedToLeftVillains && !actionInHand.VillainsLeftInHand.Any(v => iActionHitsStatRanges.Hits(v,
-                                    actionInFilter.StatRanges, hand.RoomName, hand.GameTypeProfile, null))) ||
+                                    actionInFilter.StatRanges, hand.Room, hand.GameTypeProfile, null))) ||
                                 (!actionInFilter.IsStatRangesAppliedToLeftVillains && !iActionHitsStatRanges.Hits(actionInHand.Nickname,
-                                    actionInFilter.StatRanges, hand.RoomName, hand.GameTypeProfile, null)))
+                                    actionInFilter.StatRanges, hand.Room, hand.GameTypeProfile, null)))
                                 checkIsOk = false;
                         }
 
@@ -1243,10 +1243,10 @@ namespace ZenreVex.Analyzing
                         if (hand.ChipsumPlayers > handOption.Value) return false;
                         break;
                     case HandOptionParameters.PlayersInHandLeft:
-                        if (hand.PlayersCount < handOption.Value) return false;
+                        if (hand.Players.Count < handOption.Value) return false;
                         break;
                     case HandOptionParameters.PlayersInHandRight:
-                        if (hand.PlayersCount > handOption.Value) return false;
+                        if (hand.Players.Count > handOption.Value) return false;
                         break;
                     case HandOptionParameters.IsZoom:
                         if (!hand.Details.TableType.IsZoom) return false;
@@ -1291,8 +1291,8 @@ namespace ZenreVex.Analyzing
                         // Applies only on postflop-only tables, and only when the hero has a
                         // nonzero BuyIn. The bound is checked against BuyInForLockedPackages, not
                         // BuyIn.
-                        if (hand.Details.TableType.IsPostflopOnly && hand.HeroPlayer != null &&
-                            !global::Common.DoubleExtensions.IsAlmostZero(hand.HeroPlayer.BuyIn, 1e-05) &&  hand.HeroPlayer.BuyInForLockedPackages > handOption.Value) return false;
+                        if (hand.Details.TableType.IsPostflopOnly && hand.Hero != null &&
+                            !global::Common.DoubleExtensions.IsAlmostZero(hand.Hero.BuyIn, 1e-05) &&  hand.Hero.BuyInForLockedPackages > handOption.Value) return false;
                         break;
                     case HandOptionParameters.HasStraddle:
                         if (!hand.HasStraddle) return false;

@@ -36,8 +36,8 @@ namespace ZenreVex.Common
 
                 foreach (var hand in bundle)
                 {
-                    var tournamentId = hand.Tournament?.TournamentId;
-                    if (hand.GameType.IsTournament && tournamentId.HasValue && tournaments.Add(tournamentId.Value) && summaryTextProvider != null)
+                    var tournamentId = hand.TournamentInfo?.TournamentId;
+                    if (hand.Origin.IsTournament && tournamentId.HasValue && tournaments.Add(tournamentId.Value) && summaryTextProvider != null)
                         result.TournamentSummariesSaved += SaveSummary(summaryTextProvider, tournamentId.Value, hand, dirOut) ? 1 : 0;
                 }
 
@@ -67,10 +67,10 @@ namespace ZenreVex.Common
 
         private static string GetBundlePath(HandRecord hand, string dirOut, bool groupByFolders)
         {
-            var table = hand.GameType.IsTournament && hand.Tournament?.TournamentId != null
-                ? "T" + hand.Tournament.TournamentId
+            var table = hand.Origin.IsTournament && hand.TournamentInfo?.TournamentId != null
+                ? "T" + hand.TournamentInfo.TournamentId
                 : hand.TableName;
-            var date = hand.DateTime.ToString("yyyy-MM-dd");
+            var date = hand.DatePlayed.ToString("yyyy-MM-dd");
             var name = FileHelper.ReplaceRestrictedCharsInFileName(hand.GetRoom() + " " + date + " " + table) + ".txt";
             return groupByFolders
                 ? dirOut + "\\" + hand.GetRoom() + "\\" + date + "\\" + name

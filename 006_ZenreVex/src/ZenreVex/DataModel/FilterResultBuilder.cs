@@ -49,7 +49,7 @@ namespace ZenreVex.DataModel
                 {
                     if (pair.Value?.HitCaseOpp == null || !pair.Value.HitCaseOpp.Opp)
                         continue;
-                    PlayerState player = pair.Value.PlayerInHand ?? hand.c(pair.Key);
+                    PlayerState player = pair.Value.PlayerInHand ?? hand.FindPlayer(pair.Key);
                     HandFilterResult playerResult;
                     if (!results.TryGetValue(pair.Key, out playerResult))
                         results.Add(pair.Key, playerResult = new HandFilterResult { fsw = pair.Key.ToNicknameRoom(hand.Room) });
@@ -76,7 +76,7 @@ namespace ZenreVex.DataModel
                 notGroupedBoardsGroupIds = groupIds,
                 hand = new FilterStatHand
                 {
-                    GroupId = hand.k,
+                    GroupId = hand.HandId,
                     playedAt = hand.DatePlayed,
                     Preflop = new FilterStatStreet { PocketCards = player?.PocketCards }
                 },

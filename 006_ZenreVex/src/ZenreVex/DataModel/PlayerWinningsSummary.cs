@@ -38,7 +38,7 @@ namespace ZenreVex.DataModel
         public static PlayerWinningsSummary FromPlayerInHand(PlayerState player, HandRecord hand)
         {
             var summary = new PlayerWinningsSummary();
-            if (!hand.GameType.IsTournament)
+            if (!hand.Origin.IsTournament)
             {
                 summary.CashWinData.HandsCount = 1;
                 return summary;
@@ -48,11 +48,11 @@ namespace ZenreVex.DataModel
             twd.HandsCount = 1;
 
             var info = player.TournamentInfo;
-            if (info == null || hand.Tournament == null)
+            if (info == null || hand.TournamentInfo == null)
                 return summary;
 
-            var currency = hand.Tournament.Currency ?? hand.Currency ?? twd.Currency;
-            var buyIn = (hand.Tournament.BuyInWithRake ?? 0).ConvertCurrencies(currency, twd.Currency);
+            var currency = hand.TournamentInfo.Currency ?? hand.Currency ?? twd.Currency;
+            var buyIn = (hand.TournamentInfo.BuyInWithRake ?? 0).ConvertCurrencies(currency, twd.Currency);
 
             if (info.DidRebuy)
                 twd.OnDidRebuy(info.RebuyAmount.ConvertCurrencies(currency, twd.Currency), info.DidDoubleRebuy ? 2 : 1);

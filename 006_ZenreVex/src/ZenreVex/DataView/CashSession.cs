@@ -37,9 +37,9 @@ namespace ZenreVex.DataView
         /// </summary>
         public bool OverlapsHand(HandModels.HandRecord hand)
         {
-            return new DateRange(DateStarts, DateEnds).Contains(hand.GameDate) ||
-                   (hand.GameDate > DateEnds && hand.GameDate - DateEnds < SessionsHelper.MaxInactiveIntervalInSession) ||
-                   (hand.GameDate < DateStarts && DateStarts - hand.GameDate < SessionsHelper.MaxInactiveIntervalInSession);
+            return new DateRange(DateStarts, DateEnds).Contains(hand.DatePlayed) ||
+                   (hand.DatePlayed > DateEnds && hand.DatePlayed - DateEnds < SessionsHelper.MaxInactiveIntervalInSession) ||
+                   (hand.DatePlayed < DateStarts && DateStarts - hand.DatePlayed < SessionsHelper.MaxInactiveIntervalInSession);
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace ZenreVex.DataView
         /// </summary>
         public void Add(HandModels.HandRecord hand, NicknameRoom player)
         {
-            var handData = HandRecord.Create(hand, hand.GetUsername(player.Nickname), hand.HandId, Workflow.Get<PlayersBaseStatsRepository>());
+            var handData = HandRecord.Create(hand, hand.FindPlayer(player.Nickname), hand.HandId, Workflow.Get<PlayersBaseStatsRepository>());
             DateStarts = DateTimeHelper.Min(handData.Timestamp, DateStarts);
             DateEnds = DateTimeHelper.Max(handData.Timestamp, DateEnds);
             WinningsData.Add(handData);

@@ -90,7 +90,7 @@ namespace ZenreVex.DataView
             lock (LockObject)
             {
                 // Only Hold'em hands inside the range, or any hand when there is no range, are taken.
-                if (hand.PokerGame != PokerGames.Holdem || (ReportDateRange != null && !ReportDateRange.Hits(hand.TimeStart)))
+                if (hand.PokerGame != PokerGames.Holdem || (ReportDateRange != null && !ReportDateRange.Hits(hand.DatePlayed)))
                 {
                     LogSessions.AutoImport.LeaveMethod("CashSessionsViewModel.HandAutoImportedGlobalHandler");
                     return;
@@ -98,14 +98,14 @@ namespace ZenreVex.DataView
 
                 try
                 {
-                    NicknameRoom player = Players.GetPlayers().FirstOrDefault(p => hand.GetUsername(p.Nickname) != null);
+                    NicknameRoom player = Players.GetPlayers().FirstOrDefault(p => hand.FindPlayer(p.Nickname) != null);
                     if (!Equals(player, default(NicknameRoom)))
                     {
                         CashSessionViewModel current = Sessions.FirstOrDefault(h => h.CashSession != null && h.CashSession.OverlapsHand(hand));
                         // Sessions is changed on the dispatcher because the list is shown in the
                         // UI.
                         if (current == null)
-                            DispatcherHelper.Invoke(() => Sessions.Add(new CashSessionViewModel(new CashSession(global::Placeholders.HandRecord.Create(hand, hand.GetUsername(player.Nickname), hand.HandId, dataBase)), Players)), DispatcherPriority.Background);
+                            DispatcherHelper.Invoke(() => Sessions.Add(new CashSessionViewModel(new CashSession(global::Placeholders.HandRecord.Create(hand, hand.FindPlayer(player.Nickname), hand.HandId, dataBase)), Players)), DispatcherPriority.Background);
                         else
                         {
                             if (current.CashSession != null)
@@ -122,7 +122,7 @@ namespace ZenreVex.DataView
                             }
                         }
 
-                        Summary?.WinningsData.Add(global::Placeholders.HandRecord.Create(hand, hand.GetUsername(player.Nickname), hand.HandId, dataBase));
+                        Summary?.WinningsData.Add(global::Placeholders.HandRecord.Create(hand, hand.FindPlayer(player.Nickname), hand.HandId, dataBase));
                     }
                 }
                 catch (Exception exc)

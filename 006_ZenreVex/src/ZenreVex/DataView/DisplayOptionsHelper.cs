@@ -34,7 +34,7 @@ namespace ZenreVex.DataView
                         // HitsDynamicOptions.
                         if (displayOptions.FiltersToHit.Count == 0)
                         {
-                            if (displayOptions.InitialPlayersRange.Contains(hand.G()))
+                            if (displayOptions.InitialPlayersRange.Contains(hand.Players.Count))
                             {
                                 if (displayOptions.BBRange.Contains(hand.A().j()))
                                 {
@@ -87,7 +87,7 @@ namespace ZenreVex.DataView
             {
                 if (!displayOptions.HasNonEmptyHotKey || displayOptions.HideOnHotKeyPressed)
                 {
-                    if (displayOptions.InitialPlayersRange.Contains(hand.G()))
+                    if (displayOptions.InitialPlayersRange.Contains(hand.Players.Count))
                     {
                         if (displayOptions.BBRange.Contains(hand.A().j()))
                         {
@@ -153,7 +153,7 @@ namespace ZenreVex.DataView
             {
                 if (!displayOptions.HasNonEmptyHotKey || displayOptions.HideOnHotKeyPressed)
                 {
-                    if (displayOptions.InitialPlayersRange.Contains(hand.G()))
+                    if (displayOptions.InitialPlayersRange.Contains(hand.Players.Count))
                     {
                         if (displayOptions.BBRange.Contains(hand.A().j()))
                         {
@@ -170,9 +170,9 @@ namespace ZenreVex.DataView
                                     if (displayOptions.InitialStacksizeInMRange.Contains(player.Bet) && displayOptions.InitialStacksizeInBBRange.Contains(player.Ante) && displayOptions.EffInitialStacksizeInMRange.Contains(player.Folded) && displayOptions.EffInitialStacksizeInBBRange.Contains(player.Called)
                                         && displayOptions.EffInitialStackAmongNextPlayersInBB.Contains(player.Refund) && displayOptions.EffInitialStackAmongNextPlayersInM.Contains(player.Uncalled) && displayOptions.HandsRange.Contains(playerHandsCount))
                                     {
-                                        if (!displayOptions.IsInPositionToHero || hero != null && player.SeatPosition.IsInPositionPostflop(hero.SeatPosition, hand.G(), hand.E(), hand.IsShortDeck))
+                                        if (!displayOptions.IsInPositionToHero || hero != null && player.SeatPosition.IsInPositionPostflop(hero.SeatPosition, hand.Players.Count, hand.E(), hand.IsShortDeck))
                                         {
-                                            if (!displayOptions.IsOutOfPositionToHero || hero != null && !player.SeatPosition.IsInPositionPostflop(hero.SeatPosition, hand.G(), hand.E(), hand.IsShortDeck))
+                                            if (!displayOptions.IsOutOfPositionToHero || hero != null && !player.SeatPosition.IsInPositionPostflop(hero.SeatPosition, hand.Players.Count, hand.E(), hand.IsShortDeck))
                                             {
                                                 if (!displayOptions.IsReg || !playerIsFish)
                                                 {
@@ -286,7 +286,7 @@ namespace ZenreVex.DataView
                     {
                         if (displayOptions.FiltersToHit.Count == 0)
                         {
-                            if (displayOptions.InitialPlayersRange.Contains(hand.G()))
+                            if (displayOptions.InitialPlayersRange.Contains(hand.Players.Count))
                             {
                                 if (displayOptions.BBRange.Contains(hand.A().j()))
                                 {
@@ -298,23 +298,23 @@ namespace ZenreVex.DataView
                                             // by the big blind. For example, 3000 over a 100 big
                                             // blind gives 30 BB. Results are passed through
                                             // RoundDeviation before the range test.
-                                            if (displayOptions.InitialStacksizeInMRange.Contains((player.Wagered / hand.m).RoundDeviation())
+                                            if (displayOptions.InitialStacksizeInMRange.Contains((player.Wagered / hand.OrbitCost).RoundDeviation())
                                                 && displayOptions.InitialStacksizeInBBRange.Contains((player.Wagered / hand.A().j()).RoundDeviation())
-                                                && displayOptions.EffInitialStacksizeInBBRange.Contains((player.Refunded / hand.A().j()).RoundDeviation()) && displayOptions.EffInitialStacksizeInMRange.Contains((player.Refunded / hand.m).RoundDeviation()))
+                                                && displayOptions.EffInitialStacksizeInBBRange.Contains((player.Refunded / hand.A().j()).RoundDeviation()) && displayOptions.EffInitialStacksizeInMRange.Contains((player.Refunded / hand.OrbitCost).RoundDeviation()))
                                             {
                                                 if (displayOptions.EffInitialStackVsHeroInBB.IsZeroToInf || (hero != null && displayOptions.EffInitialStackVsHeroInBB.Contains((System.Math.Min(player.Wagered, hero.Wagered) / hand.A().j()).RoundDeviation())))
                                                 {
-                                                    if (displayOptions.EffInitialStackVsHeroInM.IsZeroToInf || (hero != null && displayOptions.EffInitialStackVsHeroInM.Contains((System.Math.Min(player.Wagered, hero.Wagered) / hand.m).RoundDeviation())))
+                                                    if (displayOptions.EffInitialStackVsHeroInM.IsZeroToInf || (hero != null && displayOptions.EffInitialStackVsHeroInM.Contains((System.Math.Min(player.Wagered, hero.Wagered) / hand.OrbitCost).RoundDeviation())))
                                                     {
                                                         if (displayOptions.HerosInitialStacksizeInBBRange.IsZeroToInf || (hero != null && displayOptions.HerosInitialStacksizeInBBRange.Contains((hero.Wagered / hand.A().j()).RoundDeviation())))
                                                         {
-                                                            if (displayOptions.HerosInitialStacksizeInMRange.IsZeroToInf || (hero != null && displayOptions.HerosInitialStacksizeInMRange.Contains((hero.Wagered / hand.m).RoundDeviation())))
+                                                            if (displayOptions.HerosInitialStacksizeInMRange.IsZeroToInf || (hero != null && displayOptions.HerosInitialStacksizeInMRange.Contains((hero.Wagered / hand.OrbitCost).RoundDeviation())))
                                                             {
                                                                 if (displayOptions.HandsRange.Contains(handsCount))
                                                                 {
-                                                                    if (!displayOptions.IsInPositionToHero || hero != null && player.Position.IsInPositionPostflop(hero.Position, hand.G(), hand.E(), hand.IsShortDeck))
+                                                                    if (!displayOptions.IsInPositionToHero || hero != null && player.Position.IsInPositionPostflop(hero.Position, hand.Players.Count, hand.E(), hand.IsShortDeck))
                                                                     {
-                                                                        if (!displayOptions.IsOutOfPositionToHero || hero != null && !player.Position.IsInPositionPostflop(hero.Position, hand.G(), hand.E(), hand.IsShortDeck))
+                                                                        if (!displayOptions.IsOutOfPositionToHero || hero != null && !player.Position.IsInPositionPostflop(hero.Position, hand.Players.Count, hand.E(), hand.IsShortDeck))
                                                                         {
                                                                             if (!displayOptions.IsReg || !playerIsFish)
                                                                             {

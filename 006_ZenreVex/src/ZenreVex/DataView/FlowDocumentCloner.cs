@@ -192,7 +192,7 @@ namespace ZenreVex.DataView
 		{
 			return new FlowDocumentHandDump()
 			{
-				HandHistory = handView.Hand.HandHistoryText,
+				HandHistory = handView.Hand._handHistory,
 				PlayerInFocus = handView.PlayerInFocus,
 				FilterGroup = handView.Props?.Group
 			};

@@ -104,7 +104,7 @@ namespace ZenreVex.DataView
             if (player == null)
             {
                 throw new System.InvalidOperationException(
-                    $"Hand #{hand.GameNumber} doesn't contain player with nickname \"{nickname}\"\n{hand.RawText}");
+                    $"Hand #{hand.GameNumber} doesn't contain player with nickname \"{nickname}\"\n{hand._handHistory}");
             }
             this.NetWon = player.AmountWon;
             // EV net won adds the player's Prize to AmountWon.

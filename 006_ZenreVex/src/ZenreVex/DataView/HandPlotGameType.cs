@@ -29,7 +29,7 @@ namespace ZenreVex.DataView
 
         public static HandPlotGameType FromHand(HandRecord hand)
         {
-            var origin = hand.GameType;
+            var origin = hand.Origin;
             return new HandPlotGameType
             {
                 BBAmount = hand.BigBlindAmount,

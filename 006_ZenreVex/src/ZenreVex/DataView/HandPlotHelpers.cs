@@ -156,9 +156,9 @@ namespace ZenreVex.DataView
 				// Without a list provider this falls back to an empty id list, and the hand's own
 				// id is inserted below, so the list always has at least one entry.
 				var handsIds = props.Context?.ReplayerHandListProvider?.GetReplayerHandList(props.Hand).ToList(h => h.HandId) ?? new List<int>();
-				int handIndex = handsIds.IndexOf(props.Hand.Id);
+				int handIndex = handsIds.IndexOf(props.Hand.HandId);
 				if (handIndex == -1) {
-					handsIds.Insert(0, props.Hand.Id);
+					handsIds.Insert(0, props.Hand.HandId);
 					handIndex = 0;
 				}
 

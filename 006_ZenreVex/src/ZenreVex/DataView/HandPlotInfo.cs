@@ -186,7 +186,7 @@ namespace ZenreVex.DataView
             {
                 Room = hand.GetRoom(),
                 GameNumber = hand.GameNumber,
-                HandHistory = hand.RawHandHistory,
+                HandHistory = hand._handHistory,
                 DatePlayed = hand.DatePlayed,
                 SmallBlind = hand.SmallBlindAmount,
                 GameType = HandPlotGameType.FromHand(hand),
@@ -269,7 +269,7 @@ namespace ZenreVex.DataView
         {
             return new ResultHandPlotInfo
             {
-                HasShowdown = hand.ShowdownMade,
+                HasShowdown = hand.IsShowdown,
                 PlayerResults = hand.Players.Where(h => !h.IsWinner).Select(h =>
                         PlayerResultHandPlotInfo.FromPlayerInHand(h, hand))
                     .ToList()

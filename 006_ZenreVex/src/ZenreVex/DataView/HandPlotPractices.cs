@@ -122,7 +122,7 @@ namespace ZenreVex.DataView
 			};
 			// Showdown fields are set only when a showdown happened; otherwise WentToShowdown and
 			// Mucked stay false.
-			if (hand.ShowdownOccured)
+			if (hand.IsShowdown)
 			{
 				h.WentToShowdown = true;
 				// At showdown a player with no known cards is taken to have mucked.
@@ -130,9 +130,9 @@ namespace ZenreVex.DataView
 				{
 					h.Mucked = true;
 				}
-				else if (hand.AreAllCommunityCardsAvailable() && !hand.RunItTwiceOccured)
+				else if (hand.AreAllCommunityCardsAvailable() && !hand.IsRunItTwice)
 				{
-					h.HandValue = HandEvaluationHelper.EvaluatePokerHand(playerInHand.PocketCards.Cards, hand.Board.Cards, hand.GetOutputRoomType());
+					h.HandValue = HandEvaluationHelper.EvaluatePokerHand(playerInHand.PocketCards.Cards, hand.Board.Cards, hand.PokerGame);
 				}
 			}
 

@@ -35,7 +35,7 @@ namespace ZenreVex.DataView
 
 
             // Without a Heroname the hand's own player is shown as hero.
-            return new HandView(HandViewProps.Create(hand).Player(Heroname ?? hand.PlayerName).DisplayDatePlayed(DisplayDatePlayed).Build());
+            return new HandView(HandViewProps.Create(hand).Player(Heroname ?? hand.HeroName).DisplayDatePlayed(DisplayDatePlayed).Build());
         }
     }
 }

@@ -71,11 +71,11 @@ namespace ZenreVex.DataView
             var handListView = (HandListView)rootView;
             var handViewPropsCollection = (HandViewsLazyCollection)handListView.DataContext;
             // Hands already in the list are skipped, so a repeated id is not shown twice.
-            foreach (var handFromDatabase in handIdsToAdd.Where(h => !handViewPropsCollection.Any(H => H.Hand.k == h)).ToHandsFromDatabase(true, true))
+            foreach (var handFromDatabase in handIdsToAdd.Where(h => !handViewPropsCollection.Any(H => H.Hand.HandId == h)).ToHandsFromDatabase(true, true))
             {
                 // Postflop hands take the filter group of the latest entry with the same hand id;
                 // preflop hands get no group.
-                var filterGroup = filter.IsPreflopFilter() ? null : data.StatData?.PostflopDiagramData.HandsIds?.Last(H => H.HandId == handFromDatabase.k).FilterGroupId.Cast<int>().FindEntity<FilterGroup>();
+                var filterGroup = filter.IsPreflopFilter() ? null : data.StatData?.PostflopDiagramData.HandsIds?.Last(H => H.HandId == handFromDatabase.HandId).FilterGroupId.Cast<int>().FindEntity<FilterGroup>();
 
                 var viewProps = new HandViewPropsBuilder(handFromDatabase).Player(FocusedPlayerProviderFactory.FromContext(data, context)).Group(filterGroup).Build();
                 viewProps.WithReplayerHandListProvider(handViewPropsCollection);

@@ -45,8 +45,8 @@ namespace ZenreVex.DataView
             var first = (HandInTabsData)x;
             var second = (HandInTabsData)y;
             return SortDirection != ListSortDirection.Descending
-                ? second.HandViewProps.Hand.GameDateTime.CompareTo(first.HandViewProps.Hand.GameDateTime)
-                : first.HandViewProps.Hand.GameDateTime.CompareTo(second.HandViewProps.Hand.GameDateTime);
+                ? second.HandViewProps.Hand.DatePlayed.CompareTo(first.HandViewProps.Hand.DatePlayed)
+                : first.HandViewProps.Hand.DatePlayed.CompareTo(second.HandViewProps.Hand.DatePlayed);
         }
     }
 

@@ -58,9 +58,9 @@ namespace ZenreVex.DataView
 
             IEnumerable<HandRecord> hands = showdownsOnly
                 ? lastHandsProvider.GetLastHandsKnownCards(Player, MaxHandsCount)
-                    .Where(h => h.FinalPot / h.BigBlindAmount >= ConfigNotesIcon.Instance.MinPotSizeToShowInBB)
+                    .Where(h => h.Pot / h.BigBlindAmount >= ConfigNotesIcon.Instance.MinPotSizeToShowInBB)
                 : lastHandsProvider.GetLastHands(Player, MaxHandsCount)
-                    .Where(h => h.FinalPot / h.BigBlindAmount >= ConfigNotesIcon.Instance.MinPotSizeToShowInBB);
+                    .Where(h => h.Pot / h.BigBlindAmount >= ConfigNotesIcon.Instance.MinPotSizeToShowInBB);
 
             List<HandViewProps> handViews = hands
                 .Select(ToHandViewProps)

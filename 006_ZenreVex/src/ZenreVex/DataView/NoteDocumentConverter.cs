@@ -40,7 +40,7 @@ namespace ZenreVex.DataView
             // stored offsets depend on that order.
             foreach (var notedHand in data.NotedHands)
             {
-                var handHistory = HandRecord.A(new System.Text.StringBuilder(notedHand.HandText));
+                var handHistory = HandRecord.Create(new System.Text.StringBuilder(notedHand.HandText));
                 // A hand text that does not parse yields null and is skipped, so the note still
                 // opens without it.
                 if (handHistory != null)

@@ -51,7 +51,7 @@ namespace ZenreVex.DataView
                 HandsCount = psd.GetHandsCount(gameType.Id),
                 GameTypeStatData = psd.GetGameTypeDataFull(gameType.Id),
                 CurrentHand = currentHand,
-                PlayerInHand = playerAliasKey.IsAlias ? null : currentHand?.GetPlayerByName(playerAliasKey.SinglePlayer.Nickname),
+                PlayerInHand = playerAliasKey.IsAlias ? null : currentHand?.FindPlayer(playerAliasKey.SinglePlayer.Nickname),
                 PlayerNotes = PlayerAliasNotesProvider.GetNotes(playerAliasKey)
             };
             return ManualPopupHelper.OpenMainPopup(data, context, popupProfile, firstSelectedTabIndex ?? 0);

@@ -110,7 +110,7 @@ namespace ZenreVex.DataView
             {
                 // Only tournament hands whose time falls inside the report range can affect this
                 // list.
-                if (!h.IsTournament || !ReportDateRange.Hits(h.TimeStart))
+                if (!h.IsTournament || !ReportDateRange.Hits(h.DatePlayed))
                 {
                     LogSessions.AutoImport.LeaveMethod("TournamentSessionsViewModel.HandAutoImportedGlobalHandler");
                     return;
@@ -118,7 +118,7 @@ namespace ZenreVex.DataView
                 
                 // A hand counts if any tracked player's nickname appears in it; the comparison
                 // with the default value means no match.
-                if (!Equals(Players.GetPlayers().FirstOrDefault(x => h.GetPlayerByName(x.Nickname) != null), default(NicknameRoom)))
+                if (!Equals(Players.GetPlayers().FirstOrDefault(x => h.FindPlayer(x.Nickname) != null), default(NicknameRoom)))
                 {
                     IsRefreshRequired = true;
                 }

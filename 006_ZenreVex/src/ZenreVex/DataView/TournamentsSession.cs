@@ -52,9 +52,9 @@ public class TournamentSession
   /// </summary>
   public bool OverlapsHand(HandModels.HandRecord hand)
   {
-    return new DateRange(DateStarts, DateEnds).Contains(hand.GameDate) ||
-           (hand.GameDate > DateEnds   && hand.GameDate - DateEnds   < SessionsHelper.MaxInactiveIntervalInSession) ||
-           (hand.GameDate < DateStarts && DateStarts - hand.GameDate < SessionsHelper.MaxInactiveIntervalInSession);
+    return new DateRange(DateStarts, DateEnds).Contains(hand.DatePlayed) ||
+           (hand.DatePlayed > DateEnds   && hand.DatePlayed - DateEnds   < SessionsHelper.MaxInactiveIntervalInSession) ||
+           (hand.DatePlayed < DateStarts && DateStarts - hand.DatePlayed < SessionsHelper.MaxInactiveIntervalInSession);
   }
 }
 

@@ -55,7 +55,7 @@ namespace ZenreVex.Database
 
 					// The sort key is the hand's age relative to now, so the newest hands come
 					// first.
-					hands.SortBy(h => (DateTime.Now - h.DateTime) as IComparable);
+					hands.SortBy(h => (DateTime.Now - h.DatePlayed) as IComparable);
 
 					return hands;
 				}

@@ -258,10 +258,10 @@ namespace ZenreVex.Database
                         // Otherwise they would be counted a second time on top of the summary
                         // totals.
                         if (
-                            !sender.GameType.IsTournament || 
-                            sender.Tournament == null || 
-                            (!this._builtTounrneys.Contains(sender.Tournament.TournamentId.GetValueOrDefault()) 
-                             && !this._processedSummariesProvider.IsSummaryBuilt(sender.Tournament.TournamentId.GetValueOrDefault())))
+                            !sender.Origin.IsTournament || 
+                            sender.TournamentInfo == null || 
+                            (!this._builtTounrneys.Contains(sender.TournamentInfo.TournamentId.GetValueOrDefault()) 
+                             && !this._processedSummariesProvider.IsSummaryBuilt(sender.TournamentInfo.TournamentId.GetValueOrDefault())))
                         {
                             var W = new PlayerHandsData
                             {
@@ -278,7 +278,7 @@ namespace ZenreVex.Database
                             dbPH.WinningsSummary.TournamentsWinData.HandsCount++;
                             if (p.TournamentInfo.Bounty > 0)
                                 dbPH.WinningsSummary.TournamentsWinData.AddBounty(p.TournamentInfo.Bounty,
-                                    sender.Tournament.BuyInWithRake.GetValueOrDefault());
+                                    sender.TournamentInfo.BuyInWithRake.GetValueOrDefault());
                         }
                     }
 
@@ -287,13 +287,13 @@ namespace ZenreVex.Database
                     // Per-hand tournament money is remembered by tournament and nickname so that a
                     // summary arriving later can take it back out. AddOrSet keeps one entry per
                     // nickname.
-                    if (sender.GameType.IsTournament && sender.Tournament != null)
+                    if (sender.Origin.IsTournament && sender.TournamentInfo != null)
                     {
                         if (win.TournamentsWinData.Prizes > 0
                             || win.TournamentsWinData.BuyIns > 0
                             || win.TournamentsWinData.Bounties > 0)
                         {
-                            var data = this._tournamentsData.GetOrCreate(sender.Tournament.TournamentId.GetValueOrDefault());
+                            var data = this._tournamentsData.GetOrCreate(sender.TournamentInfo.TournamentId.GetValueOrDefault());
 
                             data.AddOrSet(nr.Nickname, new TournamentPlayerTotals
                             {
@@ -307,7 +307,7 @@ namespace ZenreVex.Database
                 }
 
                 // The hand totals go up by one per hand, not once per player in it.
-                if (sender.GameType.IsTournament)
+                if (sender.Origin.IsTournament)
                     TourneyHandsCount++;
                 else
                     CashHandsCount++;

@@ -34,7 +34,7 @@ namespace ZenreVex.Hud
             // both take the same lock.
             lock (lockObject)
             {
-                if (hand.room == Room && hand.is10Game && AutoImportWorker.IsStarted)
+                if (hand.Room == Room && hand.IsPassed && AutoImportWorker.IsStarted)
                 {
                     IsHandsAutoImporting = true;
 

@@ -230,14 +230,14 @@ namespace ZenreVex.Hud
                     // have been seen.
                     if (!processedGameNumbers.Contains(hand.GameNumber)
                         && (hand.HasMyKnownCards
-                            || (hand.GetRoom() == Rooms.PokerMaster && hand.HistoryInfo.Converter == HhConverters.PokerMasterHMConverter))
+                            || (hand.GetRoom() == Rooms.PokerMaster && hand.Origin.Converter == HhConverters.PokerMasterHMConverter))
                         && !hand.GetPlatformInfo().Platform.IsMobile
                         && !(hand.GetRoom() == Rooms.Pacific && PAC_player_joined_msg_found))
                     {
                         IntPtr hwnd;
                         if (
                             (hand.GetRoom() == Rooms.PokerMaster
-                             && hand.HistoryInfo.Converter == HhConverters.PokerMasterHMConverter)
+                             && hand.Origin.Converter == HhConverters.PokerMasterHMConverter)
                         )
                         {
                             // PokerMaster windows are found by title text: the room id when there

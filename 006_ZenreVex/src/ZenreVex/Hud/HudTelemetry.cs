@@ -81,17 +81,17 @@ namespace ZenreVex.Hud
         {
             return new TableTelemetryData()
             {
-                IsLimit = hand.GameType.IsLimit == true,
-                IsNoLimit = hand.GameType.IsPotLimit != true && hand.GameType.IsLimit != true,
-                IsPotLimit = hand.GameType.IsPotLimit == true,
-                IsCap = hand.GameType.IsCap == true,
+                IsLimit = hand.Origin.IsLimit == true,
+                IsNoLimit = hand.Origin.IsPotLimit != true && hand.Origin.IsLimit != true,
+                IsPotLimit = hand.Origin.IsPotLimit == true,
+                IsCap = hand.Origin.IsCap == true,
                 PokerGame = hand.PokerGame,
                 TableSize = hand.TableSize,
-                IsTourney = hand.GameType.IsTourney == true,
+                IsTourney = hand.Origin.IsTourney == true,
                 IsZoom = hand.IsZoom,
-                BuyInInCents = (hand.GameType.IsTourney == true && hand.Tournament != null) ? (int)(hand.Tournament.BuyIn * 100) : 0,
-                BigBlindInCents = hand.GameType.IsTourney == true ? 0 : (int)(hand.BigBlindAmount * 100),
-                Room = hand.room
+                BuyInInCents = (hand.Origin.IsTourney == true && hand.TournamentInfo != null) ? (int)(hand.TournamentInfo.BuyIn * 100) : 0,
+                BigBlindInCents = hand.Origin.IsTourney == true ? 0 : (int)(hand.BigBlindAmount * 100),
+                Room = hand.Room
             };
         }
     }

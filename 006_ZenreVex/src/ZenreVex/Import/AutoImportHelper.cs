@@ -94,7 +94,7 @@ namespace ZenreVex.Import
 						{
 							// Numbering continues from the stored count. With 500 hands stored,
 							// the first new hand gets 501.
-							handEntry.k = parsedHandsCount;
+							handEntry.HandId = parsedHandsCount;
 							LogSessions.AutoImport.LogMessage("Entry1 #" + handEntry.GameNumber);
 
 							matlab.Calc(handEntry, true, true);

@@ -76,7 +76,7 @@ namespace ZenreVex.Import
             try
             {
                 handBatchWriter.Calc(item, true, false);
-                unbuiltHandsProvider.MarkHandAsBuilt(item.k);
+                unbuiltHandsProvider.MarkHandAsBuilt(item.HandId);
             }
             catch (Exception ex) when (!(ex is DataFatalException))
             {

@@ -26,7 +26,7 @@ namespace ZenreVex.Import
             if (hand == null)
                 return;
 
-            if (hand.GameType.IsTournament)
+            if (hand.Origin.IsTournament)
                 System.Threading.Interlocked.Increment(ref _tournamentHandsCount);
             else
                 System.Threading.Interlocked.Increment(ref _cashHandsCount);

@@ -30,7 +30,7 @@ namespace ZenreVex.Import
         {
             return key.PlayersEnumerated
                 .SelectMany(p => GetPlayerHands(p, limit, knownCardsOnly))
-                .OrderByDescending(h => h.DateTime)
+                .OrderByDescending(h => h.DatePlayed)
                 .Take(limit)
                 .ToList();
         }

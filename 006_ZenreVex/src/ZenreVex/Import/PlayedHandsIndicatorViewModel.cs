@@ -104,7 +104,7 @@ namespace ZenreVex.Import
 		{
 			lock (_sync)
 			{
-				if (!hand.IsAnyStyleHero)
+				if (!hand.IsHero)
 				{
 					return;
 				}

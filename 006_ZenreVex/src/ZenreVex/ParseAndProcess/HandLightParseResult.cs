@@ -60,7 +60,7 @@ namespace ZenreVex.ParseAndProcess
                 HH = hh,
                 Room = hand.GetRoom(),
                 GameNumber = hand.GameNumber,
-                DatePlayed = hand.TableStartUtc,
+                DatePlayed = hand.DatePlayed,
                 PlayersParseData = hand.Players.Select(f => PlayerLightParseData.FromLivePlayerInfo(f, hand)).ToList(),
             };
 

@@ -291,7 +291,7 @@ namespace ZenreVex.Poker
         
         public bool Hits(HandRecord hand)
         {
-            var game = hand.GameType;
+            var game = hand.Origin;
             bool straddlePoster = hand.Players.Any(player => player.PostedStraddle);
             // Undefined combo rules accept whatever rule the resolver returns. Otherwise the
             // resolved rule must equal ShortDeckComboRules exactly.

@@ -194,7 +194,7 @@ namespace ZenreVex.Poker
 
             // The first hand seen records its table hash; a later hand from a different table
             // means players move between tables, so it is an MTT.
-            int tableHash = hand.TableId.GetHashCode();
+            int tableHash = hand.TableName.GetHashCode();
             
             if (TableIdHash == 0)
             {
@@ -227,12 +227,12 @@ namespace ZenreVex.Poker
                 return IsMtt = true;
             }
 
-            if (hand.AdditionalTournamentInfo.SpecialTournamentInfo != null && hand.AdditionalTournamentInfo.SpecialTournamentInfo.IsMtt)
+            if (hand.TournamentInfo.SpecialTournamentInfo != null && hand.TournamentInfo.SpecialTournamentInfo.IsMtt)
             {
                 return IsMtt = true;
             }
 
-            if (hand.AdditionalTournamentInfo.IsDoubleOrNothing == true)
+            if (hand.TournamentInfo.IsDoubleOrNothing == true)
             {
                 return IsMtt = false;
             }

@@ -84,7 +84,7 @@ namespace ZenreVex.RangeResearch
                             return null;
                         }
                         filterResult = _filterResultBuilder.A(st, _filterGroups, _filtersGraph,
-                            playersInfo.ToList(x => st.c(x.Nickname)));
+                            playersInfo.ToList(x => st.FindPlayer(x.Nickname)));
                         if (_gameTypeProfile.GameTypesRange.Hits(st))
                         {
                             OnFilterResults(filterResult);

@@ -43,7 +43,7 @@ namespace ZenreVex.Replayer
                 {
                     // A parse that throws is logged and reported the same way as a null result, so
                     // hand stays null and success is not raised.
-                    hand = HandRecord.ParseHand(HandHistory, null, null, null, false);
+                    hand = HandRecord.Parse(HandHistory, null, null, null, false);
                     if (hand == null)
                     {
                         Workflow.Get<IMessageDialogService>().ShowOkDialog("Parsing error");

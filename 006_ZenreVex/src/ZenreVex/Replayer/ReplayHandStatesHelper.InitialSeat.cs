@@ -20,7 +20,7 @@ namespace ZenreVex.Replayer
                          + (player.PostedSmallBlind || player.PostedSmallBlindOutOfQueue ? hand.SmallBlindAmount : 0)
                          + (player.PostedStraddle ? hand.Straddle?.FirstStraddle ?? 0 : 0);
             posted = System.Math.Min(posted, stack);
-            var firstAction = hand.StreetProps.FirstOrDefault()?.Actions.FirstOrDefault();
+            var firstAction = hand.StreetList.FirstOrDefault()?.Actions.FirstOrDefault();
             var isCardsVisible = player.PocketCards != null && (player.Nickname == nicknameOnPrefSeat
                 ? ConfigReplayer.I.ShowHerosCards
                 : ConfigReplayer.I.ShowOpponentsCards);

@@ -51,9 +51,9 @@ namespace ZenreVex.Replayer
             ReplayerHandState previousState = firstState;
             ActionInHand action = null;
             bool runItTwice = false;
-            for (int streetIndex = 0; streetIndex < hand.StreetProps.Count; streetIndex++)
+            for (int streetIndex = 0; streetIndex < hand.StreetList.Count; streetIndex++)
             {
-                var currentStreetProps = hand.StreetProps[streetIndex];
+                var currentStreetProps = hand.StreetList[streetIndex];
                 for (int i = 0; i < currentStreetProps.Actions.Count; i++)
                 {
                     action = currentStreetProps.Actions[i];
@@ -158,7 +158,7 @@ namespace ZenreVex.Replayer
                         }
                     }
                 }
-                var nextStreetProps = hand.StreetProps.NextTo(currentStreetProps);
+                var nextStreetProps = hand.StreetList.NextTo(currentStreetProps);
                 // Once the run-it-twice boards are dealt, no more board states are added; the next
                 // pass goes to the final state instead.
                 if (nextStreetProps != null && !runItTwice)
@@ -211,10 +211,10 @@ namespace ZenreVex.Replayer
                     {
                         BoardCards = hand.IsRunItTwice
                             ? hand.RunItTwice.BaseBoard?.Cards
-                            : hand.FinalBoard?.Cards,
+                            : hand.Board?.Cards,
                         RunItTwiceBoardState = previousState.RunItTwiceBoardState,
-                        InitialPot = hand.FinalPot,
-                        InitialPotInBB = hand.FinalPot / hand.PlayerPool.BigBlindAmount,
+                        InitialPot = hand.Pot,
+                        InitialPotInBB = hand.Pot / hand.PlayerPool.BigBlindAmount,
                         IsFinalState = true,
                         Street = previousState.Street
                     };
@@ -313,7 +313,7 @@ namespace ZenreVex.Replayer
         /// </summary>
         public static CalcEquityResult CalcEquity(HandRecord hand, IEnumerable<ReplayerSeatState> seatStates, List<Card> boardCards) => CalcEquityHelper.CalcEquity(new CalcEquityPars
         {
-            PokerGame = hand.GameInfo.PokerGame,
+            PokerGame = hand.PokerGame,
             BoardCards = boardCards,
             Trials = 20000,
             PlayerPars = seatStates.ToList(h => new CalcEquityPlayerPars

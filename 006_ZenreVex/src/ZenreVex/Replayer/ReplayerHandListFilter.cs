@@ -32,13 +32,13 @@ namespace ZenreVex.Replayer
       {
         // The player counts as having played the hand when IsTurn is set, and only if the room
         // matches too.
-        if (hand.GetRoom() != Player.Room || !hand.PlayerList.Any(p => p.Nickname == Player.Nickname && p.IsTurn))
+        if (hand.GetRoom() != Player.Room || !hand.Players.Any(p => p.Nickname == Player.Nickname && p.IsTurn))
           return false;
       }
 
       if (FIlterByPlayerShowdowns)
       {
-        if (hand.GetRoom() != Player.Room || !hand.PlayerList.Any(p => p.Nickname == Player.Nickname && p.HasPocketCards))
+        if (hand.GetRoom() != Player.Room || !hand.Players.Any(p => p.Nickname == Player.Nickname && p.HasPocketCards))
           return false;
       }
       return true;

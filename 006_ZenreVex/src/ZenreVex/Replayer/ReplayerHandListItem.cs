@@ -28,9 +28,9 @@ namespace ZenreVex.Replayer
       var model = new ReplayerHandListItem
       {
         Hand = hand,
-        FinalPot = hand.FinalPot,
-        FocusedPlayer = heroname != null? hand.GetPlayerByName(heroname) : hand.HeroPlayer,
-        HasShowdown = hand.Showdown
+        FinalPot = hand.Pot,
+        FocusedPlayer = heroname != null? hand.FindPlayer(heroname) : hand.Hero,
+        HasShowdown = hand.IsShowdown
       };
 
       // If the focused player is not found, HeroDidVpip stays false and HeroAmountWon stays 0.

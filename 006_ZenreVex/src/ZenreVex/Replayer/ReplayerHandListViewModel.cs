@@ -186,7 +186,7 @@ namespace ZenreVex.Replayer
             if (SelectedHand != null)
             {
                 var showHandHistoryService = Workflow.GetOrThrow<IShowHandHistoryService>();
-                showHandHistoryService.ShowHandHistory(SelectedHand.Model.Hand.HandHistoryText, true);
+                showHandHistoryService.ShowHandHistory(SelectedHand.Model.Hand._handHistory, true);
             }
         }
 

@@ -35,7 +35,7 @@ namespace ZenreVex.Replayer
             Hand = hand;
             // A null preferred nickname falls back to the hero's nickname; both may be null when
             // the hand has no hero.
-            nicknameOnPrefferedSeat = nicknameOnPrefferedSeat ??(hand.GetHero()?.Nickname);
+            nicknameOnPrefferedSeat = nicknameOnPrefferedSeat ??(hand.Hero?.Nickname);
             NicknameOnPrefferedSeat = nicknameOnPrefferedSeat;
             IsMini = isMini;
 

@@ -60,7 +60,7 @@ namespace ZenreVex.Replayer
             {
                 HandList = new ReplayerHandListViewModel(
                     Hands,
-                    props.CurrentHand.Hand.Id,
+                    props.CurrentHand.Hand.HandId,
                     props.Context.LoadedHands ?? new List<HandViewProps> { props.CurrentHand },
                     props.CurrentHand.Hand
                 );
@@ -142,14 +142,14 @@ namespace ZenreVex.Replayer
 
                     // value is dereferenced here, so assigning null throws before the later null
                     // check is reached.
-                    Title = $"{value.Hand.GetGameInfo().RoomName} {value.Hand.GetGameInfo().GetGametypeName()}{(value.Hand.HandId == 0 ? "" : " - " + value.Hand.HandId)} - {value.Hand.StartTime}";
+                    Title = $"{value.Hand.Room} {value.Hand.GetGametypeName()}{(value.Hand.HandId == 0 ? "" : " - " + value.Hand.HandId)} - {value.Hand.DatePlayed}";
 
                     if (!string.IsNullOrWhiteSpace(value.NicknameOnPrefferedSeat))
                         Title += " - " + value.NicknameOnPrefferedSeat;
 
                     RaisePropertyChanged("CurrentHand");
 
-                    LogSessions.Replayer.LogMessage("CurrentHand changed. CurrentHand=\n" + CurrentHand?.Hand?.HandHistoryText);
+                    LogSessions.Replayer.LogMessage("CurrentHand changed. CurrentHand=\n" + CurrentHand?.Hand?._handHistory);
 
                     if (_currentHand == null)
                     {
@@ -242,7 +242,7 @@ namespace ZenreVex.Replayer
                     // A pasted hand is not part of the loaded list, so Hands is cleared. This view
                     // model is built outside the cache.
                     Hands = null;
-                    CurrentHand = new ReplayerHandViewModel(hand, hand.PlayerOnPreferredSeat?.Nickname, viewProps.Options.IsMini);
+                    CurrentHand = new ReplayerHandViewModel(hand, hand.Hero?.Nickname, viewProps.Options.IsMini);
                     ConfigPopupHudEditor.Instance.PreviewedHandHistory = text;
                     ConfigPopupHudEditor.Instance.Save();
                 }

@@ -129,7 +129,7 @@ namespace App.Hud.Display
 
 					hand.Profile = GameTypeProfileHelper.GetGameTypeProfile(hand) ?? GameTypeProfile.Unrecognized;
 
-					hand.SetPrepared(true);
+					hand.IsPrepared = true;
 					hand.SourceInfo.SideSoftware = sideSoftware;
 
 					hand.DynamicMessage = sequence;
@@ -260,7 +260,7 @@ namespace App.Hud.Display
 
 			ret.SetTableSettings(hand.GetTableSettings().Clone());
 
-			ret.Status = hand.Status;
+			ret.IsPrepared = hand.IsPrepared;
 			ret.HeroName = hand.HeroName;
 			ret.HasHero = hand.HasHero;
 			ret.AllPlayers = hand.AllPlayers.ToList();

@@ -50,7 +50,7 @@ namespace App.Hud.Display
                 hands.Add(hand);
                 // Once set, GameComplete stays true for this game, even if later hands arrive
                 // without a finished result.
-                if (hand.Result != null && hand.Result.IsFinished)
+                if (hand.SourceInfo != null && hand.SourceInfo.IsFinished)
                 {
                     GameComplete = true;
                 }

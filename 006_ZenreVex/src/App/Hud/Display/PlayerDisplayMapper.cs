@@ -27,7 +27,7 @@ namespace App.Hud.Display
             PlayerDynamicDisplayData data = new PlayerDynamicDisplayData()
             {
                 Player = player.Nickname.ToNicknameRoom(hand.Room),
-                CurrentStreet = hand.CurrentStreet,
+                CurrentStreet = hand.LastStreet,
                 HitedDisplayFiltersIds = hitDisplayFiltersIds != null ? hitDisplayFiltersIds.ToHashSet() : new HashSet<int>(),
                 IsFolded = player.IsWinner,
                 OpenRaisedPreflop = player.IsEliminated,
@@ -40,7 +40,7 @@ namespace App.Hud.Display
                 EffStackOnFirstActionAmongVpipedInBB = player.Addon.HasValue ? (player.Addon.Value / hand.BigBlindAmount).RoundDeviation() : (double?)null,
                 EffStackOnFirstActionAmongVpipedInM = player.Addon.HasValue ? (player.Addon.Value / hand.OrbitCost).RoundDeviation() : (double?)null,
                 PlayersLeftCount = hand.PlayersLeftCount,
-                IsHeroFolded = !hand.HeroPresented || hand.Hero.IsWinner
+                IsHeroFolded = !hand.IsHero || hand.Hero.IsWinner
             };
 
             return data;

@@ -60,9 +60,9 @@ namespace App.Hud.Display
             // A listed name is visible unless RevealAll is set. Otherwise, when dump is off, only
             // this HUD's own player is visible, and a null Player hides everyone. When dump is on,
             // every name is visible.
-            if (VisiblePlayerNames == null || !VisiblePlayerNames.Contains(nickname) || Table.HsSerializable().Settings.RevealAll)
+            if (VisiblePlayerNames == null || !VisiblePlayerNames.Contains(nickname) || Table.SourceInfo.Settings.RevealAll)
             {
-                if (!Table.HsSerializable().dump)
+                if (!Table.SourceInfo.dump)
                     return nickname == Player?.Nickname;
             }
 

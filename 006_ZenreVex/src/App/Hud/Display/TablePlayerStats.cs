@@ -56,7 +56,7 @@ namespace App.Hud.Display
                     PlayersByNickname.Add(nickname, stats);
                 }
 
-                PlayerState player = hand.c(nickname);
+                PlayerState player = hand.FindPlayer(nickname);
                 HandBatchWriter.A(stats, playerCheckData, hand, true);
                 HandBatchWriter.A(stats, player, hand);
                 HandBatchWriter.A(stats, player, hand, _baseStatsRepository);

@@ -59,7 +59,7 @@ namespace App.Hud.Display
             if (args.Hand == null || args.Hand.A().c.b || args.Hand.A().E && !AutoImportWorker.IsStarted)
                 return;
 
-            if (args.Hand.aS().TableHwnd == IntPtr.Zero)
+            if (args.Hand.TableHwnd == IntPtr.Zero)
                 return;
 
             lock (_sync)

@@ -21,10 +21,10 @@ namespace ZenreVex.Replayer.Helpers
             var result = new ReplayerHandListItem
             {
                 Hand = hand,
-                FinalPot = hand.e,
-                HasShowdown = hand.I
+                FinalPot = hand.Pot,
+                HasShowdown = hand.IsShowdown
             };
-            PlayerState heroPlayer = hand.c(heroname);
+            PlayerState heroPlayer = hand.FindPlayer(heroname);
             if (heroPlayer != null)
             {
                 result.HeroDidVpip = heroPlayer.IsTurn;
