@@ -24,12 +24,19 @@ namespace ZenreVex
         /// <summary>
         /// The reference holds null when no filter has this id.
         /// </summary>
-        public ObjectReference<FilterCheckProxy> GetProxyReference(int filterId)
+        public ObjectReference<FilterCheckProxy> GetProxyReference(int filterId) => GetProxyReference(filterId, () => Convert(filterId));
+
+        /// <summary>
+        /// For a filter that is not saved, such as a required stat's.
+        /// </summary>
+        public ObjectReference<FilterCheckProxy> GetProxyReference(Filter filter) => GetProxyReference(filter.Id, () => converter.Convert(filter));
+
+        private ObjectReference<FilterCheckProxy> GetProxyReference(int filterId, System.Func<FilterCheckProxy> convert)
         {
             lock (references)
             {
                 if (!references.TryGetValue(filterId, out var reference))
-                    references.Add(filterId, reference = new ObjectReference<FilterCheckProxy>(Convert(filterId)));
+                    references.Add(filterId, reference = new ObjectReference<FilterCheckProxy>(convert()));
                 return reference;
             }
         }

@@ -26,7 +26,7 @@ namespace ZenreVex
             foreach (Filter filter in filters)
             {
                 if (!nodes.ContainsKey(filter.Id))
-                    nodes.Add(filter.Id, proxies.GetProxyReference(filter.Id));
+                    nodes.Add(filter.Id, proxies.GetProxyReference(filter));
             }
             foreach (Filter filter in filters)
             {

@@ -605,6 +605,10 @@ namespace Hud.Stats
             {
                 return new StacksizeViewLogical((SystemStatCellContent)cell.Content, statsViewData, options) { Margin = GetCellMargin(cell) }.SetColumnRow(cell.Column, cell.Row, cell.ColumnSpan, cell.RowSpan);
             }
+            if (cell.Content is BlindsVsStealCellContent)
+            {
+                return new BlindsToStealBbSbViewLogical((BlindsVsStealCellContent)cell.Content, statsViewData, options) { Margin = GetCellMargin(cell) }.SetColumnRow(cell.Column, cell.Row, cell.ColumnSpan, cell.RowSpan);
+            }
 
             // Content types not handled above get an empty grid, so the cell still occupies its
             // slot.

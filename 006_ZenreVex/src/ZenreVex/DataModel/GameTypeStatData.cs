@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ProtoBuf;
+using ZenreVex.Model;
 
 namespace ZenreVex.DataModel
 {
@@ -32,6 +33,11 @@ namespace ZenreVex.DataModel
         public virtual StatData GetStatData(int filterId)
         {
             return GetStatDataByShortId(filterId.GetFilterShortId());
+        }
+
+        public StatData GetRequiredStatData(RequiredStats stat)
+        {
+            return GetStatData(RequiredStatsHelper.GetFilterId(stat));
         }
 
         public StatData GetStatDataByShortId(ushort filterShortId)

@@ -28,6 +28,7 @@ namespace ZenreVex.DataView
 
         public BlindsToStealBbSbViewLogical(BlindsVsStealCellContent cellContent, StatisticsViewData data, ViewState context)
         {
+            Update(cellContent, data, context);
         }
 
         public void Update(BlindsVsStealCellContent cellContent, StatisticsViewData data, ViewState context)
@@ -36,6 +37,8 @@ namespace ZenreVex.DataView
             {
                 throw new System.InvalidOperationException("CurrentHand can't be null");
             }
+            Font = (cellContent.FontOptions ?? FontOptions.Default).Clone();
+            StatValueString = "--";
             // Either blind may be absent from the hand, and then nothing is computed.
             var sbPlayer = data.CurrentHand.GetPlayerByPosition(Positions.SB)?.Nickname.ToNicknameRoom(data.CurrentHand.Room);
             var bbPlayer = data.CurrentHand.GetPlayerByPosition(Positions.BB)?.Nickname.ToNicknameRoom(data.CurrentHand.Room);
@@ -66,11 +69,36 @@ namespace ZenreVex.DataView
                 }
                 if (value != null)
                 {
+                    StatValueString = StatValueHelper.GetStatValue(value.Value, 100).ValueString.AddPrecedingZeroIfNeeded(context);
                     // The combined value is only as reliable as the blind with fewer samples, so
                     // the smaller opportunity count is shown.
                     Opportunities = Math.Min(sbStat.Opportunities, bbStat.Opportunities);
                 }
             }
+        }
+
+        /// <summary>
+        /// Both blinds fold. The stats are percentages, and so is the result.
+        /// </summary>
+        private static double? CalculateFold(double? bbFold, double? sbFold) => bbFold * sbFold / 100;
+
+        /// <summary>
+        /// One blind calls and none raises: the SB calls and the BB folds or calls, or the SB folds
+        /// and the BB calls.
+        /// </summary>
+        private static double? CalculateCall(double? bbFold, double? sbFold, double? bbCall, double? sbCall) =>
+            (sbCall * (bbFold + bbCall) + sbFold * bbCall) / 100;
+
+        /// <summary>
+        /// The SB raises, or the BB raises after the SB does not.
+        /// </summary>
+        private static double? CalculateRaise(double? bbRaise, double? sbRaise) => sbRaise + (100 - sbRaise) * bbRaise / 100;
+
+        public override System.Windows.FrameworkElement GetRootView()
+        {
+            var textBlock = new System.Windows.Controls.TextBlock { Text = StatValueString };
+            textBlock.WithFontOptions(Font);
+            return SetProperties(textBlock);
         }
     }
 }

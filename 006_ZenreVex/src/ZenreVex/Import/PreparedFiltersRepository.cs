@@ -86,12 +86,15 @@ namespace ZenreVex.Import
 				{
 					Common.LogSessions.Import.LogMessage("Building filters graph...");
 					Stopwatch stopwatch = Stopwatch.StartNew();
-					// The out profile lists are discarded here because graph entries carry no
-					// profile ids. That is why any filter save clears every graph rather than only
-					// the affected ones.
-					List<int> filterIds = GetFilterIdsToImport(gameTypesRange, out var _, out var _).Distinct().ToList();
+					// Graph entries carry no profile ids. That is why any filter save clears every
+					// graph rather than only the affected ones.
+					List<int> filterIds = GetFilterIdsToImport(gameTypesRange, out var hudProfiles, out var popupProfile).Distinct().ToList();
 					List<Filter> filtersToUse = (from f in filterIds
 						select Common.MultyEntityExtensions.GetFilter(f)).NotNull().ToList();
+					// The stats the profiles' own cells compute (blinds vs steal) are checked as
+					// filters of their own.
+					filtersToUse.AddRange(hudProfiles.Select(h => h.Popup).Append(popupProfile.Popup).SelectMany(p => p.GetAllStatPageItems())
+						.Select(i => i.Content).OfType<StatsTable>().SelectMany(t => t.GetRequiredStatsToImport()).Distinct().Select(RequiredStatsHelper.GetFilter));
 					filtersGraphs.Add(preparedAutomationFiltersTree = new GraphEntry
 					{
 						GameTypesRange = gameTypesRange,

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+using ZenreVex.Model.Interfaces;
 using ZenreVex.Poker;
 using ProtoBuf;
 
@@ -7,9 +10,17 @@ namespace ZenreVex.Model
     /// The blinds' combined fold/call/raise frequency against a steal.
     /// </summary>
     [ProtoContract]
-    public class BlindsVsStealCellContent : SystemStatCellContent
+    public class BlindsVsStealCellContent : SystemStatCellContent, IHasRequiredStatsToImport
     {
         [ProtoMember(1)]
         public ActionTypes ActionType;
+
+        /// <summary>
+        /// The combined call frequency also reads the blinds' fold stats.
+        /// </summary>
+        public IEnumerable<RequiredStats> GetRequiredStatsToImport() =>
+            ActionType == ActionTypes.Call
+                ? RequiredStatsHelper.CallToStealStats.Concat(RequiredStatsHelper.FoldToStealStats)
+                : RequiredStatsHelper.GetBlindsVsStealStats(ActionType);
     }
 }

@@ -1,11 +1,29 @@
 using ZenreVex.Poker;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.ObjectModel;
 
 namespace ZenreVex.Model
 {
     public static class RequiredStatsHelper
     {
+        private static readonly ConcurrentDictionary<RequiredStats, Filter> Filters = new();
+
+        /// <summary>
+        /// A required stat is checked at import as a filter of its own, built by
+        /// RequiredStatsBuilder and kept under a fixed negative id that no saved filter takes, so
+        /// its statistics are found under the same id after a restart.
+        /// </summary>
+        public static int GetFilterId(RequiredStats stat) => -(int)stat;
+
+        public static Filter GetFilter(RequiredStats stat) =>
+            Filters.GetOrAdd(stat, s =>
+            {
+                var filter = RequiredStatsBuilder.Build(s).Compile();
+                filter.Id = GetFilterId(s);
+                return filter;
+            });
+
         /// <summary>
         /// Each list holds the BB stat first, then the SB stat.
         /// </summary>
