@@ -605,7 +605,9 @@ namespace Hud.Stats
             {
                 return new StacksizeViewLogical((SystemStatCellContent)cell.Content, statsViewData, options) { Margin = GetCellMargin(cell) }.SetColumnRow(cell.Column, cell.Row, cell.ColumnSpan, cell.RowSpan);
             }
-            if (cell.Content is BlindsVsStealCellContent)
+            // The cell reads the blinds of the current hand, so views without one (previews,
+            // range reports) leave it empty.
+            if (cell.Content is BlindsVsStealCellContent && statsViewData.CurrentHand != null)
             {
                 return new BlindsToStealBbSbViewLogical((BlindsVsStealCellContent)cell.Content, statsViewData, options) { Margin = GetCellMargin(cell) }.SetColumnRow(cell.Column, cell.Row, cell.ColumnSpan, cell.RowSpan);
             }

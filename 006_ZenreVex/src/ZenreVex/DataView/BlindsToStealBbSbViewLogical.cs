@@ -48,8 +48,8 @@ namespace ZenreVex.DataView
                 // instead of a cache lookup.
                 var sbpsd = Equals(sbPlayer.Value, data.Player) ? data.Psd : psdCache.GetPsd(sbPlayer.Value);
                 var bbpsd = Equals(bbPlayer.Value, data.Player) ? data.Psd : psdCache.GetPsd(bbPlayer.Value);
-                var sbStat = sbpsd.GetGameTypeData(data.GameTypeProfile.Id).GetRequiredStatData(RequiredStatsHelper.GetBlindsVsStealSbStat(cellContent.ActionType));
-                var bbStat = bbpsd.GetGameTypeData(data.GameTypeProfile.Id).GetRequiredStatData(RequiredStatsHelper.GetBlindsVsStealBbStat(cellContent.ActionType));
+                var sbStat = sbpsd.GetGameTypeData(data.GameTypeProfile.Id)?.GetRequiredStatData(RequiredStatsHelper.GetBlindsVsStealSbStat(cellContent.ActionType));
+                var bbStat = bbpsd.GetGameTypeData(data.GameTypeProfile.Id)?.GetRequiredStatData(RequiredStatsHelper.GetBlindsVsStealBbStat(cellContent.ActionType));
                 var sbGameTypeData = sbpsd.GetGameTypeData(data.GameTypeProfile.Id);
                 var bbGameTypeData = bbpsd.GetGameTypeData(data.GameTypeProfile.Id);
                 var value = null as double?;
