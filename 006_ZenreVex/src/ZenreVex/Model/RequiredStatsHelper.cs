@@ -1,14 +1,11 @@
 using ZenreVex.Poker;
 using System;
-using System.Collections.Concurrent;
 using System.Collections.ObjectModel;
 
 namespace ZenreVex.Model
 {
     public static class RequiredStatsHelper
     {
-        private static readonly ConcurrentDictionary<RequiredStats, Filter> Filters = new();
-
         /// <summary>
         /// A required stat is checked at import as a filter of its own, built by
         /// RequiredStatsBuilder and kept under a fixed negative id that no saved filter takes, so
@@ -16,13 +13,12 @@ namespace ZenreVex.Model
         /// </summary>
         public static int GetFilterId(RequiredStats stat) => -(int)stat;
 
-        public static Filter GetFilter(RequiredStats stat) =>
-            Filters.GetOrAdd(stat, s =>
-            {
-                var filter = RequiredStatsBuilder.Build(s).Compile();
-                filter.Id = GetFilterId(s);
-                return filter;
-            });
+        public static Filter GetFilter(RequiredStats stat)
+        {
+            var filter = RequiredStatsBuilder.Build(stat).Compile();
+            filter.Id = GetFilterId(stat);
+            return filter;
+        }
 
         /// <summary>
         /// Each list holds the BB stat first, then the SB stat.
