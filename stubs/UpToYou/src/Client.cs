@@ -167,9 +167,7 @@ namespace UpToYou.Client
             }
 
             ctx.Logger?.Log(UpdaterLogLevels.Information, $"{update} {(queued ? "queued for the runner" : "installed")}");
-            if (queued)
-                CheckForUpdatesModule.QueueRunner(ctx.ApplicationDirectory);
-            else
+            if (!queued)
                 ctx.OnPackageInstallCompleted(update.PackageMetadata.Name);
 
             return new InstallUpdateResult { IsCompleted = !queued, IsRunnerExecutionRequired = queued };
@@ -180,26 +178,22 @@ namespace UpToYou.Client
             Task.Run(() => update.DownloadAndInstall(ctx, progress));
     }
 
-    /// <summary>Whether files wait in the updates folder for the runner.</summary>
+    /// <summary>Whether files wait in the updates folder for the runner, which deletes the queue folder.</summary>
     public static class CheckForUpdatesModule
     {
-        private const string QueueMarker = "runner.queue";
-
         public static bool IsUpdateRunnerQueued() =>
-            File.Exists(Path.Combine(Runner.QueueDirectory(Environment.CurrentDirectory), QueueMarker));
-
-        internal static void QueueRunner(string applicationDirectory) =>
-            File.WriteAllText(Path.Combine(Runner.QueueDirectory(applicationDirectory), QueueMarker), DateTime.Now.ToString("O"));
+            Directory.Exists(Runner.QueueDirectory(Environment.CurrentDirectory));
     }
 
     /// <summary>
-    /// Starts the runner, which waits for the program to exit, moves the queued files into place
-    /// and starts the program again.
+    /// Starts the runner (stubs/UpToYou.Runner), which waits for the program to exit, moves the queued
+    /// files into place, clears the queue and starts the program again.
     /// </summary>
     public static class Runner
     {
         public const string RunnerExe = "uptoyou.client.Runner.exe";
 
+        /// <summary>The queued files, at the same paths as in the application folder.</summary>
         internal static string QueueDirectory(string applicationDirectory)
         {
             return Path.Combine(applicationDirectory, "_updates", "queue");
