@@ -5,6 +5,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 
 namespace UpToYou.Runner
 {
@@ -17,7 +18,10 @@ namespace UpToYou.Runner
 
             try
             {
-                Process.GetProcessById(int.Parse(args[2])).WaitForExit();
+                // Polled: Mono's WaitForExit returns at once for a process it did not start.
+                var program = Process.GetProcessById(int.Parse(args[2]));
+                while (!program.HasExited)
+                    Thread.Sleep(100);
             }
             catch (ArgumentException)
             {
