@@ -11,13 +11,13 @@ namespace Common
     public class ServerConnection : IEquatable<ServerConnection>
     {
         [ProtoMember(1)]
-        public string Host = "127.0.0.1";
+        public string Host { get; set; } = "127.0.0.1";
         [ProtoMember(2)]
-        public string User = "postgres";
+        public string User { get; set; } = "postgres";
         [ProtoMember(3)]
-        public int Port = 5432;
+        public int Port { get; set; } = 5432;
         [ProtoMember(4)]
-        public string Password = "<password>";
+        public string Password { get; set; } = "<password>";
         public string Timeout = "1024";
         public string CommandTimeout = "0";
         public int PoolSize = 16;

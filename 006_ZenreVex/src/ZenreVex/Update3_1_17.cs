@@ -23,6 +23,8 @@ namespace ZenreVex
             // Copied directly because the old and new settings have the same polarity.
             ConfigPreflopDiagram.Instance.SeparateAlternativeRangeInStatInfo =
                 ConfigPreflopDiagram.Instance.DisplaySecondDiagramSeparateInStatsPopup;
+
+            ConfigPreflopDiagram.Instance.Save();
         }
     }
 }

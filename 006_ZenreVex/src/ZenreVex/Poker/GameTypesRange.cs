@@ -102,6 +102,7 @@ namespace ZenreVex.Poker
         /// Checked in this order, so hold'em wins over Omaha and Omaha over five-card Omaha when
         /// several flags are set. An instance with only the short-deck family set throws.
         /// </summary>
+        [JsonIgnore]
         public PokerGames NonShortDeckPokeGame
         {
             get

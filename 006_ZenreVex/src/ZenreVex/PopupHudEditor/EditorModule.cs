@@ -17,13 +17,17 @@ namespace ZenreVex.PopupHudEditor
         {
             Workflow.RegisterInstance<IMultiEntityEditorService<Filter>>(
                 new MultiEntityEditorService<Filter, FilterViewModel>(filter => new FilterViewModel(filter)));
-            // The editors' windows show a filter through this template.
+            // The editors' windows show the entity being edited through these templates.
             Application.Current?.Resources.Add(new DataTemplateKey(typeof(FilterViewModel)),
                 new DataTemplate(typeof(FilterViewModel)) { VisualTree = new FrameworkElementFactory(typeof(FilterView)) });
             Workflow.RegisterInstance<IMultiEntityEditorService<Badge>>(
                 new MultiEntityEditorService<Badge, BadgeViewModel>(badge => new BadgeViewModel(badge)));
+            Application.Current?.Resources.Add(new DataTemplateKey(typeof(BadgeViewModel)),
+                new DataTemplate(typeof(BadgeViewModel)) { VisualTree = new FrameworkElementFactory(typeof(BadgeView)) });
             Workflow.RegisterInstance<IMultiEntityEditorService<ExpressionStat>>(
                 new MultiEntityEditorService<ExpressionStat, ExpressionStatViewModel>(stat => new ExpressionStatViewModel(stat)));
+            Application.Current?.Resources.Add(new DataTemplateKey(typeof(ExpressionStatViewModel)),
+                new DataTemplate(typeof(ExpressionStatViewModel)) { VisualTree = new FrameworkElementFactory(typeof(ExpressionStatView)) });
         }
     }
 }
