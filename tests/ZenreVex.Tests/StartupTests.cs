@@ -1,6 +1,7 @@
 using Common;
 using Xunit;
 using ZenreVex.Config;
+using ZenreVex.Database;
 using ZenreVex.Model;
 
 namespace ZenreVex.Tests
@@ -10,6 +11,7 @@ namespace ZenreVex.Tests
         [Fact]
         public void LoaderLogsTheDefaultGameTypesIncludingShortDeck()
         {
+            JsonHelper.Serialize(ConfigDbServer.I);
             string json = JsonHelper.Serialize(ConfigGameTypes.I);
 
             Assert.Contains("Short Deck Cash", json);
