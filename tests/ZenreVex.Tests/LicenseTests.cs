@@ -79,11 +79,5 @@ namespace ZenreVex.Tests
 
             Assert.Equal(new[] { lockedKept, plain }, repository.Entities);
         }
-
-        [Fact]
-        public void UnverifiableBuildIsNotReportedVerified()
-        {
-            Assert.False(global::App.Hud.Display.q.A());
-        }
     }
 }

@@ -18,42 +18,8 @@ namespace ZenreVex.Tests
     {
         private static string Sample(string name) => File.ReadAllText(Path.Combine("Data", "Parsing", name));
 
-        [Fact]
-        public void PokerStarsCashHandParsesIntoHandRecord()
-        {
-            var hand = HandRecord.ParseOrThrow(Sample("PokerStarsCash.txt"));
-
-            Assert.Equal(Rooms.PokerStars, hand.Room);
-            Assert.Equal(230000000001L, hand.GameNumber);
-            Assert.Equal("Alcor III", hand.TableName);
-            Assert.Equal(0.10, hand.BigBlindAmount, 5);
-            Assert.Equal(new[] { "Alice", "Bob", "Carol" }, hand.Players.Select(p => p.Nickname));
-            Assert.All(hand.Players, p => Assert.Equal(10.0, p.Stack, 5));
-            Assert.Equal("Alice", hand.HeroName);
-            Assert.Equal("AhKh", hand.Hero.PocketCards.ToString());
-            Assert.Equal(Positions.BTN, hand.FindPlayer("Alice").SeatPosition);
-            Assert.Equal(Positions.BB, hand.FindPlayer("Carol").SeatPosition);
-            Assert.Equal(Streets.Flop, hand.LastStreet);
-            Assert.Equal("Kd7c2s", hand.Board.Abbreviation);
-            Assert.Equal("Raise Fold Call Check Bet Fold", string.Join(" ", hand.StreetList.SelectMany(s => s.Actions).Select(a => a.Type)));
-            Assert.Equal(0.65, hand.Pot, 5);
-            Assert.False(hand.IsShowdown);
-            Assert.Equal(0.35, hand.FindPlayer("Alice").AmountWon, 5);
-        }
-
-        [Fact]
-        public void PokerStarsHandLightParseCountsPreflopActions()
-        {
-            var light = ParseLightHelper.ParseLight(new System.Text.StringBuilder(Sample("PokerStarsCash.txt")));
-
-            Assert.Equal(230000000001L, light.GameNumber);
-            Assert.Equal(3, light.PlayersParseData.Count);
-            Assert.True(light.GetPlayerData("Alice").DidPfr);
-            Assert.True(light.GetPlayerData("Carol").DidVpip);
-            Assert.False(light.GetPlayerData("Bob").DidVpip);
-        }
-
         [Theory]
+        [InlineData("PokerStarsCash.txt", Rooms.PokerStars, 230000000001L, "Alcor III")]
         [InlineData("PacificCash.txt", Rooms.Pacific, 1000000001L, "Athens")]
         [InlineData("WinamaxCash.txt", Rooms.Winamax, 100001000005L, "Nice 05")]
         [InlineData("WpnCash.txt", Rooms.WinningPokerNetwork, 700000001L, "Athens")]
@@ -62,7 +28,7 @@ namespace ZenreVex.Tests
         [InlineData("WpnV2Cash.txt", Rooms.WinningPokerNetwork, 700000002L, "Athens")]
         [InlineData("IPokerCash.xml", Rooms.IPoker, 600000001L, "Athens")]
         [InlineData("PokerMasterCash.txt", Rooms.PokerMaster, 500000001L, "Athens")]
-        public void CashHandOfOtherRoomsParsesIntoHandRecord(string sample, Rooms room, long gameNumber, string tableName)
+        public void CashHandOfEachRoomParsesIntoHandRecord(string sample, Rooms room, long gameNumber, string tableName)
         {
             var hand = HandRecord.ParseOrThrow(Sample(sample));
 
@@ -86,6 +52,7 @@ namespace ZenreVex.Tests
         }
 
         [Theory]
+        [InlineData("PokerStarsCash.txt", 230000000001L)]
         [InlineData("PacificCash.txt", 1000000001L)]
         [InlineData("WinamaxCash.txt", 100001000005L)]
         [InlineData("WpnCash.txt", 700000001L)]
@@ -94,7 +61,7 @@ namespace ZenreVex.Tests
         [InlineData("WpnV2Cash.txt", 700000002L)]
         [InlineData("IPokerCash.xml", 600000001L)]
         [InlineData("PokerMasterCash.txt", 500000001L)]
-        public void HandOfOtherRoomsLightParseCountsPreflopActions(string sample, long gameNumber)
+        public void HandOfEachRoomLightParseCountsPreflopActions(string sample, long gameNumber)
         {
             var light = ParseLightHelper.ParseLight(new System.Text.StringBuilder(Sample(sample)));
 
@@ -148,23 +115,11 @@ namespace ZenreVex.Tests
             Assert.Contains("incomplete", error.InnerException.Message);
         }
 
-        [Fact]
-        public void PokerStarsSummaryParsesThroughDispatcher()
-        {
-            var summary = TournamentSummaryParseHelper.Parse(Sample("PokerStarsSummary.txt"));
-
-            Assert.Equal(Rooms.PokerStars, summary.Room);
-            Assert.Equal(3000000001L, summary.TournamentId);
-            Assert.Equal(3, summary.TotalPlayers);
-            Assert.Equal(4.60, summary.BuyIn, 5);
-            Assert.Equal("Alice", summary.PlayerDatas.Single(p => p.IsHero).Nickname);
-        }
-    
-
         [Theory]
+        [InlineData("PokerStarsSummary.txt", Rooms.PokerStars, 3000000001L, 3, 4.60, 1, 9.66)]
         [InlineData("PacificSummary.txt", Rooms.Pacific, 4000000001L, 3, 10.0, 2, 12.0)]
         [InlineData("WinamaxSummary.txt", Rooms.Winamax, 500000001L, 3, 4.60, 2, 6.0)]
-        public void HeroOnlySummaryOfOtherRoomsParsesThroughDispatcher(string sample, Rooms room, long tournamentId, int totalPlayers, double buyIn, int place, double prize)
+        public void SummaryOfEachRoomParsesThroughDispatcher(string sample, Rooms room, long tournamentId, int totalPlayers, double buyIn, int place, double prize)
         {
             var summary = TournamentSummaryParseHelper.Parse(Sample(sample));
 
@@ -172,8 +127,7 @@ namespace ZenreVex.Tests
             Assert.Equal(tournamentId, summary.TournamentId);
             Assert.Equal(totalPlayers, summary.TotalPlayers);
             Assert.Equal(buyIn, summary.BuyIn, 5);
-            var hero = summary.PlayerDatas.Single();
-            Assert.True(hero.IsHero);
+            var hero = summary.PlayerDatas.Single(p => p.IsHero);
             Assert.Equal("Alice", hero.Nickname);
             Assert.Equal(place, hero.Place);
             Assert.Equal(prize, hero.Prize, 5);

@@ -8,6 +8,8 @@ using Xunit;
 using ZenreVex.Analyzing;
 using ZenreVex.DataModel;
 using ZenreVex.Model;
+using ZenreVex.Packages;
+using ZenreVex.Poker;
 
 namespace ZenreVex.Tests
 {
@@ -55,6 +57,19 @@ namespace ZenreVex.Tests
             });
 
             Assert.Equal(new[] { "230000000002 Alice", "230000000002 Carol" }, matches);
+        }
+
+        [Fact]
+        public void EachPositionsNameInAPackCellNamesTheStatByThatOnePosition()
+        {
+            foreach (string name in Enum.GetNames(typeof(Positions)).Where(n => n != nameof(Positions.None)))
+            {
+                Assert.True(PackageCellDataReader.TryReadPositions(name, out Positions position), name);
+                var stat = new Filter { Name = "VPIP" };
+                new StatChanges { PlayerPositions = position }.ApplyToFilter(stat);
+
+                Assert.Equal("VPIP [" + name + "]", stat.Name);
+            }
         }
     }
 }

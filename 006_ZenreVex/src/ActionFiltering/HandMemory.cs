@@ -108,7 +108,7 @@ namespace ActionFiltering
         /// </summary>
         public void A(Streets street)
         {
-            if (street != Streets.Undefined && street != Streets.Preflop)
+            if (street != Streets.None && street != Streets.Preflop)
             {
                 NextStreet();
                 return;

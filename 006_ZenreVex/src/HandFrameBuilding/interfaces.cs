@@ -57,7 +57,7 @@ namespace HandFrameBuilding
 					// it is BB.
 					position =	seatNumber == 2
 						? ZenreVex.Poker.Positions.SB
-						: ZenreVex.Poker.Positions.Button;
+						: ZenreVex.Poker.Positions.BTN;
 					return true;
 				}
 				

@@ -207,7 +207,7 @@ namespace Placeholders
             }
             set
             {
-                if (value == Streets.Undefined)
+                if (value == Streets.None)
                     PackedActions = BitHelper.SetBits(PackedActions, 0, 2, 39);
                 else
                     PackedActions = BitHelper.SetBits(PackedActions, (long)(value - 2), 2, 39);

@@ -29,9 +29,9 @@ namespace ZenreVex.DataView
 
         /// <summary>
         /// A new list is built on every read, so a binding sees a fresh instance each time.
-        /// Streets.Invalid is offered as a choice next to the three postflop streets.
+        /// Streets.None is offered as a choice next to the three postflop streets.
         /// </summary>
-        public List<Streets?> AvailableStreets => new List<Streets?> { Streets.Invalid, Streets.Flop, Streets.Turn, Streets.River };
+        public List<Streets?> AvailableStreets => new List<Streets?> { Streets.None, Streets.Flop, Streets.Turn, Streets.River };
         public List<PlayersCountOnFlop?> AvailablePlayerCounts => new List<PlayersCountOnFlop?> { Poker.PlayersCountOnFlop.Two, Poker.PlayersCountOnFlop.Three, Poker.PlayersCountOnFlop.FourOrMore };
 
         public Streets? AllInStreet

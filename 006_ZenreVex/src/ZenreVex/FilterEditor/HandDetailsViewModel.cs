@@ -196,11 +196,11 @@ namespace ZenreVex.FilterEditor
             }
 
             // A null dialog is treated as no positions selected.
-            var positions = PlayersPosition?.GetModel() ?? Positions.NONE;
+            var positions = PlayersPosition?.GetModel() ?? Positions.None;
             // Both "none selected" and "all selected" are left out of the map, so either state
             // counts as no position filter and keeps IsDefault true. Example: choosing only BTN
             // stores (int)Positions.BTN.
-            if (positions != Positions.NONE && positions != (Positions.Straddle | Positions.UTG | Positions.UTG1 | Positions.UTG2 | Positions.MP |
+            if (positions != Positions.None && positions != (Positions.Straddle | Positions.UTG | Positions.UTG1 | Positions.UTG2 | Positions.MP |
                 Positions.MP1 | Positions.MP2 | Positions.CO | Positions.BTN | Positions.SB | Positions.BB))
             {
                 model.Add(HandOptionParameters.PlayersPosition, (int)positions);

@@ -126,7 +126,7 @@ namespace ZenreVex.Model
 		{
 			var lastStreet = GetLastActionsStreet();
 			// A filter without actions is not preflop, even if it has hand strength on preflop.
-			return lastStreet != null && lastStreet.Value == dalbeRel.Streets.PreFlop;
+			return lastStreet != null && lastStreet.Value == dalbeRel.Streets.Preflop;
 		}
 		public bool IsVsHeroFilter()
 		{
@@ -161,7 +161,7 @@ namespace ZenreVex.Model
 		}
 		public bool ContainsOnlyPreflopCallActions()
 		{
-			var preflopOptions = GetStreetOptions(dalbeRel.Streets.PreFlop)?.ActionRows;
+			var preflopOptions = GetStreetOptions(dalbeRel.Streets.Preflop)?.ActionRows;
 			if (preflopOptions == null) return false;
 			// True when the preflop street exists but holds no actions, because All over an empty
 			// sequence is true.
@@ -339,7 +339,7 @@ namespace ZenreVex.Model
 			// Preflop or no actions give an empty list.
 			if (GroupsIds?.Count > 0) return GroupsIds;
 			var lastStreet = GetLastActionsStreet();
-			if (lastStreet != null && lastStreet.Value != dalbeRel.Streets.PreFlop)
+			if (lastStreet != null && lastStreet.Value != dalbeRel.Streets.Preflop)
 			{
 				return ConfigPostflopDiagram.Instance.GetPostflopGroupsHoldem(lastStreet.Value);
 			}
@@ -350,7 +350,7 @@ namespace ZenreVex.Model
 		{
 			if (GroupsIds?.Count > 0) return GroupsIds;
 			var lastStreet = GetLastActionsStreet();
-			if (lastStreet != null && lastStreet.Value != dalbeRel.Streets.PreFlop)
+			if (lastStreet != null && lastStreet.Value != dalbeRel.Streets.Preflop)
 			{
 				return ConfigPostflopDiagram.Instance.GetPostflopGroupsOmaha(lastStreet.Value);
 			}
@@ -376,7 +376,7 @@ namespace ZenreVex.Model
 			if (BoardGroupsIds.Count > 0) return BoardGroupsIds;
 			var lastStreet = GetLastActionsStreet();
 			// The configured lists are returned themselves, not copies.
-			if (lastStreet == null || lastStreet.Value == dalbeRel.Streets.PreFlop) return new List<int>();
+			if (lastStreet == null || lastStreet.Value == dalbeRel.Streets.Preflop) return new List<int>();
 			if (lastStreet.Value == dalbeRel.Streets.Flop) return ConfigBoardGroups.Instance.FlopGroups;
 			if (lastStreet.Value == dalbeRel.Streets.Turn) return ConfigBoardGroups.Instance.TurnGroups;
 			if (lastStreet.Value == dalbeRel.Streets.River) return ConfigBoardGroups.Instance.RiverGroups;
@@ -428,7 +428,7 @@ namespace ZenreVex.Model
 				foreach (var streetOptions in orderedStreets)
 				{
 					// Street name
-					panel.AddTextBlock((streetOptions.Street != dalbeRel.Streets.PreFlop && IsStreetsOR ? Properties.Common.OrCaps + " " : null) + streetOptions.Street)
+					panel.AddTextBlock((streetOptions.Street != dalbeRel.Streets.Preflop && IsStreetsOR ? Properties.Common.OrCaps + " " : null) + streetOptions.Street)
 						.WithFontOptions(view.StreetFont);
 					//street details
 					if (streetOptions.StreetDetails != null && streetOptions.StreetDetails.IsDefault() == false)
@@ -535,7 +535,7 @@ namespace ZenreVex.Model
 		#region subfiltering
 		public IEnumerable<ActionInFilter> GetFirstPlayerPreflopActions()
 		{
-			return GetFirstPlayerActionsOnStreet(dalbeRel.Streets.PreFlop);
+			return GetFirstPlayerActionsOnStreet(dalbeRel.Streets.Preflop);
 		}
 
 		public IEnumerable<ActionInFilter> GetFirstPlayerActionsOnStreet(dalbeRel.Streets street)
@@ -547,7 +547,7 @@ namespace ZenreVex.Model
 
 		public IEnumerable<ActionInFilter> GetFirstVillainPreflopActions()
 		{
-			return GetFirstVillainActionsOnStreet(dalbeRel.Streets.PreFlop);
+			return GetFirstVillainActionsOnStreet(dalbeRel.Streets.Preflop);
 		}
 
 		public IEnumerable<ActionInFilter> GetFirstVillainActionsOnStreet(dalbeRel.Streets street)
@@ -557,7 +557,7 @@ namespace ZenreVex.Model
 
 		public IEnumerable<ActionInFilter> GetFirstPreflopActions(Func<ActionInFilter, bool> filterFunc)
 		{
-			return GetFirstActions(filterFunc, dalbeRel.Streets.PreFlop);
+			return GetFirstActions(filterFunc, dalbeRel.Streets.Preflop);
 		}
 
 		public IEnumerable<ActionInFilter> GetFirstActions(Func<ActionInFilter, bool> filterFunc, dalbeRel.Streets street)
@@ -590,7 +590,7 @@ namespace ZenreVex.Model
 
 		public IEnumerable<ActionInFilter> GetLastPreflopActions()
 		{
-			return GetLastActions(dalbeRel.Streets.PreFlop);
+			return GetLastActions(dalbeRel.Streets.Preflop);
 		}
 
 		public IEnumerable<ActionInFilter> GetLastActions(dalbeRel.Streets street)
@@ -619,7 +619,7 @@ namespace ZenreVex.Model
 		public IEnumerable<StreetFilterOptions> GetPreviousStreetDatas(dalbeRel.Streets street)
 		{
 			// Relies on enum order, where an earlier street compares lower.
-			if (street == dalbeRel.Streets.PreFlop) yield break;
+			if (street == dalbeRel.Streets.Preflop) yield break;
 			foreach (var options in StreetsSorted().Where(s => s.Street < street))
 			{ 
 				yield return options;
@@ -629,12 +629,12 @@ namespace ZenreVex.Model
 		public bool HasMultiplePreflopActionRows()
 		{
 			// A missing street gives null, and null compared with 1 is false.
-			return GetStreetOptions(dalbeRel.Streets.PreFlop)?.ActionRows.Count > 1;
+			return GetStreetOptions(dalbeRel.Streets.Preflop)?.ActionRows.Count > 1;
 		}
 
 		public Filter AddPreflopActionsRow(params ActionInFilter[] actions)
 		{
-			return AddActionsRow(dalbeRel.Streets.PreFlop, actions);
+			return AddActionsRow(dalbeRel.Streets.Preflop, actions);
 		}
 
 		public Filter AddActionsRow(dalbeRel.Streets street, params ActionInFilter[] actions)

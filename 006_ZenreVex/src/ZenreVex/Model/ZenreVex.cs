@@ -358,13 +358,9 @@ namespace ZenreVex.Poker
         BB = 1,
 
         /// <summary>
-        /// No position: the empty set. Callers name it several ways.
+        /// No position: the empty set.
         /// </summary>
-        None = 0,
-        NoPosition = None,
-        NONE = None,
-        UNKNOWN = None,
-        Button = BTN
+        None = 0
     }
 
     public enum GameNames
@@ -374,9 +370,9 @@ namespace ZenreVex.Poker
     }
 
     /// <summary>
-    /// Post is a blind or ante posted; Undefined (also read as Unknown and Empty) is no action.
+    /// Post is a blind or ante posted; Undefined is no action.
     /// </summary>
-    public enum ActionTypes { Fold, Call, Raise, Check, Bet, Post, Undefined, Unknown = Undefined, Empty = Undefined }
+    public enum ActionTypes { Fold, Call, Raise, Check, Bet, Post, Undefined }
 
     /// <summary>
     /// Each member's number is one less than the player count it names. Two is 1 and FourOrMore is

@@ -188,7 +188,7 @@ namespace ZenreVex.ParseAndProcess
         /// constructor.
         /// </summary>
         public ActionInHand(ActionTypes type, double amountEff = 0, string nickname = null) : this(type, amountEff,
-            Streets.Pre, nickname)
+            Streets.Preflop, nickname)
         {
         }
 
@@ -199,13 +199,13 @@ namespace ZenreVex.ParseAndProcess
         [NotNull]
         public static ActionInHand FromParsedData(ActionParsedData data)
         {
-            // Missing parsed values fall back to zero amount and ActionTypes.Unknown, so the
+            // Missing parsed values fall back to zero amount and ActionTypes.Undefined, so the
             // result is never left with a null Type or Amount.
             var aih = new ActionInHand
             {
                 Nickname = data.Nickname,
                 Amount = data.Amount ?? 0,
-                Type = data.Type ?? ActionTypes.Unknown,
+                Type = data.Type ?? ActionTypes.Undefined,
                 Street = data.Street,
                 ParsedData = data
             };

@@ -255,7 +255,7 @@ namespace ZenreVex.ParseAndProcess
             if (pockets.Count >= 2)
                 res.PlayersParseData.First(x => x.IsHero).PocketCards = res.IsTexasHoldem ? (IPocketCards)PocketCardsHoldem.FromCards(pockets) : PocketCardsOmaha.FromCards(pockets);
 
-            var currentStreet = new StreetParsedData { Street = Streets.Ante };
+            var currentStreet = new StreetParsedData { Street = Streets.Preflop };
             res.StreetsParseData.Add(currentStreet);
             // These handlers fire while actions are read; each street handler registers the next
             // one, so board lines are only recognised in flop, turn, river order.

@@ -474,7 +474,7 @@ namespace ZenreVex.Parsing
             // is marked all-in before any street; the tolerance absorbs floating-point rounding of
             // chip amounts.
             if (forcedBet - this.CallAmount > 0.01)
-                this.AllInStreet = Streets.Undefined;
+                this.AllInStreet = Streets.None;
 
             // Only one of big blind, small blind or straddle is posted in queue; the checks run in
             // that order, so a player flagged for more than one gets only the first.
@@ -482,19 +482,19 @@ namespace ZenreVex.Parsing
             {
                 this.BigBlindAmount = Math.Min(bigBlind, availableBetDelta);
                 if (bigBlind - this.BigBlindAmount > 0.01)
-                    this.AllInStreet = Streets.Undefined;
+                    this.AllInStreet = Streets.None;
             }
             else if (this.PostedSmallBlind)
             {
                 this.SmallBlindAmount = Math.Min(smallBlind, availableBetDelta);
                 if (smallBlind - this.SmallBlindAmount > 0.01)
-                    this.AllInStreet = Streets.Undefined;
+                    this.AllInStreet = Streets.None;
             }
             else if (this.PostedStraddle)
             {
                 this.StraddleAmount = Math.Min(availableBetDelta, straddles.FirstStraddle);
                 if (straddles.FirstStraddle - this.StraddleAmount > 0.01)
-                    this.AllInStreet = Streets.Undefined;
+                    this.AllInStreet = Streets.None;
             }
 
             // Out-of-queue blinds are set to the full amount after the in-queue branch and

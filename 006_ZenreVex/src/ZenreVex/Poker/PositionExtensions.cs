@@ -147,7 +147,7 @@ namespace ZenreVex.Poker
         }
 
         /// <summary>
-        /// Combined flags and NoPosition return null instead of throwing.
+        /// Combined flags and None return null instead of throwing.
         /// </summary>
         public static string ToPosAbbr(this Positions pos)
         {
@@ -251,7 +251,7 @@ namespace ZenreVex.Poker
 
         /// <summary>
         /// The order of checks matters. The straddle cases and the heads-up rule come before the
-        /// NoPosition guard. Heads-up, only SB is counted as in position, whatever herosPos is.
+        /// None guard. Heads-up, only SB is counted as in position, whatever herosPos is.
         /// </summary>
         public static bool IsInPositionPostflop(this Positions pos, Positions herosPos, int participantsInHandCount, bool hasStraddle, bool isShortDeck)
         {
@@ -266,7 +266,7 @@ namespace ZenreVex.Poker
             }
             if (participantsInHandCount == 2)
                 return pos == Positions.SB;
-            if (pos == Positions.NoPosition || herosPos == Positions.NoPosition)
+            if (pos == Positions.None || herosPos == Positions.None)
                 return false;
             if (pos == Positions.BB && herosPos == Positions.SB)
                 return true;
@@ -279,7 +279,7 @@ namespace ZenreVex.Poker
         {
             if (hasStraddle)
                 throw new NotImplementedException();
-            if (pos == Positions.NoPosition || herosPos == Positions.NoPosition)
+            if (pos == Positions.None || herosPos == Positions.None)
                 return false;
             // Short deck has no blinds in the order, so a lower bit always acts later.
             return pos < herosPos;
@@ -322,11 +322,11 @@ namespace ZenreVex.Poker
         }
 
         /// <summary>
-        /// NoPosition counts as no overlap, even when compared with itself.
+        /// None counts as no overlap, even when compared with itself.
         /// </summary>
         public static bool Intersect(this Positions pos1, Positions pos2)
         {
-            if (pos1 == Positions.NoPosition || pos2 == Positions.NoPosition)
+            if (pos1 == Positions.None || pos2 == Positions.None)
                 return false;
 
             return (pos1 & pos2) > 0;
@@ -456,7 +456,7 @@ namespace ZenreVex.Poker
         }
 
         /// <summary>
-        /// This is the bit index of a single flag. Example: the value 8 gives 3. NoPosition (0) is
+        /// This is the bit index of a single flag. Example: the value 8 gives 3. None (0) is
         /// undefined here.
         /// </summary>
         public static int GetPositionIndex(this Positions pos)

@@ -36,7 +36,7 @@ namespace ZenreVex.Replayer
                 IsCardsHidden = !isCardsVisible && !player.IsSittingOut,
                 IsFolded = player.IsSittingOut,
                 IsActive = firstAction != null && firstAction.Nickname == player.Nickname,
-                LastActionType = posted > 0 ? ActionTypes.Post : ActionTypes.Empty,
+                LastActionType = posted > 0 ? ActionTypes.Post : ActionTypes.Undefined,
                 InitialStacksizeOnStreet = stack,
                 Stacksize = stack - posted,
                 StacksizeInBB = (stack - posted) / hand.PlayerPool.BigBlindAmount,

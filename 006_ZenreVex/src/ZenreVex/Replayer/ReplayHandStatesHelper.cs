@@ -26,7 +26,7 @@ namespace ZenreVex.Replayer
                 InitialPot = hand.InitialPot,
                 Pot = hand.Pot,
                 PotInBB = hand.Pot / hand.PlayerPool.BigBlindAmount,
-                Street = Streets.Pre,
+                Street = Streets.Preflop,
                 IsFirstState = true,
                 PotOdds = hand.HeroPlayerAction != null
                     ? new PotOdds(hand.HeroPlayerAction.AmountToCall, hand.HeroPlayerAction.EffPotBeforeAction)
@@ -63,7 +63,7 @@ namespace ZenreVex.Replayer
                     ReplayerHandState nextState = new ReplayerHandState
                     {
                         BoardCards = hand.GetBoardCardsForStreet(currentStreetProps.Street),
-                        InitialPot = currentStreetProps.Street == Streets.Pre
+                        InitialPot = currentStreetProps.Street == Streets.Preflop
                             ? hand.InitialPot
                             : currentStreetProps.Pot,
                         Street = currentStreetProps.Street,
@@ -104,7 +104,7 @@ namespace ZenreVex.Replayer
                     // Preflop, the street pot already holds the blinds and straddles, and those
                     // are also part of the seat bets. They are taken out once here so they are not
                     // counted twice.
-                    nextState.Pot = currentStreetProps.Street == Streets.Pre
+                    nextState.Pot = currentStreetProps.Street == Streets.Preflop
                         ? currentStreetProps.Pot - hand.BigBlindAmount - hand.SmallBlindAmount -
                           (hand.Straddle?.StraddlesSum ?? 0) +
                           nextState.Seats.Sum(state => state.BetAmount -
@@ -244,10 +244,10 @@ namespace ZenreVex.Replayer
             // flag, are folded into the first state of the run. Later seats are copied into it and
             // their states are removed. The list is copied first because states is changed inside
             // the loop.
-            foreach (var state in states.Where(h => !h.IsFirstState && !h.IsFinalState && h.Street == Streets.Pre).ToList())
+            foreach (var state in states.Where(h => !h.IsFirstState && !h.IsFinalState && h.Street == Streets.Preflop).ToList())
             {
                 ReplayerSeatState replayerSeatState = state.Seats.First(h => h.DidActionLast);
-                if (replayerSeatState.LastActionType == ActionTypes.Empty && !replayerSeatState.Player.IsTurn)
+                if (replayerSeatState.LastActionType == ActionTypes.Undefined && !replayerSeatState.Player.IsTurn)
                 {
                     if (foldedSeatsInRow == 0)
                     {

@@ -266,7 +266,7 @@ namespace ZenreVex.Replayer
             }
         }
 
-        private Positions _Position = Positions.UNKNOWN;
+        private Positions _Position = Positions.None;
         public Positions Position
         {
             get { return _Position; }

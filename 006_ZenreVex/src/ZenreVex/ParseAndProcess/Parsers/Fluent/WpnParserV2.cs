@@ -241,7 +241,7 @@ namespace ZenreVex.ParseAndProcess.Parsers.Fluent
 
 			StreetParsedData currentStreetData = new StreetParsedData
 			{
-				Street = Streets.PreFlop
+				Street = Streets.Preflop
 			};
 			handParseResult.StreetsParseData.Add(currentStreetData);
 			// Maps a street to a character offset in a flattened board string, where every card
@@ -261,10 +261,9 @@ namespace ZenreVex.ParseAndProcess.Parsers.Fluent
 					{
 						var stroke = toIndex(street);
 						// Both boards are flattened to two characters per card, so the street's
-						// index times 2 is the first character of the card dealt on that street:
-						// with PreFlop = 0, PreTurn = 1 and PreRiver = 2, that is offsets 0, 2 and
-						// 4. The first street whose card differs is where the run-it-twice split
-						// began.
+						// value times 2 is the first character of the card dealt after it: with
+						// Preflop = 2, Flop = 3 and Turn = 4, that is offsets 4, 6 and 8. The first
+						// street whose next card differs is where the run-it-twice split began.
 						if (handParseResult.RunItTwiceFirstBoard[stroke] != handParseResult.RunItTwiceSecondBoard[stroke]
 						    || handParseResult.RunItTwiceFirstBoard[stroke + 1] != handParseResult.RunItTwiceSecondBoard[stroke + 1])
 						{
@@ -578,9 +577,9 @@ namespace ZenreVex.ParseAndProcess.Parsers.Fluent
 
 		private IEnumerable<Streets> GetStreets()
 		{
-			yield return Streets.PreFlop;
-			yield return Streets.PreTurn;
-			yield return Streets.PreRiver;
+			yield return Streets.Preflop;
+			yield return Streets.Flop;
+			yield return Streets.Turn;
 		}
 
 		/// <summary>
