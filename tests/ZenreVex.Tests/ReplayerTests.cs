@@ -4,6 +4,7 @@ using dalbeRel;
 using HandModels;
 using Xunit;
 using ZenreVex.Config;
+using ZenreVex.Poker;
 using ZenreVex.Replayer;
 
 namespace ZenreVex.Tests
@@ -69,6 +70,19 @@ namespace ZenreVex.Tests
             Assert.Equal(9.70, Seat(last, "Alice").Stacksize, 5);
             Assert.True(Seat(last, "Alice").IsChipsReturnedAtEnd);
             Assert.Equal(0.65, Seat(last, "Alice").AmountInWonPot, 5);
+        }
+
+        [Fact]
+        public void RaiseOfTheSmallBlindCountsTheBlindAlreadyIn()
+        {
+            var states = ReplayHandStatesHelper.GetStates(Hand("Replayer", "PokerStarsSmallBlindRaise.txt"), "Alice");
+
+            var raise = states.Single(s => s.LastActionInHand?.Type == ActionTypes.Raise);
+            Assert.Equal(0.30, Seat(raise, "Bob").BetAmount, 5);
+            Assert.Equal(9.70, Seat(raise, "Bob").Stacksize, 5);
+            Assert.Equal(0.40, raise.Pot, 5);
+            // The uncalled 0.20 goes back to Bob.
+            Assert.Equal(9.90, Seat(states.Last(), "Bob").Stacksize, 5);
         }
 
         [Fact]

@@ -752,10 +752,11 @@ namespace HandModels
                         action.IsRegVsFishAction = action.IsReg && villains.Any(p => fishes.Contains(p.Nickname));
                     }
 
-                    // A raise is written as the total it raises to; other amounts are added.
+                    // A raise is written as the total it raises to; other amounts are added. A raise's
+                    // AmountEff is that street total too (what the replayer reads), capped by the cover.
                     var invested = action.Type == ActionTypes.Raise ? Math.Max(0, action.Amount - onStreet[nick]) : action.Amount;
                     action.AmountInvestedByAction = invested;
-                    action.AmountEff = villains.Count > 0 ? Math.Min(invested, Math.Max(0, cover)) : invested;
+                    action.AmountEff = (action.Type == ActionTypes.Raise ? onStreet[nick] : 0) + (villains.Count > 0 ? Math.Min(invested, Math.Max(0, cover)) : invested);
                     action.BetAmountEff = action.AmountEff;
                     action.AmountEffInBB = Ratio(action.AmountEff, BigBlindAmount);
                     action.AmountEffInM = Ratio(action.AmountEff, OrbitCost);
