@@ -73,6 +73,20 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void HandNobodyIsDealtInIsNotStored()
+        {
+            CreateDatabaseFromNothing();
+            string folder = Path.Combine(Path.GetTempPath(), "calsalia-no-players");
+            Directory.CreateDirectory(folder);
+            File.Copy(Path.Combine("Data", "Parsing", "PokerStarsNobodyDealtIn.txt"), Path.Combine(folder, "PokerStarsNobodyDealtIn.txt"), true);
+            Workflow.RegisterInstance(new PlayersBaseStatsRepository());
+
+            new AutoImportHelper().ImportNewHands(folder);
+
+            Assert.Equal(0, "select count(*) from handhistory".ExecuteInt());
+        }
+
+        [Fact]
         public void TournamentSummaryFileIsImportedOnce()
         {
             CreateDatabaseFromNothing();

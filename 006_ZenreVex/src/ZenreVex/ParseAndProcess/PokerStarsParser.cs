@@ -804,6 +804,11 @@ namespace ZenreVex.ParseAndProcess
                 return ReadPlayerOnSeat(x, isPlayMoney, false);
             });
 
+            // A hand with no seat, or with every seat sitting out, has no players: it is rejected
+            // as the full parse rejects it, so the import does not store it.
+            if (playerData.All(p => p.IsSittingOut == true))
+                throw new InvalidOperationException("Hand has no players");
+
             reader.BindPlayers(playerData);
 
             string smallBlindNickname = null;
