@@ -31,7 +31,7 @@ namespace ZenreVex.Common
 
         public bool CanUserCreateItems = true;
 
-        public ListViewModel(System.Collections.Generic.List<TModel> model, UndoRedoManager undoRedoManager = null, System.Func<TModel, TViewModel> createViewModelContructor = null) : base(model)
+        public ListViewModel(System.Collections.Generic.List<TModel> model, UndoRedoManager undoRedoManager = null, System.Func<TModel, TViewModel> createViewModelContructor = null) : base(model, false)
         {
             // Empty handlers let both events be raised without a null check.
             SelectedItemChanged = (item) => { };

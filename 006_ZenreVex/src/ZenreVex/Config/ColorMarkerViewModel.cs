@@ -13,8 +13,6 @@ namespace ZenreVex.Config
         private string color;
         private bool isReg;
 
-        public ColorMarkerViewModel(ColorMarker model) : base(model) { }
-
         public ColorMarkerViewModel(ColorMarker model, bool setModel = true, object parent = null) : base(model, setModel, parent) { }
 
         public override void SetModel(ColorMarker model)
