@@ -43,6 +43,23 @@ namespace ZenreVex.Tests
             Assert.True(pipe.IsHoldem);
         }
 
+        [Theory]
+        [InlineData(ZenreVex.Poker.Rooms.PartyPoker, "Aachen - Pot Limit Omaha $0.02/$0.04", "Aachen", true)]
+        [InlineData(ZenreVex.Poker.Rooms.WinningPokerNetwork, "Almaty - No Limit Hold'em $0.01/$0.02", "Almaty", false)]
+        [InlineData(ZenreVex.Poker.Rooms.Winamax, "Nice 05 / NL Hold'em 0.01-0.02", "Nice 05", false)]
+        [InlineData(ZenreVex.Poker.Rooms.IPoker, "Bern | PLO 0.02/0.04", "Bern", true)]
+        [InlineData(ZenreVex.Poker.Rooms.Pacific, "Bogota NL Hold'em $0.01/$0.02", "Bogota NL Hold'em $0.01/$0.02", false)]
+        [InlineData(ZenreVex.Poker.Rooms.BetOnline, "Rio 12 - NL Hold'em 0.5/1 [Fast Fold 1]", "Rio 12 - NL Hold'em 0.5/1 [Fast Fold 1]", false)]
+        public void TableTitleOfEachRoomGivesTheTableNameAndGame(ZenreVex.Poker.Rooms room, string title, string tableName, bool isOmaha)
+        {
+            var parsed = App.Hud.Display.TableTitleParserRegistry.GetTableTitleParser(room).Resolve(title);
+
+            Assert.Equal(title, parsed.Title);
+            Assert.Equal(tableName, parsed.TableName);
+            Assert.Equal(isOmaha, parsed.IsOmaha);
+            Assert.Equal(!isOmaha, parsed.IsHoldem);
+        }
+
         [Fact]
         public void LiveActionsOfAHandBecomeTextTheParserReadsBack()
         {

@@ -6,8 +6,8 @@ using ZenreVex.ParseAndProcess.Parsers;
 namespace HandTitleParsers
 {
     /// <summary>
-    /// Reads the limit type from the text before the first dash; the order of the On calls follows
-    /// the reader's position in the remark.
+    /// Reads the table name (LimitType) from the text before the first dash; the order of the On
+    /// calls follows the reader's position in the remark.
     /// </summary>
     public class DashTitleParser2 : IResolver
     {
@@ -59,7 +59,7 @@ namespace HandTitleParsers
     }
 
     /// <summary>
-    /// Limit type is the text before the first slash. IsHoldem is never set here.
+    /// The table name (LimitType) is the text before the first slash.
     /// </summary>
     public class SlashTitleParser : IResolver
     {
@@ -71,6 +71,8 @@ namespace HandTitleParsers
                         .ReadUntil('/', s => epokerHandRemark.LimitType = s.Trim())
                         .On("Omaha", r => epokerHandRemark.Omaha = true)
                         .On("Tournament", r => epokerHandRemark.IsTableTitle = true);
+
+            epokerHandRemark.IsHoldem = !epokerHandRemark.Omaha;
 
             return epokerHandRemark;
         }

@@ -17,9 +17,9 @@ namespace ZenreVex.Parsers
             parsed.IsTournament = title.Contains("| Level");
             parsed.IsFast = title.StartsWith("Speed ");
             parsed.IsFixedLimit = title.Contains("| FL ");
-            // Omaha needs spaces on both sides, and everything that isn't Omaha is taken as
-            // Hold'em.
-            parsed.IsOmaha = title.Contains(" Omaha ");
+            // Omaha is " Omaha " with spaces on both sides or "PLO", and everything that isn't
+            // Omaha is taken as Hold'em.
+            parsed.IsOmaha = title.Contains(" Omaha ") || title.Contains("PLO");
             parsed.IsPotLimit = title.Contains("| PL ");
             parsed.IsHoldem = !parsed.IsOmaha;
             return parsed;

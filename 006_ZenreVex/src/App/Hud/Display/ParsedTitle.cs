@@ -2,15 +2,17 @@ namespace App.Hud.Display
 {
     /// <summary>
     /// What an IResolver reads from a table window title (or a hand remark). The remark parsers
-    /// write the short names (Cap, Omaha, FixedLimit, PotLimit), the title parsers IsFastFold;
-    /// they are the same values HandImportMapper reads.
+    /// write the short names (Remark, LimitType, Cap, Omaha, FixedLimit, PotLimit), the title
+    /// parsers IsFastFold; they are the same values HandImportMapper reads. A parser that reads no
+    /// table name out of the title leaves the title itself as the name.
     /// </summary>
     public class ParsedTitle
     {
         public string Title;
-        public string Remark;
-        public string TableName;
-        public string LimitType;
+        private string tableName;
+        public string TableName { get => tableName ?? Title; set => tableName = value; }
+        public string Remark { get => Title; set => Title = value; }
+        public string LimitType { get => TableName; set => TableName = value; }
 
         public bool IsCap;
         public bool IsOmaha;

@@ -50,6 +50,9 @@ namespace App.Hud.Display
                     return BaaziParser;
                 case ZenreVex.Poker.Rooms.Winamax:
                     return WinamaxParser;
+                // PartyPoker titles read as the dash layout of the remark parser its file is named
+                // after (EuropeanPartyPokerHandRemark), the one WinningPokerNetwork uses.
+                case ZenreVex.Poker.Rooms.PartyPoker:
                 case ZenreVex.Poker.Rooms.WinningPokerNetwork:
                     return WinningPokerNetworkParser;
                 case ZenreVex.Poker.Rooms.Microgaming:
