@@ -124,6 +124,13 @@ namespace Common.WinApiHelper
             return text.ToString();
         }
 
+        /// <summary>The id of the process that owns the window; 0 when there is no such window.</summary>
+        public static int GetWindowProcessId(IntPtr hWnd)
+        {
+            GetWindowThreadProcessId(hWnd, out uint processId);
+            return (int)processId;
+        }
+
         /// <summary>The top-level windows of the process.</summary>
         public static IEnumerable<IntPtr> GetWindowsByProcess(int processId)
         {

@@ -44,7 +44,7 @@ namespace ZenreVex.Hud
 			GameNumber = msg.GameNumber;
 			TableHwnd = msg.TableHwnd;
 			this.SideSoftware = sideSoftware;
-			this.Room = sideSoftware.ToRoom();
+			this.Room = sideSoftware.ToRoom(TableHwnd);
 
 			IndexOnTable = indexOnTable;
 			IndexOverall = indexOverall;

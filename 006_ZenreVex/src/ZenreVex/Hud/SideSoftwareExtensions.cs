@@ -2,6 +2,8 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Common;
+using Common.WinApiHelper;
+using ZenreVex.Integration;
 using ZenreVex.Poker;
 
 namespace ZenreVex.Hud
@@ -79,10 +81,11 @@ namespace ZenreVex.Hud
         }
 
         /// <summary>
-        /// Several tools can map to one room. Any tool not listed throws NotImplementedException,
-        /// so a new enum value needs a case here.
+        /// Several tools can map to one room. A tool not listed (the program's own tools among
+        /// them) serves the room whose client owns the table window; a window of no room client
+        /// throws InvalidOperationException.
         /// </summary>
-        public static Rooms ToRoom(this SideSoftware sideSoftware)
+        public static Rooms ToRoom(this SideSoftware sideSoftware, IntPtr tableHwnd)
         {
             switch (sideSoftware)
             {
@@ -107,7 +110,7 @@ namespace ZenreVex.Hud
                 case SideSoftware.MPNTools:
                     return Rooms.Microgaming;
                 default:
-                    throw new NotImplementedException();
+                    return RoomProcesses.GetRoomByProcessId(SafeNativeMethods.GetWindowProcessId(tableHwnd));
             }
         }
 
