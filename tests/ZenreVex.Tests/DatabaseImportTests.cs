@@ -4,6 +4,7 @@ using System.Threading;
 using Common;
 using Xunit;
 using ZenreVex.Common;
+using ZenreVex.Config;
 using ZenreVex.Database;
 using ZenreVex.Database.Services;
 using ZenreVex.DataModel;
@@ -29,7 +30,8 @@ namespace ZenreVex.Tests
         }
 
         /// <summary>
-        /// A folder with a PokerStars, an 888 and a Winamax hand (the parsing samples).
+        /// A folder with a PokerStars, an 888 and a Winamax hand (the parsing samples); the 888 client
+        /// writes a "#Game No" line before each hand.
         /// </summary>
         private static string HandsFolder()
         {
@@ -37,8 +39,9 @@ namespace ZenreVex.Tests
             if (Directory.Exists(folder))
                 Directory.Delete(folder, true);
             Directory.CreateDirectory(folder);
-            foreach (string sample in new[] { "PokerStarsCash.txt", "PacificCash.txt", "WinamaxCash.txt" })
+            foreach (string sample in new[] { "PokerStarsCash.txt", "WinamaxCash.txt" })
                 File.Copy(Path.Combine("Data", "Parsing", sample), Path.Combine(folder, sample));
+            File.WriteAllText(Path.Combine(folder, "PacificCash.txt"), "#Game No : 1000000001\r\n" + File.ReadAllText(Path.Combine("Data", "Parsing", "PacificCash.txt")));
             return folder;
         }
 
@@ -65,11 +68,23 @@ namespace ZenreVex.Tests
             Assert.Equal(1, PlayersColumn("vpip_cases", "Alice", Rooms.Pacific));
             Assert.Equal(0, PlayersColumn("vpip_cases", "Bob", Rooms.Winamax));
 
-            // The files change and are read again: their hands are in the database already.
+            // The files change and are read again: their hands are in the database already. The
+            // reading left no file open.
             foreach (string file in Directory.GetFiles(folder))
-                File.AppendAllText(file, "\r\n");
+                using (var writer = new StreamWriter(File.Open(file, FileMode.Append, FileAccess.Write, FileShare.None)))
+                    writer.Write("\r\n");
             new AutoImportHelper().ImportNewHands(folder);
             Assert.Equal(3, "select count(*) from handhistory".ExecuteInt());
+
+            // Archived, a file's hands are written under the archive folder and the file is gone.
+            string archive = Path.Combine(Path.GetTempPath(), "calsalia-archive");
+            if (Directory.Exists(archive))
+                Directory.Delete(archive, true);
+            ConfigAutoImport.I.EnableArchive = true;
+            ConfigAutoImport.I.ArchiveDirectory = archive;
+            new AutoImportHelper().ArchiveFile(Path.Combine(folder, "PacificCash.txt"), null);
+            Assert.False(File.Exists(Path.Combine(folder, "PacificCash.txt")));
+            Assert.StartsWith("***** 888poker Hand History for Game 1000000001", File.ReadAllText(Assert.Single(Directory.GetFiles(archive, "*", SearchOption.AllDirectories))));
         }
 
         [Fact]

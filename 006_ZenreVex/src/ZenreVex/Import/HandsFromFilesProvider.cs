@@ -99,7 +99,7 @@ namespace ZenreVex.Import
                 yield break;
             }
 
-            var hhFromFile = new HhFromFileEnumerator(file);
+            using var hhFromFile = new HhFromFileEnumerator(file);
 
             while (hhFromFile.MoveNext())
             {
@@ -152,7 +152,7 @@ namespace ZenreVex.Import
                 yield break;
             }
 
-            var hhFromFile = new HhFromFileEnumerator(file);
+            using var hhFromFile = new HhFromFileEnumerator(file);
 
             while (hhFromFile.MoveNext())
             {
@@ -194,7 +194,7 @@ namespace ZenreVex.Import
                 yield break;
             }
 
-            var hhFromFile = new HhFromFileEnumerator(file);
+            using var hhFromFile = new HhFromFileEnumerator(file);
 
             while (hhFromFile.MoveNext())
             {
@@ -225,7 +225,7 @@ namespace ZenreVex.Import
                 yield break;
             }
 
-            var hhFromFile = new HhFromFileEnumerator(filePath);
+            using var hhFromFile = new HhFromFileEnumerator(filePath);
             // Text files are split by HhFromFileEnumerator, which supplies each hand's text with
             // its lines.
             var hhStrokesEnumeration = hhFromFile.ToHhStrokesEnumeration();

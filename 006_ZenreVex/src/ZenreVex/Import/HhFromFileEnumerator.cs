@@ -49,11 +49,16 @@ namespace ZenreVex.Import
             {
                 Current = null;
                 CurrentHhStrokes = null;
+                Dispose();
                 return false;
             }
 
+            string text = string.Join("\r\n", strokes);
+            string hh = UnnecessaryStrokesHelper.RemoveFirstIfUnnecessary(text);
+            if (hh != text)
+                strokes.RemoveAt(0);
             CurrentHhStrokes = strokes;
-            Current = new StringBuilder(string.Join("\r\n", strokes));
+            Current = new StringBuilder(hh);
             return true;
         }
 
