@@ -112,6 +112,7 @@ namespace ZenreVex.Model
             Workflow.RegisterInstance<IProfileForGametypeProvider>(profilesForGametypeProvider);
             Workflow.RegisterInstance<ZenreVex.Hud.Providers.IHudProfileForTableProvider>(
                 new ZenreVex.Hud.Providers.HudProfileForTableProvider(profilesForGametypeProvider));
+            DefaultProfiles.CreateIfNone();
         }
 
         /// <summary>
