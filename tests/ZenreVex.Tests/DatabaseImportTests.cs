@@ -52,7 +52,7 @@ namespace ZenreVex.Tests
             $"select {column} from players where nickname = '{nickname}' and room_id = {(int)room}".ExecuteInt();
 
         [Fact]
-        public void FolderOfHandHistoriesIsAutoImportedOnceWithPlayersBaseStats()
+        public void FolderOfHandHistoriesIsAutoImportedOnceWithPlayersBaseStatsAndArchived()
         {
             CreateDatabaseFromNothing();
             string folder = HandsFolder();

@@ -7,8 +7,9 @@ namespace ZenreVex.Import
 {
     /// <summary>
     /// Reads a text hand-history file hand by hand: hands are separated by blank lines. Current is
-    /// the hand's text, CurrentHhStrokes its lines. The file is opened shared, since poker clients
-    /// keep writing to it.
+    /// the hand's text, CurrentHhStrokes its lines, without a line the client writes before the
+    /// hand's first (888's "#Game No"). The file is opened shared, since poker clients keep
+    /// writing to it, and closed at its end.
     /// </summary>
     public class HhFromFileEnumerator : IEnumerator<StringBuilder>
     {
