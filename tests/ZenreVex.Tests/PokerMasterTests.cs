@@ -18,15 +18,29 @@ namespace ZenreVex.Tests
             var cache = new App.Choices.HandFrameCache();
             var table = new IntPtr(4711);
 
-            // Hero on the button raises to 6, Bob (small blind) folds, Carol (big blind) folds.
+            // Hero on the button raises to 6, Bob (small blind) folds, Carol (big blind) calls. Flop: Carol bets 4,
+            // Hero calls. Turn: both check. River: Carol bets 10, Hero folds.
+            const StageCode Raise = StageCode.Stage8, Fold = StageCode.Stage1, Call = StageCode.Stage4, Bet = StageCode.Stage9;
+            var flop = new[] { 0, 14, 29 };
+            var turn = new[] { 0, 14, 29, 43 };
+            var river = new[] { 0, 14, 29, 43, 34 };
             var updates = new List<App.Choices.HandFrameCache.FrameUpdate>();
             foreach (var state in new[]
                      {
-                         PmState(Priority.Rank11, Seat(1, "Hero", 200, 0, 0, Format.Layout1, true), Seat(2, "Bob", 199, 1, 0, Format.Layout2), Seat(3, "Carol", 198, 2, 0, Format.Layout3)),
-                         PmState(Priority.Rank3, Seat(1, "Hero", 194, 6, StageCode.Stage8, Format.Layout1, true), Seat(2, "Bob", 199, 1, 0, Format.Layout2), Seat(3, "Carol", 198, 2, 0, Format.Layout3)),
-                         PmState(Priority.Rank3, Seat(1, "Hero", 194, 6, StageCode.Stage8, Format.Layout1, true), Seat(2, "Bob", 199, 1, StageCode.Stage1, Format.Layout2), Seat(3, "Carol", 198, 2, 0, Format.Layout3)),
-                         PmState(Priority.Rank3, Seat(1, "Hero", 194, 6, StageCode.Stage8, Format.Layout1, true), Seat(2, "Bob", 199, 1, StageCode.Stage1, Format.Layout2), Seat(3, "Carol", 198, 2, StageCode.Stage1, Format.Layout3)),
-                         Won(PmState(Priority.Rank8, Seat(1, "Hero", 203, 0, 0, Format.Layout1, true), Seat(2, "Bob", 199, 0, StageCode.Stage1, Format.Layout2), Seat(3, "Carol", 198, 0, StageCode.Stage1, Format.Layout3)), 1, "Hero", 5),
+                         PmState(Priority.Rank11, null, Seat(1, "Hero", 200, 0, 0, Format.Layout1, true), Seat(2, "Bob", 199, 1, 0, Format.Layout2), Seat(3, "Carol", 198, 2, 0, Format.Layout3)),
+                         PmState(Priority.Rank3, null, Seat(1, "Hero", 194, 6, Raise, Format.Layout1, true), Seat(2, "Bob", 199, 1, 0, Format.Layout2), Seat(3, "Carol", 198, 2, 0, Format.Layout3)),
+                         PmState(Priority.Rank3, null, Seat(1, "Hero", 194, 6, Raise, Format.Layout1, true), Seat(2, "Bob", 199, 1, Fold, Format.Layout2), Seat(3, "Carol", 198, 2, 0, Format.Layout3)),
+                         PmState(Priority.Rank3, null, Seat(1, "Hero", 194, 6, Raise, Format.Layout1, true), Seat(2, "Bob", 199, 1, Fold, Format.Layout2), Seat(3, "Carol", 194, 6, Call, Format.Layout3)),
+                         PmState(Priority.Rank4, flop, Seat(1, "Hero", 194, 0, 0, Format.Layout1, true), Seat(2, "Bob", 199, 0, Fold, Format.Layout2), Seat(3, "Carol", 194, 0, 0, Format.Layout3)),
+                         PmState(Priority.Rank4, flop, Seat(1, "Hero", 194, 0, 0, Format.Layout1, true), Seat(2, "Bob", 199, 0, Fold, Format.Layout2), Seat(3, "Carol", 190, 4, Bet, Format.Layout3)),
+                         PmState(Priority.Rank4, flop, Seat(1, "Hero", 190, 4, Call, Format.Layout1, true), Seat(2, "Bob", 199, 0, Fold, Format.Layout2), Seat(3, "Carol", 190, 4, Bet, Format.Layout3)),
+                         PmState(Priority.Rank5, turn, Seat(1, "Hero", 190, 0, 0, Format.Layout1, true), Seat(2, "Bob", 199, 0, Fold, Format.Layout2), Seat(3, "Carol", 190, 0, 0, Format.Layout3)),
+                         PmState(Priority.Rank5, turn, Seat(1, "Hero", 190, 0, 0, Format.Layout1, true), Seat(2, "Bob", 199, 0, Fold, Format.Layout2), Seat(3, "Carol", 190, 0, StageCode.Stage2, Format.Layout3)),
+                         PmState(Priority.Rank5, turn, Seat(1, "Hero", 190, 0, StageCode.Stage2, Format.Layout1, true), Seat(2, "Bob", 199, 0, Fold, Format.Layout2), Seat(3, "Carol", 190, 0, StageCode.Stage2, Format.Layout3)),
+                         PmState(Priority.Rank6, river, Seat(1, "Hero", 190, 0, 0, Format.Layout1, true), Seat(2, "Bob", 199, 0, Fold, Format.Layout2), Seat(3, "Carol", 190, 0, 0, Format.Layout3)),
+                         PmState(Priority.Rank6, river, Seat(1, "Hero", 190, 0, 0, Format.Layout1, true), Seat(2, "Bob", 199, 0, Fold, Format.Layout2), Seat(3, "Carol", 180, 10, Bet, Format.Layout3)),
+                         PmState(Priority.Rank6, river, Seat(1, "Hero", 190, 0, Fold, Format.Layout1, true), Seat(2, "Bob", 199, 0, Fold, Format.Layout2), Seat(3, "Carol", 180, 10, Bet, Format.Layout3)),
+                         Won(PmState(Priority.Rank8, river, Seat(1, "Hero", 190, 0, Fold, Format.Layout1, true), Seat(2, "Bob", 199, 0, Fold, Format.Layout2), Seat(3, "Carol", 211, 0, 0, Format.Layout3)), 3, "Carol", 21),
                      })
             {
                 // Each packet goes over the wire as protobuf, as the server sends it.
@@ -40,7 +54,14 @@ namespace ZenreVex.Tests
             var hand = last.Hand;
             Assert.Equal(800000001L, hand.GameNumber);
             Assert.Equal(new[] { "Hero", "Bob", "Carol" }, hand.Players.Select(p => p.Nickname));
-            Assert.Equal(new[] { "Hero Raise", "Bob Fold", "Carol Fold" }, hand.StreetList.First().Actions.Select(a => a.Nickname + " " + a.Type));
+            var streets = new[]
+            {
+                new[] { "Hero Raise", "Bob Fold", "Carol Call" },
+                new[] { "Carol Bet", "Hero Call" },
+                new[] { "Carol Check", "Hero Check" },
+                new[] { "Carol Bet", "Hero Fold" },
+            };
+            Assert.Equal(streets, hand.StreetList.Take(4).Select(s => s.Actions.Select(a => a.Nickname + " " + a.Type).ToArray()));
 
             // Saved as hand-history text, it is read back by the program's own parser.
             var saver = new SavedHands();
@@ -50,8 +71,8 @@ namespace ZenreVex.Tests
             var parsed = HandRecord.ParseOrThrow(saver.Text);
             Assert.Equal(800000001L, parsed.GameNumber);
             Assert.Equal("PM_77", parsed.TableName);
-            Assert.Equal(new[] { "Hero Raise", "Bob Fold", "Carol Fold" }, parsed.StreetList.First().Actions.Select(a => a.Nickname + " " + a.Type).Where(a => !a.EndsWith(" Post")));
-            Assert.Equal("Hero", parsed.Players.Single(p => p.AmountWon > 0).Nickname);
+            Assert.Equal(streets, parsed.StreetList.Take(4).Select(s => s.Actions.Select(a => a.Nickname + " " + a.Type).Where(a => !a.EndsWith(" Post")).ToArray()));
+            Assert.Equal("Carol", parsed.Players.Single(p => p.AmountWon > 0).Nickname);
         }
 
         private class SavedHands : JalriVo.LiveActions.ILiveHandsSaver
@@ -68,7 +89,7 @@ namespace ZenreVex.Tests
             public bool IsSaved(long gameNumber, DateTime datePlayed, string tableName, string roomName, string dirPath = null) => Text != null;
         }
 
-        private static App.Choices.RoomStateChange PmState(Priority command, params App.Choices.ScPlayerState[] seats)
+        private static App.Choices.RoomStateChange PmState(Priority command, int[] board, params App.Choices.ScPlayerState[] seats)
         {
             return new App.Choices.RoomStateChange
             {
@@ -79,6 +100,7 @@ namespace ZenreVex.Tests
                     Players = seats.ToList(),
                     Command = command,
                     GameNumber = 800000001,
+                    BoardCardCodes = board,
                 },
             };
         }

@@ -396,6 +396,8 @@ namespace HandHistoryExport
                     {
                         Street = dealAction.Street,
                         BoardCards = dealAction.StreetCards,
+                        Board = dealAction.Board,
+                        BoardStreetCard = dealAction.StreetCards.LastOrDefault(),
                     };
                     hh.StreetList.Add(level);
                 }

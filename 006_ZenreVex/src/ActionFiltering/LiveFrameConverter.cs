@@ -201,7 +201,7 @@ namespace ActionFiltering
 
                 // A tentative frame action that disagrees with the resolved one is overwritten, so
                 // later frames compare against the resolved type.
-                if (possibleActionFramePlayer.FrameStreetAction.ActionType != actionLive.Type.Value.ToActionTypes() && possibleActionFramePlayer.FrameStreetAction.IsTentative)
+                if (possibleActionFramePlayer.FrameStreetAction.ActionType != actionLive.Type.Value.ToActionTypes() && possibleActionFramePlayer.FrameStreetAction.IsTentative && Result.CurrentStreet == handFrame.StreetState.Street)
                 {
                     possibleActionFramePlayer.FrameStreetAction = new DefinitelyActionType(actionLive.Type.Value.ToActionTypes(), true);
                 }
@@ -217,7 +217,7 @@ namespace ActionFiltering
 
                 var actionLive = actionResolver.BuildActionLive();
 
-                if (possibleActionFramePlayer.FrameStreetAction.ActionType != actionLive.Type.Value.ToActionTypes() && possibleActionFramePlayer.FrameStreetAction.IsTentative)
+                if (possibleActionFramePlayer.FrameStreetAction.ActionType != actionLive.Type.Value.ToActionTypes() && possibleActionFramePlayer.FrameStreetAction.IsTentative && Result.CurrentStreet == handFrame.StreetState.Street)
                 {
                     possibleActionFramePlayer.FrameStreetAction = new DefinitelyActionType(actionLive.Type.Value.ToActionTypes(), true);
                 }

@@ -142,6 +142,8 @@ namespace HandModels
         {
             switch (value)
             {
+                case StageCode.Stage4:
+                    return ActionType.Call;
                 case StageCode.Stage5:
                     return ActionType.PreFlopRaise;
                 case StageCode.Stage8:

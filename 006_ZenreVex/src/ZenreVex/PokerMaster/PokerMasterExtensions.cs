@@ -90,6 +90,7 @@ namespace ZenreVex.PokerMaster
             // unknown but non-default action; every other stage gives the default value.
             switch (scPlayerState.Stage)
             {
+                case StageCode.Stage4:
                 case StageCode.Stage5:
                 case StageCode.Stage7:
                 case StageCode.Stage8:

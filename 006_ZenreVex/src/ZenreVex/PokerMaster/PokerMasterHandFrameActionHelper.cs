@@ -127,7 +127,7 @@ namespace ZenreVex.PokerMaster
 					}
 					else
 					{
-						frame.ActionType = new PlayerFrameActionType(action.ActionType, true);
+						frame.ActionType = new PlayerFrameActionType(isInitialFrame ? null : action.ActionType, true);
 					}
 				}
 			}
