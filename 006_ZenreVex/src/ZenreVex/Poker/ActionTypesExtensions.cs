@@ -209,8 +209,8 @@ namespace ZenreVex.Poker
         }
 
         /// <summary>
-        /// Maps onto the ActionType enum; any other member throws
-        /// NotImplementedException.
+        /// Maps onto the ActionType enum: a preflop raise is a raise and leaving the table a fold; any
+        /// other member throws NotImplementedException.
         /// </summary>
         public static ActionTypes ToActionTypes(this ActionType type)
         {
@@ -225,7 +225,10 @@ namespace ZenreVex.Poker
                 case ActionType.Check:
                     return ActionTypes.Check;
                 case ActionType.Raise:
+                case ActionType.PreFlopRaise:
                     return ActionTypes.Raise;
+                case ActionType.LeftTable:
+                    return ActionTypes.Fold;
                 default:
                     throw new NotImplementedException();
             }
