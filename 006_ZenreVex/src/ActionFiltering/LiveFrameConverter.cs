@@ -200,7 +200,8 @@ namespace ActionFiltering
                 var actionLive = actionResolver.BuildActionLive();
 
                 // A tentative frame action that disagrees with the resolved one is overwritten, so
-                // later frames compare against the resolved type.
+                // later frames compare against the resolved type; a frame already on a later street
+                // keeps its own.
                 if (possibleActionFramePlayer.FrameStreetAction.ActionType != actionLive.Type.Value.ToActionTypes() && possibleActionFramePlayer.FrameStreetAction.IsTentative && Result.CurrentStreet == handFrame.StreetState.Street)
                 {
                     possibleActionFramePlayer.FrameStreetAction = new DefinitelyActionType(actionLive.Type.Value.ToActionTypes(), true);

@@ -86,7 +86,7 @@ namespace ZenreVex.PokerMaster
         /// </summary>
         public static PlayerFrameActionType ExtractLiveActionType(this ScPlayerState scPlayerState)
         {
-            // Stages 5, 7, 8 and 9 map to a concrete action; stages 2, 3, 11 and 12 give an
+            // Stages 4, 5, 7, 8 and 9 map to a concrete action; stages 2, 3, 11 and 12 give an
             // unknown but non-default action; every other stage gives the default value.
             switch (scPlayerState.Stage)
             {

@@ -113,7 +113,8 @@ namespace ZenreVex.PokerMaster
 				}
 
 				// Any still uncertain action falls back to the live value, and if that is empty,
-				// to the sequence action marked certain.
+				// to the sequence action marked certain; a frame opening a new street takes none of
+				// the earlier street's actions.
 				if (frame.ActionType.IsUncertainBetOrRaise)
 				{
 					frame.ApplyActionType(frame.GetLiveActionValue());

@@ -152,7 +152,7 @@ namespace ZenreVex.PokerMaster
             if (street.HasValue)
             {
                 // A new street resets live actions and invested amounts, as bets are counted per
-                // street.
+                // street, and the street action of every player still in the hand.
                 if (frame.State.Street != street.Value)
                 {
                     frame.GetPlayers().ForEach(m =>
