@@ -113,8 +113,8 @@ namespace ZenreVex.PokerMaster
 				}
 
 				// Any still uncertain action falls back to the live value, and if that is empty,
-				// to the sequence action marked certain; a frame opening a new street takes none of
-				// the earlier street's actions.
+				// to the sequence action marked certain; a frame opening a new street takes no
+				// earlier street's action but a fold.
 				if (frame.ActionType.IsUncertainBetOrRaise)
 				{
 					frame.ApplyActionType(frame.GetLiveActionValue());
@@ -128,7 +128,7 @@ namespace ZenreVex.PokerMaster
 					}
 					else
 					{
-						frame.ActionType = new PlayerFrameActionType(isInitialFrame ? null : action.ActionType, true);
+						frame.ActionType = new PlayerFrameActionType(isInitialFrame && action.IsInHand() ? null : action.ActionType, true);
 					}
 				}
 			}
