@@ -159,7 +159,7 @@ namespace ZenreVex.PokerMaster
                     {
                         m.LiveActionType = new PlayerFrameActionType(null, false);
                         m.InvestedAmount = 0d;
-                        if (!m.b()) m.ActionType = new PlayerFrameActionType(null, false);
+                        if (m.ActionType.ActionType != ActionTypes.Fold) m.ActionType = new PlayerFrameActionType(null, false);
                     });
                 }
 
