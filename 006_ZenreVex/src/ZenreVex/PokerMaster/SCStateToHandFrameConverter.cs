@@ -152,13 +152,14 @@ namespace ZenreVex.PokerMaster
             if (street.HasValue)
             {
                 // A new street resets live actions and invested amounts, as bets are counted per
-                // street.
+                // street, and the street action of every player still in the hand.
                 if (frame.State.Street != street.Value)
                 {
                     frame.GetPlayers().ForEach(m =>
                     {
                         m.LiveActionType = new PlayerFrameActionType(null, false);
                         m.InvestedAmount = 0d;
+                        if (m.ActionType.ActionType != ActionTypes.Fold) m.ActionType = new PlayerFrameActionType(null, false);
                     });
                 }
 
