@@ -19,8 +19,9 @@ namespace ZenreVex.Tests
             var table = new IntPtr(4711);
 
             // Hero on the button raises to 6, Bob (small blind) calls, Carol (big blind) leaves the table. Flop: Bob
-            // bets 4, Hero calls. Turn: both check (a code without an action, no chips in). River: Bob bets 10, Hero folds.
-            const StageCode Raise = StageCode.Stage5, Left = StageCode.Stage7, Fold = StageCode.Stage1, Call = StageCode.Stage4, Bet = StageCode.Stage9, Checked = StageCode.Stage2;
+            // bets 4, Hero, yet to act, raises to 12, Bob calls. Turn: both check (a code without an action, no chips
+            // in). River: Bob checks, Hero bets 10, Bob folds.
+            const StageCode Raise = StageCode.Stage5, Left = StageCode.Stage7, Fold = StageCode.Stage1, Call = StageCode.Stage4, Bet = StageCode.Stage9, Checked = StageCode.Stage2, Reraise = StageCode.Stage8;
             var flop = new[] { 0, 14, 29 };
             var turn = new[] { 0, 14, 29, 43 };
             var river = new[] { 0, 14, 29, 43, 34 };
@@ -33,14 +34,16 @@ namespace ZenreVex.Tests
                          PmState(Priority.Rank3, null, Seat(1, "Hero", 194, 6, Raise, Format.Layout1, true), Seat(2, "Bob", 194, 6, Call, Format.Layout2), Seat(3, "Carol", 198, 2, Left, Format.Layout3)),
                          PmState(Priority.Rank4, flop, Seat(1, "Hero", 194, 0, 0, Format.Layout1, true), Seat(2, "Bob", 194, 0, 0, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
                          PmState(Priority.Rank4, flop, Seat(1, "Hero", 194, 0, 0, Format.Layout1, true), Seat(2, "Bob", 190, 4, Bet, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
-                         PmState(Priority.Rank4, flop, Seat(1, "Hero", 190, 4, Call, Format.Layout1, true), Seat(2, "Bob", 190, 4, Bet, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
-                         PmState(Priority.Rank5, turn, Seat(1, "Hero", 190, 0, 0, Format.Layout1, true), Seat(2, "Bob", 190, 0, 0, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
-                         PmState(Priority.Rank5, turn, Seat(1, "Hero", 190, 0, 0, Format.Layout1, true), Seat(2, "Bob", 190, 0, Checked, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
-                         PmState(Priority.Rank5, turn, Seat(1, "Hero", 190, 0, Checked, Format.Layout1, true), Seat(2, "Bob", 190, 0, Checked, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
-                         PmState(Priority.Rank6, river, Seat(1, "Hero", 190, 0, 0, Format.Layout1, true), Seat(2, "Bob", 190, 0, 0, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
-                         PmState(Priority.Rank6, river, Seat(1, "Hero", 190, 0, 0, Format.Layout1, true), Seat(2, "Bob", 180, 10, Bet, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
-                         PmState(Priority.Rank6, river, Seat(1, "Hero", 190, 0, Fold, Format.Layout1, true), Seat(2, "Bob", 180, 10, Bet, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
-                         Won(PmState(Priority.Rank8, river, Seat(1, "Hero", 190, 0, Fold, Format.Layout1, true), Seat(2, "Bob", 212, 0, 0, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)), 2, "Bob", 22),
+                         PmState(Priority.Rank4, flop, Seat(1, "Hero", 182, 12, Reraise, Format.Layout1, true), Seat(2, "Bob", 190, 4, Bet, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
+                         PmState(Priority.Rank4, flop, Seat(1, "Hero", 182, 12, Reraise, Format.Layout1, true), Seat(2, "Bob", 182, 12, Call, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
+                         PmState(Priority.Rank5, turn, Seat(1, "Hero", 182, 0, 0, Format.Layout1, true), Seat(2, "Bob", 182, 0, 0, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
+                         PmState(Priority.Rank5, turn, Seat(1, "Hero", 182, 0, 0, Format.Layout1, true), Seat(2, "Bob", 182, 0, Checked, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
+                         PmState(Priority.Rank5, turn, Seat(1, "Hero", 182, 0, Checked, Format.Layout1, true), Seat(2, "Bob", 182, 0, Checked, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
+                         PmState(Priority.Rank6, river, Seat(1, "Hero", 182, 0, 0, Format.Layout1, true), Seat(2, "Bob", 182, 0, 0, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
+                         PmState(Priority.Rank6, river, Seat(1, "Hero", 182, 0, 0, Format.Layout1, true), Seat(2, "Bob", 182, 0, Checked, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
+                         PmState(Priority.Rank6, river, Seat(1, "Hero", 172, 10, Bet, Format.Layout1, true), Seat(2, "Bob", 182, 0, Checked, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
+                         PmState(Priority.Rank6, river, Seat(1, "Hero", 172, 10, Bet, Format.Layout1, true), Seat(2, "Bob", 182, 0, Fold, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
+                         Won(PmState(Priority.Rank8, river, Seat(1, "Hero", 220, 0, 0, Format.Layout1, true), Seat(2, "Bob", 182, 0, Fold, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)), 1, "Hero", 38),
                      })
             {
                 // Each packet goes over the wire as protobuf, as the server sends it.
@@ -57,9 +60,9 @@ namespace ZenreVex.Tests
             var streets = new[]
             {
                 new[] { "Hero Raise", "Bob Call", "Carol Fold" },
-                new[] { "Bob Bet", "Hero Call" },
+                new[] { "Bob Bet", "Hero Raise", "Bob Call" },
                 new[] { "Bob Check", "Hero Check" },
-                new[] { "Bob Bet", "Hero Fold" },
+                new[] { "Bob Check", "Hero Bet", "Bob Fold" },
             };
             Assert.Equal(streets, hand.StreetList.Take(4).Select(s => s.Actions.Select(a => a.Nickname + " " + a.Type).ToArray()));
 
@@ -72,7 +75,7 @@ namespace ZenreVex.Tests
             Assert.Equal(800000001L, parsed.GameNumber);
             Assert.Equal("PM_77", parsed.TableName);
             Assert.Equal(streets, parsed.StreetList.Take(4).Select(s => s.Actions.Select(a => a.Nickname + " " + a.Type).Where(a => !a.EndsWith(" Post")).ToArray()));
-            Assert.Equal("Bob", parsed.Players.Single(p => p.AmountWon > 0).Nickname);
+            Assert.Equal("Hero", parsed.Players.Single(p => p.AmountWon > 0).Nickname);
         }
 
         private class SavedHands : JalriVo.LiveActions.ILiveHandsSaver

@@ -17,10 +17,9 @@ namespace ActionFiltering
         }
 
         /// <summary>
-        /// The players with an action in the memory (those who acted on its street); players who
-        /// have not acted keep what the frame shows.
+        /// Every player the memory holds, in acting order, those yet to act on its street included.
         /// </summary>
-        public IEnumerable<HandPlayer> GetAll() => GetCurrent();
+        public IEnumerable<HandPlayer> GetAll() => _memory.GetPlayers();
 
         /// <summary>
         /// The players who have acted on the current street.
@@ -28,10 +27,10 @@ namespace ActionFiltering
         public IEnumerable<HandPlayer> GetCurrent() => _memory.GetPlayers().Where(p => p.HasActed);
 
         /// <summary>
-        /// The street's actions up to the given player: those who acted before him, nearest first,
-        /// and his own.
+        /// The street from the given player on: he and the players after him in acting order, acted
+        /// or not, so chips a later player shows in a frame tell that the action passed him.
         /// </summary>
-        public IEnumerable<HandPlayer> GetStreet(PlayerInfo player) => _memory.b(player).Where(p => p.HasActed || p.Info.A(player));
+        public IEnumerable<HandPlayer> GetStreet(PlayerInfo player) => _memory.GetPlayers().SkipWhile(p => !p.Info.A(player));
 
         /// <summary>
         /// The other players' actions on the current street.

@@ -59,10 +59,9 @@ namespace ActionFiltering
         public double Amount => StreetAmount;
 
         /// <summary>
-        /// How the player answered what he faced, call or check; null when he opened the betting or
-        /// has not acted.
+        /// The player's action on this street as a frame's result action shows it; null until he acts.
         /// </summary>
-        public ActionTypes? FaceType => ActionType == ActionTypes.Call || ActionType == ActionTypes.Check ? ActionType : null;
+        public ActionTypes? FaceType => ResultActionType;
 
         public ZenreVex.IPocketCards PocketCards
         {

@@ -35,6 +35,8 @@ namespace ZenreVex.PokerMaster
 			foreach (var action in handState.ActionSequence.GetAll())
 			{
                 var frame = handFrame.GetPlayerFrame(action.Player.PlayerInfoCommon.Nick);
+                // A player yet to act whose frame names his action keeps it.
+                if (!action.HasActed && frame.LiveActionType.IsKnown()) continue;
                 if (frame.LiveActionType.IsUncertainBetOrRaise)
 				{
 					// Preflop always has blinds in the pot, so an uncertain bet-or-raise there

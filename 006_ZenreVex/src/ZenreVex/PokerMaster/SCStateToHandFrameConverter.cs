@@ -198,9 +198,11 @@ namespace ZenreVex.PokerMaster
                     }
                     else
                     {
+                        // A player the room no longer seats has folded: that live action is certain,
+                        // so FillActionTypes keeps it.
                         if (!(playerFrame.ActionType.IsCertain && playerFrame.ActionType.ActionType == ActionTypes.Fold))
                         {
-                            playerFrame.LiveActionType = new PlayerFrameActionType(ActionTypes.Fold, false);
+                            playerFrame.LiveActionType = new PlayerFrameActionType(ActionTypes.Fold, true);
                         }
 
                         playerFrame.ActionType = new PlayerFrameActionType(ActionTypes.Fold, false);
