@@ -1,13 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using ActionFiltering;
+using Common;
 using dalbeRel;
 using HandModels;
 using HandTitleParsers;
 using JalriVo;
 using JalriVo.LiveActions;
 using Xunit;
+using ZenreVex.Database;
 
 namespace ZenreVex.Tests
 {
@@ -17,6 +20,16 @@ namespace ZenreVex.Tests
     /// </summary>
     public class LiveTablesTests
     {
+        /// <summary>
+        /// Live-hand processors take the HUD manager the program's start registers (HudModule). Its
+        /// constructor needs WPF, which Mono lacks; without a window no HUD is shown, so an unbuilt
+        /// instance stands in.
+        /// </summary>
+        public LiveTablesTests()
+        {
+            Workflow.RegisterInstance((ZenreVex.Hud.HudManager)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(ZenreVex.Hud.HudManager)));
+        }
+
         [Fact]
         public void TableTitlesOfEachLayoutParse()
         {
@@ -70,6 +83,37 @@ namespace ZenreVex.Tests
             Assert.Equal(700000001L, hand.GameNumber);
             Assert.Equal(new[] { "Alice", "Bob", "Carol" }, hand.Players.Select(p => p.Nickname));
             Assert.Equal("Kd7c2s", hand.Board.Abbreviation);
+        }
+
+        [Fact]
+        public void EndedLiveUpdateGoesThroughTheProcessorToASavedAndImportedHand()
+        {
+            DatabaseImportTests.CreateDatabaseFromNothing();
+            Workflow.RegisterInstance(new PlayersBaseStatsRepository());
+            string folder = Path.Combine(Path.GetTempPath(), "calsalia-live-hands");
+            if (Directory.Exists(folder))
+                Directory.Delete(folder, true);
+            var processor = new HandHistoryExport.DefaultLiveHandProcessor(new HandHistoryExport.LiveHandConverter(), new JalriVo.HandHistoryConverter.PokerStarsLiveHhConverter(""),
+                new LiveHandsFileSaver(folder), new LiveActionPostProcessor(), ZenreVex.Common.LogSessions.Live);
+
+            var hand = ThreeHandedHand();
+            hand.StartHandLive.RoomId = (int)ZenreVex.Poker.Rooms.PokerStars;
+
+            // With no game type profile the import builds no HUD stats: their settings need WPF,
+            // which Mono lacks.
+            var profiles = ZenreVex.Model.ConfigGameTypes.I.GameTypeProfiles.ToList();
+            ZenreVex.Model.ConfigGameTypes.I.GameTypeProfiles.Clear();
+            try
+            {
+                processor.HandleLiveActions(hand, IntPtr.Zero);
+            }
+            finally
+            {
+                ZenreVex.Model.ConfigGameTypes.I.GameTypeProfiles.AddRange(profiles);
+            }
+
+            Assert.Contains("Hand #700000001", File.ReadAllText(Assert.Single(Directory.GetFiles(folder, "*.txt", SearchOption.AllDirectories))));
+            Assert.Equal(1, "select count(*) from handhistory where gamenumber = 700000001".ExecuteInt());
         }
 
         [Fact]

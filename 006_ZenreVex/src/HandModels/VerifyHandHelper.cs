@@ -23,7 +23,7 @@ namespace HandModels
             if (hand.Players == null || hand.Players.Count < 2)
                 throw new InvalidHandDataException($"Hand #{hand.GameNumber} has less than two players");
 
-            if (!hand.Players.Any(p => p.IsWinner))
+            if (!hand.Players.Any(p => p.PotWonAtShowdown > 0))
                 throw new InvalidHandDataException($"Hand #{hand.GameNumber} has no winner");
         }
     }

@@ -1,10 +1,14 @@
 using System;
 using System.Linq;
+using ActionFiltering;
+using App.Choices;
 using dalbeRel;
 using HandHistoryExport;
 using HandModels;
 using JalriVo;
 using JalriVo.LiveActions;
+using ZenreVex.Common;
+using ZenreVex.Config;
 using ZenreVex.Database;
 using ZenreVex.Integration;
 
@@ -16,12 +20,16 @@ namespace HandTitleParsers
     /// on the table window the HandStart named.
     /// Integrated messages number seats from 0, live actions from 1; their actions carry no raise
     /// increment, which the post-processor works out.
+    /// Every update goes through the live-hand processor, which builds the hand with this session
+    /// (the window and the players' kinds are the session's); the handler shows it on the HUD.
     /// </summary>
-    public class LiveHandSession
+    public class LiveHandSession : ILiveActionHhBuilder
     {
         private readonly LiveHandActions _actions = new LiveHandActions();
         private readonly IRegHelper _reg;
         private readonly IntPtr _tableHwnd;
+        private readonly LiveHandProcessor _processor;
+        private HandRecord _hand;
 
         public LiveHandSession(IntegratedHandStartMsg startMsg, IRegHelper reg)
         {
@@ -67,6 +75,12 @@ namespace HandTitleParsers
                     IsHero = seat.IsHero,
                 }).ToList(),
             };
+            _processor = new DefaultLiveHandProcessor(
+                this,
+                new HandHistoryTextConverter(startMsg.Room.GetAbbreviation() + "_"),
+                new LiveHandsFileSaver(ConfigRooms.Instance.GetLiveHandsSavingDirectory(startMsg.Room)),
+                new LiveActionPostProcessor(),
+                LogSessions.GetTableSession(_tableHwnd));
         }
 
         public LiveHandActions Actions => _actions;
@@ -99,18 +113,26 @@ namespace HandTitleParsers
 
             try
             {
-                HandRecord hand = new LiveHandConverter().Convert(new ActionFiltering.LiveActionPostProcessor().Process(_actions));
-                hand.TableHwnd = _tableHwnd;
-                if (_reg != null)
-                {
-                    hand.Process(_reg);
-                }
-                return hand;
+                // Without a window the processor leaves the HUD to the handler, which marks the
+                // hand's source first.
+                _processor.HandleLiveActions(_actions, IntPtr.Zero);
+                _hand.TableHwnd = _tableHwnd;
+                return _hand;
             }
             catch (InvalidOperationException)
             {
                 return null;
             }
+        }
+
+        public HandRecord Convert(LiveHandActions liveHandActions)
+        {
+            _hand = new LiveHandConverter().Convert(liveHandActions);
+            if (_reg != null)
+            {
+                _hand.Process(_reg);
+            }
+            return _hand;
         }
     }
 }
