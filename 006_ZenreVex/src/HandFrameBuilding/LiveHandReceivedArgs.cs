@@ -5,14 +5,14 @@ namespace HandFrameBuilding
 {
     public class LiveHandReceivedArgs
     {
-        public global::ActionFiltering.HandState Target;
+        public global::ActionFiltering.HandState Hand;
 
-        public global::Placeholders.TableContext Source;
+        public global::Placeholders.TableContext Context;
 
         /// <summary>
         /// Not initialized here; stays null unless the sender assigns a list.
         /// </summary>
-        public List<JalriVo.ILiveAction> Actions;
+        public List<JalriVo.ILiveAction> LiveActions;
 
         public bool IsRunning;
 
@@ -20,18 +20,19 @@ namespace HandFrameBuilding
 
         public bool IsPaused;
 
-        public global::ActionFiltering.HandState Hand { get => Target; set => Target = value; }
-        public global::ActionFiltering.HandState A => Target;
-        public global::Placeholders.TableContext Context { get => Source; set => Source = value; }
-        public global::Placeholders.TableContext jih => Source;
-        public List<JalriVo.ILiveAction> LiveActions { get => Actions; set => Actions = value; }
-        public bool IsReady { get => IsRunning; set => IsRunning = value; }
-        public bool IsFinal { get => IsEnabled; set => IsEnabled = value; }
-        public bool HasSummary { get => IsPaused; set => IsPaused = value; }
+        /// <summary>
+        /// A players-only state: the seats are known, no action yet.
+        /// </summary>
+        public bool IsReady;
 
         /// <summary>
-        /// The seats' players were updated (sent with HasSummary).
+        /// The state that gave the hand its game number after its result was shown.
         /// </summary>
-        public bool a => IsPaused;
+        public bool IsFinal;
+
+        /// <summary>
+        /// The seats' players were updated.
+        /// </summary>
+        public bool IsPlayerUpdated;
     }
 }

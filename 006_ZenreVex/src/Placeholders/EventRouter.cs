@@ -51,7 +51,7 @@ namespace Placeholders
                 LiveActions = e.liveActions ?? new List<ILiveAction>(),
                 IsReady = e.isReady,
                 IsFinal = e.isFinal,
-                HasSummary = e.hasSummary,
+                IsPlayerUpdated = e.hasSummary,
             });
         }
 

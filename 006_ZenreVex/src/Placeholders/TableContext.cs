@@ -217,7 +217,7 @@ namespace Placeholders
                     var args = new LiveHandReceivedArgs();
                     args.Context = this;
                     args.Hand = CurrentHand;
-                    args.Actions = new List<JalriVo.ILiveAction> { new JalriVo.HandEndLive() };
+                    args.LiveActions = new List<JalriVo.ILiveAction> { new JalriVo.HandEndLive() };
                     OnHandStateReceived(args);
                 }
             }

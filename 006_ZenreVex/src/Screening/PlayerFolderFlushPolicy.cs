@@ -36,7 +36,7 @@ namespace Screening
             {
                 try
                 {
-                    string heroName = handReceived.Target?.HandHistory?.TableInfo?.HeroName;
+                    string heroName = handReceived.Hand?.HandHistory?.TableInfo?.HeroName;
                     // Each new hero name is appended to the folder name. For example, heroes A
                     // then B give root\A, B\HH.mm.ss.
                     if (!string.IsNullOrWhiteSpace(heroName) && !HeroBase.Contains(heroName))
@@ -56,7 +56,7 @@ namespace Screening
                 }
                 catch (Exception exception)
                 {
-                    handReceived.Source.Logger?.LogExceptionUnique($"in PokerMasterReleaseFlushPolicy.HandStateScreenedHandler",
+                    handReceived.Context.Logger?.LogExceptionUnique($"in PokerMasterReleaseFlushPolicy.HandStateScreenedHandler",
                         exception, null, Level.Warning);
                 }
             }

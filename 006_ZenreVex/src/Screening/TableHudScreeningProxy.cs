@@ -47,11 +47,11 @@ public class TableHudScreeningProxy : TableProxyBase
 	public override void HandleLiveHand(LiveHandReceivedArgs args)
 	{
 		// Only live hands are accepted here; completed ones must go through HandleCompletedHand.
-		if (args.A.hkx)
+		if (args.Hand.hkx)
 		{
 			throw new InvalidOperationException("For completed hands use CompletedHandScreened event");
 		}
-		HandRecord hand = args.A.hlc();
+		HandRecord hand = args.Hand.hlc();
 		if (hand != null)
 		{
 			hand.SourceInfo.IsScreenedHand = true;
@@ -66,18 +66,18 @@ public class TableHudScreeningProxy : TableProxyBase
 			// never touch them at the same moment.
 			lock (syncRoot)
 			{
-				hudManager.OnLiveHandReceived(hand, args.a);
+				hudManager.OnLiveHandReceived(hand, args.IsPlayerUpdated);
 			}
 		}
 		else
 		{
-			((Session)args.jih.Logger)?.LogError("Failed to convert HandStateLive to Hand (TableHandScreeningFlowHudProxy");
+			((Session)args.Context.Logger)?.LogError("Failed to convert HandStateLive to Hand (TableHandScreeningFlowHudProxy");
 		}
 	}
 
 	public override void HandleCompletedHand(CompletedHandArgs args)
 	{
-		HandRecord hand = args.A.hlc();
+		HandRecord hand = args.Hand.hlc();
 		if (hand == null)
 		{
 			return;
@@ -95,7 +95,7 @@ public class TableHudScreeningProxy : TableProxyBase
 		hand.Process(regHelper);
 		lock (syncRoot)
 		{
-			HandWriter writer = GetHandWriter(args.A.hkq.hqp.A, (Session)args.jik.Logger);
+			HandWriter writer = GetHandWriter(args.Hand.hkq.hqp.A, (Session)args.Context.Logger);
 			if (writer != null)
 			{
 				// Saving runs on the thread pool so the caller is not held up by file output;

@@ -141,7 +141,7 @@ namespace HandFrameBuilding
 			PlayerUpdated?.Invoke(new HandScreeningPlayerUpdatedEventArgs{SeatNmb = seatNmb,GameNumber=handState.Info.GetGameNumber(), NewPlayerIdInfo = playerId, PrevPlayerIdInfo = prevId});
 			_tableCtx.OnHandStateReceived(new LiveHandReceivedArgs
 			{
-				HasSummary = true,
+				IsPlayerUpdated = true,
 				Context = _tableCtx,
 				Hand = handState
 			});
