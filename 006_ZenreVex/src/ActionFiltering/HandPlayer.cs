@@ -21,6 +21,11 @@ namespace ActionFiltering
         /// The screen showed this player in this seat.
         /// </summary>
         public bool IsSeatingVerified;
+
+        /// <summary>
+        /// The seat as the table shows it: who sits there and whether he sits out.
+        /// </summary>
+        public HandPlayerStatus State = new HandPlayerStatus();
         private bool _isVerified;
 
         /// <summary>
@@ -87,6 +92,8 @@ namespace ActionFiltering
         public App.Choices.PlayerId GetPlayerId() => Info?.PlayerInfoCommon;
         public App.Choices.PlayerId B() => GetPlayerId();
         public void SetPlayerId(App.Choices.PlayerId playerId) => Info.PlayerInfoCommon = playerId;
+        public void UpdatePlayer(App.Choices.PlayerId playerId) => SetPlayerId(playerId);
+        public HandPlayerStatus GetStatus() => State;
         public bool IsVerified() => _isVerified;
         public void SetVerified(bool isVerified) => _isVerified = isVerified;
 

@@ -24,6 +24,16 @@ namespace HandFrameBuilding
         public bool? Bet;
 
         /// <summary>
+        /// The seat's winnings belong to the hand being read; null when not worked out yet.
+        /// </summary>
+        public bool? IsWonInCurrentHand;
+
+        /// <summary>
+        /// What the seat won; null when not worked out yet.
+        /// </summary>
+        public double? AmountWon;
+
+        /// <summary>
         /// The pockets were read face down; null when the facing was not read.
         /// </summary>
         public bool? IsFaceDown;
@@ -70,11 +80,13 @@ namespace HandFrameBuilding
         public bool A() => Bet.GetValueOrDefault();
 
         /// <summary>
-        /// The stack the screen showed becomes the player's stack behind.
+        /// The stack the screen showed becomes the player's stack behind, and its sitting-out mark
+        /// his status.
         /// </summary>
         public void A(HandPlayer player)
         {
             player.Stack = Stack.GetValueOrDefault();
+            player.State.IsSittingOut = SittingOut == true;
         }
 
         public override string ToString()

@@ -12,6 +12,11 @@ namespace HandFrameBuilding
         public NumericStringValidator ShowId;
         public NameValidator Nickname;
 
+        /// <summary>
+        /// The chips the player has in his account (the server's balance); null when not sent.
+        /// </summary>
+        public PositiveAmountValidator ChipCount;
+
         public PositiveAmountValidator PlayerId { get => Uuid; set => Uuid = value; }
         public NumericStringValidator UserId { get => ShowId; set => ShowId = value; }
 

@@ -45,6 +45,15 @@ namespace HandFrameBuilding
 
         public FrameSeat a(int seatNmb) => GetSeat(seatNmb);
 
+        /// <summary>
+        /// The only seat still in the hand when every other seat is out of it; null otherwise.
+        /// </summary>
+        public FrameSeat FindWinner()
+        {
+            var inPlay = Items.Where(seat => seat != null && seat.LooksInPlay()).ToList();
+            return inPlay.Count == 1 ? inPlay[0] : null;
+        }
+
         public FrameSeat FindByPlayerId(PlayerId playerId) => Items.FirstOrDefault(seat => seat.Player != null && seat.Player.ToPlayerId().Matches(playerId));
 
         /// <summary>

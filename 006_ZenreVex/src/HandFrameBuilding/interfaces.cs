@@ -156,6 +156,7 @@ namespace HandFrameBuilding
 					 Nickname	=	new NameValidator (player.A.C)
 					 , ShowId	=	new NumericStringValidator (player.A.o())
 					 , Uuid		=	new PositiveAmountValidator ((int)player.A.A)
+					 , ChipCount	=	new PositiveAmountValidator ((int)player.A.Balance)
 				 }
 				 ,IsDealer	= new FlagValidator(player.g())
 			 };

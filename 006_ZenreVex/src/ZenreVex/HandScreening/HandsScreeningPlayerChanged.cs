@@ -60,8 +60,8 @@ namespace HandFrameBuilding
 					PlayerId playerId = seatState.HandInfo.ToInfo();
 					// Seats without a player id, a chip count or a nonzero stack are skipped.
 					if (playerId.IsNotEmpty() &&
-					    seatState.HandInfo.Uuid != null &&
-					    seatState.HandInfo.Uuid.Value() != 0 &&
+					    seatState.HandInfo.ChipCount != null &&
+					    seatState.HandInfo.ChipCount.Value() != 0 &&
 					    seatState.StackSize != null &&
 					    seatState.StackSize.Value() != 0)
 					{
@@ -132,7 +132,9 @@ namespace HandFrameBuilding
 		{
 			HandPlayer pokerSiteSeat = handState.Seats.GetBySeat(seatNmb);
 			PlayerId prevId = pokerSiteSeat.GetPlayerId();
-			pokerSiteSeat.Info.PlayerInfoCommon = playerId;
+			// Both the player and State.PlayerId are updated, so both places hold the new id.
+			pokerSiteSeat.UpdatePlayer(playerId);
+			pokerSiteSeat.State.PlayerId = playerId;
 			_tableCtx.Logger?.LogMessageColored(
 				$"Player changed on seat #{seatNmb} to {playerId} from {prevId} (PmChangedPlayerSupervisor",
 				Color.AntiqueWhite);

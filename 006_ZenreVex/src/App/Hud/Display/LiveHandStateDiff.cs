@@ -94,9 +94,10 @@ namespace App.Hud.Display
 			else
 			{
 				// Winners come from two places, the per-seat won flags and FindWinner. Their won
-				// amounts are then cleared on the stack state, so they are worked out again later.
+				// amounts are then cleared on both the frame and the stack state, so they are
+				// worked out again later.
 				handStateLive.WinnerSeats.AddRange(handFrame.Seats.Items.NotNull().Where((MyPlayerCache x) => x.SeatNumber.HasValue && x.Winner.GetValueOrDefault()).Select((MyPlayerCache x) => x.SeatNumber.Value));
-				MyPlayerCache winningCache = FindWinner(handFrame.Seats);
+				MyPlayerCache winningCache = handFrame.Seats.FindWinner();
 				if (winningCache != null && winningCache.SeatNumber.HasValue)
 				{
 					handStateLive.WinnerSeats.Add(winningCache.SeatNumber.Value);
@@ -107,6 +108,8 @@ namespace App.Hud.Display
 					if (winner != null)
 					{
 						winner.Winner = new bool?(value: true);
+						winner.IsWonInCurrentHand = new bool?(value: false);
+						winner.AmountWon = null;
 					}
 
 					PlayerStacksizeStateInfo playerStacksizeState = stacksizeState.seats.FindBySeat(winningSeats);
@@ -251,11 +254,11 @@ namespace App.Hud.Display
 								tableContext.Logger?.LogVerboseColored(summaryLive.ToString(), Color.LightGreen);
 								handStateDifference.pendingActions.Add(summaryLive);
 								handStateLive.IsCompleted = true;
-								// When the room has no alternative completion path, or no player
-								// is still in the hand, a hand that is not
+								// When the room has no alternative completion path, or no seated
+								// player is still in the hand, a hand that is not
 								// settled stays open after its summary. A HandEndLive is only sent
 								// otherwise.
-								if (!RoomAttributeExtensions.HasPokerMasterAlternative(handStateLive.HandHistory.GameInfo.Room) || !handStateLive.Round.Players.Any((HandPlayer x) => x.IsInHand()))
+								if (!RoomAttributeExtensions.HasPokerMasterAlternative(handStateLive.HandHistory.GameInfo.Room) || !handStateLive.Round.Players.Any((HandPlayer x) => x.IsInHand() && !x.GetStatus().IsSittingOut))
 								{
 									if (!handStateDifference.isSettled)
 									{
@@ -383,15 +386,6 @@ namespace App.Hud.Display
 			}
 
 			return summaryLive;
-		}
-
-		/// <summary>
-		/// The only seat still in the hand when every other seat is out of it; null otherwise.
-		/// </summary>
-		private static MyPlayerCache FindWinner(c seats)
-		{
-			var inPlay = seats.Items.NotNull().Where(seat => seat.LooksInPlay()).ToList();
-			return inPlay.Count == 1 ? inPlay[0] : null;
 		}
 
 		private static bool IsVeryDifferent(HandState handState, HandStacksizeState stacksizeState, PartialHandFrame handFrame)
