@@ -212,16 +212,16 @@ namespace ByteReading
         public void VerifyAgainst(StateDetails details)
         {
             long? smallBlind = this.SmallBlind?.Current();
-            if (smallBlind != details.Blinds.SmallBlind)
+            if (smallBlind != details.Settings.SmallBlind)
                 throw new ComparisonException("SmallBlind");
             long? bigBlind = this.BigBlind?.Current();
-            if (bigBlind != details.Blinds.BigBlind)
+            if (bigBlind != details.Settings.BigBlind)
                 throw new ComparisonException("BigBlind");
             bool? hasStraddle = this.HasStraddle?.Current();
-            if (hasStraddle != (details.Blinds.Straddle > 0))
+            if (hasStraddle != (details.Settings.Straddle > 0))
                 throw new ComparisonException("HasStraddle");
             int? ante = this.Ante?.Current();
-            if (ante != details.Blinds.Ante)
+            if (ante != details.Settings.Ante)
                 throw new ComparisonException("Ante");
         }
 

@@ -99,22 +99,22 @@ namespace HandFrameBuilding
             }
 
             TableStatePacket packet = new TableStatePacket();
-            packet.TableSize = new TableSizeValidator(scState.Room.a.k);
-            packet.TableId = new IdValidator(scState.Room.a.A);
-            packet.GameNumber = new GameNumberValidator(scState.Room.F);
+            packet.TableSize = new TableSizeValidator(scState.Room.Settings.TableSize);
+            packet.TableId = new IdValidator(scState.Room.Settings.Id);
+            packet.GameNumber = new GameNumberValidator(scState.Room.GameNumber);
             packet.Stakes = new BlindStructure()
                       {
-                          BigBlind = new ValidatedValue<int>((int) scState.Room.a.c), 
-                          SmallBlind = new ValidatedValue<int>((int) scState.Room.a.C), 
-                          Ante = new ValidatedValue<int>(scState.Room.a.L), 
-                          Straddle = new ValidatedValue<int>(scState.Room.a.R * (int) scState.Room.a.c * 2)
+                          BigBlind = new ValidatedValue<int>((int) scState.Room.Settings.BigBlind), 
+                          SmallBlind = new ValidatedValue<int>((int) scState.Room.Settings.SmallBlind), 
+                          Ante = new ValidatedValue<int>(scState.Room.Settings.Ante), 
+                          Straddle = new ValidatedValue<int>(scState.Room.Settings.Straddle * (int) scState.Room.Settings.BigBlind * 2)
                       };
-            packet.BoardCards = new CardsValidator(scState.Room.j());
+            packet.BoardCards = new CardsValidator(scState.Room.GetBoard());
             // HeroUuid is filled from SequenceNumber, and EnsureMatches compares against the same
             // value.
             packet.HeroUuid = new ValidatedValue<int>((int) scState.SequenceNumber);
-            packet.GameType = new ValidatedValue<LetterCaseSet>(scState.Room.A);
-            packet.HandState = new ValidatedValue<Priority>(scState.Room.b);
+            packet.GameType = new ValidatedValue<LetterCaseSet>(scState.Room.Settings.GameType);
+            packet.HandState = new ValidatedValue<Priority>(scState.Room.Command);
             packet.Players = SeatCollection.FromHand(scState);
             // HasStraddle is true only when the computed straddle is above zero.
             packet.Stakes.HasStraddle = new FlagValidator(packet.Stakes.Straddle?.Current() > 0.001);
@@ -184,34 +184,34 @@ namespace HandFrameBuilding
             }
 
             StateDetails room = scState.Room;
-            if (this.TableId?.Current() != room.a.A)
+            if (this.TableId?.Current() != room.Settings.Id)
             {
                 throw new ComparisonException("TableId");
             }
 
-            if (this.TableSize?.Current() != room.a.k)
+            if (this.TableSize?.Current() != room.Settings.TableSize)
             {
                 throw new ComparisonException("TableSize");
             }
 
-            if (this.GameNumber?.Current() != room.F)
+            if (this.GameNumber?.Current() != room.GameNumber)
             {
                 throw new ComparisonException("GameNumber");
             }
 
-            if (this.BoardCards?.Current() != room.j())
+            if (this.BoardCards?.Current() != room.GetBoard())
             {
                 throw new ComparisonException("BoardCards");
             }
 
             this.Stakes.VerifyAgainst(room);
-            // GameType is compared with room.a.m here, but FromState fills it from room.A.
-            if (this.GameType?.Current() != room.a.m)
+            // GameType is compared with room.Settings.m here, but FromState fills it from room.A.
+            if (this.GameType?.Current() != room.Settings.GameType)
             {
                 throw new ComparisonException("GameType");
             }
 
-            if (this.HandState?.Current() != room.b)
+            if (this.HandState?.Current() != room.Command)
             {
                 throw new ComparisonException("HandState");
             }

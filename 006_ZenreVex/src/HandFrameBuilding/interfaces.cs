@@ -404,9 +404,9 @@ namespace HandFrameBuilding
 
 			// Null entries in Room.D are skipped, so seat indexes no longer line up with Room.D
 			// when there are gaps.
-			for (int i = 0; i < hand.Room.D.Count; i++)
+			for (int i = 0; i < hand.Room.Players.Count; i++)
 			{
-				var player = hand.Room.D[i];
+				var player = hand.Room.Players[i];
 				if (player != null)
 				{
 					result.AddSeat(SeatState.FromPlayer(player));
@@ -443,7 +443,7 @@ namespace HandFrameBuilding
 		{
 			// Seats and details.D are paired by index, and seat numbers passed on are 1-based
 			// (index 0 is seat 1).
-			if (Seats.Count != details.D.Count)
+			if (Seats.Count != details.Players.Count)
 			{
 				throw new ZenreVex.Common.ComparisonException("Players counts are not equal");
 			}
@@ -451,7 +451,7 @@ namespace HandFrameBuilding
 			for (int i = 0; i < Seats.Count; i++)
 			{
 				var seat	= Seats[i];
-				var player	= details.D[i];
+				var player	= details.Players[i];
 				seat.VerifyAgainst(player, i + 1);
 			}
 		}
@@ -462,7 +462,7 @@ namespace HandFrameBuilding
 			{
 				// One line per player in hand order. Players with no seat matching their Uuid get
 				// an empty line, so the lines stay aligned with the hand's seat order.
-				foreach (var player in hand.Room.D)
+				foreach (var player in hand.Room.Players)
 				{
 					var seat = Seats.FirstOrDefault(m => m.HandInfo.Uuid?.Current() == player.A.A);
 					if (seat != null)
@@ -477,7 +477,7 @@ namespace HandFrameBuilding
 
 				// Seats whose Uuid is not among the hand's players are appended after the others
 				// with a "NEW " prefix.
-				foreach (var seat in Seats.Where(m => !hand.Room.D.Any(p => p.A.A == m.HandInfo.Uuid?.Current())))
+				foreach (var seat in Seats.Where(m => !hand.Room.Players.Any(p => p.A.A == m.HandInfo.Uuid?.Current())))
 				{
 					seat.AppendDescription(builder, "NEW ");
 				}

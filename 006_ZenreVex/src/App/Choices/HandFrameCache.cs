@@ -62,7 +62,7 @@ public class HandFrameCache
             if (handFrame == null) yield break;
 
             // Rank9 is also what IsEndOfHand checks, so both ranks mark the frame as final.
-            if (stateChange.Room.b == Priority.Rank8 || stateChange.Room.b == Priority.Rank9)
+            if (stateChange.Room.Command == Priority.Rank8 || stateChange.Room.Command == Priority.Rank9)
             {
                 handFrame.hrh = true;
             }
@@ -195,7 +195,7 @@ public class HandFrameCache
         {
             return new TableHandKey()
             {
-                TableKey = stateChange.Room.a.A,
+                TableKey = stateChange.Room.Settings.Id,
                 HandKey = heroUuid,
             };
         }

@@ -76,7 +76,7 @@ public class HudHandler
         var session = LogSessions.GetTableSession(hwnd);
         try
         {
-            session?.LogString($"SCGameRoomStateChange hand #{stateChange.GameNumber} {stateChange.Room.b}", JsonHelper.ToJson(stateChange));
+            session?.LogString($"SCGameRoomStateChange hand #{stateChange.GameNumber} {stateChange.Room.Command}", JsonHelper.ToJson(stateChange));
             // End-of-hand packets are skipped here. The finished hand is emitted by the frame
             // cache when the next game number arrives.
             if (stateChange.IsEndOfHand()) return;

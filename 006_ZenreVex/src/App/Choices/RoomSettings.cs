@@ -37,14 +37,6 @@ namespace App.Choices
         [ProtoMember(8)]
         public string GameTypeName { get; set; }
 
-        public long A => Id;
-        public int k => TableSize;
-        public long C => SmallBlind;
-        public long c => BigBlind;
-        public int L => Ante;
-        public int R => Straddle;
-        public LetterCaseSet m => GameType;
-
         public override string ToString() => $"{Id} {GameTypeName} {TableSize}max {SmallBlind}/{BigBlind} ante {Ante} straddle {Straddle}";
     }
 }

@@ -64,15 +64,15 @@ public class RoomStateChange : ILiveData
 
     public bool IsEndOfHand()
     {
-        return Room.b == Priority.Rank9;
+        return Room.Command == Priority.Rank9;
     }
 
-    public bool IsStartingHandData => Room.b == Priority.Rank2;
-    public long GameNumber => Room.G();
+    public bool IsStartingHandData => Room.Command == Priority.Rank2;
+    public long GameNumber => Room.GameNumber;
 
-    public ScPlayerState? FindSeatWithRoleB() => Room.D.FirstOrDefault(x => x.B == Format.Layout3);
-    public ScPlayerState? FindSeatWithRoleA() => Room.D.FirstOrDefault(x => x.B == Format.Layout2);
-    public ScPlayerState? FindSeatWithRoleC() => Room.D.FirstOrDefault(x => x.B == Format.Layout5);
+    public ScPlayerState? FindSeatWithRoleB() => Room.Players.FirstOrDefault(x => x.B == Format.Layout3);
+    public ScPlayerState? FindSeatWithRoleA() => Room.Players.FirstOrDefault(x => x.B == Format.Layout2);
+    public ScPlayerState? FindSeatWithRoleC() => Room.Players.FirstOrDefault(x => x.B == Format.Layout5);
 
     /// <summary>
     /// A userId or heroUuid of 0 is ignored as a criterion, while null never matches. Returns the
@@ -80,7 +80,7 @@ public class RoomStateChange : ILiveData
     /// </summary>
     public int FindSeatIndex(int? userId, long? heroUuid)
     {
-        return Room.D.IndexOf(x => (userId != 0 && x.A.A == userId) || (heroUuid != 0 && heroUuid == x.A.O()));
+        return Room.Players.IndexOf(x => (userId != 0 && x.A.A == userId) || (heroUuid != 0 && heroUuid == x.A.O()));
     }
 
     /// <summary>

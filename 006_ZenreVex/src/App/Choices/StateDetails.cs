@@ -35,21 +35,13 @@ namespace App.Choices
         [ProtoMember(6)]
         public WinInfo WinInfo { get; set; }
 
-        public RoomSettings a => Settings;
-        public RoomSettings Blinds => Settings;
-        public List<ScPlayerState> D => Players;
-        public Priority b => Command;
-        public LetterCaseSet A => Settings.GameType;
-        public long F => GameNumber;
-        public long G() => GameNumber;
         public long GetGameNumber() => GameNumber;
+
 
         /// <summary>
         /// The board as card names ("AhKd7c"); null when no board was sent.
         /// </summary>
         public string GetBoard() => BoardCardCodes == null ? null : Cards.GetCardsName(BoardCardCodes);
-
-        public string j() => GetBoard();
 
         public bool IsStraddleEnabled() => Settings.Straddle > 0;
 
