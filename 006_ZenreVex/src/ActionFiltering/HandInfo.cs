@@ -40,16 +40,9 @@ namespace ActionFiltering
         private long _heroUuid;
         private string _heroShowId;
 
-        public TableSettings Settings => VariantInfo;
-        public TableSettings GameInfo => VariantInfo;
-        public TableSettings TableInfo => VariantInfo;
-        public HandPlayers hqy { get => Players; set => Players = value; }
-        public TableSettings hqp { get => VariantInfo; set => VariantInfo = value; }
-        public TableSettings TableSettings { get => VariantInfo; set => VariantInfo = value; }
 
         public long GetGameNumber() => _gameNumber;
         public void SetGameNumber(long gameNumber) => _gameNumber = gameNumber;
-        public long B() => GetGameNumber();
         public void A(long gameNumber) => SetGameNumber(gameNumber);
         public void A(DateTime date) => SetDate(date);
         public void A(bool hasHero) => SetHasHero(hasHero);
@@ -64,8 +57,6 @@ namespace ActionFiltering
         /// An amount in the whole units the screened stacks are read in.
         /// </summary>
         public int A(double amount) => (int)Math.Round(amount);
-        public long GameNumber() => GetGameNumber();
-        public long GetHandNumber() => GetGameNumber();
 
         public DateTime GetDate() => _date;
         public void SetDate(DateTime date) => _date = date;

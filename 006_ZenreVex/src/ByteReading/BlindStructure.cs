@@ -132,19 +132,19 @@ namespace ByteReading
         public void UpdateFromHand(HandState hand)
         {
             int? value = this.SmallBlind?.Current();
-            int expected = (int)hand.Info.Settings.Blinds.SmallBlind;
+            int expected = (int)hand.Info.VariantInfo.Blinds.SmallBlind;
             if (value == expected)
             {
                 this.SmallBlind.MarkVerified();
             }
             value = this.BigBlind?.Current();
-            expected = (int)hand.Info.Settings.Blinds.BigBlind;
+            expected = (int)hand.Info.VariantInfo.Blinds.BigBlind;
             if (value == expected)
             {
                 this.BigBlind.MarkVerified();
             }
             value = this.Ante?.Current();
-            expected = (int)hand.Info.Settings.Blinds.Ante;
+            expected = (int)hand.Info.VariantInfo.Blinds.Ante;
             if (value == expected)
             {
                 this.Ante.MarkVerified();

@@ -63,7 +63,7 @@ public class HandStateProcessor
 		// ExtractPocketCards returns only seats that did not already have cards. Each seat's
 		// showdown cards are therefore sent at most once, and only after action has completed on
 		// rooms with the alternative layout.
-		if (list?.Count > 0 && context.CurrentHand.IsActionCompleted && RoomAttributeExtensions.HasPokerMasterAlternative(context.CurrentHand.Info.TableSettings.Room))
+		if (list?.Count > 0 && context.CurrentHand.IsActionCompleted && RoomAttributeExtensions.HasPokerMasterAlternative(context.CurrentHand.Info.VariantInfo.Room))
 		{
 			context.CurrentHand.ShowdownCardsSent = true;
 			this.handStateChanged?.Invoke(new HandActionContext(context.CurrentHand, list.Select((ValueTuple<int, string> x) => new ShowedCardsLive
@@ -324,7 +324,7 @@ public class HandStateProcessor
 			{
 				return;
 			}
-			TableSettings currentSettings = context.CurrentHand.Info.TableSettings;
+			TableSettings currentSettings = context.CurrentHand.Info.VariantInfo;
 			if (currentSettings != null)
 			{
 				TableSettings newSettings = e.TableInfo.ToTableSettings();
@@ -335,7 +335,7 @@ public class HandStateProcessor
 					return;
 				}
 			}
-			context.CurrentHand.Info.TableSettings = e.TableInfo.ToTableSettings();
+			context.CurrentHand.Info.VariantInfo = e.TableInfo.ToTableSettings();
 			context.Logger?.LogVerboseColored("TableInfo has been updated and current hand state has been updated", Color.LightGreen);
 		}
 	}

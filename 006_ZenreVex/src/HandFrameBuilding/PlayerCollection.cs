@@ -175,7 +175,7 @@ namespace HandFrameBuilding
         HandPlayer handPlayer = state.hkr.a(player.Identity.SeatNumber.Current());
         if (handPlayer != null)
         {
-          player.ApplyHandUpdate(handPlayer, state.hkq.A(state.hkq.hqp.B.a));
+          player.ApplyHandUpdate(handPlayer, state.hkq.A(state.hkq.VariantInfo.B.a));
         }
       }
     }

@@ -286,7 +286,7 @@ namespace HandFrameBuilding
 
             var set = new SeatSnapshot()
             {
-                SeatCount = handState.HandHistory.TableInfo.TableType
+                SeatCount = handState.HandHistory.VariantInfo.TableType
             };
 
             for (int seat = 1; seat <= set.SeatCount; seat++)

@@ -611,7 +611,7 @@ namespace HandFrameBuilding
 			// GameNumber 42.
 			if (GameNumber.HasValue
 				&& GameNumber.Value != 0
-				&& GameNumber.Value == handState.hkq.B() + 1L
+				&& GameNumber.Value == handState.hkq.GetGameNumber() + 1L
 				)
 			{
 				return true;
@@ -655,7 +655,7 @@ namespace HandFrameBuilding
 			List<int> list = new List<int>();
 			difference = 0;
 			// The larger of the two blind values is passed to the lookups.
-			double max = Math.Max(handState.hkq.hqp.B.B, handState.hkq.hqp.B.A);
+			double max = Math.Max(handState.hkq.VariantInfo.B.B, handState.hkq.VariantInfo.B.A);
 			int activeCount = 
 				this.Seats.ixn.NotNull<C>().Count<C>(seat => seat.b.GetValueOrDefault());
 			if (activeCount >= 2)
@@ -702,7 +702,7 @@ namespace HandFrameBuilding
 
 			if (Table != null)
 			{
-				Table.CopyTo(handState.hkq.hqp);
+				Table.CopyTo(handState.hkq.VariantInfo);
 			}
 			if (!string.IsNullOrWhiteSpace(Board))
 			{
@@ -760,13 +760,13 @@ namespace HandFrameBuilding
 				// Cards are kept only at two characters per pocket card; a count of 2 needs
 				// exactly 4 characters after trimming.
 				if (		!string.IsNullOrWhiteSpace(pokerData.ixj)
-					&&	pokerData.ixj.Trim().Length == (handState.hkq.hqp.c.g()).PocketCardsCount() * 2
+					&&	pokerData.ixj.Trim().Length == (handState.hkq.VariantInfo.c.g()).PocketCardsCount() * 2
 					)
 				{
 					playerInfo.hrq = pokerData.ixj.Trim();
 				}
 
-				handState.hkq.hqy.hjw.Add(playerInfo);
+				handState.hkq.Players.hjw.Add(playerInfo);
 				handPlayer.hoz = playerInfo;
 				
 				if (playerInfo.hrm.dfh)
@@ -782,33 +782,33 @@ namespace HandFrameBuilding
 				}
 			}
 			// Runs once every player is added and before the blind loop below reads positions.
-			ActionSorter.A(handState.hkq.hqy.hjw, handState.hkq.A(), handState.hkq.E(), handState.hkq.hqp.a,
-				handState.hkq.hqp.c.G());
+			ActionSorter.A(handState.hkq.Players.hjw, handState.hkq.A(), handState.hkq.E(), handState.hkq.VariantInfo.a,
+				handState.hkq.VariantInfo.c.G());
 			
-			foreach (var player in handState.hkq.hqy.hjw)
+			foreach (var player in handState.hkq.Players.hjw)
 			{
 				var	playerActionChip	= handState.hkr.A(player.a());
 
 				// hrr starts from hpa plus B.B, and the blind for SB, BB or Straddle is added on
 				// top. For example, hpa 1000, B.B 10 and an SB blind B.A of 5 give 1015.
-				player.hrr = playerActionChip.hpa + handState.hkq.hqp.B.B;
+				player.hrr = playerActionChip.hpa + handState.hkq.VariantInfo.B.B;
 				if (player.A() == ZenreVex.Poker.Positions.SB)
 				{
-					player.hrt = handState.hkq.hqp.B.A;
+					player.hrt = handState.hkq.VariantInfo.B.A;
 					playerActionChip.hpb = player.hrt;
-					player.hrr += handState.hkq.hqp.B.A;
+					player.hrr += handState.hkq.VariantInfo.B.A;
 				}
 				else if (player.A() == ZenreVex.Poker.Positions.BB)
 				{
-					player.hrs = handState.hkq.hqp.B.a;
+					player.hrs = handState.hkq.VariantInfo.B.a;
 					playerActionChip.hpb = player.hrs;
-					player.hrr += handState.hkq.hqp.B.a;
+					player.hrr += handState.hkq.VariantInfo.B.a;
 				}
 				else if (player.A() == ZenreVex.Poker.Positions.Straddle)
 				{
-					player.hru = handState.hkq.hqp.G().FirstStraddle;
+					player.hru = handState.hkq.VariantInfo.G().FirstStraddle;
 					playerActionChip.hpb = player.hru;
-					player.hrr += handState.hkq.hqp.G().FirstStraddle;
+					player.hrr += handState.hkq.VariantInfo.G().FirstStraddle;
 				}
 				playerActionChip.hoz = player;
 			}
@@ -854,7 +854,7 @@ namespace HandFrameBuilding
 
 			if (Table != null)
 			{
-				Table.CopyTo(handState.hkq.hqp);
+				Table.CopyTo(handState.hkq.VariantInfo);
 			}
 
 			if (!string.IsNullOrWhiteSpace(Board))

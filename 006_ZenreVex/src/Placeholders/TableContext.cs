@@ -276,21 +276,21 @@ namespace Placeholders
         {
             if (args.Hand != null && args.Hand.IsComplete) Logger?.IncCounter("Hands screened");
             HandStateReceived?.Invoke(args);
-            if (args.Hand != null && args.Hand.Info.GameNumber() != 0) HandDispatcher.OnGameNumber(args.Hand.Info.GameNumber());
+            if (args.Hand != null && args.Hand.Info.GetGameNumber() != 0) HandDispatcher.OnGameNumber(args.Hand.Info.GetGameNumber());
             if (args.Hand != null && args.Hand.IsComplete) // screened complete hand
             {
                 // Game number zero is never deduplicated. For example, two completed hands that
                 // both carry number 0 are both queued.
-                if (this.ScreenedGameNumbers.Contains(args.Hand.Info.GameNumber()) && args.Hand.Info.GameNumber() != 0) // hand has already been screened
+                if (this.ScreenedGameNumbers.Contains(args.Hand.Info.GetGameNumber()) && args.Hand.Info.GetGameNumber() != 0) // hand has already been screened
                 {
                     Logger?.LogVerbose("Skipped in Context.OnHandStateScreened because a completed hand with the same gamenumber has been already handled");
                     return;
                 }
-                if (args.Hand.Info.GameNumber() != 0) this.ScreenedGameNumbers.Add(args.Hand.Info.GameNumber());
-                Logger?.LogVerboseColored($"Extracted hand #{args.Hand.Info.GameNumber()}", Color.LightGreen);
+                if (args.Hand.Info.GetGameNumber() != 0) this.ScreenedGameNumbers.Add(args.Hand.Info.GetGameNumber());
+                Logger?.LogVerboseColored($"Extracted hand #{args.Hand.Info.GetGameNumber()}", Color.LightGreen);
                 // A hand without a number waits in the dispatcher, which later calls
                 // DispatchScreenedHand.
-                if (args.Hand.Info.GameNumber() == 0) HandDispatcher.Enqueue(args.Hand);
+                if (args.Hand.Info.GetGameNumber() == 0) HandDispatcher.Enqueue(args.Hand);
                 else HandSink?.OnHandCompleted(new CompletedHandArgs { Context = this, Hand = args.Hand });
             }
             else // incomplete hand
@@ -304,9 +304,9 @@ namespace Placeholders
         /// </summary>
         private void DispatchScreenedHand(HandState hand)
         {
-            if (!this.ScreenedGameNumbers.Contains(hand.Info.GameNumber()))
+            if (!this.ScreenedGameNumbers.Contains(hand.Info.GetGameNumber()))
             {
-                this.ScreenedGameNumbers.Add(hand.Info.GameNumber());
+                this.ScreenedGameNumbers.Add(hand.Info.GetGameNumber());
                 HandSink?.OnHandCompleted(new CompletedHandArgs { Context = this, Hand = hand });
             }
         }

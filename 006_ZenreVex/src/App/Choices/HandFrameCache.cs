@@ -80,7 +80,7 @@ public class HandFrameCache
             // number starts from fresh converters.
             if (handFrame.hrh || handState.hkx)
             {
-                RemoveGame(handFrame.hrd.B());
+                RemoveGame(handFrame.hrd.GetGameNumber());
             }
 
             yield return new FrameUpdate
@@ -119,7 +119,7 @@ public class HandFrameCache
         {
             // Must stay in step with the key used in EnumerateUpdates, or the previous-game flush
             // will not find this converter.
-            var key = new GameKey() { GameNumber = handFrame.hrd.B(), HeroUuid = heroUuid };
+            var key = new GameKey() { GameNumber = handFrame.hrd.GetGameNumber(), HeroUuid = heroUuid };
 
             if (!_liveFrameConverterByGameKey.TryGetValue(key, out var converter))
             {

@@ -33,10 +33,10 @@ namespace ZenreVex.ParseAndProcess
             bool hasShowdown = players.Count(p => p.IsInHand()) > 1;
             return new AmountWonCalcPars
             {
-                Room = hand.Info.Settings.Room,
-                IsCash = !hand.Info.Settings.GameType.IsTourney,
-                PokerGame = hand.Info.Settings.GameType.g(),
-                Stakes = hand.Info.Settings.Blinds,
+                Room = hand.Info.VariantInfo.Room,
+                IsCash = !hand.Info.VariantInfo.GameType.IsTourney,
+                PokerGame = hand.Info.VariantInfo.GameType.g(),
+                Stakes = hand.Info.VariantInfo.Blinds,
                 Board = hand.Community?.Board,
                 HasShowdown = hasShowdown,
                 Players = players.Select(p => new AmountWonCalcPlayerPars

@@ -237,14 +237,14 @@ namespace App.Hud.Display
 								double summaryLiveAmountWonSumm = summaryLive.SummaryPlayerInfos.Sum((SummaryPlayerInfoLive x) => x.AmountWon.GetValueOrDefault());
 								// The zero-sum check is made only when the room is not a standard
 								// one or the table plays without a straddle.
-								if (!RoomAttributeExtensions.IsStandardRoom(handStateLive.HandHistory.GameInfo.Room) || !handStateLive.HandHistory.HasStraddle())
+								if (!RoomAttributeExtensions.IsStandardRoom(handStateLive.HandHistory.VariantInfo.Room) || !handStateLive.HandHistory.HasStraddle())
 								{
-									if (!global::Common.DoubleExtensions.IsLessOrEqual(Math.Abs(summaryLiveAmountWonSumm), handStateLive.HandHistory.GameInfo.Blinds.Ante, 1E-05))
+									if (!global::Common.DoubleExtensions.IsLessOrEqual(Math.Abs(summaryLiveAmountWonSumm), handStateLive.HandHistory.VariantInfo.Blinds.Ante, 1E-05))
 									{
 										throw new InvalidHandDataException($"AmountWon sum should be zero but was {summaryLiveAmountWonSumm};\b{summaryLive}", null)
 										{
-											GameNumber = handStateLive.HandHistory.GetHandNumber(),
-											TableName = handStateLive.HandHistory.GameInfo.TableName
+											GameNumber = handStateLive.HandHistory.GetGameNumber(),
+											TableName = handStateLive.HandHistory.VariantInfo.TableName
 										};
 									}
 								}
@@ -258,7 +258,7 @@ namespace App.Hud.Display
 								// player is still in the hand, a hand that is not
 								// settled stays open after its summary. A HandEndLive is only sent
 								// otherwise.
-								if (!RoomAttributeExtensions.HasPokerMasterAlternative(handStateLive.HandHistory.GameInfo.Room) || !handStateLive.Round.Players.Any((HandPlayer x) => x.IsInHand() && !x.GetStatus().IsSittingOut))
+								if (!RoomAttributeExtensions.HasPokerMasterAlternative(handStateLive.HandHistory.VariantInfo.Room) || !handStateLive.Round.Players.Any((HandPlayer x) => x.IsInHand() && !x.GetStatus().IsSittingOut))
 								{
 									if (!handStateDifference.isSettled)
 									{
