@@ -239,7 +239,7 @@ namespace ZenreVex.Tests
             var table = new Placeholders.TableContext(ZenreVex.Poker.Rooms.PokerMaster, null, sink);
             HandState Screened(long gameNumber, bool complete)
             {
-                var hand = new HandState { IsComplete = complete };
+                var hand = new HandState { IsCompleted = complete };
                 hand.Info.SetGameNumber(gameNumber);
                 table.OnHandStateReceived(new HandFrameBuilding.LiveHandReceivedArgs { Context = table, Hand = hand });
                 return hand;

@@ -165,7 +165,7 @@ namespace ActionFiltering
             }
 
             //if street wasn't changed
-            if (state.hku == frame.hre.hpl)
+            if (state.CurrentStreet == frame.hre.hpl)
             {
                 if (player.hpd != null && (playerFrame.B() == ActionTypes.Check || playerFrame.B() == ActionTypes.Bet))
                 {
@@ -201,8 +201,8 @@ namespace ActionFiltering
                     // On postflop streets with only two players, a call cannot precede a further
                     // action by the same player within one frame.
                     if (action.hry == ActionTypes.Call
-                        && state.hku != Streets.Preflop
-                        && state.hkr.A() == 2)
+                        && state.CurrentStreet != Streets.Preflop
+                        && state.HandMemory.A() == 2)
                     {
                         return false;
                     }
@@ -227,7 +227,7 @@ namespace ActionFiltering
                         return false;
                     }
 
-                    HandPlayer playerStreetInfo = state.hkr.A(previousFrame.hlx.a());
+                    HandPlayer playerStreetInfo = state.HandMemory.A(previousFrame.hlx.a());
 
                     if (action.hry == ActionTypes.Check && (previousFrame.a() == ActionTypes.Raise || previousFrame.a() == ActionTypes.Call))
                     {
@@ -245,7 +245,7 @@ namespace ActionFiltering
                     {
                         // A bet, call or raise is impossible if the previous player's total has
                         // not changed since the frame, within 1e-6.
-                        if (state.hkr.A(previousFrame.hlx.a()).hpb.IsAlmostEqual(previousFrame.hlz, 1e-06))
+                        if (state.HandMemory.A(previousFrame.hlx.a()).hpb.IsAlmostEqual(previousFrame.hlz, 1e-06))
                         {
                             return false;
                         }
@@ -291,7 +291,7 @@ namespace ActionFiltering
                 // If the frame is already on the next street and the player checked or bet there
                 // with no further action, a different action type on the old street cannot be
                 // proved and is rejected.
-                if (frame.hre.hpl == dalbeRel.StreetExtensions.NextStreet(state.hku)
+                if (frame.hre.hpl == dalbeRel.StreetExtensions.NextStreet(state.CurrentStreet)
                     && action.hry != playerFrame.a()
                     && !playerFrame.hma.B
                     && playerFrame.B() == null
@@ -310,7 +310,7 @@ namespace ActionFiltering
         /// </summary>
         private PlayerFrame FindPreviousActiveFrame(PlayerInfo playerInfo, HandState state, HandFrame frame)
         {
-            foreach (HandPlayer statePlayer in state.hkr.b(playerInfo))
+            foreach (HandPlayer statePlayer in state.HandMemory.b(playerInfo))
             {
                 PlayerFrame playerFrame = frame.a(statePlayer.a());
                 if (playerFrame.a() != ActionTypes.Fold)

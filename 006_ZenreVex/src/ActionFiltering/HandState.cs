@@ -41,31 +41,16 @@ namespace ActionFiltering
         public BoardState Community;
         public WinnerSeats WinnerSeats = new WinnerSeats();
 
-        public HandMemory hkr { get => HandMemory; set => HandMemory = value; }
-        public HandInfo HandHistory { get => Info; set => Info = value; }
-        public HandInfo hkq { get => Info; set => Info = value; }
         public HandPlayerList Players => new HandPlayerList(HandMemory?.GetPlayers());
-        public HandPlayerList Seats => Players;
-
-        /// <summary>
-        /// The players with the stacks they end the hand with.
-        /// </summary>
-        public HandPlayerList PlayerStackInfos => Players;
-        public HandSummary Summary => new HandSummary(Seats);
-        public HandMemory Round => HandMemory;
-        public BoardState hkt { get => Community; set => Community = value; }
+        public HandSummary Summary => new HandSummary(Players);
         public ActionSequence ActionSequence => new ActionSequence(HandMemory);
-        public Streets hku { get => CurrentStreet; set => CurrentStreet = value; }
         public Streets Street => CurrentStreet;
-        public bool hkx { get => IsCompleted; set => IsCompleted = value; }
-        public bool IsComplete { get => IsCompleted; set => IsCompleted = value; }
         public bool IsInProgress => !IsCompleted;
 
         /// <summary>
         /// The hand as a hand record, built from its live actions.
         /// </summary>
         public HandModels.HandRecord hlc() => HandModels.HandRecord.A(this);
-        public IntPtr hkz { get => TableHandle; set => TableHandle = value; }
 
         /// <summary>
         /// Every seat holds a known player.

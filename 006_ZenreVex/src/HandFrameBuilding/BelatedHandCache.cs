@@ -45,7 +45,7 @@ namespace HandFrameBuilding
         /// </summary>
         public void AddHand(HandState hand)
         {
-            if (hand.HandHistory.GetGameNumber() != 0)
+            if (hand.Info.GetGameNumber() != 0)
             {
                 throw new InvalidOperationException("Can cache gamenumbers only with zero gamenmber");
             }
@@ -77,8 +77,8 @@ namespace HandFrameBuilding
                     for (int i = 0; i < this.PendingHands.Count; i++)
                     {
                         var belatedHand = this.PendingHands[i];
-                        belatedHand.HandHistory.SetGameNumber(gameNumber - this.PendingHands.Count + i);
-                        this.LogSession?.LogVerbose($"Extracted belated hand #{belatedHand.HandHistory.GetGameNumber()}");
+                        belatedHand.Info.SetGameNumber(gameNumber - this.PendingHands.Count + i);
+                        this.LogSession?.LogVerbose($"Extracted belated hand #{belatedHand.Info.GetGameNumber()}");
                         // Handlers run while the lock is held.
                         this.extractedAction?.Invoke(belatedHand);
                     }

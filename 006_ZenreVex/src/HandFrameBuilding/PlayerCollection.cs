@@ -172,10 +172,10 @@ namespace HandFrameBuilding
       where candidate.Identity.SeatNumber != null
       select candidate)
       {
-        HandPlayer handPlayer = state.hkr.a(player.Identity.SeatNumber.Current());
+        HandPlayer handPlayer = state.HandMemory.a(player.Identity.SeatNumber.Current());
         if (handPlayer != null)
         {
-          player.ApplyHandUpdate(handPlayer, state.hkq.A(state.hkq.VariantInfo.B.a));
+          player.ApplyHandUpdate(handPlayer, state.Info.A(state.Info.VariantInfo.B.a));
         }
       }
     }

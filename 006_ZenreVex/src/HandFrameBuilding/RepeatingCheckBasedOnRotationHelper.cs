@@ -286,7 +286,7 @@ namespace HandFrameBuilding
 
             var set = new SeatSnapshot()
             {
-                SeatCount = handState.HandHistory.VariantInfo.TableType
+                SeatCount = handState.Info.VariantInfo.TableType
             };
 
             for (int seat = 1; seat <= set.SeatCount; seat++)
@@ -294,9 +294,9 @@ namespace HandFrameBuilding
                 set.Seats.Add(new SeatInfo()
                 {
                     SeatNumber = seat,
-                    IsDealer = handState.HandHistory.GetButtonNumber() == seat,
-                    IsEmpty = handState.PlayerStackInfos.GetSeatByNumber(seat) == null,
-                    Stack = handState.PlayerStackInfos.GetSeatByNumber(seat)?.Stacksize
+                    IsDealer = handState.Info.GetButtonNumber() == seat,
+                    IsEmpty = handState.Players.GetSeatByNumber(seat) == null,
+                    Stack = handState.Players.GetSeatByNumber(seat)?.Stacksize
                 });
             }
 

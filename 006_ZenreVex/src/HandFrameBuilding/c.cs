@@ -65,11 +65,11 @@ namespace HandFrameBuilding
             FrameSeat dealer = Dealer();
             if (dealer?.SeatNumber != null)
             {
-                handState.hkq.A(dealer.SeatNumber.Value);
+                handState.Info.A(dealer.SeatNumber.Value);
             }
             foreach (FrameSeat seat in Items.Where(seat => seat.SeatNumber.HasValue && !string.IsNullOrWhiteSpace(seat.PocketsAsString)))
             {
-                HandPlayer player = handState.hkr.a(seat.SeatNumber.Value);
+                HandPlayer player = handState.HandMemory.a(seat.SeatNumber.Value);
                 if (player != null && !player.HasPocketCards())
                 {
                     player.Hand = seat.PocketsAsString.Trim();

@@ -611,7 +611,7 @@ namespace HandFrameBuilding
 			// GameNumber 42.
 			if (GameNumber.HasValue
 				&& GameNumber.Value != 0
-				&& GameNumber.Value == handState.hkq.GetGameNumber() + 1L
+				&& GameNumber.Value == handState.Info.GetGameNumber() + 1L
 				)
 			{
 				return true;
@@ -621,8 +621,8 @@ namespace HandFrameBuilding
 			if (seat != null
 				&& seat.ixg.HasValue
 				&& seat.ixg.Value != 0 
-				&& handState.hkq.A() != 0 
-				&& seat.ixg != handState.hkq.A())
+				&& handState.Info.A() != 0 
+				&& seat.ixg != handState.Info.A())
 			{
 				return HasMatchingHoleCards(handState);
 			}
@@ -632,7 +632,7 @@ namespace HandFrameBuilding
 		public bool HasMatchingHoleCards(HandState handState)
 		{
 			// A single player with matching hole cards is enough.
-			foreach (var player in handState.hkr.hmn.Where(p => p.B()?.B() ?? false))
+			foreach (var player in handState.HandMemory.hmn.Where(p => p.B()?.B() ?? false))
 			{
 				C seat = this.Seats.a(player.a());
 				if ( seat?.ixh != null 
@@ -655,7 +655,7 @@ namespace HandFrameBuilding
 			List<int> list = new List<int>();
 			difference = 0;
 			// The larger of the two blind values is passed to the lookups.
-			double max = Math.Max(handState.hkq.VariantInfo.B.B, handState.hkq.VariantInfo.B.A);
+			double max = Math.Max(handState.Info.VariantInfo.B.B, handState.Info.VariantInfo.B.A);
 			int activeCount = 
 				this.Seats.ixn.NotNull<C>().Count<C>(seat => seat.b.GetValueOrDefault());
 			if (activeCount >= 2)
@@ -664,11 +664,11 @@ namespace HandFrameBuilding
 				{
 					if (current.ixi.HasValue)
 					{
-						HandPlayer player = handState.hkr.A(current.ixi.Value, current.ixg.Value, max);
+						HandPlayer player = handState.HandMemory.A(current.ixi.Value, current.ixg.Value, max);
 						if (player != null)
 						{
 							int diff = current.ixg.Value - player.a();
-							if (handState.hkr.A(current.ixi.Value, max))
+							if (handState.HandMemory.A(current.ixi.Value, max))
 							{
 								// Any matched player with no difference ends the search with
 								// false.
@@ -702,11 +702,11 @@ namespace HandFrameBuilding
 
 			if (Table != null)
 			{
-				Table.CopyTo(handState.hkq.VariantInfo);
+				Table.CopyTo(handState.Info.VariantInfo);
 			}
 			if (!string.IsNullOrWhiteSpace(Board))
 			{
-				handState.hkt = new BoardState()
+				handState.Community = new BoardState()
 				{
 					hqo = dalbeRel.Board.Parse(Board)
 				};
@@ -722,14 +722,14 @@ namespace HandFrameBuilding
 					// The stored number is one above GameNumber, and 0 stays 0; for example 41
 					// becomes 42. ApplyToHandState stores GameNumber unchanged. Both skip
 					// PokerMaster tables that have no TableName.
-					handState.hkq.A((long)((GameNumber.Value != 0) ? (GameNumber.Value + 1) : 0));
+					handState.Info.A((long)((GameNumber.Value != 0) ? (GameNumber.Value + 1) : 0));
 				}
 			}
 			if (CurrentStreet.HasValue)
 			{
-				handState.hku = CurrentStreet.Value;
+				handState.CurrentStreet = CurrentStreet.Value;
 			}
-			handState.hkq.A(Timestamp);
+			handState.Info.A(Timestamp);
 
 			C currentSeat = Seats.a();
 			
@@ -737,7 +737,7 @@ namespace HandFrameBuilding
 			foreach ( C pokerData in Seats.ixn.Where( seat => seat.ixg.HasValue && seat.b.GetValueOrDefault()))
 			{
 				var handPlayer	= new HandPlayer();
-				handState.hkr.a(handPlayer);
+				handState.HandMemory.a(handPlayer);
 
 				pokerData.A(handPlayer);
 
@@ -745,7 +745,7 @@ namespace HandFrameBuilding
 					&&	currentSeat.ixg					!= null
 					)
 				{
-					handState.hkq.A(currentSeat.ixg.Value);
+					handState.Info.A(currentSeat.ixg.Value);
 				}
 
 
@@ -760,13 +760,13 @@ namespace HandFrameBuilding
 				// Cards are kept only at two characters per pocket card; a count of 2 needs
 				// exactly 4 characters after trimming.
 				if (		!string.IsNullOrWhiteSpace(pokerData.ixj)
-					&&	pokerData.ixj.Trim().Length == (handState.hkq.VariantInfo.c.g()).PocketCardsCount() * 2
+					&&	pokerData.ixj.Trim().Length == (handState.Info.VariantInfo.c.g()).PocketCardsCount() * 2
 					)
 				{
 					playerInfo.hrq = pokerData.ixj.Trim();
 				}
 
-				handState.hkq.Players.hjw.Add(playerInfo);
+				handState.Info.Players.hjw.Add(playerInfo);
 				handPlayer.hoz = playerInfo;
 				
 				if (playerInfo.hrm.dfh)
@@ -774,46 +774,46 @@ namespace HandFrameBuilding
 					// For this player the raw ixj replaces hrq with no trim or length check.
 					playerInfo.hrq = pokerData.ixj;
 
-					handState.hkq.A(true);
-					handState.hkq.a(playerInfo.hrm.dfi);
-					handState.hkq.a(playerInfo.hrm.dfj);
+					handState.Info.A(true);
+					handState.Info.a(playerInfo.hrm.dfi);
+					handState.Info.a(playerInfo.hrm.dfj);
 
-					handState.hkq.A(playerInfo.hrm.dfj ?? playerInfo.hrm.Nick);
+					handState.Info.A(playerInfo.hrm.dfj ?? playerInfo.hrm.Nick);
 				}
 			}
 			// Runs once every player is added and before the blind loop below reads positions.
-			ActionSorter.A(handState.hkq.Players.hjw, handState.hkq.A(), handState.hkq.E(), handState.hkq.VariantInfo.a,
-				handState.hkq.VariantInfo.c.G());
+			ActionSorter.A(handState.Info.Players.hjw, handState.Info.A(), handState.Info.E(), handState.Info.VariantInfo.a,
+				handState.Info.VariantInfo.c.G());
 			
-			foreach (var player in handState.hkq.Players.hjw)
+			foreach (var player in handState.Info.Players.hjw)
 			{
-				var	playerActionChip	= handState.hkr.A(player.a());
+				var	playerActionChip	= handState.HandMemory.A(player.a());
 
 				// hrr starts from hpa plus B.B, and the blind for SB, BB or Straddle is added on
 				// top. For example, hpa 1000, B.B 10 and an SB blind B.A of 5 give 1015.
-				player.hrr = playerActionChip.hpa + handState.hkq.VariantInfo.B.B;
+				player.hrr = playerActionChip.hpa + handState.Info.VariantInfo.B.B;
 				if (player.A() == ZenreVex.Poker.Positions.SB)
 				{
-					player.hrt = handState.hkq.VariantInfo.B.A;
+					player.hrt = handState.Info.VariantInfo.B.A;
 					playerActionChip.hpb = player.hrt;
-					player.hrr += handState.hkq.VariantInfo.B.A;
+					player.hrr += handState.Info.VariantInfo.B.A;
 				}
 				else if (player.A() == ZenreVex.Poker.Positions.BB)
 				{
-					player.hrs = handState.hkq.VariantInfo.B.a;
+					player.hrs = handState.Info.VariantInfo.B.a;
 					playerActionChip.hpb = player.hrs;
-					player.hrr += handState.hkq.VariantInfo.B.a;
+					player.hrr += handState.Info.VariantInfo.B.a;
 				}
 				else if (player.A() == ZenreVex.Poker.Positions.Straddle)
 				{
-					player.hru = handState.hkq.VariantInfo.G().FirstStraddle;
+					player.hru = handState.Info.VariantInfo.G().FirstStraddle;
 					playerActionChip.hpb = player.hru;
-					player.hrr += handState.hkq.VariantInfo.G().FirstStraddle;
+					player.hrr += handState.Info.VariantInfo.G().FirstStraddle;
 				}
 				playerActionChip.hoz = player;
 			}
 			
-			handState.hkr.A(default(Streets));
+			handState.HandMemory.A(default(Streets));
 
 			return handState;
 		}
@@ -829,7 +829,7 @@ namespace HandFrameBuilding
 
 				if (playerId != null && playerId.B())
 				{
-					var matched = handState.hkr.a(m.ixg.Value);
+					var matched = handState.HandMemory.a(m.ixg.Value);
 					if (
 							matched == null
 						||	(!matched.B().A(playerId) && matched.B().B())
@@ -854,12 +854,12 @@ namespace HandFrameBuilding
 
 			if (Table != null)
 			{
-				Table.CopyTo(handState.hkq.VariantInfo);
+				Table.CopyTo(handState.Info.VariantInfo);
 			}
 
 			if (!string.IsNullOrWhiteSpace(Board))
 			{
-				handState.hkt = new BoardState()
+				handState.Community = new BoardState()
 				{
 					hqo = dalbeRel.Board.Parse(Board)
 				};
@@ -874,12 +874,12 @@ namespace HandFrameBuilding
 				if (Table.Room != ZenreVex.Poker.Rooms.PokerMaster || Table.TableName != null)
 				{
 					// Stored as-is, unlike ToHandState, which adds one.
-					handState.hkq.A((long)GameNumber.Value);
+					handState.Info.A((long)GameNumber.Value);
 				}
 			}
 			if (CurrentStreet.HasValue)
 			{
-				handState.hku = CurrentStreet.Value;
+				handState.CurrentStreet = CurrentStreet.Value;
 			}
 
 			Seats.A(handState);

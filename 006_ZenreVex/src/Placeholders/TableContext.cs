@@ -197,8 +197,8 @@ namespace Placeholders
         {
             // Takes the dealer from whichever hand UsesCurrentHand selects. Returns null when that
             // hand or its dealer is absent.
-            if (UsesCurrentHand) return CurrentHand?.Seats.Dealer()?.SeatNumber();
-            return PendingHand?.Seats?.Dealer()?.SeatNumber();
+            if (UsesCurrentHand) return CurrentHand?.Players.Dealer()?.SeatNumber();
+            return PendingHand?.Players?.Dealer()?.SeatNumber();
         }
         /// <summary>
         /// An in-progress hand is closed with a hand-end action before all per-hand state is
@@ -213,7 +213,7 @@ namespace Placeholders
                 // it as a completed hand and not as an update.
                 if (CurrentHand.IsInProgress)
                 {
-                    CurrentHand.IsComplete = true;
+                    CurrentHand.IsCompleted = true;
                     var args = new LiveHandReceivedArgs();
                     args.Context = this;
                     args.Hand = CurrentHand;
@@ -274,10 +274,10 @@ namespace Placeholders
         /// </summary>
         public void OnHandStateReceived(LiveHandReceivedArgs args)
         {
-            if (args.Hand != null && args.Hand.IsComplete) Logger?.IncCounter("Hands screened");
+            if (args.Hand != null && args.Hand.IsCompleted) Logger?.IncCounter("Hands screened");
             HandStateReceived?.Invoke(args);
             if (args.Hand != null && args.Hand.Info.GetGameNumber() != 0) HandDispatcher.OnGameNumber(args.Hand.Info.GetGameNumber());
-            if (args.Hand != null && args.Hand.IsComplete) // screened complete hand
+            if (args.Hand != null && args.Hand.IsCompleted) // screened complete hand
             {
                 // Game number zero is never deduplicated. For example, two completed hands that
                 // both carry number 0 are both queued.

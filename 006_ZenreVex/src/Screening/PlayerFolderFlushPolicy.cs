@@ -36,7 +36,7 @@ namespace Screening
             {
                 try
                 {
-                    string heroName = handReceived.Hand?.HandHistory?.VariantInfo?.HeroName;
+                    string heroName = handReceived.Hand?.Info?.VariantInfo?.HeroName;
                     // Each new hero name is appended to the folder name. For example, heroes A
                     // then B give root\A, B\HH.mm.ss.
                     if (!string.IsNullOrWhiteSpace(heroName) && !HeroBase.Contains(heroName))

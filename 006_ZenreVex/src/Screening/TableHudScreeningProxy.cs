@@ -47,7 +47,7 @@ public class TableHudScreeningProxy : TableProxyBase
 	public override void HandleLiveHand(LiveHandReceivedArgs args)
 	{
 		// Only live hands are accepted here; completed ones must go through HandleCompletedHand.
-		if (args.Hand.hkx)
+		if (args.Hand.IsCompleted)
 		{
 			throw new InvalidOperationException("For completed hands use CompletedHandScreened event");
 		}
@@ -95,7 +95,7 @@ public class TableHudScreeningProxy : TableProxyBase
 		hand.Process(regHelper);
 		lock (syncRoot)
 		{
-			HandWriter writer = GetHandWriter(args.Hand.hkq.VariantInfo.A, (Session)args.Context.Logger);
+			HandWriter writer = GetHandWriter(args.Hand.Info.VariantInfo.A, (Session)args.Context.Logger);
 			if (writer != null)
 			{
 				// Saving runs on the thread pool so the caller is not held up by file output;

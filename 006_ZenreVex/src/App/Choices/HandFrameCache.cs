@@ -44,11 +44,11 @@ public class HandFrameCache
                 {
                     // Forcing the completion flag makes the caller treat the abandoned hand as
                     // finished and save it.
-                    previousConverter.Result.hkx = true;
+                    previousConverter.Result.IsCompleted = true;
                     yield return new FrameUpdate
                     {
                         Hand = HandModels.HandRecord.A(previousConverter.Result),
-                        IsHudChanged = previousConverter.Result.hkx,
+                        IsHudChanged = previousConverter.Result.IsCompleted,
                         HudState = previousConverter.Result,
                     };
                 }
@@ -71,14 +71,14 @@ public class HandFrameCache
             var handState = converter?.Result;
             if (handState == null) yield break;
 
-            handState.hkz = tableHwnd;
+            handState.TableHandle = tableHwnd;
             // Action types have to be filled before ConvertFrame consumes the frame.
             PokerMasterHandFrameActionHelper.FillActionTypes(handFrame, handState);
             converter!.ConvertFrame(handFrame);
 
             // Final frames drop every cache entry for the game, so a repeated packet with the same
             // number starts from fresh converters.
-            if (handFrame.hrh || handState.hkx)
+            if (handFrame.hrh || handState.IsCompleted)
             {
                 RemoveGame(handFrame.hrd.GetGameNumber());
             }
@@ -86,7 +86,7 @@ public class HandFrameCache
             yield return new FrameUpdate
             {
                 Hand = HandModels.HandRecord.A(handState),
-                IsHudChanged = handState.hkx,
+                IsHudChanged = handState.IsCompleted,
                 HudState = handState,
             };
         }

@@ -69,9 +69,9 @@ namespace HandFrameBuilding
 						// is not reassigned.
 						if (stackSizes == null || !stackSizes.ContainsZeroStacksizeState(seatState.HandInfo.ToInfo()))
 						{
-							if (!handState.Seats.ContainsPlayer(seatState.HandInfo.ToInfo()) && seatState.StackSize != null)
+							if (!handState.Players.ContainsPlayer(seatState.HandInfo.ToInfo()) && seatState.StackSize != null)
 							{
-								HandPlayer emptySeat = handState.Seats.All().FirstOrDefault(s => !s.GetPlayerId().IsNotEmpty());
+								HandPlayer emptySeat = handState.Players.All().FirstOrDefault(s => !s.GetPlayerId().IsNotEmpty());
 								if (emptySeat != null && !statePacket.Players.ContainsPlayer(emptySeat.GetPlayerId()))
 								{
 									double stackSizeTolerance = StackSizeTolerance;
@@ -96,7 +96,7 @@ namespace HandFrameBuilding
 								Positions seatPosition;
 								if (_tableCtx.ComparedBlockCount != 0 && seatState.TryGetPosition(_tableCtx.ComparedBlockCount, out seatPosition))
 								{
-									HandPlayer seat2 = handState.Seats.GetByPosition(seatPosition);
+									HandPlayer seat2 = handState.Players.GetByPosition(seatPosition);
 									if (!statePacket.Players.ContainsPlayer(seat2.GetPlayerId()))
 									{
 										ChangeSeatPlayer(seat2.GetSeatNumber(), playerId, handState);
@@ -118,7 +118,7 @@ namespace HandFrameBuilding
 			int? seatByStack = handState.GetPreflop().FindSeatByStack(stackSize);
 			if (seatByStack.HasValue)
 			{
-				return handState.Seats.GetByIndex(seatByStack.Value);
+				return handState.Players.GetByIndex(seatByStack.Value);
 			}
 
 			return null;
@@ -130,7 +130,7 @@ namespace HandFrameBuilding
 		/// </summary>
 		private void ChangeSeatPlayer(int seatNmb, PlayerId playerId, HandState handState)
 		{
-			HandPlayer pokerSiteSeat = handState.Seats.GetBySeat(seatNmb);
+			HandPlayer pokerSiteSeat = handState.Players.GetBySeat(seatNmb);
 			PlayerId prevId = pokerSiteSeat.GetPlayerId();
 			// Both the player and State.PlayerId are updated, so both places hold the new id.
 			pokerSiteSeat.UpdatePlayer(playerId);
@@ -151,7 +151,7 @@ namespace HandFrameBuilding
 
 		private void RaiseNewPlayerAtSeatNoted(LiveHandReceivedArgs args)
 		{
-			if (args.Hand.IsComplete)
+			if (args.Hand.IsCompleted)
 			{
 				_zeroStacksizeController.RemoveState(args.Hand.Info.GetGameNumber());
 			}

@@ -237,14 +237,14 @@ namespace App.Hud.Display
 								double summaryLiveAmountWonSumm = summaryLive.SummaryPlayerInfos.Sum((SummaryPlayerInfoLive x) => x.AmountWon.GetValueOrDefault());
 								// The zero-sum check is made only when the room is not a standard
 								// one or the table plays without a straddle.
-								if (!RoomAttributeExtensions.IsStandardRoom(handStateLive.HandHistory.VariantInfo.Room) || !handStateLive.HandHistory.HasStraddle())
+								if (!RoomAttributeExtensions.IsStandardRoom(handStateLive.Info.VariantInfo.Room) || !handStateLive.Info.HasStraddle())
 								{
-									if (!global::Common.DoubleExtensions.IsLessOrEqual(Math.Abs(summaryLiveAmountWonSumm), handStateLive.HandHistory.VariantInfo.Blinds.Ante, 1E-05))
+									if (!global::Common.DoubleExtensions.IsLessOrEqual(Math.Abs(summaryLiveAmountWonSumm), handStateLive.Info.VariantInfo.Blinds.Ante, 1E-05))
 									{
 										throw new InvalidHandDataException($"AmountWon sum should be zero but was {summaryLiveAmountWonSumm};\b{summaryLive}", null)
 										{
-											GameNumber = handStateLive.HandHistory.GetGameNumber(),
-											TableName = handStateLive.HandHistory.VariantInfo.TableName
+											GameNumber = handStateLive.Info.GetGameNumber(),
+											TableName = handStateLive.Info.VariantInfo.TableName
 										};
 									}
 								}
@@ -258,7 +258,7 @@ namespace App.Hud.Display
 								// player is still in the hand, a hand that is not
 								// settled stays open after its summary. A HandEndLive is only sent
 								// otherwise.
-								if (!RoomAttributeExtensions.HasPokerMasterAlternative(handStateLive.HandHistory.VariantInfo.Room) || !handStateLive.Round.Players.Any((HandPlayer x) => x.IsInHand() && !x.GetStatus().IsSittingOut))
+								if (!RoomAttributeExtensions.HasPokerMasterAlternative(handStateLive.Info.VariantInfo.Room) || !handStateLive.HandMemory.Players.Any((HandPlayer x) => x.IsInHand() && !x.GetStatus().IsSittingOut))
 								{
 									if (!handStateDifference.isSettled)
 									{
@@ -324,7 +324,7 @@ namespace App.Hud.Display
 				hasNoCertainResult = true;
 			}
 
-			foreach (HandPlayer pPlayer in handStateDiff.currentHand.Round.Players)
+			foreach (HandPlayer pPlayer in handStateDiff.currentHand.HandMemory.Players)
 			{
 				SummaryPlayerInfoLive summaryPlayerInfo = new SummaryPlayerInfoLive
 				{
@@ -406,7 +406,7 @@ namespace App.Hud.Display
 				return false;
 			}
 
-			if (handState.HandHistory.GetMySeatNumber() == heroStacksizeState.SeatNmb)
+			if (handState.Info.GetMySeatNumber() == heroStacksizeState.SeatNmb)
 			{
 				return false;
 			}
@@ -426,7 +426,7 @@ namespace App.Hud.Display
 			}
 
 			HandState handStateLive = handDiff.currentHand;
-			seatWithState = handStateLive.Round.FindSeatWithStateFalse();
+			seatWithState = handStateLive.HandMemory.FindSeatWithStateFalse();
 			if (seatWithState != null)
 			{
 				// An unknown stack with no board cards and no all-in means the action cannot be
@@ -479,17 +479,17 @@ namespace App.Hud.Display
 				MyPlayerCache foldSeat = handDiff.seatInfo.Seats.GetSeat(fold.Player.GetSeatNmb());
 				if (check.Player.GetSeatNmb() == fold.Player.GetSeatNmb())
 				{
-					if (handDiff.currentHand.Round.GetPlayers().Where((HandPlayer p) => p.GetSeatNmb() != fold.Player.GetSeatNmb()).All((HandPlayer p) => p.BetAmount.HasValue))
+					if (handDiff.currentHand.HandMemory.GetPlayers().Where((HandPlayer p) => p.GetSeatNmb() != fold.Player.GetSeatNmb()).All((HandPlayer p) => p.BetAmount.HasValue))
 					{
 						int seatNmb = check.Player.GetSeatNmb();
 						if (foldSeat.CardsInfo?.IsFaceDown == false)
 						{
-							if (handDiff.currentHand.Round.GetPlayers().Any((HandPlayer p) => p.GetSeatNmb() != seatNmb && p.IsInHand()))
+							if (handDiff.currentHand.HandMemory.GetPlayers().Any((HandPlayer p) => p.GetSeatNmb() != seatNmb && p.IsInHand()))
 							{
 								possibleActions.RemoveAction(fold);
 							}
 						}
-						else if (foldSeat.CardsInfo != null || handDiff.currentHand.Round.GetPlayerBySeatNmb(seatNmb).IsInHand() || (foldSeat.SeatNumber.HasValue && !handDiff.usesLastHandStacks && handDiff.stacksizeState.GetStacksizeDelta(foldSeat.SeatNumber.Value, handDiff.currentHand).IsLessZero(1E-05)))
+						else if (foldSeat.CardsInfo != null || handDiff.currentHand.HandMemory.GetPlayerBySeatNmb(seatNmb).IsInHand() || (foldSeat.SeatNumber.HasValue && !handDiff.usesLastHandStacks && handDiff.stacksizeState.GetStacksizeDelta(foldSeat.SeatNumber.Value, handDiff.currentHand).IsLessZero(1E-05)))
 						{
 							possibleActions.RemoveAction(fold);
 						}
@@ -497,12 +497,12 @@ namespace App.Hud.Display
 						bool? isCheckSeatShown = !checkSeat.CardsInfo?.IsFaceDown;
 						if (isCheckSeatShown.GetValueOrDefault())
 						{
-							if (handDiff.currentHand.Round.GetPlayers().Any((HandPlayer p) => p.GetSeatNmb() != seatNmb && p.IsInHand()))
+							if (handDiff.currentHand.HandMemory.GetPlayers().Any((HandPlayer p) => p.GetSeatNmb() != seatNmb && p.IsInHand()))
 							{
 								possibleActions.RemoveAction(check);
 							}
 						}
-						else if (checkSeat.CardsInfo == null && !handDiff.currentHand.Round.GetPlayerBySeatNmb(seatNmb).IsInHand())
+						else if (checkSeat.CardsInfo == null && !handDiff.currentHand.HandMemory.GetPlayerBySeatNmb(seatNmb).IsInHand())
 						{
 							possibleActions.RemoveAction(check);
 						}
@@ -572,12 +572,12 @@ namespace App.Hud.Display
 		{
 			// Correction relies on exactly two players, using the other, non-folded player's
 			// positive stack delta.
-			if (handDiff.currentHand.Round.PlayersCount() != 2)
+			if (handDiff.currentHand.HandMemory.PlayersCount() != 2)
 			{
 				return false;
 			}
 
-			HandPlayer playerCache2 = handDiff.currentHand.Round.Players.Where((HandPlayer x) => !x.IsFold()).NotEqual(playerCache).First();
+			HandPlayer playerCache2 = handDiff.currentHand.HandMemory.Players.Where((HandPlayer x) => !x.IsFold()).NotEqual(playerCache).First();
 			if (handDiff.GetStackDelta(playerCache2.GetSeatNmb()).IsGreaterZero(1E-06))
 			{
 				return true;
@@ -666,7 +666,7 @@ namespace App.Hud.Display
 					// also includes the call amount, for example a call of 20 plus a delta of 60
 					// gives 80.
 					pAction.AmountPossibleRange = new Range(stackSize, stackSize);
-					double requiredCallAmount = newState.Round.GetPlayerBySeatNmb(seatNmb).NeedCallAmount;
+					double requiredCallAmount = newState.HandMemory.GetPlayerBySeatNmb(seatNmb).NeedCallAmount;
 					pAction.AmountOfBetPossibleRange = new Range(requiredCallAmount + stackSize, requiredCallAmount + stackSize);
 				}
 
@@ -725,7 +725,7 @@ namespace App.Hud.Display
 
 			foreach (PlayerStacksizeStateInfo playerState in stacksizeState.seats.GetPlayersWithState())
 			{
-				if (handStateLive.Round.HasFolded(playerState.SeatNmb))
+				if (handStateLive.HandMemory.HasFolded(playerState.SeatNmb))
 				{
 					return true;
 				}
@@ -733,14 +733,14 @@ namespace App.Hud.Display
 
 			foreach (PlayerStacksizeStateInfo playerState2 in stacksizeState.seats.GetPlayersWithoutState())
 			{
-				HandPlayer playerCache = handStateLive.Round.FindPlayerBySeatNmb(playerState2.SeatNmb);
+				HandPlayer playerCache = handStateLive.HandMemory.FindPlayerBySeatNmb(playerState2.SeatNmb);
 				if (playerCache != null && !playerCache.IsFold())
 				{
 					return true;
 				}
 			}
 
-			int? seatNmbAction = handStateLive.Round.FindSeatWithStateFalse()?.GetSeatNmb();
+			int? seatNmbAction = handStateLive.HandMemory.FindSeatWithStateFalse()?.GetSeatNmb();
 			int? seatNmbAction2 = stacksizeState.seats.GetPlayerWithoutStateForHand()?.SeatNmb;
 			// Both the seat number and its presence are compared, so a missing seat is not
 			// confused with seat 0.
