@@ -55,7 +55,7 @@ namespace ActionFiltering
         {
             // A missing frame means the live data cannot be matched to this player, so the whole
             // hand is rejected.
-            PlayerFrame nextFrame = frame.A(player.a());
+            PlayerFrame nextFrame = frame.A(player.GetSeatNmb());
             if (nextFrame == null)
             {
                 throw new InvalidHandLiveDataException("Can't find next player frame");
@@ -64,7 +64,7 @@ namespace ActionFiltering
             {
                 // Money put in equals the stack before minus the stack seen in the frame. For
                 // example, 100 before and 97.5 after gives 2.5.
-                double potAfterCall = player.hpa - nextFrame.A(); // put in potAfterCall money
+                double potAfterCall = player.Stack - nextFrame.A(); // put in potAfterCall money
 
                 // Iterates over a copy because candidates are removed from Actions inside the
                 // loop.
@@ -82,7 +82,7 @@ namespace ActionFiltering
                             // a becomes the amount put in and hrx becomes the player's new total
                             // (hpb plus that amount), both rounded to two decimals.
                             action.a = Range.FromPoint((potAfterCall).Rounded(2));
-                            action.hrx = Range.FromPoint((player.hpb + potAfterCall).Rounded(2));
+                            action.hrx = Range.FromPoint((player.StreetAmount + potAfterCall).Rounded(2));
                         }
                     }
                 }
@@ -95,7 +95,7 @@ namespace ActionFiltering
         /// </summary>
         public void AdjustFirstAction(HandPlayer player, HandFrame frame, Streets street, HandState state)
         {
-            PlayerFrame nextFrame = frame.A(player.a());
+            PlayerFrame nextFrame = frame.A(player.GetSeatNmb());
             if (nextFrame == null)
             {
                 throw new InvalidHandLiveDataException("Can't find next player frame");
@@ -110,13 +110,13 @@ namespace ActionFiltering
                     // one element.
                     Actions.Remove(m => m != lineLiveAction);
 
-                    double amount = player.hpa - nextFrame.A();
+                    double amount = player.Stack - nextFrame.A();
 
                     //check if action without amount
                     if (!lineLiveAction.a.IsAlmostPoint || !lineLiveAction.hrx.IsAlmostPoint)
                     {
                         lineLiveAction.a = Range.FromPoint(amount.Rounded(2));
-                        lineLiveAction.hrx = Range.FromPoint((player.hpb + amount).Rounded(2));
+                        lineLiveAction.hrx = Range.FromPoint((player.StreetAmount + amount).Rounded(2));
                     }
                 }
             }
@@ -128,7 +128,7 @@ namespace ActionFiltering
         /// </summary>
         public m FindMatchingAction(HandPlayer player, List<m> actions, PlayerFrame playerFrame, HandState state, HandFrame frame)
         {
-            double amount = player.hpa - playerFrame.A(); // put in amount money
+            double amount = player.Stack - playerFrame.A(); // put in amount money
 
             foreach (m action in actions)
             {
@@ -147,7 +147,7 @@ namespace ActionFiltering
         /// </summary>
         private bool IsActionPossible(HandPlayer player, m action, PlayerFrame playerFrame, HandState state, HandFrame frame)
         {
-            double amount = player.hpa - playerFrame.A(); // put in amount money
+            double amount = player.Stack - playerFrame.A(); // put in amount money
 
             // The action's minimum already exceeds what the player could have put in.
             if (action.a.Left.IsGreater(amount)) // if less range from action is invalid
@@ -167,7 +167,7 @@ namespace ActionFiltering
             //if street wasn't changed
             if (state.CurrentStreet == frame.hre.hpl)
             {
-                if (player.hpd != null && (playerFrame.B() == ActionTypes.Check || playerFrame.B() == ActionTypes.Bet))
+                if (player.ResultActionType != null && (playerFrame.B() == ActionTypes.Check || playerFrame.B() == ActionTypes.Bet))
                 {
                     return false;
                 }
@@ -210,7 +210,7 @@ namespace ActionFiltering
                     if (action.hry == ActionTypes.Call && playerFrame.a() == ActionTypes.Raise)
                     {
                         //bet 2.5 raise 4.5 then we can't call
-                        double maxCallAmount = (playerFrame.hlz - player.hpb) / 3.0;
+                        double maxCallAmount = (playerFrame.hlz - player.StreetAmount) / 3.0;
                         if (action.a.Left.IsGreater(maxCallAmount))
                         {
                             return false;
@@ -221,13 +221,13 @@ namespace ActionFiltering
 
                     // Returns null when everyone before the player folded, and with no one to
                     // respond to, the action is rejected.
-                    PlayerFrame previousFrame = FindPreviousActiveFrame(player.hoz, state, frame);
+                    PlayerFrame previousFrame = FindPreviousActiveFrame(player.Info, state, frame);
                     if (previousFrame == null)
                     {
                         return false;
                     }
 
-                    HandPlayer playerStreetInfo = state.HandMemory.A(previousFrame.hlx.a());
+                    HandPlayer playerStreetInfo = state.HandMemory.A(previousFrame.hlx.GetSeatNmb());
 
                     if (action.hry == ActionTypes.Check && (previousFrame.a() == ActionTypes.Raise || previousFrame.a() == ActionTypes.Call))
                     {
@@ -236,7 +236,7 @@ namespace ActionFiltering
 
                     // A check is impossible when the previous active player's frame action equals
                     // that player's recorded last action.
-                    if (action.hry == ActionTypes.Check && previousFrame.a() == playerStreetInfo.hpc)
+                    if (action.hry == ActionTypes.Check && previousFrame.a() == playerStreetInfo.ActionType)
                     {
                         return false;
                     }
@@ -245,7 +245,7 @@ namespace ActionFiltering
                     {
                         // A bet, call or raise is impossible if the previous player's total has
                         // not changed since the frame, within 1e-6.
-                        if (state.HandMemory.A(previousFrame.hlx.a()).hpb.IsAlmostEqual(previousFrame.hlz, 1e-06))
+                        if (state.HandMemory.A(previousFrame.hlx.GetSeatNmb()).StreetAmount.IsAlmostEqual(previousFrame.hlz, 1e-06))
                         {
                             return false;
                         }
@@ -257,7 +257,7 @@ namespace ActionFiltering
                     {
                         // For example, a caller at 4, this player at 1 with 10 left gives a
                         // minimum of 3.
-                        double minCallRange = Math.Min(player.hpa, previousFrame.hlz - player.hpb);
+                        double minCallRange = Math.Min(player.Stack, previousFrame.hlz - player.StreetAmount);
 
                         if (action.a.Right.IsLess(minCallRange))
                         {
@@ -312,7 +312,7 @@ namespace ActionFiltering
         {
             foreach (HandPlayer statePlayer in state.HandMemory.b(playerInfo))
             {
-                PlayerFrame playerFrame = frame.a(statePlayer.a());
+                PlayerFrame playerFrame = frame.a(statePlayer.GetSeatNmb());
                 if (playerFrame.a() != ActionTypes.Fold)
                 {
                     return playerFrame;
@@ -343,7 +343,7 @@ namespace ActionFiltering
             return new ActionLive
             {
                 Type = bestLine.hry.ToActionType(),
-                SeatNmb = bestLine.A.a(),
+                SeatNmb = bestLine.A.GetSeatNmb(),
                 Amount = bestLine.hry == ActionTypes.Raise ? bestLine.hrx.Left : bestLine.a.Left
             };
         }

@@ -52,15 +52,8 @@ namespace ActionFiltering
             Info = info;
         }
 
-        public PlayerInfo hoz { get => Info; set => Info = value; }
-        public double hpa { get => Stack; set => Stack = value; }
-        public double hpb { get => StreetAmount; set => StreetAmount = value; }
-        public ActionTypes? hpc { get => ActionType; set => ActionType = value; }
-        public ActionTypes? hpd { get => ResultActionType; set => ResultActionType = value; }
-        public ZenreVex.IPocketCards hpe => ZenreVex.Common.StringExtensions.TryParsePocketCards(Hand);
 
         public PlayerInfo Player => Info;
-        public PlayerInfo LiveSeat => Info;
         public double Amount => StreetAmount;
 
         /// <summary>
@@ -76,7 +69,6 @@ namespace ActionFiltering
         }
 
         public bool HasPocketCards() => Hand != null;
-        public ZenreVex.IPocketCards Cards => PocketCards;
         public double StartStacksize => Info.InitialStack;
 
         /// <summary>
@@ -90,7 +82,6 @@ namespace ActionFiltering
         public bool HasFinalStacksize() => Stacksize.HasValue;
 
         public App.Choices.PlayerId GetPlayerId() => Info?.PlayerInfoCommon;
-        public App.Choices.PlayerId B() => GetPlayerId();
         public void SetPlayerId(App.Choices.PlayerId playerId) => Info.PlayerInfoCommon = playerId;
         public void UpdatePlayer(App.Choices.PlayerId playerId) => SetPlayerId(playerId);
         public HandPlayerStatus GetStatus() => State;
@@ -98,9 +89,6 @@ namespace ActionFiltering
         public void SetVerified(bool isVerified) => _isVerified = isVerified;
 
         public int GetSeatNmb() => Info.GetSeatNmb();
-        public int SeatNumber() => GetSeatNmb();
-        public int a() => GetSeatNmb();
-        public int GetSeatNumber() => GetSeatNmb();
         public double InitialStack => Info.InitialStack;
         public bool IsAllIn => Stack <= 1e-6;
         public bool IsInHand() => !IsFolded;

@@ -135,7 +135,7 @@ namespace ActionFiltering
             string str = "";
             foreach (var k in Players)
             {
-                str += k.Player.Name;
+                str += k.PlayerInfoCommon.Name;
             }
             return str.GetHashCode();
         }

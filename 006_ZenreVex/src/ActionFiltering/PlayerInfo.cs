@@ -26,19 +26,8 @@ namespace ActionFiltering
 
         public int SeatNmb { get => Seat.Number; set => Seat.Number = value; }
         public double InitialStack => Stack;
-        public PlayerId Player => PlayerInfoCommon;
-        public PlayerId hrm { get => PlayerInfoCommon; set => PlayerInfoCommon = value; }
-        public bool hrp { get => IsDealer; set => IsDealer = value; }
-        public string hrq { get => PocketCards; set => PocketCards = value; }
-        public double hrr { get => Stack; set => Stack = value; }
-        public double hrs { get => BigBlindAmount; set => BigBlindAmount = value; }
-        public double hrt { get => SmallBlindAmount; set => SmallBlindAmount = value; }
-        public double hru { get => StraddleAmount; set => StraddleAmount = value; }
-        public Positions A() => Pos;
 
         public int GetSeatNmb() => Seat.Number;
-        public int a() => Seat.Number;
-        public int GetSeatNumber() => Seat.Number;
         public void SetSeat(int seatNmb) => Seat.Number = seatNmb;
         public void A(int seatNmb) => SetSeat(seatNmb);
         public string GetNick() => PlayerInfoCommon?.NickValue;

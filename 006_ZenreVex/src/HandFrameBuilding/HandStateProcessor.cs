@@ -242,7 +242,7 @@ public class HandStateProcessor
 				// are ignored.
 				if (player.HasPocketCards())
 				{
-					context.Logger?.LogVerbose($"Player on seat #{player.GetSeatNumber()} already has pockets");
+					context.Logger?.LogVerbose($"Player on seat #{player.GetSeatNmb()} already has pockets");
 					return;
 				}
 				player.PocketCards = message.Cards.TryParsePocketCards();
@@ -250,11 +250,11 @@ public class HandStateProcessor
 				{
 					// Only the hero's seat mirrors the parsed cards back to the live seat, logging
 					// only when they change.
-					if (player.LiveSeat.PocketCards != player.PocketCards?.AbbreviationAhJs)
+					if (player.Info.PocketCards != player.PocketCards?.AbbreviationAhJs)
 					{
-						context.Logger?.LogVerboseColored($"Detected new pockets [{player.PocketCards?.AbbreviationAhJs}] for seat #{player.LiveSeat.GetSeatNumber()}", Color.AntiqueWhite);
+						context.Logger?.LogVerboseColored($"Detected new pockets [{player.PocketCards?.AbbreviationAhJs}] for seat #{player.Info.GetSeatNmb()}", Color.AntiqueWhite);
 					}
-					player.LiveSeat.PocketCards = player.PocketCards?.AbbreviationAhJs;
+					player.Info.PocketCards = player.PocketCards?.AbbreviationAhJs;
 				}
 			}
 			else
@@ -362,7 +362,7 @@ public class HandStateProcessor
 		{
 			foreach (HandPlayer player in hand.Players.Items)
 			{
-				PlayerEntry entry = message.GetEntryAtSeat(player.GetSeatNumber());
+				PlayerEntry entry = message.GetEntryAtSeat(player.GetSeatNmb());
 				if (entry == null)
 				{
 					continue;
@@ -375,7 +375,7 @@ public class HandStateProcessor
 				{
 					updated = true;
 					player.SetPlayerId(playerId);
-					list.Add(player.GetSeatNumber());
+					list.Add(player.GetSeatNmb());
 				}
 				// This completes a partial identity, where the numeric id matches without a
 				// nickname, or the nickname matches with a zero id, using the fuller entry.
@@ -383,7 +383,7 @@ public class HandStateProcessor
 				{
 					player.SetPlayerId(playerId);
 					updated = true;
-					list.Add(player.GetSeatNumber());
+					list.Add(player.GetSeatNmb());
 				}
 			}
 			if (!updated)
@@ -420,7 +420,7 @@ public class HandStateProcessor
 			if (player != null && (!player.IsVerified() || !player.IsSeatingVerified) && player.GetPlayerId().Matches(item.GetPlayer().ToPlayerId()))
 			{
 				player.SetVerified(true);
-				list.Add(player.GetSeatNumber());
+				list.Add(player.GetSeatNmb());
 			}
 		}
 		if (list.Count > 0)
@@ -443,7 +443,7 @@ public class HandStateProcessor
 			if (player != null && !player.IsSeatingVerified)
 			{
 				player.IsSeatingVerified = true;
-				list.Add(player.GetSeatNumber());
+				list.Add(player.GetSeatNmb());
 			}
 		}
 		if (list.Count <= 0)
@@ -593,8 +593,8 @@ public class HandStateProcessor
 			if (player != null && !player.HasPocketCards())
 			{
 				player.PocketCards = pocketCards;
-				list.Add((player.GetSeatNumber(), player.PocketCards.AbbreviationAhJs));
-				text += $"Seat #{player.GetSeatNumber()} [{participant.PocketCards}]; ";
+				list.Add((player.GetSeatNmb(), player.PocketCards.AbbreviationAhJs));
+				text += $"Seat #{player.GetSeatNmb()} [{participant.PocketCards}]; ";
 			}
 		}
 		if (text != null)

@@ -101,18 +101,18 @@ namespace HandFrameBuilding
                 throw new ArgumentNullException(nameof (playerStateLive));
             }
 
-            if (playerStateLive.hoz == null)
+            if (playerStateLive.Info == null)
             {
                 throw new ArgumentNullException("playerStateLive.InitialState");
             }
 
             // hoz.hrm is dereferenced without a null check; only hoz itself is checked above.
-            if (this.Uuid?.Current() == playerStateLive.hoz.hrm.dfi)
+            if (this.Uuid?.Current() == playerStateLive.Info.PlayerInfoCommon.dfi)
             {
                 this.Uuid.MarkVerified();
             }
 
-            if (this.ShowId?.Current() == playerStateLive.hoz.hrm.dfj)
+            if (this.ShowId?.Current() == playerStateLive.Info.PlayerInfoCommon.dfj)
             {
                 this.ShowId?.MarkVerified();
             }
@@ -120,7 +120,7 @@ namespace HandFrameBuilding
             // A missing nickname stops the method here, so nothing after this line runs.
             if (this.Nickname?.Current() == null)
                 return;
-            if (this.Nickname?.Current() == playerStateLive.hoz.hrm.dfk)
+            if (this.Nickname?.Current() == playerStateLive.Info.PlayerInfoCommon.dfk)
             {
                 this.Nickname?.MarkVerified();
             }

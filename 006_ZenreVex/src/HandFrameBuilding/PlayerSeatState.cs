@@ -106,12 +106,12 @@ namespace HandFrameBuilding
                 // zero.
                 if (this.StackSize.Current() == 0)
                 {
-                    if (player.hpa.IsAlmostZero(1e-05))
+                    if (player.Stack.IsAlmostZero(1e-05))
                     {
                         this.StackSize.MarkVerified();
                     }
                 }
-                else if (this.StackSize.Current() == (int) player.hpa)
+                else if (this.StackSize.Current() == (int) player.Stack)
                 {
                     this.StackSize.MarkVerified();
                 }
@@ -121,7 +121,7 @@ namespace HandFrameBuilding
                     // 1000 to 1400 at bbSizeCents 200 gives 400, which is 2 blinds. A shrink or a
                     // partial blind leaves it unverified. bbSizeCents of zero throws on the
                     // modulo.
-                    int num = (int) player.hpa - this.StackSize.Current();
+                    int num = (int) player.Stack - this.StackSize.Current();
                     if (num > 0 && num % bbSizeCents == 0)
                         this.StackSize.MarkVerified();
                 }
@@ -130,11 +130,11 @@ namespace HandFrameBuilding
             // A zero bet is never marked verified by this method.
             if (this.BetAmount != null && this.BetAmount.Current() != 0)
             {
-                if (this.BetAmount.Current() == (int) player.hpb)
+                if (this.BetAmount.Current() == (int) player.StreetAmount)
                 {
                     this.BetAmount.MarkVerified();
                 }
-                else if (this.BetAmount.Current() - (int) player.hpa > 0)
+                else if (this.BetAmount.Current() - (int) player.Stack > 0)
                 {
                     this.BetAmount.MarkVerified();
                 }
@@ -143,17 +143,17 @@ namespace HandFrameBuilding
             List<Card> cardList = this.PocketCards?.Current()?.ParseCards();
             // == here compares list references, and ParseCards builds a list, so this holds only
             // if the same list instance is returned.
-            if (cardList != null && cardList == player.hpe?.Cards)
+            if (cardList != null && cardList == player.PocketCards?.Cards)
             {
                 this.PocketCards.MarkVerified();
             }
 
-            if (this.IsDealer?.Current() == player.hoz.hrp)
+            if (this.IsDealer?.Current() == player.Info.IsDealer)
             {
                 this.IsDealer?.MarkVerified();
             }
 
-            if (this.IsActive?.Current() == player.hoz.hrm.dfh)
+            if (this.IsActive?.Current() == player.Info.PlayerInfoCommon.dfh)
             {
                 this.IsActive.MarkVerified();
             }

@@ -632,11 +632,11 @@ namespace HandFrameBuilding
 		public bool HasMatchingHoleCards(HandState handState)
 		{
 			// A single player with matching hole cards is enough.
-			foreach (var player in handState.HandMemory.hmn.Where(p => p.B()?.B() ?? false))
+			foreach (var player in handState.HandMemory.hmn.Where(p => p.GetPlayerId()?.B() ?? false))
 			{
-				C seat = this.Seats.a(player.a());
+				C seat = this.Seats.a(player.GetSeatNmb());
 				if ( seat?.ixh != null 
-					&& seat.ixh.B().A(player.B())
+					&& seat.ixh.B().A(player.GetPlayerId())
 					)
 				{
 					return true;
@@ -667,7 +667,7 @@ namespace HandFrameBuilding
 						HandPlayer player = handState.HandMemory.A(current.ixi.Value, current.ixg.Value, max);
 						if (player != null)
 						{
-							int diff = current.ixg.Value - player.a();
+							int diff = current.ixg.Value - player.GetSeatNmb();
 							if (handState.HandMemory.A(current.ixi.Value, max))
 							{
 								// Any matched player with no difference ends the search with
@@ -751,8 +751,8 @@ namespace HandFrameBuilding
 
 				var playerInfo = new PlayerInfo()
 				{
-					hrm	= pokerData.ixh.B(),
-					hrp	= pokerData.B.GetValueOrDefault()
+					PlayerInfoCommon	= pokerData.ixh.B(),
+					IsDealer	= pokerData.B.GetValueOrDefault()
 				};
 				playerInfo.A(pokerData.ixg.Value);
 
@@ -763,22 +763,22 @@ namespace HandFrameBuilding
 					&&	pokerData.ixj.Trim().Length == (handState.Info.VariantInfo.c.g()).PocketCardsCount() * 2
 					)
 				{
-					playerInfo.hrq = pokerData.ixj.Trim();
+					playerInfo.PocketCards = pokerData.ixj.Trim();
 				}
 
 				handState.Info.Players.hjw.Add(playerInfo);
-				handPlayer.hoz = playerInfo;
+				handPlayer.Info = playerInfo;
 				
-				if (playerInfo.hrm.dfh)
+				if (playerInfo.PlayerInfoCommon.dfh)
 				{
 					// For this player the raw ixj replaces hrq with no trim or length check.
-					playerInfo.hrq = pokerData.ixj;
+					playerInfo.PocketCards = pokerData.ixj;
 
 					handState.Info.A(true);
-					handState.Info.a(playerInfo.hrm.dfi);
-					handState.Info.a(playerInfo.hrm.dfj);
+					handState.Info.a(playerInfo.PlayerInfoCommon.dfi);
+					handState.Info.a(playerInfo.PlayerInfoCommon.dfj);
 
-					handState.Info.A(playerInfo.hrm.dfj ?? playerInfo.hrm.Nick);
+					handState.Info.A(playerInfo.PlayerInfoCommon.dfj ?? playerInfo.PlayerInfoCommon.Nick);
 				}
 			}
 			// Runs once every player is added and before the blind loop below reads positions.
@@ -787,30 +787,30 @@ namespace HandFrameBuilding
 			
 			foreach (var player in handState.Info.Players.hjw)
 			{
-				var	playerActionChip	= handState.HandMemory.A(player.a());
+				var	playerActionChip	= handState.HandMemory.A(player.GetSeatNmb());
 
 				// hrr starts from hpa plus B.B, and the blind for SB, BB or Straddle is added on
 				// top. For example, hpa 1000, B.B 10 and an SB blind B.A of 5 give 1015.
-				player.hrr = playerActionChip.hpa + handState.Info.VariantInfo.B.B;
-				if (player.A() == ZenreVex.Poker.Positions.SB)
+				player.Stack = playerActionChip.Stack + handState.Info.VariantInfo.B.B;
+				if (player.Pos == ZenreVex.Poker.Positions.SB)
 				{
-					player.hrt = handState.Info.VariantInfo.B.A;
-					playerActionChip.hpb = player.hrt;
-					player.hrr += handState.Info.VariantInfo.B.A;
+					player.SmallBlindAmount = handState.Info.VariantInfo.B.A;
+					playerActionChip.StreetAmount = player.SmallBlindAmount;
+					player.Stack += handState.Info.VariantInfo.B.A;
 				}
-				else if (player.A() == ZenreVex.Poker.Positions.BB)
+				else if (player.Pos == ZenreVex.Poker.Positions.BB)
 				{
-					player.hrs = handState.Info.VariantInfo.B.a;
-					playerActionChip.hpb = player.hrs;
-					player.hrr += handState.Info.VariantInfo.B.a;
+					player.BigBlindAmount = handState.Info.VariantInfo.B.a;
+					playerActionChip.StreetAmount = player.BigBlindAmount;
+					player.Stack += handState.Info.VariantInfo.B.a;
 				}
-				else if (player.A() == ZenreVex.Poker.Positions.Straddle)
+				else if (player.Pos == ZenreVex.Poker.Positions.Straddle)
 				{
-					player.hru = handState.Info.VariantInfo.G().FirstStraddle;
-					playerActionChip.hpb = player.hru;
-					player.hrr += handState.Info.VariantInfo.G().FirstStraddle;
+					player.StraddleAmount = handState.Info.VariantInfo.G().FirstStraddle;
+					playerActionChip.StreetAmount = player.StraddleAmount;
+					player.Stack += handState.Info.VariantInfo.G().FirstStraddle;
 				}
-				playerActionChip.hoz = player;
+				playerActionChip.Info = player;
 			}
 			
 			handState.HandMemory.A(default(Streets));
@@ -832,7 +832,7 @@ namespace HandFrameBuilding
 					var matched = handState.HandMemory.a(m.ixg.Value);
 					if (
 							matched == null
-						||	(!matched.B().A(playerId) && matched.B().B())
+						||	(!matched.GetPlayerId().A(playerId) && matched.GetPlayerId().B())
 					)
 					{
 						return true;

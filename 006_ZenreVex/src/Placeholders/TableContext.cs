@@ -197,8 +197,8 @@ namespace Placeholders
         {
             // Takes the dealer from whichever hand UsesCurrentHand selects. Returns null when that
             // hand or its dealer is absent.
-            if (UsesCurrentHand) return CurrentHand?.Players.Dealer()?.SeatNumber();
-            return PendingHand?.Players?.Dealer()?.SeatNumber();
+            if (UsesCurrentHand) return CurrentHand?.Players.Dealer()?.GetSeatNmb();
+            return PendingHand?.Players?.Dealer()?.GetSeatNmb();
         }
         /// <summary>
         /// An in-progress hand is closed with a hand-end action before all per-hand state is

@@ -81,7 +81,7 @@ namespace HandFrameBuilding
 									if (handState.HandMemory.A(emptySeat.Stack, stackSizeTolerance) &&
 									    Math.Abs(emptySeat.Stack - seatState.StackSize.Value()).IsLessOrEqual(stackSizeTolerance, 1e-05))
 									{
-										ChangeSeatPlayer(emptySeat.GetSeatNumber(), playerId, handState);
+										ChangeSeatPlayer(emptySeat.GetSeatNmb(), playerId, handState);
 									}
 								}
 
@@ -90,7 +90,7 @@ namespace HandFrameBuilding
 								HandPlayer seat = CheckHighLevelSeat(seatState.StackSize.Value(), handState);
 								if (seat != null && !statePacket.Players.ContainsPlayer(seat.GetPlayerId()))
 								{
-									ChangeSeatPlayer(seat.GetSeatNumber(), playerId, handState);
+									ChangeSeatPlayer(seat.GetSeatNmb(), playerId, handState);
 								}
 
 								Positions seatPosition;
@@ -99,7 +99,7 @@ namespace HandFrameBuilding
 									HandPlayer seat2 = handState.Players.GetByPosition(seatPosition);
 									if (!statePacket.Players.ContainsPlayer(seat2.GetPlayerId()))
 									{
-										ChangeSeatPlayer(seat2.GetSeatNumber(), playerId, handState);
+										ChangeSeatPlayer(seat2.GetSeatNmb(), playerId, handState);
 									}
 								}
 							}

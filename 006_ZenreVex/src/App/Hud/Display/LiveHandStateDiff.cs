@@ -329,7 +329,7 @@ namespace App.Hud.Display
 				SummaryPlayerInfoLive summaryPlayerInfo = new SummaryPlayerInfoLive
 				{
 					SeatNmb = pPlayer.GetSeatNmb(),
-					ShownCards = pPlayer.Cards?.AbbreviationAhJs
+					ShownCards = pPlayer.PocketCards?.AbbreviationAhJs
 				};
 				if (!hasNoCertainResult && (handStateDiff.usesLastHandStacks || handStateDiff.stacksizeState.hasBoardCards))
 				{
