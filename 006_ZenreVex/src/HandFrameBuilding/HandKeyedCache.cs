@@ -15,7 +15,7 @@ public class HandKeyedCache
 
 		public override string ToString()
 		{
-			return Hand.b;
+			return Hand.TableName;
 		}
 	}
 
@@ -44,7 +44,7 @@ public class HandKeyedCache
 			// A copy made by n() is stored rather than the caller's object.
 			entries.Add(new CacheEntry
 			{
-				Hand = key.n(),
+				Hand = key.Clone(),
 				Value = value
 			});
 		}
@@ -67,7 +67,7 @@ public class HandKeyedCache
 		{
 			// Entries match on the b value alone, so two settings with equal b share one cached
 			// value.
-			return entries.FirstOrDefault((CacheEntry entry) => entry.Hand.b == key.b);
+			return entries.FirstOrDefault((CacheEntry entry) => entry.Hand.TableName == key.TableName);
 		}
 	}
 }

@@ -330,7 +330,7 @@ public class HandStateProcessor
 				TableSettings newSettings = e.TableInfo.ToTableSettings();
 				// Settings with a different limit, game type or currency are not applied to the
 				// running hand.
-				if (!currentSettings.Limit.Equals(newSettings.Limit) || currentSettings.GameType != newSettings.GameType || !currentSettings.Currency.Equals(newSettings.Currency))
+				if (!currentSettings.Blinds.Equals(newSettings.Blinds) || currentSettings.GameType != newSettings.GameType || !currentSettings.Currency.Equals(newSettings.Currency))
 				{
 					return;
 				}

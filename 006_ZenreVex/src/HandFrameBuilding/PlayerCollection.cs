@@ -175,7 +175,7 @@ namespace HandFrameBuilding
         HandPlayer handPlayer = state.HandMemory.a(player.Identity.SeatNumber.Current());
         if (handPlayer != null)
         {
-          player.ApplyHandUpdate(handPlayer, state.Info.A(state.Info.VariantInfo.B.a));
+          player.ApplyHandUpdate(handPlayer, state.Info.A(state.Info.VariantInfo.Blinds.a));
         }
       }
     }

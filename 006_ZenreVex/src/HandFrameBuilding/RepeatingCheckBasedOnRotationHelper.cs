@@ -286,7 +286,7 @@ namespace HandFrameBuilding
 
             var set = new SeatSnapshot()
             {
-                SeatCount = handState.Info.VariantInfo.TableType
+                SeatCount = handState.Info.VariantInfo.TableSize
             };
 
             for (int seat = 1; seat <= set.SeatCount; seat++)

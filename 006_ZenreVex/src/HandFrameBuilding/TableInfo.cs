@@ -70,10 +70,10 @@ namespace HandFrameBuilding
 
 		public void CopyTo(TableSettings ti)
 		{
-			ti.Stakes.Bb = Stakes.Bb;
-			ti.Stakes.Sb = Stakes.Sb;
-			ti.Stakes.Ante = Stakes.Ante;
-			ti.Stakes.Straddles.FirstStraddle = Stakes.Straddles.FirstStraddle;
+			ti.Blinds.Bb = Stakes.Bb;
+			ti.Blinds.Sb = Stakes.Sb;
+			ti.Blinds.Ante = Stakes.Ante;
+			ti.Blinds.Straddles.FirstStraddle = Stakes.Straddles.FirstStraddle;
 
 			ti.TableName = TableName;
 			ti.TableSize = TableSize;

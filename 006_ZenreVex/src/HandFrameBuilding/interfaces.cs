@@ -655,7 +655,7 @@ namespace HandFrameBuilding
 			List<int> list = new List<int>();
 			difference = 0;
 			// The larger of the two blind values is passed to the lookups.
-			double max = Math.Max(handState.Info.VariantInfo.B.B, handState.Info.VariantInfo.B.A);
+			double max = Math.Max(handState.Info.VariantInfo.Blinds.B, handState.Info.VariantInfo.Blinds.A);
 			int activeCount = 
 				this.Seats.ixn.NotNull<C>().Count<C>(seat => seat.b.GetValueOrDefault());
 			if (activeCount >= 2)
@@ -760,7 +760,7 @@ namespace HandFrameBuilding
 				// Cards are kept only at two characters per pocket card; a count of 2 needs
 				// exactly 4 characters after trimming.
 				if (		!string.IsNullOrWhiteSpace(pokerData.ixj)
-					&&	pokerData.ixj.Trim().Length == (handState.Info.VariantInfo.c.g()).PocketCardsCount() * 2
+					&&	pokerData.ixj.Trim().Length == (handState.Info.VariantInfo.GameType.g()).PocketCardsCount() * 2
 					)
 				{
 					playerInfo.PocketCards = pokerData.ixj.Trim();
@@ -782,8 +782,8 @@ namespace HandFrameBuilding
 				}
 			}
 			// Runs once every player is added and before the blind loop below reads positions.
-			ActionSorter.A(handState.Info.Players.hjw, handState.Info.A(), handState.Info.E(), handState.Info.VariantInfo.a,
-				handState.Info.VariantInfo.c.G());
+			ActionSorter.A(handState.Info.Players.hjw, handState.Info.A(), handState.Info.E(), handState.Info.VariantInfo.TableSize,
+				handState.Info.VariantInfo.GameType.G());
 			
 			foreach (var player in handState.Info.Players.hjw)
 			{
@@ -791,18 +791,18 @@ namespace HandFrameBuilding
 
 				// hrr starts from hpa plus B.B, and the blind for SB, BB or Straddle is added on
 				// top. For example, hpa 1000, B.B 10 and an SB blind B.A of 5 give 1015.
-				player.Stack = playerActionChip.Stack + handState.Info.VariantInfo.B.B;
+				player.Stack = playerActionChip.Stack + handState.Info.VariantInfo.Blinds.B;
 				if (player.Pos == ZenreVex.Poker.Positions.SB)
 				{
-					player.SmallBlindAmount = handState.Info.VariantInfo.B.A;
+					player.SmallBlindAmount = handState.Info.VariantInfo.Blinds.A;
 					playerActionChip.StreetAmount = player.SmallBlindAmount;
-					player.Stack += handState.Info.VariantInfo.B.A;
+					player.Stack += handState.Info.VariantInfo.Blinds.A;
 				}
 				else if (player.Pos == ZenreVex.Poker.Positions.BB)
 				{
-					player.BigBlindAmount = handState.Info.VariantInfo.B.a;
+					player.BigBlindAmount = handState.Info.VariantInfo.Blinds.a;
 					playerActionChip.StreetAmount = player.BigBlindAmount;
-					player.Stack += handState.Info.VariantInfo.B.a;
+					player.Stack += handState.Info.VariantInfo.Blinds.a;
 				}
 				else if (player.Pos == ZenreVex.Poker.Positions.Straddle)
 				{

@@ -95,7 +95,7 @@ public class TableHudScreeningProxy : TableProxyBase
 		hand.Process(regHelper);
 		lock (syncRoot)
 		{
-			HandWriter writer = GetHandWriter(args.Hand.Info.VariantInfo.A, (Session)args.Context.Logger);
+			HandWriter writer = GetHandWriter(args.Hand.Info.VariantInfo.Room, (Session)args.Context.Logger);
 			if (writer != null)
 			{
 				// Saving runs on the thread pool so the caller is not held up by file output;

@@ -23,23 +23,8 @@ namespace App.Choices
 
         public TableReviewMode ReviewMode = new TableReviewMode();
 
-        public int MaxPlayers => TableSize;
-
         public Rooms Network { get => Room; set => Room = value; }
-        public BlindSettings Stakes { get => Blinds; set => Blinds = value; }
-        public BlindSettings Limit => Blinds;
-        public GameTypeInfo Game => GameType;
-        public Rooms A => Room;
-        public BlindSettings B => Blinds;
-        public GameTypeInfo c => GameType;
-        public int a => TableSize;
         public Straddles G() => Blinds.Straddles;
-        public int TableType => TableSize;
-
-        /// <summary>
-        /// The key a table is known by: its name.
-        /// </summary>
-        public string b => TableName;
 
         public TableSettings Clone()
         {
@@ -49,8 +34,6 @@ namespace App.Choices
             copy.ReviewMode = new TableReviewMode { IsActive = ReviewMode?.IsActive == true };
             return copy;
         }
-
-        public TableSettings n() => Clone();
 
         public override string ToString() => $"{Room} {TableName} ({TableId}) {TableSize}max {Blinds} {Currency} {GameType}";
     }

@@ -66,7 +66,7 @@ namespace App.Hud.Display
 
 					HandImportMapper.ApplyTableInfo(hand, titleData);
 
-					if (!GameRules.IsSupported(hand.GetTableSettings().Game))
+					if (!GameRules.IsSupported(hand.GetTableSettings().GameType))
 					{
 						ZenreVex.Common.LogSessions.Hud.LogWarning("DynamicHand not parsed because hand.IsOmaha == false && titleData.IsHoldem == false");
 						ZenreVex.Common.LogSessions.Hud.LogObjectValue("titleData", Common.JsonHelper.Serialize(titleData));
@@ -100,7 +100,7 @@ namespace App.Hud.Display
 					// found.
 					hand.Players.RemoveAll(x => x.IsSittingOut);
 
-					hand.GetTableSettings().Game.IsTracked = hand.GetTableSettings().Game.IsTracked || tableTracker.GetTrackedFlag(hand.TableHwnd).GetValueOrDefault();
+					hand.GetTableSettings().GameType.IsTracked = hand.GetTableSettings().GameType.IsTracked || tableTracker.GetTrackedFlag(hand.TableHwnd).GetValueOrDefault();
 
 					hand.StreetList = new List<StreetSnapshot> { new StreetSnapshot { Street = Streets.Preflop } };
 

@@ -52,7 +52,7 @@ namespace App.Hud.Display
                         // The array is one longer than the maximum player count, so seat numbers
                         // from 1 to MaxPlayers index it directly. A seat above MaxPlayers would
                         // throw.
-                        var names = new string[hand.GetTableInfo().MaxPlayers + 1];
+                        var names = new string[hand.GetTableInfo().TableSize + 1];
                         foreach (var player in hand.Players)
                         {
                             names[player.SeatNumber] = player.Nickname;
