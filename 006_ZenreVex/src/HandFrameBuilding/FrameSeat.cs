@@ -34,9 +34,14 @@ namespace HandFrameBuilding
         public double? AmountWon;
 
         /// <summary>
-        /// The pockets were read face down; null when the facing was not read.
+        /// The seat's last action on the screen is a fold; null when it was not read.
         /// </summary>
-        public bool? IsFaceDown;
+        public bool? IsFolded;
+
+        /// <summary>
+        /// The pockets the screen showed at the seat.
+        /// </summary>
+        public SeatCards Cards = new SeatCards();
 
         /// <summary>
         /// The bet in front of the seat; null when it was not read.
@@ -44,21 +49,25 @@ namespace HandFrameBuilding
         public double? BetSize;
 
         /// <summary>
-        /// Nobody sits here: no player was placed and no stack was read.
+        /// The seat is open: no player was placed and no stack was read.
         /// </summary>
-        public bool IsEmpty => Player == null && !Stack.HasValue;
+        public bool IsSeatOpened => Player == null && !Stack.HasValue;
 
         public bool? IsInPlay => ParticipateInHand;
-        public bool? IsSeatOpened => SittingOut;
         public bool? IsActive => Bet;
         public bool? IsAllIn => Displayed;
         public double? Stacksize => Stack;
         public string PocketCards => PocketsAsString;
 
         /// <summary>
-        /// The seat's pockets as read; null when none were.
+        /// The seat's pockets when the screen showed any; null otherwise.
         /// </summary>
-        public FrameSeat CardsInfo => PocketsAsString != null ? this : null;
+        public SeatCards CardsInfo => PocketsAsString != null ? Cards : null;
+
+        /// <summary>
+        /// The seat shows pockets, face up or its own hero's.
+        /// </summary>
+        public bool IsShowdown() => PocketsAsString != null;
 
         /// <summary>
         /// The in-hand flag when it was read; otherwise a seat not sitting out that shows a stack,

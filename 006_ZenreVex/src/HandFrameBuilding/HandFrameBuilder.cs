@@ -373,6 +373,8 @@ namespace HandFrameBuilding {
                         pocket1.Dealer = pti.IsActive?.Current();
                         pocket1.SittingOut = pti.IsSittingOut?.Current();
                         pocket1.Winner = pti.IsWinner?.Current();
+                        pocket1.IsFolded = pti.LastAction == null ? (bool?)null : pti.LastAction.Current() == LastActionStates.Fold;
+                        pocket1.Cards.IsShowdown = pocket1.PocketsAsString == null ? (bool?)null : player?.IsHero(RoomAttributeExtensions.HasPokerMasterAlternative(handFrame.Table.Room)) != true;
                         FrameSeat pocket2 = pocket1;
                         // Bet keeps its reading unless Displayed is explicitly false, in which
                         // case it is forced to false.

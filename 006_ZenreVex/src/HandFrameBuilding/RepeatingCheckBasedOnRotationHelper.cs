@@ -320,7 +320,7 @@ namespace HandFrameBuilding
                 {
                     SeatNumber = seat,
                     IsDealer = dealerSeat != null && dealerSeat.SeatNumber == seat,
-                    IsEmpty = frameSeat?.IsEmpty ?? false,
+                    IsEmpty = frameSeat?.IsSeatOpened ?? false,
                     Stack = frameSeat?.Stack
                 });
             }

@@ -482,19 +482,19 @@ namespace App.Hud.Display
 					if (handDiff.currentHand.HandMemory.GetPlayers().Where((HandPlayer p) => p.GetSeatNmb() != fold.Player.GetSeatNmb()).All((HandPlayer p) => p.BetAmount.HasValue))
 					{
 						int seatNmb = check.Player.GetSeatNmb();
-						if (foldSeat.CardsInfo?.IsFaceDown == false)
+						if (foldSeat.Cards.IsShowdown.GetValueOrDefault())
 						{
 							if (handDiff.currentHand.HandMemory.GetPlayers().Any((HandPlayer p) => p.GetSeatNmb() != seatNmb && p.IsInHand()))
 							{
 								possibleActions.RemoveAction(fold);
 							}
 						}
-						else if (foldSeat.CardsInfo != null || handDiff.currentHand.HandMemory.GetPlayerBySeatNmb(seatNmb).IsInHand() || (foldSeat.SeatNumber.HasValue && !handDiff.usesLastHandStacks && handDiff.stacksizeState.GetStacksizeDelta(foldSeat.SeatNumber.Value, handDiff.currentHand).IsLessZero(1E-05)))
+						else if (foldSeat.IsShowdown() || handDiff.currentHand.HandMemory.GetPlayerBySeatNmb(seatNmb).IsInHand() || (foldSeat.SeatNumber.HasValue && !handDiff.usesLastHandStacks && handDiff.stacksizeState.GetStacksizeDelta(foldSeat.SeatNumber.Value, handDiff.currentHand).IsLessZero(1E-05)))
 						{
 							possibleActions.RemoveAction(fold);
 						}
 
-						bool? isCheckSeatShown = !checkSeat.CardsInfo?.IsFaceDown;
+						bool? isCheckSeatShown = checkSeat.Cards?.IsShowdown;
 						if (isCheckSeatShown.GetValueOrDefault())
 						{
 							if (handDiff.currentHand.HandMemory.GetPlayers().Any((HandPlayer p) => p.GetSeatNmb() != seatNmb && p.IsInHand()))
@@ -502,7 +502,7 @@ namespace App.Hud.Display
 								possibleActions.RemoveAction(check);
 							}
 						}
-						else if (checkSeat.CardsInfo == null && !handDiff.currentHand.HandMemory.GetPlayerBySeatNmb(seatNmb).IsInHand())
+						else if (!checkSeat.IsShowdown() && !handDiff.currentHand.HandMemory.GetPlayerBySeatNmb(seatNmb).IsInHand())
 						{
 							possibleActions.RemoveAction(check);
 						}
@@ -599,7 +599,7 @@ namespace App.Hud.Display
 			}
 			if (pAction.ActionType == ActionTypes.Fold)
 			{
-				bool? isFolded = !handDiff.seatInfo.Seats.GetSeat(seatNmb)?.IsInPlay;
+				bool? isFolded = handDiff.seatInfo.Seats.GetSeat(seatNmb)?.IsFolded;
 				if (isFolded.GetValueOrDefault())
 				{
 					return false;
