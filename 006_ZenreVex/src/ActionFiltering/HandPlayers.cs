@@ -135,7 +135,7 @@ namespace ActionFiltering
             string str = "";
             foreach (var k in Players)
             {
-                str += k.PlayerInfoCommon.Name;
+                str += k.PlayerInfoCommon.Nickname;
             }
             return str.GetHashCode();
         }

@@ -211,7 +211,7 @@ namespace HandFrameBuilding {
                         // existing seat set, so that seat numbering can be based on the hero.
                         this._context.IsPending(true);
                         Seats?.SetHero(this._context.GetHeroId());
-                        this._context.Logger?.LogMessageColored(string.Format("Detected HeroUuid = {0}", this._context.GetHeroId().HeroUuid), Color.AntiqueWhite);
+                        this._context.Logger?.LogMessageColored(string.Format("Detected HeroUuid = {0}", this._context.GetHeroId().Uuid), Color.AntiqueWhite);
                     }
                 }
 

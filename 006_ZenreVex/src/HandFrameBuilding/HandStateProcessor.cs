@@ -246,7 +246,7 @@ public class HandStateProcessor
 					return;
 				}
 				player.PocketCards = message.Cards.TryParsePocketCards();
-				if (player.GetPlayerId().IsHero && player.PocketCards != null)
+				if (player.GetPlayerId().IsHeroVerified && player.PocketCards != null)
 				{
 					// Only the hero's seat mirrors the parsed cards back to the live seat, logging
 					// only when they change.
@@ -379,7 +379,7 @@ public class HandStateProcessor
 				}
 				// This completes a partial identity, where the numeric id matches without a
 				// nickname, or the nickname matches with a zero id, using the fuller entry.
-				if ((entry.NumericId.HasValue && player.GetPlayerId().NumericId == entry.NumericId && player.GetPlayerId().Nickname == null) || (entry.Nickname != null && player.GetPlayerId().Nickname == entry.Nickname && player.GetPlayerId().NumericId == 0L))
+				if ((entry.NumericId.HasValue && player.GetPlayerId().Uuid == entry.NumericId && player.GetPlayerId().Nickname == null) || (entry.Nickname != null && player.GetPlayerId().Nickname == entry.Nickname && player.GetPlayerId().Uuid == 0L))
 				{
 					player.SetPlayerId(playerId);
 					updated = true;

@@ -68,10 +68,10 @@ namespace HandFrameBuilding
         public PlayerId ToDto() =>
             new PlayerId()
                 {
-                    dfi = (this.Uuid?.Current() ?? 0), 
-                    dfj = (this.ShowId?.Current()), 
-                    dfk = (this.Nickname?.Current()),
-                    dfh = this.IsHeroSeat == true
+                    Uuid = (this.Uuid?.Current() ?? 0), 
+                    ShowId = (this.ShowId?.Current()), 
+                    Nickname = (this.Nickname?.Current()),
+                    IsHeroVerified = this.IsHeroSeat == true
                 };
 
         /// <summary>
@@ -107,12 +107,12 @@ namespace HandFrameBuilding
             }
 
             // hoz.hrm is dereferenced without a null check; only hoz itself is checked above.
-            if (this.Uuid?.Current() == playerStateLive.Info.PlayerInfoCommon.dfi)
+            if (this.Uuid?.Current() == playerStateLive.Info.PlayerInfoCommon.Uuid)
             {
                 this.Uuid.MarkVerified();
             }
 
-            if (this.ShowId?.Current() == playerStateLive.Info.PlayerInfoCommon.dfj)
+            if (this.ShowId?.Current() == playerStateLive.Info.PlayerInfoCommon.ShowId)
             {
                 this.ShowId?.MarkVerified();
             }
@@ -120,7 +120,7 @@ namespace HandFrameBuilding
             // A missing nickname stops the method here, so nothing after this line runs.
             if (this.Nickname?.Current() == null)
                 return;
-            if (this.Nickname?.Current() == playerStateLive.Info.PlayerInfoCommon.dfk)
+            if (this.Nickname?.Current() == playerStateLive.Info.PlayerInfoCommon.Nickname)
             {
                 this.Nickname?.MarkVerified();
             }

@@ -31,9 +31,9 @@ namespace HandFrameBuilding
         public PlayerId ToInfo() =>
             new PlayerId()
                 {
-                    dfi = (this.Uuid?.Current() ?? 0), 
-                    dfj = (this.ShowId?.Current()), 
-                    dfk = (this.Nickname?.Current())
+                    Uuid = (this.Uuid?.Current() ?? 0), 
+                    ShowId = (this.ShowId?.Current()), 
+                    Nickname = (this.Nickname?.Current())
                 };
 
         public PlayerIdentity ToIdentity() =>

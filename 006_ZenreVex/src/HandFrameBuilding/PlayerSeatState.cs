@@ -153,7 +153,7 @@ namespace HandFrameBuilding
                 this.IsDealer?.MarkVerified();
             }
 
-            if (this.IsActive?.Current() == player.Info.PlayerInfoCommon.dfh)
+            if (this.IsActive?.Current() == player.Info.PlayerInfoCommon.IsHeroVerified)
             {
                 this.IsActive.MarkVerified();
             }

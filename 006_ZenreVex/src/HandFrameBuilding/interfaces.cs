@@ -302,12 +302,12 @@ namespace HandFrameBuilding
 
 		public SeatState FindSeatForAction(PlayerId playerId)
 		{
-			return FindSeatByStackBet((int)playerId.dfi, playerId.a());
+			return FindSeatByStackBet((int)playerId.Uuid, playerId.a());
 		}
 
 		public bool HasSeatForAction(PlayerId playerId)
 		{
-			return HasSeatWithStackBet((int)playerId.dfi, playerId.a());
+			return HasSeatWithStackBet((int)playerId.Uuid, playerId.a());
 		}
 
 		public bool HasSeatWithStackBet(int stack, long bet)
@@ -632,7 +632,7 @@ namespace HandFrameBuilding
 		public bool HasMatchingHoleCards(HandState handState)
 		{
 			// A single player with matching hole cards is enough.
-			foreach (var player in handState.HandMemory.hmn.Where(p => p.GetPlayerId()?.B() ?? false))
+			foreach (var player in handState.HandMemory.hmn.Where(p => p.GetPlayerId()?.IsNotEmpty() ?? false))
 			{
 				C seat = this.Seats.a(player.GetSeatNmb());
 				if ( seat?.ixh != null 
@@ -769,16 +769,16 @@ namespace HandFrameBuilding
 				handState.Info.Players.hjw.Add(playerInfo);
 				handPlayer.Info = playerInfo;
 				
-				if (playerInfo.PlayerInfoCommon.dfh)
+				if (playerInfo.PlayerInfoCommon.IsHeroVerified)
 				{
 					// For this player the raw ixj replaces hrq with no trim or length check.
 					playerInfo.PocketCards = pokerData.ixj;
 
 					handState.Info.A(true);
-					handState.Info.a(playerInfo.PlayerInfoCommon.dfi);
-					handState.Info.a(playerInfo.PlayerInfoCommon.dfj);
+					handState.Info.a(playerInfo.PlayerInfoCommon.Uuid);
+					handState.Info.a(playerInfo.PlayerInfoCommon.ShowId);
 
-					handState.Info.A(playerInfo.PlayerInfoCommon.dfj ?? playerInfo.PlayerInfoCommon.Nick);
+					handState.Info.A(playerInfo.PlayerInfoCommon.ShowId ?? playerInfo.PlayerInfoCommon.Nick);
 				}
 			}
 			// Runs once every player is added and before the blind loop below reads positions.
@@ -827,12 +827,12 @@ namespace HandFrameBuilding
 			{
 				var playerId = m.ixh?.B();
 
-				if (playerId != null && playerId.B())
+				if (playerId != null && playerId.IsNotEmpty())
 				{
 					var matched = handState.HandMemory.a(m.ixg.Value);
 					if (
 							matched == null
-						||	(!matched.GetPlayerId().A(playerId) && matched.GetPlayerId().B())
+						||	(!matched.GetPlayerId().A(playerId) && matched.GetPlayerId().IsNotEmpty())
 					)
 					{
 						return true;

@@ -7,28 +7,19 @@ namespace App.Choices
     {
         public long Uuid;
         public string ShowId;
-        public string NickValue;
+        public string Nickname;
         public int SeatNmb;
         public bool IsHeroVerified;
 
-        public long dfi { get => Uuid; set => Uuid = value; }
-        public string dfj { get => ShowId; set => ShowId = value; }
-        public string dfk { get => NickValue; set => NickValue = value; }
-        public bool dfh { get => IsHeroVerified; set => IsHeroVerified = value; }
-        public string Nick => NickValue;
-        public string Name => NickValue;
-        public long HeroUuid => Uuid;
-        public long NumericId => Uuid;
-        public string Nickname => NickValue;
-        public bool IsHero => IsHeroVerified;
+        public string Nick => Nickname;
+        public string NickValue { get => Nickname; set => Nickname = value; }
 
         /// <summary>
         /// The shown id as a number; 0 when it is missing or not numeric.
         /// </summary>
         public long a() => long.TryParse(ShowId, out var showId) ? showId : 0L;
 
-        public bool IsNotEmpty() => Uuid != 0 || ShowId != null || !string.IsNullOrEmpty(NickValue);
-        public bool B() => IsNotEmpty();
+        public bool IsNotEmpty() => Uuid != 0 || ShowId != null || !string.IsNullOrEmpty(Nickname);
 
         /// <summary>
         /// True when both ids name the same player: equal uuid, else equal shown id, else equal nickname.
@@ -41,12 +32,12 @@ namespace App.Choices
                 return Uuid == other.Uuid;
             if (ShowId != null && other.ShowId != null)
                 return ShowId == other.ShowId;
-            return !string.IsNullOrEmpty(NickValue) && NickValue == other.NickValue;
+            return !string.IsNullOrEmpty(Nickname) && Nickname == other.Nickname;
         }
 
         public bool A(PlayerId other) => FromRecord(other);
         public bool Matches(PlayerId other) => FromRecord(other);
 
-        public override string ToString() => $"{NickValue} uuid={Uuid} show={ShowId} seat={SeatNmb}";
+        public override string ToString() => $"{Nickname} uuid={Uuid} show={ShowId} seat={SeatNmb}";
     }
 }
