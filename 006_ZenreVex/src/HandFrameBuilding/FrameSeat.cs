@@ -75,13 +75,6 @@ namespace HandFrameBuilding
         /// </summary>
         public bool LooksInPlay() => ParticipateInHand ?? (SittingOut != true && (Stack.HasValue || Displayed == true || PocketsAsString != null));
 
-        public PlayerIdentity ixh => Player;
-        public int? ixg => SeatNumber;
-        public bool? b => ParticipateInHand;
-        public bool? B => Dealer;
-        public double? ixi => Stack;
-        public string ixj => PocketsAsString;
-        public bool? ixk => Displayed;
 
         /// <summary>
         /// The seat has a bet in front of it.

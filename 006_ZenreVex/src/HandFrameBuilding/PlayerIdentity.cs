@@ -106,7 +106,7 @@ namespace HandFrameBuilding
                 throw new ArgumentNullException("playerStateLive.InitialState");
             }
 
-            // hoz.hrm is dereferenced without a null check; only hoz itself is checked above.
+            // Info.PlayerInfoCommon is dereferenced without a null check; only Info itself is checked above.
             if (this.Uuid?.Current() == playerStateLive.Info.PlayerInfoCommon.Uuid)
             {
                 this.Uuid.MarkVerified();

@@ -97,7 +97,7 @@ namespace HandFrameBuilding
         /// </summary>
         public void ApplyHandUpdate(HandPlayer player, int bbSizeCents)
         {
-            // ApplyLiveState throws if player or player.hoz is null, so those checks happen before
+            // ApplyLiveState throws if player or player.Info is null, so those checks happen before
             // any stack or bet check.
             this.Identity?.ApplyLiveState(player);
             if (this.StackSize != null)

@@ -18,8 +18,6 @@ namespace HandFrameBuilding
         /// </summary>
         public int? ParticipantCount;
 
-        public List<FrameSeat> ixn => Items;
-        public List<FrameSeat> Participants => Items;
         public int SeatCount => Items.Count;
 
         /// <summary>
@@ -34,7 +32,6 @@ namespace HandFrameBuilding
 
         public FrameSeat Dealer() => Items.FirstOrDefault(seat => seat.Dealer == true);
 
-        public FrameSeat GetDealerSeat() => Dealer();
 
         /// <summary>
         /// The seat the frame is anchored on: the dealer's.

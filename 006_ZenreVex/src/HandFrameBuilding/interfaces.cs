@@ -535,7 +535,7 @@ namespace HandFrameBuilding
 			if (this.Table.Stakes != null && this.Table.Stakes.c())
 			{
 				// Needs Stakes set and c() true, and at least 4 non-null seats.
-				return this.Seats.ixn.CountAtLeast(4, seat => seat != null);
+				return this.Seats.Items.CountAtLeast(4, seat => seat != null);
 			}
 			return false;
 		}
@@ -549,12 +549,12 @@ namespace HandFrameBuilding
 
 		public bool AllSeatsAccountedFor()
 		{
-			if (this.Seats.ixn.Count == this.Table.TableSize)
+			if (this.Seats.Items.Count == this.Table.TableSize)
 			{
 				// Only seats with b set are tested; the others are not checked. The seat count
 				// must equal TableSize first.
-				return this.Seats.ixn.Where(seat => seat.b.GetValueOrDefault())
-					.All(seat => seat.ixh.A(RoomAttributeExtensions.HasPokerMasterAlternative(Table.Room)));
+				return this.Seats.Items.Where(seat => seat.ParticipateInHand.GetValueOrDefault())
+					.All(seat => seat.Player.A(RoomAttributeExtensions.HasPokerMasterAlternative(Table.Room)));
 			}
 			return false;
 		}
@@ -562,14 +562,14 @@ namespace HandFrameBuilding
 		public bool HasPendingAction()
 		{
 			bool allInFound = false;
-			foreach (C seat in Seats.ixn)
+			foreach (C seat in Seats.Items)
 			{
 				if (seat.A())
 				{
-					// ixi counts as zero within 1e-5; a null ixi never counts.
-					if (seat.ixi?.IsAlmostZero(1e-5) == true)
+					// Stack counts as zero within 1e-5; a null Stack never counts.
+					if (seat.Stack?.IsAlmostZero(1e-5) == true)
 					{
-						if (seat.ixh?.ixy == true)
+						if (seat.Player?.ixy == true)
 						{
 							allInFound = true;
 						}
@@ -585,10 +585,10 @@ namespace HandFrameBuilding
 
 			if (allInFound)
 			{
-				// With an all-in found, the action is pending only if no seat without ixy has ixk
+				// With an all-in found, the action is pending only if no seat without ixy has Displayed
 				// set.
-				return this.Seats.ixn.Where(seat => !seat.ixh.ixy.GetValueOrDefault())
-					.All(seat => !seat.ixk.GetValueOrDefault());
+				return this.Seats.Items.Where(seat => !seat.Player.ixy.GetValueOrDefault())
+					.All(seat => !seat.Displayed.GetValueOrDefault());
 			}
 			return false;
 		}
@@ -607,7 +607,7 @@ namespace HandFrameBuilding
 		/// </summary>
 		public bool MatchesHandNumber(HandState handState)
 		{
-			// GameNumber must be non-zero and one above hkq.B(); for example B() = 41 matches
+			// GameNumber must be non-zero and one above Info.GetGameNumber(); for example 41 matches
 			// GameNumber 42.
 			if (GameNumber.HasValue
 				&& GameNumber.Value != 0
@@ -616,13 +616,13 @@ namespace HandFrameBuilding
 			{
 				return true;
 			}
-			// Falls back to hole cards only when both ixg values are non-zero and differ.
+			// Falls back to hole cards only when both SeatNumber values are non-zero and differ.
 			C seat = Seats.a();
 			if (seat != null
-				&& seat.ixg.HasValue
-				&& seat.ixg.Value != 0 
+				&& seat.SeatNumber.HasValue
+				&& seat.SeatNumber.Value != 0 
 				&& handState.Info.A() != 0 
-				&& seat.ixg != handState.Info.A())
+				&& seat.SeatNumber != handState.Info.A())
 			{
 				return HasMatchingHoleCards(handState);
 			}
@@ -635,8 +635,8 @@ namespace HandFrameBuilding
 			foreach (var player in handState.HandMemory.hmn.Where(p => p.GetPlayerId()?.IsNotEmpty() ?? false))
 			{
 				C seat = this.Seats.a(player.GetSeatNmb());
-				if ( seat?.ixh != null 
-					&& seat.ixh.B().A(player.GetPlayerId())
+				if ( seat?.Player != null 
+					&& seat.Player.B().A(player.GetPlayerId())
 					)
 				{
 					return true;
@@ -657,18 +657,18 @@ namespace HandFrameBuilding
 			// The larger of the two blind values is passed to the lookups.
 			double max = Math.Max(handState.Info.VariantInfo.Blinds.B, handState.Info.VariantInfo.Blinds.A);
 			int activeCount = 
-				this.Seats.ixn.NotNull<C>().Count<C>(seat => seat.b.GetValueOrDefault());
+				this.Seats.Items.NotNull<C>().Count<C>(seat => seat.ParticipateInHand.GetValueOrDefault());
 			if (activeCount >= 2)
 			{
-				foreach (C current in this.Seats.ixn.Where(seat => seat.ixg.HasValue))
+				foreach (C current in this.Seats.Items.Where(seat => seat.SeatNumber.HasValue))
 				{
-					if (current.ixi.HasValue)
+					if (current.Stack.HasValue)
 					{
-						HandPlayer player = handState.HandMemory.A(current.ixi.Value, current.ixg.Value, max);
+						HandPlayer player = handState.HandMemory.A(current.Stack.Value, current.SeatNumber.Value, max);
 						if (player != null)
 						{
-							int diff = current.ixg.Value - player.GetSeatNmb();
-							if (handState.HandMemory.A(current.ixi.Value, max))
+							int diff = current.SeatNumber.Value - player.GetSeatNmb();
+							if (handState.HandMemory.A(current.Stack.Value, max))
 							{
 								// Any matched player with no difference ends the search with
 								// false.
@@ -733,8 +733,8 @@ namespace HandFrameBuilding
 
 			C currentSeat = Seats.a();
 			
-			// Only seats with ixg and b set become players.
-			foreach ( C pokerData in Seats.ixn.Where( seat => seat.ixg.HasValue && seat.b.GetValueOrDefault()))
+			// Only seats with SeatNumber and ParticipateInHand set become players.
+			foreach ( C pokerData in Seats.Items.Where( seat => seat.SeatNumber.HasValue && seat.ParticipateInHand.GetValueOrDefault()))
 			{
 				var handPlayer	= new HandPlayer();
 				handState.HandMemory.a(handPlayer);
@@ -742,28 +742,28 @@ namespace HandFrameBuilding
 				pokerData.A(handPlayer);
 
 				if (	currentSeat						!= null
-					&&	currentSeat.ixg					!= null
+					&&	currentSeat.SeatNumber					!= null
 					)
 				{
-					handState.Info.A(currentSeat.ixg.Value);
+					handState.Info.A(currentSeat.SeatNumber.Value);
 				}
 
 
 				var playerInfo = new PlayerInfo()
 				{
-					PlayerInfoCommon	= pokerData.ixh.B(),
-					IsDealer	= pokerData.B.GetValueOrDefault()
+					PlayerInfoCommon	= pokerData.Player.B(),
+					IsDealer	= pokerData.Dealer.GetValueOrDefault()
 				};
-				playerInfo.A(pokerData.ixg.Value);
+				playerInfo.A(pokerData.SeatNumber.Value);
 
 
 				// Cards are kept only at two characters per pocket card; a count of 2 needs
 				// exactly 4 characters after trimming.
-				if (		!string.IsNullOrWhiteSpace(pokerData.ixj)
-					&&	pokerData.ixj.Trim().Length == (handState.Info.VariantInfo.GameType.g()).PocketCardsCount() * 2
+				if (		!string.IsNullOrWhiteSpace(pokerData.PocketsAsString)
+					&&	pokerData.PocketsAsString.Trim().Length == (handState.Info.VariantInfo.GameType.g()).PocketCardsCount() * 2
 					)
 				{
-					playerInfo.PocketCards = pokerData.ixj.Trim();
+					playerInfo.PocketCards = pokerData.PocketsAsString.Trim();
 				}
 
 				handState.Info.Players.hjw.Add(playerInfo);
@@ -771,8 +771,8 @@ namespace HandFrameBuilding
 				
 				if (playerInfo.PlayerInfoCommon.IsHeroVerified)
 				{
-					// For this player the raw ixj replaces hrq with no trim or length check.
-					playerInfo.PocketCards = pokerData.ixj;
+					// For this player the raw PocketsAsString replaces PocketCards with no trim or length check.
+					playerInfo.PocketCards = pokerData.PocketsAsString;
 
 					handState.Info.A(true);
 					handState.Info.a(playerInfo.PlayerInfoCommon.Uuid);
@@ -821,15 +821,15 @@ namespace HandFrameBuilding
 		public bool HasUnmatchedAllIn(HandState handState)
 		{
 			foreach (var m in 
-				from m in this.Seats.ixn
-					where m.ixg.HasValue && m.b.GetValueOrDefault() && m.ixk.GetValueOrDefault()
+				from m in this.Seats.Items
+					where m.SeatNumber.HasValue && m.ParticipateInHand.GetValueOrDefault() && m.Displayed.GetValueOrDefault()
 					select m)
 			{
-				var playerId = m.ixh?.B();
+				var playerId = m.Player?.B();
 
 				if (playerId != null && playerId.IsNotEmpty())
 				{
-					var matched = handState.HandMemory.a(m.ixg.Value);
+					var matched = handState.HandMemory.a(m.SeatNumber.Value);
 					if (
 							matched == null
 						||	(!matched.GetPlayerId().A(playerId) && matched.GetPlayerId().IsNotEmpty())
@@ -905,7 +905,7 @@ namespace HandFrameBuilding
 			((ValueListViewerContext)context).AppendKeyValue("IsResultFrame", IsResultFrame);
 			((ValueListViewerContext)context).AppendKeyValue("IsPreResultFrame", IsPreResultFrame);
 
-			context.StartGroup(string.Format("{0} players", Seats.ixn.Count));
+			context.StartGroup(string.Format("{0} players", Seats.Items.Count));
 			Seats.A(context);
 
 			return context;
