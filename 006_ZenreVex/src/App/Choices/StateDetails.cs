@@ -1,8 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using dalbeRel;
 using HandModels;
 using ProtoBuf;
+using ZenreVex.Config;
+using ZenreVex.Poker;
 
 namespace App.Choices
 {
@@ -63,10 +66,10 @@ namespace App.Choices
         public Streets? GetStreet() => Command.ToStreet();
 
         /// <summary>
-        /// How far seats are turned after the hero is put first: none, as the PokerMaster layout
-        /// (ConfigPokerMaster.HudOrigins) starts every table size with the hero on seat 1.
+        /// How far seats are turned after the hero is put first: onto the seat preferred for the
+        /// table size at PokerMaster tables (room options); none without a preferred seat.
         /// </summary>
-        public static int GetSeatOffset(int tableSize) => 0;
+        public static int GetSeatOffset(int tableSize) => Math.Max(0, ConfigRooms.Instance.GetPreferedSeat(tableSize, Rooms.PokerMaster) - 1);
 
         public int GetSeatIndex(string nick) => Players.FindIndex(p => p?.Player != null && p.GetNickname() == nick);
 
