@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using ActionFiltering;
-using App.Choices;
 using dalbeRel;
 using HandHistoryExport;
 using HandModels;
@@ -77,7 +76,7 @@ namespace HandTitleParsers
             };
             _processor = new DefaultLiveHandProcessor(
                 this,
-                new HandHistoryTextConverter(startMsg.Room.GetAbbreviation() + "_"),
+                new HandHistoryTextConverter(""),
                 new LiveHandsFileSaver(ConfigRooms.Instance.GetLiveHandsSavingDirectory(startMsg.Room)),
                 new LiveActionPostProcessor(),
                 LogSessions.GetTableSession(_tableHwnd));
