@@ -811,6 +811,7 @@ namespace HandModels
                 player.SetWentToShowdown(left.Count > 1 && left.Contains(player));
                 player.LastStreet = StreetList.Where(s => s.Actions.Any(a => a.Nickname == player.Nickname)).Select(s => s.Street).DefaultIfEmpty(Streets.Preflop).Max();
                 player.CurrentStreet = folded.Contains(player.Nickname) ? player.LastStreet : LastStreet;
+                player.IsWinner = folded.Contains(player.Nickname);
                 player.Index = (player.PocketCards as PocketCardsHoldem)?.GetPreflopCellNmb() ?? -1;
             }
         }

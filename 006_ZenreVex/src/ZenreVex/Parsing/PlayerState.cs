@@ -221,6 +221,10 @@ namespace ZenreVex.Parsing
         public double? Rebuy { get; set; }
         [Dynamic]
         public double? Addon { get; set; }
+        /// <summary>
+        /// The player folded in the hand: the HUD hides folded players by it. Set when the hand is
+        /// processed.
+        /// </summary>
         [Dynamic]
         public bool IsWinner { get; set; }
         [Dynamic]
