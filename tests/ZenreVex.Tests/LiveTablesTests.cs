@@ -117,6 +117,18 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void PlayersWhoFoldedTheLiveHandShowAsFoldedOnTheHud()
+        {
+            var actions = ThreeHandedHand();
+            actions.StartHandLive.RoomId = (int)ZenreVex.Poker.Rooms.PokerStars;
+
+            var hand = new HandHistoryExport.LiveHandConverter().Convert(new LiveActionPostProcessor().Process(actions));
+
+            Assert.True(global::App.Hud.Display.PlayerDisplayMapper.BuildDisplayData(hand, hand.FindPlayer("Bob"), null).IsFolded);
+            Assert.False(global::App.Hud.Display.PlayerDisplayMapper.BuildDisplayData(hand, hand.FindPlayer("Alice"), null).IsFolded);
+        }
+
+        [Fact]
         public void IntegratedModuleMessagesOfAHandBecomeTheLiveHand()
         {
             var start = new ZenreVex.Integration.IntegratedHandStartMsg
