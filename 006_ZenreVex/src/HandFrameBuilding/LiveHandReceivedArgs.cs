@@ -21,12 +21,12 @@ namespace HandFrameBuilding
         public bool IsPaused;
 
         /// <summary>
-        /// A players-only state: the seats are known, no action yet.
+        /// A state of the pending hand (its players only), which does not replace the current hand.
         /// </summary>
         public bool IsReady;
 
         /// <summary>
-        /// The state that gave the hand its game number after its result was shown.
+        /// The state that gave the current hand the game number it lacked.
         /// </summary>
         public bool IsFinal;
 
