@@ -20,12 +20,6 @@ namespace ActionFiltering
             ActionType = actionType;
         }
 
-        public HandPlayer A { get => Player; set => Player = value; }
-        public ActionTypes hry { get => ActionType; set => ActionType = value; }
-        public Range a { get => Amount; set => Amount = value; }
-        public Range hrx { get => Total; set => Total = value; }
-        public Range AmountPossibleRange { get => Amount; set => Amount = value; }
-        public Range AmountOfBetPossibleRange { get => Total; set => Total = value; }
 
         /// <summary>
         /// The candidate was adjusted from what the opponent did; such a candidate is not taken as

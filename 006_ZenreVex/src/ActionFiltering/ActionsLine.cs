@@ -39,7 +39,7 @@ namespace ActionFiltering
         /// </summary>
         public bool IsSingleAlmostPoint()
         {
-            return Actions.Count == 1 && Actions[0].a.IsAlmostPoint && Actions[0].hrx.IsAlmostPoint;
+            return Actions.Count == 1 && Actions[0].Amount.IsAlmostPoint && Actions[0].Total.IsAlmostPoint;
         }
 
         public bool IsEmpty()
@@ -77,12 +77,12 @@ namespace ActionFiltering
                     else
                     {
                         //check if action without amount
-                        if (!action.a.IsAlmostPoint || !action.hrx.IsAlmostPoint)
+                        if (!action.Amount.IsAlmostPoint || !action.Total.IsAlmostPoint)
                         {
                             // a becomes the amount put in and hrx becomes the player's new total
                             // (hpb plus that amount), both rounded to two decimals.
-                            action.a = Range.FromPoint((potAfterCall).Rounded(2));
-                            action.hrx = Range.FromPoint((player.StreetAmount + potAfterCall).Rounded(2));
+                            action.Amount = Range.FromPoint((potAfterCall).Rounded(2));
+                            action.Total = Range.FromPoint((player.StreetAmount + potAfterCall).Rounded(2));
                         }
                     }
                 }
@@ -113,10 +113,10 @@ namespace ActionFiltering
                     double amount = player.Stack - nextFrame.A();
 
                     //check if action without amount
-                    if (!lineLiveAction.a.IsAlmostPoint || !lineLiveAction.hrx.IsAlmostPoint)
+                    if (!lineLiveAction.Amount.IsAlmostPoint || !lineLiveAction.Total.IsAlmostPoint)
                     {
-                        lineLiveAction.a = Range.FromPoint(amount.Rounded(2));
-                        lineLiveAction.hrx = Range.FromPoint((player.StreetAmount + amount).Rounded(2));
+                        lineLiveAction.Amount = Range.FromPoint(amount.Rounded(2));
+                        lineLiveAction.Total = Range.FromPoint((player.StreetAmount + amount).Rounded(2));
                     }
                 }
             }
@@ -132,13 +132,13 @@ namespace ActionFiltering
 
             foreach (m action in actions)
             {
-                if (action.hry == playerFrame.a() && action.a.Contains(amount))
+                if (action.ActionType == playerFrame.a() && action.Amount.Contains(amount))
                 {
                     return action;
                 }
             }
 
-            return actions.FirstOrDefault(m => m.hry == playerFrame.a() || m.a.Contains(amount)) ?? actions.FirstOrDefault();
+            return actions.FirstOrDefault(m => m.ActionType == playerFrame.a() || m.Amount.Contains(amount)) ?? actions.FirstOrDefault();
         }
 
         /// <summary>
@@ -150,29 +150,29 @@ namespace ActionFiltering
             double amount = player.Stack - playerFrame.A(); // put in amount money
 
             // The action's minimum already exceeds what the player could have put in.
-            if (action.a.Left.IsGreater(amount)) // if less range from action is invalid
+            if (action.Amount.Left.IsGreater(amount)) // if less range from action is invalid
             {
                 return false;
             }
 
             // Caps the upper bound at the observed amount.
-            action.a.Right = Math.Min(action.a.Right, amount);
+            action.Amount.Right = Math.Min(action.Amount.Right, amount);
 
             // A fold is only possible if the frame also shows a fold.
-            if (action.hry == ActionTypes.Fold && playerFrame.a() != ActionTypes.Fold)
+            if (action.ActionType == ActionTypes.Fold && playerFrame.a() != ActionTypes.Fold)
             {
                 return false;
             }
 
             //if street wasn't changed
-            if (state.CurrentStreet == frame.hre.hpl)
+            if (state.CurrentStreet == frame.State.hpl)
             {
                 if (player.ResultActionType != null && (playerFrame.B() == ActionTypes.Check || playerFrame.B() == ActionTypes.Bet))
                 {
                     return false;
                 }
 
-                if (action.hry != playerFrame.a())
+                if (action.ActionType != playerFrame.a())
                 {
                     if (amount.IsAlmostZero()) return false;
 
@@ -191,32 +191,32 @@ namespace ActionFiltering
                     // When the type differs from the frame, the action is assumed to be at most
                     // half of the observed amount. The rest belongs to a later action in the same
                     // frame.
-                    if (action.a.Left.IsGreater(amount / 2.0))
+                    if (action.Amount.Left.IsGreater(amount / 2.0))
                     {
                         return false;
                     }
 
-                    action.a.Right = Math.Min(action.a.Right, amount / 2.0);
+                    action.Amount.Right = Math.Min(action.Amount.Right, amount / 2.0);
 
                     // On postflop streets with only two players, a call cannot precede a further
                     // action by the same player within one frame.
-                    if (action.hry == ActionTypes.Call
+                    if (action.ActionType == ActionTypes.Call
                         && state.CurrentStreet != Streets.Preflop
                         && state.HandMemory.A() == 2)
                     {
                         return false;
                     }
 
-                    if (action.hry == ActionTypes.Call && playerFrame.a() == ActionTypes.Raise)
+                    if (action.ActionType == ActionTypes.Call && playerFrame.a() == ActionTypes.Raise)
                     {
                         //bet 2.5 raise 4.5 then we can't call
-                        double maxCallAmount = (playerFrame.hlz - player.StreetAmount) / 3.0;
-                        if (action.a.Left.IsGreater(maxCallAmount))
+                        double maxCallAmount = (playerFrame.InvestedAmount - player.StreetAmount) / 3.0;
+                        if (action.Amount.Left.IsGreater(maxCallAmount))
                         {
                             return false;
                         }
 
-                        action.a.Right = Math.Min(action.a.Right, maxCallAmount);
+                        action.Amount.Right = Math.Min(action.Amount.Right, maxCallAmount);
                     }
 
                     // Returns null when everyone before the player folded, and with no one to
@@ -227,25 +227,25 @@ namespace ActionFiltering
                         return false;
                     }
 
-                    HandPlayer playerStreetInfo = state.HandMemory.A(previousFrame.hlx.GetSeatNmb());
+                    HandPlayer playerStreetInfo = state.HandMemory.A(previousFrame.Info.GetSeatNmb());
 
-                    if (action.hry == ActionTypes.Check && (previousFrame.a() == ActionTypes.Raise || previousFrame.a() == ActionTypes.Call))
+                    if (action.ActionType == ActionTypes.Check && (previousFrame.a() == ActionTypes.Raise || previousFrame.a() == ActionTypes.Call))
                     {
                         return false;
                     }
 
                     // A check is impossible when the previous active player's frame action equals
                     // that player's recorded last action.
-                    if (action.hry == ActionTypes.Check && previousFrame.a() == playerStreetInfo.ActionType)
+                    if (action.ActionType == ActionTypes.Check && previousFrame.a() == playerStreetInfo.ActionType)
                     {
                         return false;
                     }
 
-                    if (action.hry == ActionTypes.Bet || action.hry == ActionTypes.Call || action.hry == ActionTypes.Raise)
+                    if (action.ActionType == ActionTypes.Bet || action.ActionType == ActionTypes.Call || action.ActionType == ActionTypes.Raise)
                     {
                         // A bet, call or raise is impossible if the previous player's total has
                         // not changed since the frame, within 1e-6.
-                        if (state.HandMemory.A(previousFrame.hlx.GetSeatNmb()).StreetAmount.IsAlmostEqual(previousFrame.hlz, 1e-06))
+                        if (state.HandMemory.A(previousFrame.Info.GetSeatNmb()).StreetAmount.IsAlmostEqual(previousFrame.InvestedAmount, 1e-06))
                         {
                             return false;
                         }
@@ -257,20 +257,20 @@ namespace ActionFiltering
                     {
                         // For example, a caller at 4, this player at 1 with 10 left gives a
                         // minimum of 3.
-                        double minCallRange = Math.Min(player.Stack, previousFrame.hlz - player.StreetAmount);
+                        double minCallRange = Math.Min(player.Stack, previousFrame.InvestedAmount - player.StreetAmount);
 
-                        if (action.a.Right.IsLess(minCallRange))
+                        if (action.Amount.Right.IsLess(minCallRange))
                         {
                             return false;
                         }
 
-                        action.a.Left = minCallRange;
-                        action.hrx.Left = previousFrame.hlz;
+                        action.Amount.Left = minCallRange;
+                        action.Total.Left = previousFrame.InvestedAmount;
                     }
 
                     // A following raise must not reach a new total above the previous raise total
                     // minus the minimum amount.
-                    if (previousFrame.a() == ActionTypes.Raise && action.hrx.Left.IsGreater(previousFrame.hlz - action.a.Left))
+                    if (previousFrame.a() == ActionTypes.Raise && action.Total.Left.IsGreater(previousFrame.InvestedAmount - action.Amount.Left))
                     {
                         return false;
                     }
@@ -280,20 +280,20 @@ namespace ActionFiltering
             {
                 // The street changed, so the part put in on the new street (hlz) is excluded from
                 // this action's amount.
-                double stakeLeft = amount - playerFrame.hlz;
-                if (action.a.Left.IsGreater(stakeLeft))
+                double stakeLeft = amount - playerFrame.InvestedAmount;
+                if (action.Amount.Left.IsGreater(stakeLeft))
                 {
                     return false;
                 }
 
-                action.a.Right = Math.Min(action.a.Right, stakeLeft);
+                action.Amount.Right = Math.Min(action.Amount.Right, stakeLeft);
 
                 // If the frame is already on the next street and the player checked or bet there
                 // with no further action, a different action type on the old street cannot be
                 // proved and is rejected.
-                if (frame.hre.hpl == dalbeRel.StreetExtensions.NextStreet(state.CurrentStreet)
-                    && action.hry != playerFrame.a()
-                    && !playerFrame.hma.B
+                if (frame.State.hpl == dalbeRel.StreetExtensions.NextStreet(state.CurrentStreet)
+                    && action.ActionType != playerFrame.a()
+                    && !playerFrame.LiveActionType.B
                     && playerFrame.B() == null
                     && (playerFrame.a() == ActionTypes.Check || playerFrame.a() == ActionTypes.Bet))
                 {
@@ -318,7 +318,7 @@ namespace ActionFiltering
                     return playerFrame;
                 }
 
-                if (playerFrame.hlx.A(playerInfo))
+                if (playerFrame.Info.A(playerInfo))
                 {
                     break;
                 }
@@ -342,9 +342,9 @@ namespace ActionFiltering
 
             return new ActionLive
             {
-                Type = bestLine.hry.ToActionType(),
-                SeatNmb = bestLine.A.GetSeatNmb(),
-                Amount = bestLine.hry == ActionTypes.Raise ? bestLine.hrx.Left : bestLine.a.Left
+                Type = bestLine.ActionType.ToActionType(),
+                SeatNmb = bestLine.Player.GetSeatNmb(),
+                Amount = bestLine.ActionType == ActionTypes.Raise ? bestLine.Total.Left : bestLine.Amount.Left
             };
         }
 

@@ -14,10 +14,7 @@ namespace ActionFiltering
         public bool IsCombinationState;
         public bool IsFinal;
 
-        public HandInfo hrd { get => HandInfo; set => HandInfo = value; }
         public FrameState StreetState => State;
-        public FrameState hre => State;
-        public bool hrh { get => IsFinal; set => IsFinal = value; }
 
         public List<PlayerFrame> GetPlayers() => State.Seating.Players;
         public List<PlayerFrame> A() => GetPlayers();

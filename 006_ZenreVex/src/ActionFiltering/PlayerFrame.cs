@@ -19,8 +19,6 @@ namespace ActionFiltering
         public double PotWon;
         public double ReturnedBet;
 
-        public PlayerInfo hlx { get => Info; set => Info = value; }
-        public double hlz { get => InvestedAmount; set => InvestedAmount = value; }
         public double BehindSeatSize => Stack;
         public double Winnings { get => PotWon; set => PotWon = value; }
         public IPocketCards Hand => Cards;
@@ -29,7 +27,6 @@ namespace ActionFiltering
         /// The action shown for the street; the same value as ActionType.
         /// </summary>
         public PlayerFrameActionType FrameStreetAction { get => ActionType; set => ActionType = value; }
-        public PlayerFrameActionType hma => LiveActionType;
 
         /// <summary>
         /// The action the room shows for the player; the same value as LiveActionType.

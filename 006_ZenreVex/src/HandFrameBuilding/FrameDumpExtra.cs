@@ -26,14 +26,7 @@ namespace HandFrameBuilding
         /// </summary>
         public bool? ForceTableUpdate;
 
-        public ScreenedTableInfo jfa { get => TablePacket; set => TablePacket = value; }
-        public GameNumberValidator jfb { get => GameNumber; set => GameNumber = value; }
-        public PlayerCollection jfc { get => OccupiedSeats; set => OccupiedSeats = value; }
-        public ValidatedValue<Streets?> jfd { get => Street; set => Street = value; }
-        public ValidatedValue<string> jfe { get => Board; set => Board = value; }
-        public DateTime jff { get => Timestamp; set => Timestamp = value; }
 
-        public PlayerCollection StackSizes => OccupiedSeats;
 
         /// <summary>
         /// The dump holds a player block for each of that many seats.
@@ -51,7 +44,7 @@ namespace HandFrameBuilding
             {
                 return false;
             }
-            int seatCount = TablePacket?.MaxPlayers()?.Current() ?? Math.Max(OccupiedSeats.GetCount(), other.GetCount());
+            int seatCount = TablePacket?.TableSize?.Current() ?? Math.Max(OccupiedSeats.GetCount(), other.GetCount());
             StackSizesSet own = OccupiedSeats.FindBySeat(seatCount);
             StackSizesSet theirs = other.FindBySeat(seatCount);
             return Enumerable.Range(0, seatCount).Any(callIndex => own.MatchWithCallIndex(theirs, callIndex));

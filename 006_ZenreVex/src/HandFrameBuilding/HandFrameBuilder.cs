@@ -55,7 +55,7 @@ namespace HandFrameBuilding {
 
                 // The capacity comes from the packet's max players and falls back to the context's
                 // block count. When it is 0, the table-change branch below is skipped.
-                int playersSetCapacity = frameDump.TablePacket?.MaxPlayers()?.Current() ?? this._context.ComparedBlockCount;
+                int playersSetCapacity = frameDump.TablePacket?.TableSize?.Current() ?? this._context.ComparedBlockCount;
 
                 // Table changes are only considered for multi-table packets whose session reads
                 // correctly. Other frames skip straight to game number and seat handling.
@@ -88,7 +88,7 @@ namespace HandFrameBuilding {
                                 this._context.ResetSession();
                             }
                             else if (!stackSizesMatched && overrideVerifiedSeats
-                                     && (this._context.TableInfo == null || frameDump.TablePacket.TableName() != null && frameDump.TablePacket.TableName().Current() != this._context.TableInfo.TableName()?.Current())) {
+                                     && (this._context.TableInfo == null || frameDump.TablePacket.Name != null && frameDump.TablePacket.Name.Current() != this._context.TableInfo.Name?.Current())) {
                                 this._context.TableInfo = frameDump.TablePacket;
                                 this._context.HandBuffer.RegisterCurrentTable(currentTableInfo.ToSettings(), frameDump);
                                 this._context.Logger?.LogColoredObj(Level.Verbose, "Detected new TableInfo", currentTableInfo, Color.AntiqueWhite);
@@ -111,7 +111,7 @@ namespace HandFrameBuilding {
                                 }
                             }
                         }
-                        else if (this._context.TableInfo?.TableName()?.Current() != null && currentTableInfo.TableName != this._context.TableInfo.TableName().Current()) {
+                        else if (this._context.TableInfo?.Name?.Current() != null && currentTableInfo.TableName != this._context.TableInfo.Name.Current()) {
                             this._context.TableInfo.MarkOutdated();
                         }
 
@@ -219,8 +219,8 @@ namespace HandFrameBuilding {
                     // The seat set is built from the context's block count, or else from a
                     // session-correct packet's max players. Until one of these is known, seats
                     // stay null and the frame goes no further.
-                    if (this._context.ComparedBlockCount != 0 || frameDump.TablePacket?.MaxPlayers() != null && frameDump.TablePacket.IsSessionCorrect()) {
-                        Seats = new SeatsSet(this._context.ComparedBlockCount != 0 ? this._context.ComparedBlockCount : frameDump.TablePacket.MaxPlayers().Current());
+                    if (this._context.ComparedBlockCount != 0 || frameDump.TablePacket?.TableSize != null && frameDump.TablePacket.IsSessionCorrect()) {
+                        Seats = new SeatsSet(this._context.ComparedBlockCount != 0 ? this._context.ComparedBlockCount : frameDump.TablePacket.TableSize.Current());
                     }
                 }
 

@@ -58,7 +58,7 @@ public class HandKeyedCache
 	/// <summary>
 	/// The players and stacks of the dump last registered for the table settings; null when none was.
 	/// </summary>
-	public PlayerCollection GetStackSizes(TableSettings key) => GetValue(key)?.StackSizes;
+	public PlayerCollection GetStackSizes(TableSettings key) => GetValue(key)?.OccupiedSeats;
 
 	private CacheEntry FindEntry(TableSettings key)
 	{

@@ -127,22 +127,22 @@ namespace HandFrameBuilding
 			// blind: SB 0.5 gives 1, and no small blind gives 0.
 			tableInfo.Stakes = new BlindSettings
 			{
-				Ante = packet.GetStakes()?.Ante?.Value() ?? 0,
-				Bb = packet.GetStakes()?.BigBlind?.Value() ?? 0,
-				Sb = packet.GetStakes()?.SmallBlind?.Value() ?? 0,
+				Ante = packet.Stakes?.Ante?.Value() ?? 0,
+				Bb = packet.Stakes?.BigBlind?.Value() ?? 0,
+				Sb = packet.Stakes?.SmallBlind?.Value() ?? 0,
 				Straddles = new ZenreVex.Poker.Straddles
 				{
-					FirstStraddle = packet.GetStakes()?.HasStraddle?.Value() == true
-						? packet.GetStakes()?.SmallBlind?.Value() * 2 ?? 0
+					FirstStraddle = packet.Stakes?.HasStraddle?.Value() == true
+						? packet.Stakes?.SmallBlind?.Value() * 2 ?? 0
 						: 0
 				}
 			};
-			tableInfo.TableName = packet.GetTableName()?.Value();
-			tableInfo.TableSize = packet.GetTableSize()?.Value() ?? 0;
-			tableInfo.IsTexasHoldem = packet.GetIsHoldem()?.Value();
-			tableInfo.IsOmaha = packet.GetIsOmaha()?.Value();
+			tableInfo.TableName = packet.Name?.Value();
+			tableInfo.TableSize = packet.TableSize?.Value() ?? 0;
+			tableInfo.IsTexasHoldem = packet.IsHoldem?.Value();
+			tableInfo.IsOmaha = packet.IsOmaha?.Value();
 			tableInfo.Room = RoomsHelper.ConvertToNetwork(packet.Room);
-			tableInfo.Currency = packet.GetCurrency()?.Value();
+			tableInfo.Currency = packet.Currency?.Value();
 			return tableInfo;
 		}
 	}

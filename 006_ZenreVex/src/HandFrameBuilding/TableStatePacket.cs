@@ -65,7 +65,7 @@ namespace HandFrameBuilding
         {
             u packet = new u()
                        {
-                           jfb = this.GameNumber
+                           GameNumber = this.GameNumber
                        };
 
             Screening.ScreenedTableInfo frame = new Screening.ScreenedTableInfo();
@@ -74,16 +74,16 @@ namespace HandFrameBuilding
             frame.A(this.TableId != null ? new ValidatedValue<string>(this.TableId.Current().ToString()) : null);
             frame.A(this.GameType != null ? new FlagValidator(Validator.A(this.GameType.Current())) : null);
             frame.a(this.GameType != null ? new FlagValidator(Validator.dxv(this.GameType.Current())) : null);
-            frame.iwy = ZenreVex.Poker.Rooms.PokerMaster;
+            frame.Room = ZenreVex.Poker.Rooms.PokerMaster;
             ValidatedValue<ZenreVex.Poker.Currencies> currency =
                 new ValidatedValue<ZenreVex.Poker.Currencies>(ZenreVex.Poker.Currencies.Yuan);
             currency.IsVerified(true);
             frame.A(currency);
-            packet.jfa = frame;
-            packet.jfc = this.Players.ToSeatStates();
-            packet.jfe = this.BoardCards;
-            packet.jfd = this.HandState != null ? new ValidatedValue<Streets?>(Actions.dxw(this.HandState.Current())) : null;
-            packet.jff = this.Timestamp;
+            packet.TablePacket = frame;
+            packet.OccupiedSeats = this.Players.ToSeatStates();
+            packet.Board = this.BoardCards;
+            packet.Street = this.HandState != null ? new ValidatedValue<Streets?>(Actions.dxw(this.HandState.Current())) : null;
+            packet.Timestamp = this.Timestamp;
             return packet;
         }
 

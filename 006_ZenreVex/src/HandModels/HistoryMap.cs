@@ -47,7 +47,7 @@ namespace HandModels
         /// </summary>
         public bool HasMatchingState(FrameDumpExtra state, int seatNmb, int historyCount)
         {
-            var stackSizesSet = state.StackSizes.FindBySeat(seatNmb);
+            var stackSizesSet = state.OccupiedSeats.FindBySeat(seatNmb);
 
             if (stackSizesSet == null)
             {

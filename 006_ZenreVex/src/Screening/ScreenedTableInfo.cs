@@ -21,7 +21,6 @@ namespace Screening
 
         private int confirmations;
 
-        public Rooms iwy { get => Room; set => Room = value; }
 
         public void A(BlindStructure stakes) => Stakes = stakes;
         public void A(TableSizeValidator tableSize) => TableSize = tableSize;
@@ -30,14 +29,6 @@ namespace Screening
         public void a(FlagValidator isOmaha) => IsOmaha = isOmaha;
         public void A(ValidatedValue<Currencies> currency) => Currency = currency;
 
-        public BlindStructure GetStakes() => Stakes;
-        public TableSizeValidator GetTableSize() => TableSize;
-        public TableSizeValidator MaxPlayers() => TableSize;
-        public ValidatedValue<string> GetTableName() => Name;
-        public ValidatedValue<string> TableName() => Name;
-        public FlagValidator GetIsHoldem() => IsHoldem;
-        public FlagValidator GetIsOmaha() => IsOmaha;
-        public ValidatedValue<Currencies> GetCurrency() => Currency;
 
         /// <summary>
         /// The reading names a table: its name and its size were read.

@@ -64,7 +64,7 @@ public class HandFrameCache
             // Rank9 is also what IsEndOfHand checks, so both ranks mark the frame as final.
             if (stateChange.Room.Command == Priority.Rank8 || stateChange.Room.Command == Priority.Rank9)
             {
-                handFrame.hrh = true;
+                handFrame.IsFinal = true;
             }
 
             var converter = GetFrameConverter(handFrame, heroUuid);
@@ -78,9 +78,9 @@ public class HandFrameCache
 
             // Final frames drop every cache entry for the game, so a repeated packet with the same
             // number starts from fresh converters.
-            if (handFrame.hrh || handState.IsCompleted)
+            if (handFrame.IsFinal || handState.IsCompleted)
             {
-                RemoveGame(handFrame.hrd.GetGameNumber());
+                RemoveGame(handFrame.HandInfo.GetGameNumber());
             }
 
             yield return new FrameUpdate
@@ -119,7 +119,7 @@ public class HandFrameCache
         {
             // Must stay in step with the key used in EnumerateUpdates, or the previous-game flush
             // will not find this converter.
-            var key = new GameKey() { GameNumber = handFrame.hrd.GetGameNumber(), HeroUuid = heroUuid };
+            var key = new GameKey() { GameNumber = handFrame.HandInfo.GetGameNumber(), HeroUuid = heroUuid };
 
             if (!_liveFrameConverterByGameKey.TryGetValue(key, out var converter))
             {
