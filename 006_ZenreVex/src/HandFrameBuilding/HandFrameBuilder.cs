@@ -204,7 +204,7 @@ namespace HandFrameBuilding {
                     PlayerSeatState playerIdInfoHero = frameDump.OccupiedSeats.Hero();
                     // A hero uuid of 0 is treated as unread, so the hero is only set from a
                     // nonzero id. It is set once, and later frames do not replace it.
-                    if (playerIdInfoHero != null && playerIdInfoHero.Identity != null && playerIdInfoHero.Identity.PlayerUuid != null && playerIdInfoHero.Identity.PlayerUuid.Current() != 0) {
+                    if (playerIdInfoHero != null && playerIdInfoHero.Identity != null && playerIdInfoHero.Identity.Uuid != null && playerIdInfoHero.Identity.Uuid.Current() != 0) {
                         this._context.SetHeroId(playerIdInfoHero.Identity.ToPlayerId());
                         this._context.GetHeroId().IsHeroVerified = true;
                         // Setting the hero puts the context into the pending state and tells an
@@ -253,7 +253,7 @@ namespace HandFrameBuilding {
                         // Full seat verification needs either verified seats with the expected
                         // seat count, or every occupied seat having a uuid. Otherwise only the
                         // players that the seat set already knows are reported.
-                        if (frameDump.IsSeatsVerified() && frameDump.HasSeatCount(this._context.ComparedBlockCount) || frameDump.OccupiedSeats.Players.Count(p => p.Identity.PlayerUuid != null) == this._context.ComparedBlockCount) {
+                        if (frameDump.IsSeatsVerified() && frameDump.HasSeatCount(this._context.ComparedBlockCount) || frameDump.OccupiedSeats.Players.Count(p => p.Identity.Uuid != null) == this._context.ComparedBlockCount) {
                             OnSeatsVerified?.Invoke(new ActionBatch()
                             {
                                 Items = this.Seats.VerifiedSeats.NotNull().ToList()
@@ -271,7 +271,7 @@ namespace HandFrameBuilding {
                             // Readings shorter than four characters after trimming are ignored,
                             // because a pocket string needs at least two two-character cards.
                             if (p != null && p.Trim().Length >= 4) {
-                                if (Seats.FindSeatNmb(pocketInfo.Identity.PlayerUuid?.Current(), pocketInfo.Identity.HeroUuid?.Current(), out int seat_nmb)) {
+                                if (Seats.FindSeatNmb(pocketInfo.Identity.Uuid?.Current(), pocketInfo.Identity.Uuid?.Current(), out int seat_nmb)) {
                                     string s = pocketInfo.PocketCards.AsString().Trim();
                                     HandPlayer handPlayer = this._context.CurrentHand?.Players.FindBySeatNmbOrDefault(seat_nmb);
                                     if (handPlayer != null) {

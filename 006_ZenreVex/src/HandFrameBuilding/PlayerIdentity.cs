@@ -45,13 +45,9 @@ namespace HandFrameBuilding
         /// </summary>
         public bool? IsHeroSeat;
 
-        public PositiveAmountValidator PlayerUuid => Uuid;
 
-        public PositiveAmountValidator HeroUuid => Uuid;
 
-        public bool? ixy => IsHeroSeat;
 
-        public PlayerId B() => ToPlayerId();
 
         /// <summary>
         /// Rooms whose players are told apart by uuid need a read uuid; others any identity.

@@ -569,7 +569,7 @@ namespace HandFrameBuilding
 					// Stack counts as zero within 1e-5; a null Stack never counts.
 					if (seat.Stack?.IsAlmostZero(1e-5) == true)
 					{
-						if (seat.Player?.ixy == true)
+						if (seat.Player?.IsHeroSeat == true)
 						{
 							allInFound = true;
 						}
@@ -587,7 +587,7 @@ namespace HandFrameBuilding
 			{
 				// With an all-in found, the action is pending only if no seat without ixy has Displayed
 				// set.
-				return this.Seats.Items.Where(seat => !seat.Player.ixy.GetValueOrDefault())
+				return this.Seats.Items.Where(seat => !seat.Player.IsHeroSeat.GetValueOrDefault())
 					.All(seat => !seat.Displayed.GetValueOrDefault());
 			}
 			return false;
@@ -636,7 +636,7 @@ namespace HandFrameBuilding
 			{
 				C seat = this.Seats.a(player.GetSeatNmb());
 				if ( seat?.Player != null 
-					&& seat.Player.B().A(player.GetPlayerId())
+					&& seat.Player.ToPlayerId().A(player.GetPlayerId())
 					)
 				{
 					return true;
@@ -751,7 +751,7 @@ namespace HandFrameBuilding
 
 				var playerInfo = new PlayerInfo()
 				{
-					PlayerInfoCommon	= pokerData.Player.B(),
+					PlayerInfoCommon	= pokerData.Player.ToPlayerId(),
 					IsDealer	= pokerData.Dealer.GetValueOrDefault()
 				};
 				playerInfo.A(pokerData.SeatNumber.Value);
@@ -825,7 +825,7 @@ namespace HandFrameBuilding
 					where m.SeatNumber.HasValue && m.ParticipateInHand.GetValueOrDefault() && m.Displayed.GetValueOrDefault()
 					select m)
 			{
-				var playerId = m.Player?.B();
+				var playerId = m.Player?.ToPlayerId();
 
 				if (playerId != null && playerId.IsNotEmpty())
 				{

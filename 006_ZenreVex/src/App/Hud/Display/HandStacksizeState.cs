@@ -127,7 +127,7 @@ namespace App.Hud.Display
 
 				// A seat counts as unsettled when its stack was read and the hand stack differs
 				// from it by more than 1e-05; a seat missing from the state is unsettled too.
-				if (seat.ReadStack.HasValue && !GetStacksizeDelta(player.GetSeatNmb(), hand).IsAlmostZero(1e-05))
+				if (seat.Stacksize.HasValue && !GetStacksizeDelta(player.GetSeatNmb(), hand).IsAlmostZero(1e-05))
 				{
 					return true;
 				}
@@ -169,7 +169,7 @@ namespace App.Hud.Display
 			maxStake = 0;
 			// Only flagged seats count; one seat that cannot be resolved fails the whole lookup
 			// and leaves a partial maximum.
-			foreach (SeatStacksize seat in seats.Seats.NotNull().Where(s => s.IsFlagged))
+			foreach (SeatStacksize seat in seats.Seats.NotNull().Where(s => s.IsInPlay))
 			{
 				if (!TryGetStacksize(seat.SeatNumber, hand, out double stacksize))
 				{

@@ -18,12 +18,10 @@ namespace App.Hud.Display
 		/// <summary>
 		/// The stack read from the screen; null when it could not be read.
 		/// </summary>
-		public double? ReadStack => Stacksize;
 
 		/// <summary>
 		/// Seats still in the hand are the ones whose stacks count.
 		/// </summary>
-		public bool IsFlagged => IsInPlay;
 
 		public bool IsSameAs(SeatStacksize other)
 		{

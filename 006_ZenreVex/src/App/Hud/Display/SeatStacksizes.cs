@@ -22,7 +22,7 @@ namespace App.Hud.Display
 
 		public SeatStacksize GetSeat(int seatNmb) => seatNmb >= 1 && seatNmb <= Seats.Length ? Seats[seatNmb - 1] : null;
 
-		public bool HasFlag(int seatNmb) => GetSeat(seatNmb)?.IsFlagged == true;
+		public bool HasFlag(int seatNmb) => GetSeat(seatNmb)?.IsInPlay == true;
 
 		public SeatStacksize GetActiveSeat() => Seats.FirstOrDefault(s => s != null && s.IsActive);
 
