@@ -21,6 +21,11 @@ namespace ActionFiltering
         /// The screen showed this player in this seat.
         /// </summary>
         public bool IsSeatingVerified;
+
+        /// <summary>
+        /// The seat as the table shows it: who sits there and whether he sits out.
+        /// </summary>
+        public HandPlayerStatus State = new HandPlayerStatus();
         private bool _isVerified;
 
         /// <summary>
@@ -47,15 +52,8 @@ namespace ActionFiltering
             Info = info;
         }
 
-        public PlayerInfo hoz { get => Info; set => Info = value; }
-        public double hpa { get => Stack; set => Stack = value; }
-        public double hpb { get => StreetAmount; set => StreetAmount = value; }
-        public ActionTypes? hpc { get => ActionType; set => ActionType = value; }
-        public ActionTypes? hpd { get => ResultActionType; set => ResultActionType = value; }
-        public ZenreVex.IPocketCards hpe => ZenreVex.Common.StringExtensions.TryParsePocketCards(Hand);
 
         public PlayerInfo Player => Info;
-        public PlayerInfo LiveSeat => Info;
         public double Amount => StreetAmount;
 
         /// <summary>
@@ -70,7 +68,6 @@ namespace ActionFiltering
         }
 
         public bool HasPocketCards() => Hand != null;
-        public ZenreVex.IPocketCards Cards => PocketCards;
         public double StartStacksize => Info.InitialStack;
 
         /// <summary>
@@ -84,15 +81,13 @@ namespace ActionFiltering
         public bool HasFinalStacksize() => Stacksize.HasValue;
 
         public App.Choices.PlayerId GetPlayerId() => Info?.PlayerInfoCommon;
-        public App.Choices.PlayerId B() => GetPlayerId();
         public void SetPlayerId(App.Choices.PlayerId playerId) => Info.PlayerInfoCommon = playerId;
+        public void UpdatePlayer(App.Choices.PlayerId playerId) => SetPlayerId(playerId);
+        public HandPlayerStatus GetStatus() => State;
         public bool IsVerified() => _isVerified;
         public void SetVerified(bool isVerified) => _isVerified = isVerified;
 
         public int GetSeatNmb() => Info.GetSeatNmb();
-        public int SeatNumber() => GetSeatNmb();
-        public int a() => GetSeatNmb();
-        public int GetSeatNumber() => GetSeatNmb();
         public double InitialStack => Info.InitialStack;
         public bool IsAllIn => Stack <= 1e-6;
         public bool IsInHand() => !IsFolded;

@@ -55,7 +55,7 @@ namespace HandFrameBuilding {
 
                 // The capacity comes from the packet's max players and falls back to the context's
                 // block count. When it is 0, the table-change branch below is skipped.
-                int playersSetCapacity = frameDump.TablePacket?.MaxPlayers()?.Current() ?? this._context.ComparedBlockCount;
+                int playersSetCapacity = frameDump.TablePacket?.TableSize?.Current() ?? this._context.ComparedBlockCount;
 
                 // Table changes are only considered for multi-table packets whose session reads
                 // correctly. Other frames skip straight to game number and seat handling.
@@ -88,7 +88,7 @@ namespace HandFrameBuilding {
                                 this._context.ResetSession();
                             }
                             else if (!stackSizesMatched && overrideVerifiedSeats
-                                     && (this._context.TableInfo == null || frameDump.TablePacket.TableName() != null && frameDump.TablePacket.TableName().Current() != this._context.TableInfo.TableName()?.Current())) {
+                                     && (this._context.TableInfo == null || frameDump.TablePacket.Name != null && frameDump.TablePacket.Name.Current() != this._context.TableInfo.Name?.Current())) {
                                 this._context.TableInfo = frameDump.TablePacket;
                                 this._context.HandBuffer.RegisterCurrentTable(currentTableInfo.ToSettings(), frameDump);
                                 this._context.Logger?.LogColoredObj(Level.Verbose, "Detected new TableInfo", currentTableInfo, Color.AntiqueWhite);
@@ -111,7 +111,7 @@ namespace HandFrameBuilding {
                                 }
                             }
                         }
-                        else if (this._context.TableInfo?.TableName()?.Current() != null && currentTableInfo.TableName != this._context.TableInfo.TableName().Current()) {
+                        else if (this._context.TableInfo?.Name?.Current() != null && currentTableInfo.TableName != this._context.TableInfo.Name.Current()) {
                             this._context.TableInfo.MarkOutdated();
                         }
 
@@ -204,14 +204,14 @@ namespace HandFrameBuilding {
                     PlayerSeatState playerIdInfoHero = frameDump.OccupiedSeats.Hero();
                     // A hero uuid of 0 is treated as unread, so the hero is only set from a
                     // nonzero id. It is set once, and later frames do not replace it.
-                    if (playerIdInfoHero != null && playerIdInfoHero.Identity != null && playerIdInfoHero.Identity.PlayerUuid != null && playerIdInfoHero.Identity.PlayerUuid.Current() != 0) {
+                    if (playerIdInfoHero != null && playerIdInfoHero.Identity != null && playerIdInfoHero.Identity.Uuid != null && playerIdInfoHero.Identity.Uuid.Current() != 0) {
                         this._context.SetHeroId(playerIdInfoHero.Identity.ToPlayerId());
                         this._context.GetHeroId().IsHeroVerified = true;
                         // Setting the hero puts the context into the pending state and tells an
                         // existing seat set, so that seat numbering can be based on the hero.
                         this._context.IsPending(true);
                         Seats?.SetHero(this._context.GetHeroId());
-                        this._context.Logger?.LogMessageColored(string.Format("Detected HeroUuid = {0}", this._context.GetHeroId().HeroUuid), Color.AntiqueWhite);
+                        this._context.Logger?.LogMessageColored(string.Format("Detected HeroUuid = {0}", this._context.GetHeroId().Uuid), Color.AntiqueWhite);
                     }
                 }
 
@@ -219,8 +219,8 @@ namespace HandFrameBuilding {
                     // The seat set is built from the context's block count, or else from a
                     // session-correct packet's max players. Until one of these is known, seats
                     // stay null and the frame goes no further.
-                    if (this._context.ComparedBlockCount != 0 || frameDump.TablePacket?.MaxPlayers() != null && frameDump.TablePacket.IsSessionCorrect()) {
-                        Seats = new SeatsSet(this._context.ComparedBlockCount != 0 ? this._context.ComparedBlockCount : frameDump.TablePacket.MaxPlayers().Current());
+                    if (this._context.ComparedBlockCount != 0 || frameDump.TablePacket?.TableSize != null && frameDump.TablePacket.IsSessionCorrect()) {
+                        Seats = new SeatsSet(this._context.ComparedBlockCount != 0 ? this._context.ComparedBlockCount : frameDump.TablePacket.TableSize.Current());
                     }
                 }
 
@@ -253,7 +253,7 @@ namespace HandFrameBuilding {
                         // Full seat verification needs either verified seats with the expected
                         // seat count, or every occupied seat having a uuid. Otherwise only the
                         // players that the seat set already knows are reported.
-                        if (frameDump.IsSeatsVerified() && frameDump.HasSeatCount(this._context.ComparedBlockCount) || frameDump.OccupiedSeats.Players.Count(p => p.Identity.PlayerUuid != null) == this._context.ComparedBlockCount) {
+                        if (frameDump.IsSeatsVerified() && frameDump.HasSeatCount(this._context.ComparedBlockCount) || frameDump.OccupiedSeats.Players.Count(p => p.Identity.Uuid != null) == this._context.ComparedBlockCount) {
                             OnSeatsVerified?.Invoke(new ActionBatch()
                             {
                                 Items = this.Seats.VerifiedSeats.NotNull().ToList()
@@ -271,7 +271,7 @@ namespace HandFrameBuilding {
                             // Readings shorter than four characters after trimming are ignored,
                             // because a pocket string needs at least two two-character cards.
                             if (p != null && p.Trim().Length >= 4) {
-                                if (Seats.FindSeatNmb(pocketInfo.Identity.PlayerUuid?.Current(), pocketInfo.Identity.HeroUuid?.Current(), out int seat_nmb)) {
+                                if (Seats.FindSeatNmb(pocketInfo.Identity.Uuid?.Current(), pocketInfo.Identity.Uuid?.Current(), out int seat_nmb)) {
                                     string s = pocketInfo.PocketCards.AsString().Trim();
                                     HandPlayer handPlayer = this._context.CurrentHand?.Players.FindBySeatNmbOrDefault(seat_nmb);
                                     if (handPlayer != null) {
@@ -343,7 +343,7 @@ namespace HandFrameBuilding {
                     Seat heroSeat = frameOcr.Seats.HeroOrDefault();
                     if (heroSeat != null) {
                         HandState hand = this._context.CurrentHand ?? this._context.PendingHand;
-                        int? heroSeatNumber = hand?.Players.Hero?.SeatNumber();
+                        int? heroSeatNumber = hand?.Players.Hero?.GetSeatNmb();
                         // OCR may update seats only when the hero's seat on screen matches the
                         // hero seat of the current or pending hand. This keeps a shifted reading
                         // from renumbering the seats.
@@ -373,6 +373,8 @@ namespace HandFrameBuilding {
                         pocket1.Dealer = pti.IsActive?.Current();
                         pocket1.SittingOut = pti.IsSittingOut?.Current();
                         pocket1.Winner = pti.IsWinner?.Current();
+                        pocket1.IsFolded = pti.LastAction == null ? (bool?)null : pti.LastAction.Current() == LastActionStates.Fold;
+                        pocket1.Cards.IsShowdown = pocket1.PocketsAsString == null ? (bool?)null : player?.IsHero(RoomAttributeExtensions.HasPokerMasterAlternative(handFrame.Table.Room)) != true;
                         FrameSeat pocket2 = pocket1;
                         // Bet keeps its reading unless Displayed is explicitly false, in which
                         // case it is forced to false.

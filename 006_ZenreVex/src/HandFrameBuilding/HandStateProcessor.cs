@@ -63,7 +63,7 @@ public class HandStateProcessor
 		// ExtractPocketCards returns only seats that did not already have cards. Each seat's
 		// showdown cards are therefore sent at most once, and only after action has completed on
 		// rooms with the alternative layout.
-		if (list?.Count > 0 && context.CurrentHand.IsActionCompleted && RoomAttributeExtensions.HasPokerMasterAlternative(context.CurrentHand.Info.TableSettings.Room))
+		if (list?.Count > 0 && context.CurrentHand.IsActionCompleted && RoomAttributeExtensions.HasPokerMasterAlternative(context.CurrentHand.Info.VariantInfo.Room))
 		{
 			context.CurrentHand.ShowdownCardsSent = true;
 			this.handStateChanged?.Invoke(new HandActionContext(context.CurrentHand, list.Select((ValueTuple<int, string> x) => new ShowedCardsLive
@@ -242,19 +242,19 @@ public class HandStateProcessor
 				// are ignored.
 				if (player.HasPocketCards())
 				{
-					context.Logger?.LogVerbose($"Player on seat #{player.GetSeatNumber()} already has pockets");
+					context.Logger?.LogVerbose($"Player on seat #{player.GetSeatNmb()} already has pockets");
 					return;
 				}
 				player.PocketCards = message.Cards.TryParsePocketCards();
-				if (player.GetPlayerId().IsHero && player.PocketCards != null)
+				if (player.GetPlayerId().IsHeroVerified && player.PocketCards != null)
 				{
 					// Only the hero's seat mirrors the parsed cards back to the live seat, logging
 					// only when they change.
-					if (player.LiveSeat.PocketCards != player.PocketCards?.AbbreviationAhJs)
+					if (player.Info.PocketCards != player.PocketCards?.AbbreviationAhJs)
 					{
-						context.Logger?.LogVerboseColored($"Detected new pockets [{player.PocketCards?.AbbreviationAhJs}] for seat #{player.LiveSeat.GetSeatNumber()}", Color.AntiqueWhite);
+						context.Logger?.LogVerboseColored($"Detected new pockets [{player.PocketCards?.AbbreviationAhJs}] for seat #{player.Info.GetSeatNmb()}", Color.AntiqueWhite);
 					}
-					player.LiveSeat.PocketCards = player.PocketCards?.AbbreviationAhJs;
+					player.Info.PocketCards = player.PocketCards?.AbbreviationAhJs;
 				}
 			}
 			else
@@ -324,18 +324,18 @@ public class HandStateProcessor
 			{
 				return;
 			}
-			TableSettings currentSettings = context.CurrentHand.Info.TableSettings;
+			TableSettings currentSettings = context.CurrentHand.Info.VariantInfo;
 			if (currentSettings != null)
 			{
 				TableSettings newSettings = e.TableInfo.ToTableSettings();
 				// Settings with a different limit, game type or currency are not applied to the
 				// running hand.
-				if (!currentSettings.Limit.Equals(newSettings.Limit) || currentSettings.GameType != newSettings.GameType || !currentSettings.Currency.Equals(newSettings.Currency))
+				if (!currentSettings.Blinds.Equals(newSettings.Blinds) || currentSettings.GameType != newSettings.GameType || !currentSettings.Currency.Equals(newSettings.Currency))
 				{
 					return;
 				}
 			}
-			context.CurrentHand.Info.TableSettings = e.TableInfo.ToTableSettings();
+			context.CurrentHand.Info.VariantInfo = e.TableInfo.ToTableSettings();
 			context.Logger?.LogVerboseColored("TableInfo has been updated and current hand state has been updated", Color.LightGreen);
 		}
 	}
@@ -362,7 +362,7 @@ public class HandStateProcessor
 		{
 			foreach (HandPlayer player in hand.Players.Items)
 			{
-				PlayerEntry entry = message.GetEntryAtSeat(player.GetSeatNumber());
+				PlayerEntry entry = message.GetEntryAtSeat(player.GetSeatNmb());
 				if (entry == null)
 				{
 					continue;
@@ -375,15 +375,15 @@ public class HandStateProcessor
 				{
 					updated = true;
 					player.SetPlayerId(playerId);
-					list.Add(player.GetSeatNumber());
+					list.Add(player.GetSeatNmb());
 				}
 				// This completes a partial identity, where the numeric id matches without a
 				// nickname, or the nickname matches with a zero id, using the fuller entry.
-				if ((entry.NumericId.HasValue && player.GetPlayerId().NumericId == entry.NumericId && player.GetPlayerId().Nickname == null) || (entry.Nickname != null && player.GetPlayerId().Nickname == entry.Nickname && player.GetPlayerId().NumericId == 0L))
+				if ((entry.NumericId.HasValue && player.GetPlayerId().Uuid == entry.NumericId && player.GetPlayerId().Nickname == null) || (entry.Nickname != null && player.GetPlayerId().Nickname == entry.Nickname && player.GetPlayerId().Uuid == 0L))
 				{
 					player.SetPlayerId(playerId);
 					updated = true;
-					list.Add(player.GetSeatNumber());
+					list.Add(player.GetSeatNmb());
 				}
 			}
 			if (!updated)
@@ -420,7 +420,7 @@ public class HandStateProcessor
 			if (player != null && (!player.IsVerified() || !player.IsSeatingVerified) && player.GetPlayerId().Matches(item.GetPlayer().ToPlayerId()))
 			{
 				player.SetVerified(true);
-				list.Add(player.GetSeatNumber());
+				list.Add(player.GetSeatNmb());
 			}
 		}
 		if (list.Count > 0)
@@ -443,7 +443,7 @@ public class HandStateProcessor
 			if (player != null && !player.IsSeatingVerified)
 			{
 				player.IsSeatingVerified = true;
-				list.Add(player.GetSeatNumber());
+				list.Add(player.GetSeatNmb());
 			}
 		}
 		if (list.Count <= 0)
@@ -483,7 +483,7 @@ public class HandStateProcessor
 		};
 		SeatStacksize[] array = new SeatStacksize[context.ComparedBlockCount];
 		bool hasPendingAction = frame.HasPendingAction();
-		foreach (CashTableParticipant item in frame.Seats.Participants.Where((CashTableParticipant participant) => participant.SeatNumber.HasValue))
+		foreach (CashTableParticipant item in frame.Seats.Items.Where((CashTableParticipant participant) => participant.SeatNumber.HasValue))
 		{
 			int seatNumber = item.SeatNumber.Value;
 			bool isInPlay;
@@ -582,7 +582,7 @@ public class HandStateProcessor
 		List<(int, string)> list = new List<(int, string)>();
 		// Only face-up or unknown-facing cards of seats that look in play are parsed. Cards that
 		// fail to parse are skipped.
-		foreach (CashTableParticipant participant in frame.Seats.Participants.Where((CashTableParticipant p) => p.SeatNumber.HasValue && p.LooksInPlay() && p.CardsInfo != null && (!p.CardsInfo.IsFaceDown.HasValue || !p.CardsInfo.IsFaceDown.Value)))
+		foreach (CashTableParticipant participant in frame.Seats.Items.Where((CashTableParticipant p) => p.SeatNumber.HasValue && p.LooksInPlay() && p.CardsInfo != null && (!p.CardsInfo.IsFaceDown.HasValue || !p.CardsInfo.IsFaceDown.Value)))
 		{
 			IPocketCards pocketCards = participant.PocketCards.TryParsePocketCards();
 			if (pocketCards == null)
@@ -593,8 +593,8 @@ public class HandStateProcessor
 			if (player != null && !player.HasPocketCards())
 			{
 				player.PocketCards = pocketCards;
-				list.Add((player.GetSeatNumber(), player.PocketCards.AbbreviationAhJs));
-				text += $"Seat #{player.GetSeatNumber()} [{participant.PocketCards}]; ";
+				list.Add((player.GetSeatNmb(), player.PocketCards.AbbreviationAhJs));
+				text += $"Seat #{player.GetSeatNmb()} [{participant.PocketCards}]; ";
 			}
 		}
 		if (text != null)

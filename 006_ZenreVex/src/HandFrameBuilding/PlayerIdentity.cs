@@ -45,13 +45,9 @@ namespace HandFrameBuilding
         /// </summary>
         public bool? IsHeroSeat;
 
-        public PositiveAmountValidator PlayerUuid => Uuid;
 
-        public PositiveAmountValidator HeroUuid => Uuid;
 
-        public bool? ixy => IsHeroSeat;
 
-        public PlayerId B() => ToPlayerId();
 
         /// <summary>
         /// Rooms whose players are told apart by uuid need a read uuid; others any identity.
@@ -68,10 +64,10 @@ namespace HandFrameBuilding
         public PlayerId ToDto() =>
             new PlayerId()
                 {
-                    dfi = (this.Uuid?.Current() ?? 0), 
-                    dfj = (this.ShowId?.Current()), 
-                    dfk = (this.Nickname?.Current()),
-                    dfh = this.IsHeroSeat == true
+                    Uuid = (this.Uuid?.Current() ?? 0), 
+                    ShowId = (this.ShowId?.Current()), 
+                    Nickname = (this.Nickname?.Current()),
+                    IsHeroVerified = this.IsHeroSeat == true
                 };
 
         /// <summary>
@@ -101,18 +97,18 @@ namespace HandFrameBuilding
                 throw new ArgumentNullException(nameof (playerStateLive));
             }
 
-            if (playerStateLive.hoz == null)
+            if (playerStateLive.Info == null)
             {
                 throw new ArgumentNullException("playerStateLive.InitialState");
             }
 
-            // hoz.hrm is dereferenced without a null check; only hoz itself is checked above.
-            if (this.Uuid?.Current() == playerStateLive.hoz.hrm.dfi)
+            // Info.PlayerInfoCommon is dereferenced without a null check; only Info itself is checked above.
+            if (this.Uuid?.Current() == playerStateLive.Info.PlayerInfoCommon.Uuid)
             {
                 this.Uuid.MarkVerified();
             }
 
-            if (this.ShowId?.Current() == playerStateLive.hoz.hrm.dfj)
+            if (this.ShowId?.Current() == playerStateLive.Info.PlayerInfoCommon.ShowId)
             {
                 this.ShowId?.MarkVerified();
             }
@@ -120,7 +116,7 @@ namespace HandFrameBuilding
             // A missing nickname stops the method here, so nothing after this line runs.
             if (this.Nickname?.Current() == null)
                 return;
-            if (this.Nickname?.Current() == playerStateLive.hoz.hrm.dfk)
+            if (this.Nickname?.Current() == playerStateLive.Info.PlayerInfoCommon.Nickname)
             {
                 this.Nickname?.MarkVerified();
             }

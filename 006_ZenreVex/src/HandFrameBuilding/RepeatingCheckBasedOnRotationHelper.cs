@@ -286,7 +286,7 @@ namespace HandFrameBuilding
 
             var set = new SeatSnapshot()
             {
-                SeatCount = handState.HandHistory.TableInfo.TableType
+                SeatCount = handState.Info.VariantInfo.TableSize
             };
 
             for (int seat = 1; seat <= set.SeatCount; seat++)
@@ -294,9 +294,9 @@ namespace HandFrameBuilding
                 set.Seats.Add(new SeatInfo()
                 {
                     SeatNumber = seat,
-                    IsDealer = handState.HandHistory.GetButtonNumber() == seat,
-                    IsEmpty = handState.PlayerStackInfos.GetSeatByNumber(seat) == null,
-                    Stack = handState.PlayerStackInfos.GetSeatByNumber(seat)?.Stacksize
+                    IsDealer = handState.Info.GetButtonNumber() == seat,
+                    IsEmpty = handState.Players.GetSeatByNumber(seat) == null,
+                    Stack = handState.Players.GetSeatByNumber(seat)?.Stacksize
                 });
             }
 
@@ -315,12 +315,12 @@ namespace HandFrameBuilding
             for (int seat = 1; seat <= set.SeatCount; seat++)
             {
                 var frameSeat = handFrame.Seats.GetSeat(seat);
-                var dealerSeat = handFrame.Seats.GetDealerSeat();
+                var dealerSeat = handFrame.Seats.Dealer();
                 set.Seats.Add(new SeatInfo()
                 {
                     SeatNumber = seat,
                     IsDealer = dealerSeat != null && dealerSeat.SeatNumber == seat,
-                    IsEmpty = frameSeat?.IsEmpty ?? false,
+                    IsEmpty = frameSeat?.IsSeatOpened ?? false,
                     Stack = frameSeat?.Stack
                 });
             }

@@ -18,8 +18,6 @@ namespace HandFrameBuilding
         /// </summary>
         public int? ParticipantCount;
 
-        public List<FrameSeat> ixn => Items;
-        public List<FrameSeat> Participants => Items;
         public int SeatCount => Items.Count;
 
         /// <summary>
@@ -34,7 +32,6 @@ namespace HandFrameBuilding
 
         public FrameSeat Dealer() => Items.FirstOrDefault(seat => seat.Dealer == true);
 
-        public FrameSeat GetDealerSeat() => Dealer();
 
         /// <summary>
         /// The seat the frame is anchored on: the dealer's.
@@ -44,6 +41,15 @@ namespace HandFrameBuilding
         public FrameSeat GetSeat(int seatNmb) => Items.FirstOrDefault(seat => seat.SeatNumber == seatNmb);
 
         public FrameSeat a(int seatNmb) => GetSeat(seatNmb);
+
+        /// <summary>
+        /// The only seat still in the hand when every other seat is out of it; null otherwise.
+        /// </summary>
+        public FrameSeat FindWinner()
+        {
+            var inPlay = Items.Where(seat => seat != null && seat.LooksInPlay()).ToList();
+            return inPlay.Count == 1 ? inPlay[0] : null;
+        }
 
         public FrameSeat FindByPlayerId(PlayerId playerId) => Items.FirstOrDefault(seat => seat.Player != null && seat.Player.ToPlayerId().Matches(playerId));
 
@@ -56,11 +62,11 @@ namespace HandFrameBuilding
             FrameSeat dealer = Dealer();
             if (dealer?.SeatNumber != null)
             {
-                handState.hkq.A(dealer.SeatNumber.Value);
+                handState.Info.A(dealer.SeatNumber.Value);
             }
             foreach (FrameSeat seat in Items.Where(seat => seat.SeatNumber.HasValue && !string.IsNullOrWhiteSpace(seat.PocketsAsString)))
             {
-                HandPlayer player = handState.hkr.a(seat.SeatNumber.Value);
+                HandPlayer player = handState.HandMemory.a(seat.SeatNumber.Value);
                 if (player != null && !player.HasPocketCards())
                 {
                     player.Hand = seat.PocketsAsString.Trim();

@@ -156,6 +156,7 @@ namespace HandFrameBuilding
 					 Nickname	=	new NameValidator (player.A.C)
 					 , ShowId	=	new NumericStringValidator (player.A.o())
 					 , Uuid		=	new PositiveAmountValidator ((int)player.A.A)
+					 , ChipCount	=	new PositiveAmountValidator ((int)player.A.Balance)
 				 }
 				 ,IsDealer	= new FlagValidator(player.g())
 			 };
@@ -301,12 +302,12 @@ namespace HandFrameBuilding
 
 		public SeatState FindSeatForAction(PlayerId playerId)
 		{
-			return FindSeatByStackBet((int)playerId.dfi, playerId.a());
+			return FindSeatByStackBet((int)playerId.Uuid, playerId.a());
 		}
 
 		public bool HasSeatForAction(PlayerId playerId)
 		{
-			return HasSeatWithStackBet((int)playerId.dfi, playerId.a());
+			return HasSeatWithStackBet((int)playerId.Uuid, playerId.a());
 		}
 
 		public bool HasSeatWithStackBet(int stack, long bet)
@@ -403,9 +404,9 @@ namespace HandFrameBuilding
 
 			// Null entries in Room.D are skipped, so seat indexes no longer line up with Room.D
 			// when there are gaps.
-			for (int i = 0; i < hand.Room.D.Count; i++)
+			for (int i = 0; i < hand.Room.Players.Count; i++)
 			{
-				var player = hand.Room.D[i];
+				var player = hand.Room.Players[i];
 				if (player != null)
 				{
 					result.AddSeat(SeatState.FromPlayer(player));
@@ -442,7 +443,7 @@ namespace HandFrameBuilding
 		{
 			// Seats and details.D are paired by index, and seat numbers passed on are 1-based
 			// (index 0 is seat 1).
-			if (Seats.Count != details.D.Count)
+			if (Seats.Count != details.Players.Count)
 			{
 				throw new ZenreVex.Common.ComparisonException("Players counts are not equal");
 			}
@@ -450,7 +451,7 @@ namespace HandFrameBuilding
 			for (int i = 0; i < Seats.Count; i++)
 			{
 				var seat	= Seats[i];
-				var player	= details.D[i];
+				var player	= details.Players[i];
 				seat.VerifyAgainst(player, i + 1);
 			}
 		}
@@ -461,7 +462,7 @@ namespace HandFrameBuilding
 			{
 				// One line per player in hand order. Players with no seat matching their Uuid get
 				// an empty line, so the lines stay aligned with the hand's seat order.
-				foreach (var player in hand.Room.D)
+				foreach (var player in hand.Room.Players)
 				{
 					var seat = Seats.FirstOrDefault(m => m.HandInfo.Uuid?.Current() == player.A.A);
 					if (seat != null)
@@ -476,7 +477,7 @@ namespace HandFrameBuilding
 
 				// Seats whose Uuid is not among the hand's players are appended after the others
 				// with a "NEW " prefix.
-				foreach (var seat in Seats.Where(m => !hand.Room.D.Any(p => p.A.A == m.HandInfo.Uuid?.Current())))
+				foreach (var seat in Seats.Where(m => !hand.Room.Players.Any(p => p.A.A == m.HandInfo.Uuid?.Current())))
 				{
 					seat.AppendDescription(builder, "NEW ");
 				}
@@ -534,7 +535,7 @@ namespace HandFrameBuilding
 			if (this.Table.Stakes != null && this.Table.Stakes.c())
 			{
 				// Needs Stakes set and c() true, and at least 4 non-null seats.
-				return this.Seats.ixn.CountAtLeast(4, seat => seat != null);
+				return this.Seats.Items.CountAtLeast(4, seat => seat != null);
 			}
 			return false;
 		}
@@ -548,12 +549,12 @@ namespace HandFrameBuilding
 
 		public bool AllSeatsAccountedFor()
 		{
-			if (this.Seats.ixn.Count == this.Table.TableSize)
+			if (this.Seats.Items.Count == this.Table.TableSize)
 			{
 				// Only seats with b set are tested; the others are not checked. The seat count
 				// must equal TableSize first.
-				return this.Seats.ixn.Where(seat => seat.b.GetValueOrDefault())
-					.All(seat => seat.ixh.A(RoomAttributeExtensions.HasPokerMasterAlternative(Table.Room)));
+				return this.Seats.Items.Where(seat => seat.ParticipateInHand.GetValueOrDefault())
+					.All(seat => seat.Player.A(RoomAttributeExtensions.HasPokerMasterAlternative(Table.Room)));
 			}
 			return false;
 		}
@@ -561,14 +562,14 @@ namespace HandFrameBuilding
 		public bool HasPendingAction()
 		{
 			bool allInFound = false;
-			foreach (C seat in Seats.ixn)
+			foreach (C seat in Seats.Items)
 			{
 				if (seat.A())
 				{
-					// ixi counts as zero within 1e-5; a null ixi never counts.
-					if (seat.ixi?.IsAlmostZero(1e-5) == true)
+					// Stack counts as zero within 1e-5; a null Stack never counts.
+					if (seat.Stack?.IsAlmostZero(1e-5) == true)
 					{
-						if (seat.ixh?.ixy == true)
+						if (seat.Player?.IsHeroSeat == true)
 						{
 							allInFound = true;
 						}
@@ -584,10 +585,10 @@ namespace HandFrameBuilding
 
 			if (allInFound)
 			{
-				// With an all-in found, the action is pending only if no seat without ixy has ixk
+				// With an all-in found, the action is pending only if no seat without ixy has Displayed
 				// set.
-				return this.Seats.ixn.Where(seat => !seat.ixh.ixy.GetValueOrDefault())
-					.All(seat => !seat.ixk.GetValueOrDefault());
+				return this.Seats.Items.Where(seat => !seat.Player.IsHeroSeat.GetValueOrDefault())
+					.All(seat => !seat.Displayed.GetValueOrDefault());
 			}
 			return false;
 		}
@@ -606,22 +607,22 @@ namespace HandFrameBuilding
 		/// </summary>
 		public bool MatchesHandNumber(HandState handState)
 		{
-			// GameNumber must be non-zero and one above hkq.B(); for example B() = 41 matches
+			// GameNumber must be non-zero and one above Info.GetGameNumber(); for example 41 matches
 			// GameNumber 42.
 			if (GameNumber.HasValue
 				&& GameNumber.Value != 0
-				&& GameNumber.Value == handState.hkq.B() + 1L
+				&& GameNumber.Value == handState.Info.GetGameNumber() + 1L
 				)
 			{
 				return true;
 			}
-			// Falls back to hole cards only when both ixg values are non-zero and differ.
+			// Falls back to hole cards only when both SeatNumber values are non-zero and differ.
 			C seat = Seats.a();
 			if (seat != null
-				&& seat.ixg.HasValue
-				&& seat.ixg.Value != 0 
-				&& handState.hkq.A() != 0 
-				&& seat.ixg != handState.hkq.A())
+				&& seat.SeatNumber.HasValue
+				&& seat.SeatNumber.Value != 0 
+				&& handState.Info.A() != 0 
+				&& seat.SeatNumber != handState.Info.A())
 			{
 				return HasMatchingHoleCards(handState);
 			}
@@ -631,11 +632,11 @@ namespace HandFrameBuilding
 		public bool HasMatchingHoleCards(HandState handState)
 		{
 			// A single player with matching hole cards is enough.
-			foreach (var player in handState.hkr.hmn.Where(p => p.B()?.B() ?? false))
+			foreach (var player in handState.HandMemory.hmn.Where(p => p.GetPlayerId()?.IsNotEmpty() ?? false))
 			{
-				C seat = this.Seats.a(player.a());
-				if ( seat?.ixh != null 
-					&& seat.ixh.B().A(player.B())
+				C seat = this.Seats.a(player.GetSeatNmb());
+				if ( seat?.Player != null 
+					&& seat.Player.ToPlayerId().A(player.GetPlayerId())
 					)
 				{
 					return true;
@@ -654,20 +655,20 @@ namespace HandFrameBuilding
 			List<int> list = new List<int>();
 			difference = 0;
 			// The larger of the two blind values is passed to the lookups.
-			double max = Math.Max(handState.hkq.hqp.B.B, handState.hkq.hqp.B.A);
+			double max = Math.Max(handState.Info.VariantInfo.Blinds.B, handState.Info.VariantInfo.Blinds.A);
 			int activeCount = 
-				this.Seats.ixn.NotNull<C>().Count<C>(seat => seat.b.GetValueOrDefault());
+				this.Seats.Items.NotNull<C>().Count<C>(seat => seat.ParticipateInHand.GetValueOrDefault());
 			if (activeCount >= 2)
 			{
-				foreach (C current in this.Seats.ixn.Where(seat => seat.ixg.HasValue))
+				foreach (C current in this.Seats.Items.Where(seat => seat.SeatNumber.HasValue))
 				{
-					if (current.ixi.HasValue)
+					if (current.Stack.HasValue)
 					{
-						HandPlayer player = handState.hkr.A(current.ixi.Value, current.ixg.Value, max);
+						HandPlayer player = handState.HandMemory.A(current.Stack.Value, current.SeatNumber.Value, max);
 						if (player != null)
 						{
-							int diff = current.ixg.Value - player.a();
-							if (handState.hkr.A(current.ixi.Value, max))
+							int diff = current.SeatNumber.Value - player.GetSeatNmb();
+							if (handState.HandMemory.A(current.Stack.Value, max))
 							{
 								// Any matched player with no difference ends the search with
 								// false.
@@ -701,11 +702,11 @@ namespace HandFrameBuilding
 
 			if (Table != null)
 			{
-				Table.CopyTo(handState.hkq.hqp);
+				Table.CopyTo(handState.Info.VariantInfo);
 			}
 			if (!string.IsNullOrWhiteSpace(Board))
 			{
-				handState.hkt = new BoardState()
+				handState.Community = new BoardState()
 				{
 					hqo = dalbeRel.Board.Parse(Board)
 				};
@@ -721,98 +722,98 @@ namespace HandFrameBuilding
 					// The stored number is one above GameNumber, and 0 stays 0; for example 41
 					// becomes 42. ApplyToHandState stores GameNumber unchanged. Both skip
 					// PokerMaster tables that have no TableName.
-					handState.hkq.A((long)((GameNumber.Value != 0) ? (GameNumber.Value + 1) : 0));
+					handState.Info.A((long)((GameNumber.Value != 0) ? (GameNumber.Value + 1) : 0));
 				}
 			}
 			if (CurrentStreet.HasValue)
 			{
-				handState.hku = CurrentStreet.Value;
+				handState.CurrentStreet = CurrentStreet.Value;
 			}
-			handState.hkq.A(Timestamp);
+			handState.Info.A(Timestamp);
 
 			C currentSeat = Seats.a();
 			
-			// Only seats with ixg and b set become players.
-			foreach ( C pokerData in Seats.ixn.Where( seat => seat.ixg.HasValue && seat.b.GetValueOrDefault()))
+			// Only seats with SeatNumber and ParticipateInHand set become players.
+			foreach ( C pokerData in Seats.Items.Where( seat => seat.SeatNumber.HasValue && seat.ParticipateInHand.GetValueOrDefault()))
 			{
 				var handPlayer	= new HandPlayer();
-				handState.hkr.a(handPlayer);
+				handState.HandMemory.a(handPlayer);
 
 				pokerData.A(handPlayer);
 
 				if (	currentSeat						!= null
-					&&	currentSeat.ixg					!= null
+					&&	currentSeat.SeatNumber					!= null
 					)
 				{
-					handState.hkq.A(currentSeat.ixg.Value);
+					handState.Info.A(currentSeat.SeatNumber.Value);
 				}
 
 
 				var playerInfo = new PlayerInfo()
 				{
-					hrm	= pokerData.ixh.B(),
-					hrp	= pokerData.B.GetValueOrDefault()
+					PlayerInfoCommon	= pokerData.Player.ToPlayerId(),
+					IsDealer	= pokerData.Dealer.GetValueOrDefault()
 				};
-				playerInfo.A(pokerData.ixg.Value);
+				playerInfo.A(pokerData.SeatNumber.Value);
 
 
 				// Cards are kept only at two characters per pocket card; a count of 2 needs
 				// exactly 4 characters after trimming.
-				if (		!string.IsNullOrWhiteSpace(pokerData.ixj)
-					&&	pokerData.ixj.Trim().Length == (handState.hkq.hqp.c.g()).PocketCardsCount() * 2
+				if (		!string.IsNullOrWhiteSpace(pokerData.PocketsAsString)
+					&&	pokerData.PocketsAsString.Trim().Length == (handState.Info.VariantInfo.GameType.g()).PocketCardsCount() * 2
 					)
 				{
-					playerInfo.hrq = pokerData.ixj.Trim();
+					playerInfo.PocketCards = pokerData.PocketsAsString.Trim();
 				}
 
-				handState.hkq.hqy.hjw.Add(playerInfo);
-				handPlayer.hoz = playerInfo;
+				handState.Info.Players.hjw.Add(playerInfo);
+				handPlayer.Info = playerInfo;
 				
-				if (playerInfo.hrm.dfh)
+				if (playerInfo.PlayerInfoCommon.IsHeroVerified)
 				{
-					// For this player the raw ixj replaces hrq with no trim or length check.
-					playerInfo.hrq = pokerData.ixj;
+					// For this player the raw PocketsAsString replaces PocketCards with no trim or length check.
+					playerInfo.PocketCards = pokerData.PocketsAsString;
 
-					handState.hkq.A(true);
-					handState.hkq.a(playerInfo.hrm.dfi);
-					handState.hkq.a(playerInfo.hrm.dfj);
+					handState.Info.A(true);
+					handState.Info.a(playerInfo.PlayerInfoCommon.Uuid);
+					handState.Info.a(playerInfo.PlayerInfoCommon.ShowId);
 
-					handState.hkq.A(playerInfo.hrm.dfj ?? playerInfo.hrm.Nick);
+					handState.Info.A(playerInfo.PlayerInfoCommon.ShowId ?? playerInfo.PlayerInfoCommon.Nick);
 				}
 			}
 			// Runs once every player is added and before the blind loop below reads positions.
-			ActionSorter.A(handState.hkq.hqy.hjw, handState.hkq.A(), handState.hkq.E(), handState.hkq.hqp.a,
-				handState.hkq.hqp.c.G());
+			ActionSorter.A(handState.Info.Players.hjw, handState.Info.A(), handState.Info.E(), handState.Info.VariantInfo.TableSize,
+				handState.Info.VariantInfo.GameType.G());
 			
-			foreach (var player in handState.hkq.hqy.hjw)
+			foreach (var player in handState.Info.Players.hjw)
 			{
-				var	playerActionChip	= handState.hkr.A(player.a());
+				var	playerActionChip	= handState.HandMemory.A(player.GetSeatNmb());
 
 				// hrr starts from hpa plus B.B, and the blind for SB, BB or Straddle is added on
 				// top. For example, hpa 1000, B.B 10 and an SB blind B.A of 5 give 1015.
-				player.hrr = playerActionChip.hpa + handState.hkq.hqp.B.B;
-				if (player.A() == ZenreVex.Poker.Positions.SB)
+				player.Stack = playerActionChip.Stack + handState.Info.VariantInfo.Blinds.B;
+				if (player.Pos == ZenreVex.Poker.Positions.SB)
 				{
-					player.hrt = handState.hkq.hqp.B.A;
-					playerActionChip.hpb = player.hrt;
-					player.hrr += handState.hkq.hqp.B.A;
+					player.SmallBlindAmount = handState.Info.VariantInfo.Blinds.A;
+					playerActionChip.StreetAmount = player.SmallBlindAmount;
+					player.Stack += handState.Info.VariantInfo.Blinds.A;
 				}
-				else if (player.A() == ZenreVex.Poker.Positions.BB)
+				else if (player.Pos == ZenreVex.Poker.Positions.BB)
 				{
-					player.hrs = handState.hkq.hqp.B.a;
-					playerActionChip.hpb = player.hrs;
-					player.hrr += handState.hkq.hqp.B.a;
+					player.BigBlindAmount = handState.Info.VariantInfo.Blinds.a;
+					playerActionChip.StreetAmount = player.BigBlindAmount;
+					player.Stack += handState.Info.VariantInfo.Blinds.a;
 				}
-				else if (player.A() == ZenreVex.Poker.Positions.Straddle)
+				else if (player.Pos == ZenreVex.Poker.Positions.Straddle)
 				{
-					player.hru = handState.hkq.hqp.G().FirstStraddle;
-					playerActionChip.hpb = player.hru;
-					player.hrr += handState.hkq.hqp.G().FirstStraddle;
+					player.StraddleAmount = handState.Info.VariantInfo.G().FirstStraddle;
+					playerActionChip.StreetAmount = player.StraddleAmount;
+					player.Stack += handState.Info.VariantInfo.G().FirstStraddle;
 				}
-				playerActionChip.hoz = player;
+				playerActionChip.Info = player;
 			}
 			
-			handState.hkr.A(default(Streets));
+			handState.HandMemory.A(default(Streets));
 
 			return handState;
 		}
@@ -820,18 +821,18 @@ namespace HandFrameBuilding
 		public bool HasUnmatchedAllIn(HandState handState)
 		{
 			foreach (var m in 
-				from m in this.Seats.ixn
-					where m.ixg.HasValue && m.b.GetValueOrDefault() && m.ixk.GetValueOrDefault()
+				from m in this.Seats.Items
+					where m.SeatNumber.HasValue && m.ParticipateInHand.GetValueOrDefault() && m.Displayed.GetValueOrDefault()
 					select m)
 			{
-				var playerId = m.ixh?.B();
+				var playerId = m.Player?.ToPlayerId();
 
-				if (playerId != null && playerId.B())
+				if (playerId != null && playerId.IsNotEmpty())
 				{
-					var matched = handState.hkr.a(m.ixg.Value);
+					var matched = handState.HandMemory.a(m.SeatNumber.Value);
 					if (
 							matched == null
-						||	(!matched.B().A(playerId) && matched.B().B())
+						||	(!matched.GetPlayerId().A(playerId) && matched.GetPlayerId().IsNotEmpty())
 					)
 					{
 						return true;
@@ -853,12 +854,12 @@ namespace HandFrameBuilding
 
 			if (Table != null)
 			{
-				Table.CopyTo(handState.hkq.hqp);
+				Table.CopyTo(handState.Info.VariantInfo);
 			}
 
 			if (!string.IsNullOrWhiteSpace(Board))
 			{
-				handState.hkt = new BoardState()
+				handState.Community = new BoardState()
 				{
 					hqo = dalbeRel.Board.Parse(Board)
 				};
@@ -873,12 +874,12 @@ namespace HandFrameBuilding
 				if (Table.Room != ZenreVex.Poker.Rooms.PokerMaster || Table.TableName != null)
 				{
 					// Stored as-is, unlike ToHandState, which adds one.
-					handState.hkq.A((long)GameNumber.Value);
+					handState.Info.A((long)GameNumber.Value);
 				}
 			}
 			if (CurrentStreet.HasValue)
 			{
-				handState.hku = CurrentStreet.Value;
+				handState.CurrentStreet = CurrentStreet.Value;
 			}
 
 			Seats.A(handState);
@@ -904,7 +905,7 @@ namespace HandFrameBuilding
 			((ValueListViewerContext)context).AppendKeyValue("IsResultFrame", IsResultFrame);
 			((ValueListViewerContext)context).AppendKeyValue("IsPreResultFrame", IsPreResultFrame);
 
-			context.StartGroup(string.Format("{0} players", Seats.ixn.Count));
+			context.StartGroup(string.Format("{0} players", Seats.Items.Count));
 			Seats.A(context);
 
 			return context;

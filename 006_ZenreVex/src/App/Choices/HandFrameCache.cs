@@ -44,11 +44,11 @@ public class HandFrameCache
                 {
                     // Forcing the completion flag makes the caller treat the abandoned hand as
                     // finished and save it.
-                    previousConverter.Result.hkx = true;
+                    previousConverter.Result.IsCompleted = true;
                     yield return new FrameUpdate
                     {
                         Hand = HandModels.HandRecord.A(previousConverter.Result),
-                        IsHudChanged = previousConverter.Result.hkx,
+                        IsHudChanged = previousConverter.Result.IsCompleted,
                         HudState = previousConverter.Result,
                     };
                 }
@@ -62,31 +62,31 @@ public class HandFrameCache
             if (handFrame == null) yield break;
 
             // Rank9 is also what IsEndOfHand checks, so both ranks mark the frame as final.
-            if (stateChange.Room.b == Priority.Rank8 || stateChange.Room.b == Priority.Rank9)
+            if (stateChange.Room.Command == Priority.Rank8 || stateChange.Room.Command == Priority.Rank9)
             {
-                handFrame.hrh = true;
+                handFrame.IsFinal = true;
             }
 
             var converter = GetFrameConverter(handFrame, heroUuid);
             var handState = converter?.Result;
             if (handState == null) yield break;
 
-            handState.hkz = tableHwnd;
+            handState.TableHandle = tableHwnd;
             // Action types have to be filled before ConvertFrame consumes the frame.
             PokerMasterHandFrameActionHelper.FillActionTypes(handFrame, handState);
             converter!.ConvertFrame(handFrame);
 
             // Final frames drop every cache entry for the game, so a repeated packet with the same
             // number starts from fresh converters.
-            if (handFrame.hrh || handState.hkx)
+            if (handFrame.IsFinal || handState.IsCompleted)
             {
-                RemoveGame(handFrame.hrd.B());
+                RemoveGame(handFrame.HandInfo.GetGameNumber());
             }
 
             yield return new FrameUpdate
             {
                 Hand = HandModels.HandRecord.A(handState),
-                IsHudChanged = handState.hkx,
+                IsHudChanged = handState.IsCompleted,
                 HudState = handState,
             };
         }
@@ -119,7 +119,7 @@ public class HandFrameCache
         {
             // Must stay in step with the key used in EnumerateUpdates, or the previous-game flush
             // will not find this converter.
-            var key = new GameKey() { GameNumber = handFrame.hrd.B(), HeroUuid = heroUuid };
+            var key = new GameKey() { GameNumber = handFrame.HandInfo.GetGameNumber(), HeroUuid = heroUuid };
 
             if (!_liveFrameConverterByGameKey.TryGetValue(key, out var converter))
             {
@@ -195,7 +195,7 @@ public class HandFrameCache
         {
             return new TableHandKey()
             {
-                TableKey = stateChange.Room.a.A,
+                TableKey = stateChange.Room.Settings.Id,
                 HandKey = heroUuid,
             };
         }

@@ -60,8 +60,8 @@ namespace HandFrameBuilding
 					PlayerId playerId = seatState.HandInfo.ToInfo();
 					// Seats without a player id, a chip count or a nonzero stack are skipped.
 					if (playerId.IsNotEmpty() &&
-					    seatState.HandInfo.Uuid != null &&
-					    seatState.HandInfo.Uuid.Value() != 0 &&
+					    seatState.HandInfo.ChipCount != null &&
+					    seatState.HandInfo.ChipCount.Value() != 0 &&
 					    seatState.StackSize != null &&
 					    seatState.StackSize.Value() != 0)
 					{
@@ -69,9 +69,9 @@ namespace HandFrameBuilding
 						// is not reassigned.
 						if (stackSizes == null || !stackSizes.ContainsZeroStacksizeState(seatState.HandInfo.ToInfo()))
 						{
-							if (!handState.Seats.ContainsPlayer(seatState.HandInfo.ToInfo()) && seatState.StackSize != null)
+							if (!handState.Players.ContainsPlayer(seatState.HandInfo.ToInfo()) && seatState.StackSize != null)
 							{
-								HandPlayer emptySeat = handState.Seats.All().FirstOrDefault(s => !s.GetPlayerId().IsNotEmpty());
+								HandPlayer emptySeat = handState.Players.All().FirstOrDefault(s => !s.GetPlayerId().IsNotEmpty());
 								if (emptySeat != null && !statePacket.Players.ContainsPlayer(emptySeat.GetPlayerId()))
 								{
 									double stackSizeTolerance = StackSizeTolerance;
@@ -81,7 +81,7 @@ namespace HandFrameBuilding
 									if (handState.HandMemory.A(emptySeat.Stack, stackSizeTolerance) &&
 									    Math.Abs(emptySeat.Stack - seatState.StackSize.Value()).IsLessOrEqual(stackSizeTolerance, 1e-05))
 									{
-										ChangeSeatPlayer(emptySeat.GetSeatNumber(), playerId, handState);
+										ChangeSeatPlayer(emptySeat.GetSeatNmb(), playerId, handState);
 									}
 								}
 
@@ -90,16 +90,16 @@ namespace HandFrameBuilding
 								HandPlayer seat = CheckHighLevelSeat(seatState.StackSize.Value(), handState);
 								if (seat != null && !statePacket.Players.ContainsPlayer(seat.GetPlayerId()))
 								{
-									ChangeSeatPlayer(seat.GetSeatNumber(), playerId, handState);
+									ChangeSeatPlayer(seat.GetSeatNmb(), playerId, handState);
 								}
 
 								Positions seatPosition;
 								if (_tableCtx.ComparedBlockCount != 0 && seatState.TryGetPosition(_tableCtx.ComparedBlockCount, out seatPosition))
 								{
-									HandPlayer seat2 = handState.Seats.GetByPosition(seatPosition);
+									HandPlayer seat2 = handState.Players.GetByPosition(seatPosition);
 									if (!statePacket.Players.ContainsPlayer(seat2.GetPlayerId()))
 									{
-										ChangeSeatPlayer(seat2.GetSeatNumber(), playerId, handState);
+										ChangeSeatPlayer(seat2.GetSeatNmb(), playerId, handState);
 									}
 								}
 							}
@@ -118,7 +118,7 @@ namespace HandFrameBuilding
 			int? seatByStack = handState.GetPreflop().FindSeatByStack(stackSize);
 			if (seatByStack.HasValue)
 			{
-				return handState.Seats.GetByIndex(seatByStack.Value);
+				return handState.Players.GetByIndex(seatByStack.Value);
 			}
 
 			return null;
@@ -130,9 +130,11 @@ namespace HandFrameBuilding
 		/// </summary>
 		private void ChangeSeatPlayer(int seatNmb, PlayerId playerId, HandState handState)
 		{
-			HandPlayer pokerSiteSeat = handState.Seats.GetBySeat(seatNmb);
+			HandPlayer pokerSiteSeat = handState.Players.GetBySeat(seatNmb);
 			PlayerId prevId = pokerSiteSeat.GetPlayerId();
-			pokerSiteSeat.Info.PlayerInfoCommon = playerId;
+			// Both the player and State.PlayerId are updated, so both places hold the new id.
+			pokerSiteSeat.UpdatePlayer(playerId);
+			pokerSiteSeat.State.PlayerId = playerId;
 			_tableCtx.Logger?.LogMessageColored(
 				$"Player changed on seat #{seatNmb} to {playerId} from {prevId} (PmChangedPlayerSupervisor",
 				Color.AntiqueWhite);
@@ -141,7 +143,7 @@ namespace HandFrameBuilding
 			PlayerUpdated?.Invoke(new HandScreeningPlayerUpdatedEventArgs{SeatNmb = seatNmb,GameNumber=handState.Info.GetGameNumber(), NewPlayerIdInfo = playerId, PrevPlayerIdInfo = prevId});
 			_tableCtx.OnHandStateReceived(new LiveHandReceivedArgs
 			{
-				HasSummary = true,
+				IsPlayerUpdated = true,
 				Context = _tableCtx,
 				Hand = handState
 			});
@@ -149,7 +151,7 @@ namespace HandFrameBuilding
 
 		private void RaiseNewPlayerAtSeatNoted(LiveHandReceivedArgs args)
 		{
-			if (args.Hand.IsComplete)
+			if (args.Hand.IsCompleted)
 			{
 				_zeroStacksizeController.RemoveState(args.Hand.Info.GetGameNumber());
 			}

@@ -94,9 +94,10 @@ namespace App.Hud.Display
 			else
 			{
 				// Winners come from two places, the per-seat won flags and FindWinner. Their won
-				// amounts are then cleared on the stack state, so they are worked out again later.
+				// amounts are then cleared on both the frame and the stack state, so they are
+				// worked out again later.
 				handStateLive.WinnerSeats.AddRange(handFrame.Seats.Items.NotNull().Where((MyPlayerCache x) => x.SeatNumber.HasValue && x.Winner.GetValueOrDefault()).Select((MyPlayerCache x) => x.SeatNumber.Value));
-				MyPlayerCache winningCache = FindWinner(handFrame.Seats);
+				MyPlayerCache winningCache = handFrame.Seats.FindWinner();
 				if (winningCache != null && winningCache.SeatNumber.HasValue)
 				{
 					handStateLive.WinnerSeats.Add(winningCache.SeatNumber.Value);
@@ -107,6 +108,8 @@ namespace App.Hud.Display
 					if (winner != null)
 					{
 						winner.Winner = new bool?(value: true);
+						winner.IsWonInCurrentHand = new bool?(value: false);
+						winner.AmountWon = null;
 					}
 
 					PlayerStacksizeStateInfo playerStacksizeState = stacksizeState.seats.FindBySeat(winningSeats);
@@ -234,14 +237,14 @@ namespace App.Hud.Display
 								double summaryLiveAmountWonSumm = summaryLive.SummaryPlayerInfos.Sum((SummaryPlayerInfoLive x) => x.AmountWon.GetValueOrDefault());
 								// The zero-sum check is made only when the room is not a standard
 								// one or the table plays without a straddle.
-								if (!RoomAttributeExtensions.IsStandardRoom(handStateLive.HandHistory.GameInfo.Room) || !handStateLive.HandHistory.HasStraddle())
+								if (!RoomAttributeExtensions.IsStandardRoom(handStateLive.Info.VariantInfo.Room) || !handStateLive.Info.HasStraddle())
 								{
-									if (!global::Common.DoubleExtensions.IsLessOrEqual(Math.Abs(summaryLiveAmountWonSumm), handStateLive.HandHistory.GameInfo.Blinds.Ante, 1E-05))
+									if (!global::Common.DoubleExtensions.IsLessOrEqual(Math.Abs(summaryLiveAmountWonSumm), handStateLive.Info.VariantInfo.Blinds.Ante, 1E-05))
 									{
 										throw new InvalidHandDataException($"AmountWon sum should be zero but was {summaryLiveAmountWonSumm};\b{summaryLive}", null)
 										{
-											GameNumber = handStateLive.HandHistory.GetHandNumber(),
-											TableName = handStateLive.HandHistory.GameInfo.TableName
+											GameNumber = handStateLive.Info.GetGameNumber(),
+											TableName = handStateLive.Info.VariantInfo.TableName
 										};
 									}
 								}
@@ -251,11 +254,11 @@ namespace App.Hud.Display
 								tableContext.Logger?.LogVerboseColored(summaryLive.ToString(), Color.LightGreen);
 								handStateDifference.pendingActions.Add(summaryLive);
 								handStateLive.IsCompleted = true;
-								// When the room has no alternative completion path, or no player
-								// is still in the hand, a hand that is not
+								// When the room has no alternative completion path, or no seated
+								// player is still in the hand, a hand that is not
 								// settled stays open after its summary. A HandEndLive is only sent
 								// otherwise.
-								if (!RoomAttributeExtensions.HasPokerMasterAlternative(handStateLive.HandHistory.GameInfo.Room) || !handStateLive.Round.Players.Any((HandPlayer x) => x.IsInHand()))
+								if (!RoomAttributeExtensions.HasPokerMasterAlternative(handStateLive.Info.VariantInfo.Room) || !handStateLive.HandMemory.Players.Any((HandPlayer x) => x.IsInHand() && !x.GetStatus().IsSittingOut))
 								{
 									if (!handStateDifference.isSettled)
 									{
@@ -321,12 +324,12 @@ namespace App.Hud.Display
 				hasNoCertainResult = true;
 			}
 
-			foreach (HandPlayer pPlayer in handStateDiff.currentHand.Round.Players)
+			foreach (HandPlayer pPlayer in handStateDiff.currentHand.HandMemory.Players)
 			{
 				SummaryPlayerInfoLive summaryPlayerInfo = new SummaryPlayerInfoLive
 				{
 					SeatNmb = pPlayer.GetSeatNmb(),
-					ShownCards = pPlayer.Cards?.AbbreviationAhJs
+					ShownCards = pPlayer.PocketCards?.AbbreviationAhJs
 				};
 				if (!hasNoCertainResult && (handStateDiff.usesLastHandStacks || handStateDiff.stacksizeState.hasBoardCards))
 				{
@@ -385,15 +388,6 @@ namespace App.Hud.Display
 			return summaryLive;
 		}
 
-		/// <summary>
-		/// The only seat still in the hand when every other seat is out of it; null otherwise.
-		/// </summary>
-		private static MyPlayerCache FindWinner(c seats)
-		{
-			var inPlay = seats.Items.NotNull().Where(seat => seat.LooksInPlay()).ToList();
-			return inPlay.Count == 1 ? inPlay[0] : null;
-		}
-
 		private static bool IsVeryDifferent(HandState handState, HandStacksizeState stacksizeState, PartialHandFrame handFrame)
 		{
 			if (handState == null)
@@ -412,7 +406,7 @@ namespace App.Hud.Display
 				return false;
 			}
 
-			if (handState.HandHistory.GetMySeatNumber() == heroStacksizeState.SeatNmb)
+			if (handState.Info.GetMySeatNumber() == heroStacksizeState.SeatNmb)
 			{
 				return false;
 			}
@@ -432,7 +426,7 @@ namespace App.Hud.Display
 			}
 
 			HandState handStateLive = handDiff.currentHand;
-			seatWithState = handStateLive.Round.FindSeatWithStateFalse();
+			seatWithState = handStateLive.HandMemory.FindSeatWithStateFalse();
 			if (seatWithState != null)
 			{
 				// An unknown stack with no board cards and no all-in means the action cannot be
@@ -485,30 +479,30 @@ namespace App.Hud.Display
 				MyPlayerCache foldSeat = handDiff.seatInfo.Seats.GetSeat(fold.Player.GetSeatNmb());
 				if (check.Player.GetSeatNmb() == fold.Player.GetSeatNmb())
 				{
-					if (handDiff.currentHand.Round.GetPlayers().Where((HandPlayer p) => p.GetSeatNmb() != fold.Player.GetSeatNmb()).All((HandPlayer p) => p.BetAmount.HasValue))
+					if (handDiff.currentHand.HandMemory.GetPlayers().Where((HandPlayer p) => p.GetSeatNmb() != fold.Player.GetSeatNmb()).All((HandPlayer p) => p.BetAmount.HasValue))
 					{
 						int seatNmb = check.Player.GetSeatNmb();
-						if (foldSeat.CardsInfo?.IsFaceDown == false)
+						if (foldSeat.Cards.IsShowdown.GetValueOrDefault())
 						{
-							if (handDiff.currentHand.Round.GetPlayers().Any((HandPlayer p) => p.GetSeatNmb() != seatNmb && p.IsInHand()))
+							if (handDiff.currentHand.HandMemory.GetPlayers().Any((HandPlayer p) => p.GetSeatNmb() != seatNmb && p.IsInHand()))
 							{
 								possibleActions.RemoveAction(fold);
 							}
 						}
-						else if (foldSeat.CardsInfo != null || handDiff.currentHand.Round.GetPlayerBySeatNmb(seatNmb).IsInHand() || (foldSeat.SeatNumber.HasValue && !handDiff.usesLastHandStacks && handDiff.stacksizeState.GetStacksizeDelta(foldSeat.SeatNumber.Value, handDiff.currentHand).IsLessZero(1E-05)))
+						else if (foldSeat.IsShowdown() || handDiff.currentHand.HandMemory.GetPlayerBySeatNmb(seatNmb).IsInHand() || (foldSeat.SeatNumber.HasValue && !handDiff.usesLastHandStacks && handDiff.stacksizeState.GetStacksizeDelta(foldSeat.SeatNumber.Value, handDiff.currentHand).IsLessZero(1E-05)))
 						{
 							possibleActions.RemoveAction(fold);
 						}
 
-						bool? isCheckSeatShown = !checkSeat.CardsInfo?.IsFaceDown;
+						bool? isCheckSeatShown = checkSeat.Cards?.IsShowdown;
 						if (isCheckSeatShown.GetValueOrDefault())
 						{
-							if (handDiff.currentHand.Round.GetPlayers().Any((HandPlayer p) => p.GetSeatNmb() != seatNmb && p.IsInHand()))
+							if (handDiff.currentHand.HandMemory.GetPlayers().Any((HandPlayer p) => p.GetSeatNmb() != seatNmb && p.IsInHand()))
 							{
 								possibleActions.RemoveAction(check);
 							}
 						}
-						else if (checkSeat.CardsInfo == null && !handDiff.currentHand.Round.GetPlayerBySeatNmb(seatNmb).IsInHand())
+						else if (!checkSeat.IsShowdown() && !handDiff.currentHand.HandMemory.GetPlayerBySeatNmb(seatNmb).IsInHand())
 						{
 							possibleActions.RemoveAction(check);
 						}
@@ -545,25 +539,25 @@ namespace App.Hud.Display
 
 			// The lower bound of a bet is raised to the stack delta. The total-bet range is moved
 			// by the same amount so the two ranges stay in step.
-			if (pAction.ActionType == ActionTypes.Bet && pAction.AmountPossibleRange.Left.IsLess(stackSize, 1E-05))
+			if (pAction.ActionType == ActionTypes.Bet && pAction.Amount.Left.IsLess(stackSize, 1E-05))
 			{
-				double left = pAction.AmountPossibleRange.Left;
-				pAction.AmountPossibleRange.Left = stackSize;
-				pAction.AmountOfBetPossibleRange.Left -= left - pAction.AmountPossibleRange.Left;
+				double left = pAction.Amount.Left;
+				pAction.Amount.Left = stackSize;
+				pAction.Total.Left -= left - pAction.Amount.Left;
 			}
 
-			if (pAction.AmountPossibleRange.Left.IsGreater(stackSize, 1E-05))
+			if (pAction.Amount.Left.IsGreater(stackSize, 1E-05))
 			{
 				return false;
 			}
 
 			// The upper bound is capped at the stack delta in the same way. A stack below the
 			// range was already rejected just above.
-			if (pAction.AmountPossibleRange.Right.IsGreater(stackSize, 1E-05))
+			if (pAction.Amount.Right.IsGreater(stackSize, 1E-05))
 			{
-				double right = pAction.AmountPossibleRange.Right;
-				pAction.AmountPossibleRange.Right = stackSize;
-				pAction.AmountOfBetPossibleRange.Right -= right - pAction.AmountPossibleRange.Right;
+				double right = pAction.Amount.Right;
+				pAction.Amount.Right = stackSize;
+				pAction.Total.Right -= right - pAction.Amount.Right;
 			}
 
 			if (pAction.CorrectedByOppAction)
@@ -578,12 +572,12 @@ namespace App.Hud.Display
 		{
 			// Correction relies on exactly two players, using the other, non-folded player's
 			// positive stack delta.
-			if (handDiff.currentHand.Round.PlayersCount() != 2)
+			if (handDiff.currentHand.HandMemory.PlayersCount() != 2)
 			{
 				return false;
 			}
 
-			HandPlayer playerCache2 = handDiff.currentHand.Round.Players.Where((HandPlayer x) => !x.IsFold()).NotEqual(playerCache).First();
+			HandPlayer playerCache2 = handDiff.currentHand.HandMemory.Players.Where((HandPlayer x) => !x.IsFold()).NotEqual(playerCache).First();
 			if (handDiff.GetStackDelta(playerCache2.GetSeatNmb()).IsGreaterZero(1E-06))
 			{
 				return true;
@@ -605,7 +599,7 @@ namespace App.Hud.Display
 			}
 			if (pAction.ActionType == ActionTypes.Fold)
 			{
-				bool? isFolded = !handDiff.seatInfo.Seats.GetSeat(seatNmb)?.IsInPlay;
+				bool? isFolded = handDiff.seatInfo.Seats.GetSeat(seatNmb)?.IsFolded;
 				if (isFolded.GetValueOrDefault())
 				{
 					return false;
@@ -628,7 +622,7 @@ namespace App.Hud.Display
 					throw new InvalidOperationException($"Stacksize for seat #{seatNmb} should be known at this stage {"HandStateStackSizeBuilder"}.{"IsActionPossibleOrShrink"}");
 				}
 
-				if (pAction.AmountPossibleRange.Left.IsGreaterZero(1E-06))
+				if (pAction.Amount.Left.IsGreaterZero(1E-06))
 				{
 					return false;
 				}
@@ -647,43 +641,43 @@ namespace App.Hud.Display
 				{
 					return !pAction.ActionType.CanBeLastWinningActionInHand();
 				}
-				if (!pAction.AmountPossibleRange.Contains(stackSize, 1E-05))
+				if (!pAction.Amount.Contains(stackSize, 1E-05))
 				{
 					return false;
 				}
-				if (pAction.AmountPossibleRange.Left.IsGreaterZero(1E-06))
+				if (pAction.Amount.Left.IsGreaterZero(1E-06))
 				{
-					if (stackSize < pAction.AmountPossibleRange.Left)
+					if (stackSize < pAction.Amount.Left)
 					{
 						return false;
 					}
-					double right = pAction.AmountPossibleRange.Right;
-					pAction.AmountPossibleRange.Right = Math.Min(pAction.AmountPossibleRange.Right, stackSize);
-					pAction.AmountOfBetPossibleRange.Right -= right - pAction.AmountPossibleRange.Right;
+					double right = pAction.Amount.Right;
+					pAction.Amount.Right = Math.Min(pAction.Amount.Right, stackSize);
+					pAction.Total.Right -= right - pAction.Amount.Right;
 				}
 
 				if (pAction.ActionType == ActionTypes.Raise)
 				{
-					if (pAction.AmountPossibleRange.Left.IsGreater(pAction.AmountPossibleRange.Right, 1E-05))
+					if (pAction.Amount.Left.IsGreater(pAction.Amount.Right, 1E-05))
 					{
 						return false;
 					}
 					// A raise or bet is pinned to exactly the stack delta. For a raise the total
 					// also includes the call amount, for example a call of 20 plus a delta of 60
 					// gives 80.
-					pAction.AmountPossibleRange = new Range(stackSize, stackSize);
-					double requiredCallAmount = newState.Round.GetPlayerBySeatNmb(seatNmb).NeedCallAmount;
-					pAction.AmountOfBetPossibleRange = new Range(requiredCallAmount + stackSize, requiredCallAmount + stackSize);
+					pAction.Amount = new Range(stackSize, stackSize);
+					double requiredCallAmount = newState.HandMemory.GetPlayerBySeatNmb(seatNmb).NeedCallAmount;
+					pAction.Total = new Range(requiredCallAmount + stackSize, requiredCallAmount + stackSize);
 				}
 
 				if (pAction.ActionType == ActionTypes.Bet)
 				{
-					if (pAction.AmountPossibleRange.Left.IsGreater(pAction.AmountPossibleRange.Right, 1E-05))
+					if (pAction.Amount.Left.IsGreater(pAction.Amount.Right, 1E-05))
 					{
 						return false;
 					}
-					pAction.AmountPossibleRange = new Range(stackSize, stackSize);
-					pAction.AmountOfBetPossibleRange = new Range(stackSize, stackSize);
+					pAction.Amount = new Range(stackSize, stackSize);
+					pAction.Total = new Range(stackSize, stackSize);
 				}
 
 				if (!handDiff.usesLastHandStacks)
@@ -731,7 +725,7 @@ namespace App.Hud.Display
 
 			foreach (PlayerStacksizeStateInfo playerState in stacksizeState.seats.GetPlayersWithState())
 			{
-				if (handStateLive.Round.HasFolded(playerState.SeatNmb))
+				if (handStateLive.HandMemory.HasFolded(playerState.SeatNmb))
 				{
 					return true;
 				}
@@ -739,14 +733,14 @@ namespace App.Hud.Display
 
 			foreach (PlayerStacksizeStateInfo playerState2 in stacksizeState.seats.GetPlayersWithoutState())
 			{
-				HandPlayer playerCache = handStateLive.Round.FindPlayerBySeatNmb(playerState2.SeatNmb);
+				HandPlayer playerCache = handStateLive.HandMemory.FindPlayerBySeatNmb(playerState2.SeatNmb);
 				if (playerCache != null && !playerCache.IsFold())
 				{
 					return true;
 				}
 			}
 
-			int? seatNmbAction = handStateLive.Round.FindSeatWithStateFalse()?.GetSeatNmb();
+			int? seatNmbAction = handStateLive.HandMemory.FindSeatWithStateFalse()?.GetSeatNmb();
 			int? seatNmbAction2 = stacksizeState.seats.GetPlayerWithoutStateForHand()?.SeatNmb;
 			// Both the seat number and its presence are compared, so a missing seat is not
 			// confused with seat 0.
