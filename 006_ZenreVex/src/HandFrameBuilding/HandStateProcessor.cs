@@ -336,6 +336,8 @@ public class HandStateProcessor
 				}
 			}
 			context.CurrentHand.Info.VariantInfo = e.TableInfo.ToTableSettings();
+			// The table info tells the stakes and game; who is locked out of the hand stays as dealt.
+			context.CurrentHand.Info.VariantInfo.Rules = currentSettings?.Rules ?? context.CurrentHand.Info.VariantInfo.Rules;
 			context.Logger?.LogVerboseColored("TableInfo has been updated and current hand state has been updated", Color.LightGreen);
 		}
 	}

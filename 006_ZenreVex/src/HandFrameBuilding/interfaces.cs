@@ -732,6 +732,8 @@ namespace HandFrameBuilding
 			handState.Info.A(Timestamp);
 
 			C currentSeat = Seats.a();
+			// A seated player the frame shows as not dealt in is locked out of this hand.
+			handState.Info.VariantInfo.Rules.LockedSeats.AddRange(Seats.Items.Where(seat => seat.SeatNumber.HasValue && seat.ParticipateInHand == false && !seat.IsSeatOpened).Select(seat => seat.SeatNumber.Value));
 			
 			// Only seats with SeatNumber and ParticipateInHand set become players.
 			foreach ( C pokerData in Seats.Items.Where( seat => seat.SeatNumber.HasValue && seat.ParticipateInHand.GetValueOrDefault()))

@@ -22,6 +22,7 @@ namespace App.Choices
         public bool TwoTableLayout;
 
         public TableReviewMode ReviewMode = new TableReviewMode();
+        public TableRules Rules = new TableRules();
 
         public Rooms Network { get => Room; set => Room = value; }
         public Straddles G() => Blinds.Straddles;

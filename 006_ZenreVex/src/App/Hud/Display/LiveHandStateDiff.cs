@@ -236,8 +236,8 @@ namespace App.Hud.Display
 								// below; anything larger is treated as invalid data.
 								double summaryLiveAmountWonSumm = summaryLive.SummaryPlayerInfos.Sum((SummaryPlayerInfoLive x) => x.AmountWon.GetValueOrDefault());
 								// The zero-sum check is made only when the room is not a standard
-								// one or the table plays without a straddle.
-								if (!RoomAttributeExtensions.IsStandardRoom(handStateLive.Info.VariantInfo.Room) || !handStateLive.Info.HasStraddle())
+								// one or its rules have no locked players.
+								if (!RoomAttributeExtensions.IsStandardRoom(handStateLive.Info.VariantInfo.Room) || !handStateLive.Info.VariantInfo.Rules.HasLockedPlayers())
 								{
 									if (!global::Common.DoubleExtensions.IsLessOrEqual(Math.Abs(summaryLiveAmountWonSumm), handStateLive.Info.VariantInfo.Blinds.Ante, 1E-05))
 									{
