@@ -262,6 +262,39 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void ScreenedHandWhoseWinsDoNotAddUpIsSummedOnlyWithAPlayerLockedOutOfIt()
+        {
+            // Bob and Alice fold to Carol's big blind; the screen then shows Carol one chip more than
+            // the pot gave her. Dave sits at seat 3 but is not dealt in.
+            bool Summed(bool daveSeated)
+            {
+                var frame = new HandFrameBuilding.PartialHandFrame
+                {
+                    Table = new HandFrameBuilding.TableInfo { Room = ZenreVex.Poker.Rooms.PokerStars, TableSize = 6, Stakes = new ZenreVex.Poker.BlindSettings { SmallBlind = 1, BigBlind = 2 } },
+                    GameNumber = 41,
+                };
+                var seats = new App.Hud.Display.SeatStacksize[6];
+                foreach (var (seat, nick, stack, final) in new[] { (2, "Alice", 200.0, 200.0), (4, "Bob", 149.0, 149.0), (6, "Carol", 98.0, 102.0) })
+                {
+                    frame.Seats.Items.Add(new HandFrameBuilding.FrameSeat { SeatNumber = seat, ParticipateInHand = true, Stack = stack, Dealer = seat == 2, Player = new HandFrameBuilding.PlayerIdentity { Nickname = new Placeholders.NameValidator(nick) } });
+                    seats[seat - 1] = new App.Hud.Display.SeatStacksize { SeatNumber = seat, Stacksize = final, IsInPlay = true };
+                }
+                if (daveSeated)
+                    frame.Seats.Items.Add(new HandFrameBuilding.FrameSeat { SeatNumber = 3, ParticipateInHand = false, Stack = 80, Player = new HandFrameBuilding.PlayerIdentity { Nickname = new Placeholders.NameValidator("Dave") } });
+                var hand = frame.ToHandState();
+                hand.AddAction(new ActionLive { SeatNmb = 2, Type = ActionType.Fold });
+                hand.AddAction(new ActionLive { SeatNmb = 4, Type = ActionType.Fold });
+                var stacks = new App.Hud.Display.HandStacksizeState { hasBoardCards = true, seats = new App.Hud.Display.SeatStacksizes(seats) };
+
+                var difference = App.Hud.Display.LiveHandStateDiff.CalculateStateDifference(hand, stacks, frame, new Placeholders.TableContext(ZenreVex.Poker.Rooms.PokerStars));
+                return difference.pendingActions.OfType<SummaryLive>().Any();
+            }
+
+            Assert.True(Summed(daveSeated: true));
+            Assert.False(Summed(daveSeated: false));
+        }
+
+        [Fact]
         public void ScreenedHandsReachTheTableOnceEachAndAHandWithoutNumberTakesTheOneBeforeTheNext()
         {
             var sink = new RecordingTableSink();
