@@ -295,6 +295,35 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void ScreenedHandAllInPreflopIsDealtToTheRiverBeforeItsSummary()
+        {
+            var frame = new HandFrameBuilding.PartialHandFrame
+            {
+                Table = new HandFrameBuilding.TableInfo { Room = ZenreVex.Poker.Rooms.PokerMaster, TableName = "Rio 12", TableSize = 6, Stakes = new ZenreVex.Poker.BlindSettings { SmallBlind = 1, BigBlind = 2 } },
+                GameNumber = 41,
+            };
+            var seats = new App.Hud.Display.SeatStacksize[6];
+            foreach (var (seat, nick, stack, cards) in new[] { (2, "Alice", 200.0, "2c3d"), (4, "Bob", 149.0, "AhAs"), (6, "Carol", 98.0, "KhKs") })
+            {
+                frame.Seats.Items.Add(new HandFrameBuilding.FrameSeat { SeatNumber = seat, ParticipateInHand = true, Stack = stack, Dealer = seat == 2, PocketsAsString = cards, Player = new HandFrameBuilding.PlayerIdentity { Nickname = new Placeholders.NameValidator(nick) } });
+                seats[seat - 1] = new App.Hud.Display.SeatStacksize { SeatNumber = seat, Stacksize = 0, IsInPlay = seat != 2, IsAllIn = seat != 2 };
+            }
+            var hand = frame.ToHandState();
+            // Alice folds, Bob moves in and Carol calls with her last chips.
+            hand.AddAction(new ActionLive { SeatNmb = 2, Type = ActionType.Fold });
+            hand.AddAction(new ActionLive { SeatNmb = 4, Type = ActionType.Raise, Amount = 150, IsAllin = true });
+            hand.AddAction(new ActionLive { SeatNmb = 6, Type = ActionType.Call, Amount = 98, IsAllin = true });
+            frame.ApplyToHandState(hand);
+            var stacks = new App.Hud.Display.HandStacksizeState { board = "Qd7c2s5h9d", hasBoardCards = true, seats = new App.Hud.Display.SeatStacksizes(seats) };
+
+            var difference = App.Hud.Display.LiveHandStateDiff.CalculateStateDifference(hand, stacks, frame, new Placeholders.TableContext(ZenreVex.Poker.Rooms.PokerMaster));
+
+            Assert.Equal(new[] { "Flop", "Turn", "River" }, difference.pendingActions.OfType<DealLive>().Select(d => d.Street.ToString()));
+            var summary = difference.pendingActions.OfType<SummaryLive>().Single();
+            Assert.Equal(4, summary.SummaryPlayerInfos.Single(p => p.IsWinner).SeatNmb);
+        }
+
+        [Fact]
         public void ScreenedHandsReachTheTableOnceEachAndAHandWithoutNumberTakesTheOneBeforeTheNext()
         {
             var sink = new RecordingTableSink();

@@ -180,21 +180,25 @@ namespace ActionFiltering
 
         /// <summary>
         /// The street's betting is closed but the hand goes on to another street: the next event
-        /// is a deal.
+        /// is a deal. Players all in before the river still have the board dealt to them.
         /// </summary>
-        public bool IsBeginMode() => !IsShowdown() && HandMemory.GetNextPlayer() == null;
+        public bool IsBeginMode() => !IsShowdown() && IsStreetClosed();
 
         /// <summary>
-        /// Betting is over for good: one player is left, the river is closed, or at most one player
-        /// can still put chips in and nobody owes a call.
+        /// Betting is over for good: one player is left, or the river's betting is closed.
         /// </summary>
-        public bool IsShowdown()
+        public bool IsShowdown() => HandMemory.A() < 2 || (CurrentStreet == Streets.River && IsStreetClosed());
+
+        /// <summary>
+        /// Nobody is to act on the street: its betting is closed, or at most one player in the hand
+        /// has chips behind and he owes no call.
+        /// </summary>
+        private bool IsStreetClosed()
         {
-            if (HandMemory.A() < 2)
+            if (HandMemory.GetNextPlayer() == null)
                 return true;
-            if (HandMemory.GetNextPlayer() != null)
-                return false;
-            return CurrentStreet == Streets.River || HandMemory.GetPlayers().Count(p => p.IsInHand() && !p.IsAllIn) < 2;
+            var withChips = HandMemory.GetPlayers().Where(p => p.IsInHand() && !p.IsAllIn).ToList();
+            return withChips.Count < 2 && withChips.All(p => p.StreetAmount >= HandMemory.MaxStreetAmount - 1e-6);
         }
 
         /// <summary>
