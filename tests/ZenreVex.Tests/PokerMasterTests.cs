@@ -18,32 +18,40 @@ namespace ZenreVex.Tests
             var cache = new App.Choices.HandFrameCache();
             var table = new IntPtr(4711);
 
-            // Hero on the button raises to 6, Bob (small blind) calls, Carol (big blind) leaves the table. Flop: Bob
-            // bets 4, Hero, yet to act, raises to 12, Bob calls. Turn: both check (a code without an action, no chips
-            // in). River: Bob checks, Hero bets 10, Bob folds.
-            const StageCode Raise = StageCode.Stage5, Left = StageCode.Stage7, Fold = StageCode.Stage1, Call = StageCode.Stage4, Bet = StageCode.Stage9, Checked = StageCode.Stage2, Reraise = StageCode.Stage8;
+            // Dave raises to 6, Hero on the button calls, Bob (small blind) calls, Carol (big blind) folds.
+            // Flop: Bob bets 4, Dave raises to 12, Hero, yet to act, raises to 36, Bob and Dave call. Turn: all check (a
+            // code without an action, no chips in). River: Bob and Dave check, Hero bets 10, Bob raises to 30, Dave
+            // leaves, Hero calls: a player acting again on a street is seen there, on the river too.
+            const StageCode Raise = StageCode.Stage5, Left = StageCode.Stage7, Call = StageCode.Stage4, Bet = StageCode.Stage9, Checked = StageCode.Stage2, Fold = StageCode.Stage1, Reraise = StageCode.Stage8;
             var flop = new[] { 0, 14, 29 };
             var turn = new[] { 0, 14, 29, 43 };
             var river = new[] { 0, 14, 29, 43, 34 };
             var updates = new List<App.Choices.HandFrameCache.FrameUpdate>();
             foreach (var state in new[]
                      {
-                         PmState(Priority.Rank11, null, Seat(1, "Hero", 200, 0, 0, Format.Layout1, true), Seat(2, "Bob", 199, 1, 0, Format.Layout2), Seat(3, "Carol", 198, 2, 0, Format.Layout3)),
-                         PmState(Priority.Rank3, null, Seat(1, "Hero", 194, 6, Raise, Format.Layout1, true), Seat(2, "Bob", 199, 1, 0, Format.Layout2), Seat(3, "Carol", 198, 2, 0, Format.Layout3)),
-                         PmState(Priority.Rank3, null, Seat(1, "Hero", 194, 6, Raise, Format.Layout1, true), Seat(2, "Bob", 194, 6, Call, Format.Layout2), Seat(3, "Carol", 198, 2, 0, Format.Layout3)),
-                         PmState(Priority.Rank3, null, Seat(1, "Hero", 194, 6, Raise, Format.Layout1, true), Seat(2, "Bob", 194, 6, Call, Format.Layout2), Seat(3, "Carol", 198, 2, Left, Format.Layout3)),
-                         PmState(Priority.Rank4, flop, Seat(1, "Hero", 194, 0, 0, Format.Layout1, true), Seat(2, "Bob", 194, 0, 0, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
-                         PmState(Priority.Rank4, flop, Seat(1, "Hero", 194, 0, 0, Format.Layout1, true), Seat(2, "Bob", 190, 4, Bet, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
-                         PmState(Priority.Rank4, flop, Seat(1, "Hero", 182, 12, Reraise, Format.Layout1, true), Seat(2, "Bob", 190, 4, Bet, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
-                         PmState(Priority.Rank4, flop, Seat(1, "Hero", 182, 12, Reraise, Format.Layout1, true), Seat(2, "Bob", 182, 12, Call, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
-                         PmState(Priority.Rank5, turn, Seat(1, "Hero", 182, 0, 0, Format.Layout1, true), Seat(2, "Bob", 182, 0, 0, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
-                         PmState(Priority.Rank5, turn, Seat(1, "Hero", 182, 0, 0, Format.Layout1, true), Seat(2, "Bob", 182, 0, Checked, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
-                         PmState(Priority.Rank5, turn, Seat(1, "Hero", 182, 0, Checked, Format.Layout1, true), Seat(2, "Bob", 182, 0, Checked, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
-                         PmState(Priority.Rank6, river, Seat(1, "Hero", 182, 0, 0, Format.Layout1, true), Seat(2, "Bob", 182, 0, 0, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
-                         PmState(Priority.Rank6, river, Seat(1, "Hero", 182, 0, 0, Format.Layout1, true), Seat(2, "Bob", 182, 0, Checked, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
-                         PmState(Priority.Rank6, river, Seat(1, "Hero", 172, 10, Bet, Format.Layout1, true), Seat(2, "Bob", 182, 0, Checked, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
-                         PmState(Priority.Rank6, river, Seat(1, "Hero", 172, 10, Bet, Format.Layout1, true), Seat(2, "Bob", 182, 0, Fold, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)),
-                         Won(PmState(Priority.Rank8, river, Seat(1, "Hero", 220, 0, 0, Format.Layout1, true), Seat(2, "Bob", 182, 0, Fold, Format.Layout2), Seat(3, "Carol", 198, 0, Left, Format.Layout3)), 1, "Hero", 38),
+                         PmState(Priority.Rank11, null, Seat(1, "Hero", 200, 0, 0, Format.Layout1, true), Seat(2, "Bob", 199, 1, 0, Format.Layout2), Seat(3, "Carol", 198, 2, 0, Format.Layout3), Seat(4, "Dave", 200, 0, 0, 0)),
+                         PmState(Priority.Rank3, null, Seat(1, "Hero", 200, 0, 0, Format.Layout1, true), Seat(2, "Bob", 199, 1, 0, Format.Layout2), Seat(3, "Carol", 198, 2, 0, Format.Layout3), Seat(4, "Dave", 194, 6, Raise, 0)),
+                         PmState(Priority.Rank3, null, Seat(1, "Hero", 194, 6, Call, Format.Layout1, true), Seat(2, "Bob", 199, 1, 0, Format.Layout2), Seat(3, "Carol", 198, 2, 0, Format.Layout3), Seat(4, "Dave", 194, 6, Raise, 0)),
+                         PmState(Priority.Rank3, null, Seat(1, "Hero", 194, 6, Call, Format.Layout1, true), Seat(2, "Bob", 194, 6, Call, Format.Layout2), Seat(3, "Carol", 198, 2, 0, Format.Layout3), Seat(4, "Dave", 194, 6, Raise, 0)),
+                         PmState(Priority.Rank3, null, Seat(1, "Hero", 194, 6, Call, Format.Layout1, true), Seat(2, "Bob", 194, 6, Call, Format.Layout2), Seat(3, "Carol", 198, 2, Fold, Format.Layout3), Seat(4, "Dave", 194, 6, Raise, 0)),
+                         PmState(Priority.Rank4, flop, Seat(1, "Hero", 194, 0, 0, Format.Layout1, true), Seat(2, "Bob", 194, 0, 0, Format.Layout2), Seat(3, "Carol", 198, 0, Fold, Format.Layout3), Seat(4, "Dave", 194, 0, 0, 0)),
+                         PmState(Priority.Rank4, flop, Seat(1, "Hero", 194, 0, 0, Format.Layout1, true), Seat(2, "Bob", 190, 4, Bet, Format.Layout2), Seat(3, "Carol", 198, 0, Fold, Format.Layout3), Seat(4, "Dave", 194, 0, 0, 0)),
+                         PmState(Priority.Rank4, flop, Seat(1, "Hero", 194, 0, 0, Format.Layout1, true), Seat(2, "Bob", 190, 4, Bet, Format.Layout2), Seat(3, "Carol", 198, 0, Fold, Format.Layout3), Seat(4, "Dave", 182, 12, Reraise, 0)),
+                         PmState(Priority.Rank4, flop, Seat(1, "Hero", 158, 36, Reraise, Format.Layout1, true), Seat(2, "Bob", 190, 4, Bet, Format.Layout2), Seat(3, "Carol", 198, 0, Fold, Format.Layout3), Seat(4, "Dave", 182, 12, Reraise, 0)),
+                         PmState(Priority.Rank4, flop, Seat(1, "Hero", 158, 36, Reraise, Format.Layout1, true), Seat(2, "Bob", 158, 36, Call, Format.Layout2), Seat(3, "Carol", 198, 0, Fold, Format.Layout3), Seat(4, "Dave", 182, 12, Reraise, 0)),
+                         PmState(Priority.Rank4, flop, Seat(1, "Hero", 158, 36, Reraise, Format.Layout1, true), Seat(2, "Bob", 158, 36, Call, Format.Layout2), Seat(3, "Carol", 198, 0, Fold, Format.Layout3), Seat(4, "Dave", 158, 36, Call, 0)),
+                         PmState(Priority.Rank5, turn, Seat(1, "Hero", 158, 0, 0, Format.Layout1, true), Seat(2, "Bob", 158, 0, 0, Format.Layout2), Seat(3, "Carol", 198, 0, Fold, Format.Layout3), Seat(4, "Dave", 158, 0, 0, 0)),
+                         PmState(Priority.Rank5, turn, Seat(1, "Hero", 158, 0, 0, Format.Layout1, true), Seat(2, "Bob", 158, 0, Checked, Format.Layout2), Seat(3, "Carol", 198, 0, Fold, Format.Layout3), Seat(4, "Dave", 158, 0, 0, 0)),
+                         PmState(Priority.Rank5, turn, Seat(1, "Hero", 158, 0, 0, Format.Layout1, true), Seat(2, "Bob", 158, 0, Checked, Format.Layout2), Seat(3, "Carol", 198, 0, Fold, Format.Layout3), Seat(4, "Dave", 158, 0, Checked, 0)),
+                         PmState(Priority.Rank5, turn, Seat(1, "Hero", 158, 0, Checked, Format.Layout1, true), Seat(2, "Bob", 158, 0, Checked, Format.Layout2), Seat(3, "Carol", 198, 0, Fold, Format.Layout3), Seat(4, "Dave", 158, 0, Checked, 0)),
+                         PmState(Priority.Rank6, river, Seat(1, "Hero", 158, 0, 0, Format.Layout1, true), Seat(2, "Bob", 158, 0, 0, Format.Layout2), Seat(3, "Carol", 198, 0, Fold, Format.Layout3), Seat(4, "Dave", 158, 0, 0, 0)),
+                         PmState(Priority.Rank6, river, Seat(1, "Hero", 158, 0, 0, Format.Layout1, true), Seat(2, "Bob", 158, 0, Checked, Format.Layout2), Seat(3, "Carol", 198, 0, Fold, Format.Layout3), Seat(4, "Dave", 158, 0, 0, 0)),
+                         PmState(Priority.Rank6, river, Seat(1, "Hero", 158, 0, 0, Format.Layout1, true), Seat(2, "Bob", 158, 0, Checked, Format.Layout2), Seat(3, "Carol", 198, 0, Fold, Format.Layout3), Seat(4, "Dave", 158, 0, Checked, 0)),
+                         PmState(Priority.Rank6, river, Seat(1, "Hero", 148, 10, Bet, Format.Layout1, true), Seat(2, "Bob", 158, 0, Checked, Format.Layout2), Seat(3, "Carol", 198, 0, Fold, Format.Layout3), Seat(4, "Dave", 158, 0, Checked, 0)),
+                         PmState(Priority.Rank6, river, Seat(1, "Hero", 148, 10, Bet, Format.Layout1, true), Seat(2, "Bob", 128, 30, Reraise, Format.Layout2), Seat(3, "Carol", 198, 0, Fold, Format.Layout3), Seat(4, "Dave", 158, 0, Checked, 0)),
+                         PmState(Priority.Rank6, river, Seat(1, "Hero", 148, 10, Bet, Format.Layout1, true), Seat(2, "Bob", 128, 30, Reraise, Format.Layout2), Seat(3, "Carol", 198, 0, Fold, Format.Layout3), Seat(4, "Dave", 158, 0, Left, 0)),
+                         PmState(Priority.Rank6, river, Seat(1, "Hero", 128, 30, Call, Format.Layout1, true), Seat(2, "Bob", 128, 30, Reraise, Format.Layout2), Seat(3, "Carol", 198, 0, Fold, Format.Layout3), Seat(4, "Dave", 158, 0, Left, 0)),
+                         Won(PmState(Priority.Rank8, river, Seat(1, "Hero", 316, 0, 0, Format.Layout1, true), Seat(2, "Bob", 128, 0, 0, Format.Layout2), Seat(3, "Carol", 198, 0, Fold, Format.Layout3), Seat(4, "Dave", 158, 0, Left, 0)), 1, "Hero", 188),
                      })
             {
                 // Each packet goes over the wire as protobuf, as the server sends it.
@@ -56,13 +64,13 @@ namespace ZenreVex.Tests
             Assert.True(last.IsHudChanged);
             var hand = last.Hand;
             Assert.Equal(800000001L, hand.GameNumber);
-            Assert.Equal(new[] { "Hero", "Bob", "Carol" }, hand.Players.Select(p => p.Nickname));
+            Assert.Equal(new[] { "Hero", "Bob", "Carol", "Dave" }, hand.Players.Select(p => p.Nickname));
             var streets = new[]
             {
-                new[] { "Hero Raise", "Bob Call", "Carol Fold" },
-                new[] { "Bob Bet", "Hero Raise", "Bob Call" },
-                new[] { "Bob Check", "Hero Check" },
-                new[] { "Bob Check", "Hero Bet", "Bob Fold" },
+                new[] { "Dave Raise", "Hero Call", "Bob Call", "Carol Fold" },
+                new[] { "Bob Bet", "Dave Raise", "Hero Raise", "Bob Call", "Dave Call" },
+                new[] { "Bob Check", "Dave Check", "Hero Check" },
+                new[] { "Bob Check", "Dave Check", "Hero Bet", "Bob Raise", "Dave Fold", "Hero Call" },
             };
             Assert.Equal(streets, hand.StreetList.Take(4).Select(s => s.Actions.Select(a => a.Nickname + " " + a.Type).ToArray()));
 

@@ -17,6 +17,7 @@ namespace ActionFiltering
         public double? BigBlind;
         public int? ButtonSeat;
         public double Pot;
+        private int? _lastActedSeat;
 
         public static HandMemory InitFromHandFrameFastLoad(HandFrame handFrame)
         {
@@ -142,7 +143,9 @@ namespace ActionFiltering
             // A single player with chips who already matches everything has nobody left to act against.
             if (canAct.Count == 1 && canAct[0].HasActed && canAct[0].StreetAmount >= max - 1e-6)
                 return null;
-            return canAct.FirstOrDefault(p => !p.HasActed || p.StreetAmount < max - 1e-6);
+            // The turn goes round from the player who acted last.
+            int start = _players.FindIndex(p => p.GetSeatNmb() == _lastActedSeat) + 1;
+            return _players.Skip(start).Concat(_players.Take(start)).Where(canAct.Contains).FirstOrDefault(p => !p.HasActed || p.StreetAmount < max - 1e-6);
         }
 
         /// <summary>
@@ -158,19 +161,22 @@ namespace ActionFiltering
 
         /// <summary>
         /// Applies a resolved action: chips move from the stack into the street, the action is
-        /// remembered and the player is moved to the end of the acting order.
+        /// remembered and the turn passes on from the player.
         /// </summary>
         public void Apply(ActionLive action)
         {
             var player = GetPlayerBySeatNmb(action.SeatNmb);
             var type = action.Type.Value.ToActionTypes();
             double total = type == ActionTypes.Raise ? action.Amount ?? 0 : player.StreetAmount + (action.Amount ?? 0);
+            // More chips than anyone had in reopen the street: the others have to act again.
+            if (total > MaxStreetAmount + 1e-6) _players.ForEach(p => p.HasActed = false);
             player.Stack -= total - player.StreetAmount;
             player.StreetAmount = total;
             player.ActionType = type;
             player.ResultActionType = type;
             player.HasActed = true;
             player.IsFolded |= type == ActionTypes.Fold;
+            _lastActedSeat = player.GetSeatNmb();
             UpdateCallAmounts();
         }
 
@@ -186,6 +192,7 @@ namespace ActionFiltering
                 player.ActionType = null;
                 player.ResultActionType = null;
             }
+            _lastActedSeat = null;
             var bySeat = _players.OrderBy(p => p.GetSeatNmb()).ToList();
             int start = ButtonSeat.HasValue ? bySeat.FindIndex(p => p.GetSeatNmb() > ButtonSeat.Value) : 0;
             if (start < 0) start = 0;

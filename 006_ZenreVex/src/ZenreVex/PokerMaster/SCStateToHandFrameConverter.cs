@@ -179,9 +179,10 @@ namespace ZenreVex.PokerMaster
                             playerLiveActionType = new PlayerFrameActionType { IsUncertainBetOrRaise = true };
                         }
 
-                        // Players whose action is already certain keep their values; only the rest
-                        // take the live stack, bet and action.
-                        if (!playerFrame.ActionType.IsCertainNotAll())
+                        // Players whose action is already certain keep their values, unless they put
+                        // more chips in or leave (a second action on the street); the rest take the
+                        // live stack, bet and action.
+                        if (!playerFrame.ActionType.IsCertainNotAll() || ((double)playerState.Invested).IsGreater(playerFrame.InvestedAmount, 1e-05) || playerLiveActionType.ActionType == ActionTypes.Fold)
                         {
                             playerFrame.LiveActionType = playerLiveActionType;
                             playerFrame.Stack = playerState.Stack;
