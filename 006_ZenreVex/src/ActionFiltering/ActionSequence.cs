@@ -22,7 +22,8 @@ namespace ActionFiltering
         public IEnumerable<HandPlayer> GetAll() => _memory.GetPlayers();
 
         /// <summary>
-        /// The players who have acted on the current street.
+        /// The players who have acted on the current street and need not act again: none who has
+        /// more chips to match since a bet or raise.
         /// </summary>
         public IEnumerable<HandPlayer> GetCurrent() => _memory.GetPlayers().Where(p => p.HasActed);
 

@@ -130,9 +130,9 @@ namespace ActionFiltering
         public double MaxStreetAmount => _players.Count == 0 ? 0 : _players.Max(p => p.StreetAmount);
 
         /// <summary>
-        /// The first player in acting order who is still in the hand, has chips behind and either
-        /// has not acted on this street or has not matched the highest amount; null when the street
-        /// is closed.
+        /// The first player in acting order after the one who acted last who is still in the hand,
+        /// has chips behind and either has not acted since the street was last opened or has not
+        /// matched the highest amount; null when the street is closed.
         /// </summary>
         public HandPlayer GetNextPlayer()
         {
@@ -143,7 +143,6 @@ namespace ActionFiltering
             // A single player with chips who already matches everything has nobody left to act against.
             if (canAct.Count == 1 && canAct[0].HasActed && canAct[0].StreetAmount >= max - 1e-6)
                 return null;
-            // The turn goes round from the player who acted last.
             int start = _players.FindIndex(p => p.GetSeatNmb() == _lastActedSeat) + 1;
             return _players.Skip(start).Concat(_players.Take(start)).Where(canAct.Contains).FirstOrDefault(p => !p.HasActed || p.StreetAmount < max - 1e-6);
         }
@@ -168,8 +167,9 @@ namespace ActionFiltering
             var player = GetPlayerBySeatNmb(action.SeatNmb);
             var type = action.Type.Value.ToActionTypes();
             double total = type == ActionTypes.Raise ? action.Amount ?? 0 : player.StreetAmount + (action.Amount ?? 0);
-            // More chips than anyone had in reopen the street: the others have to act again.
-            if (total > MaxStreetAmount + 1e-6) _players.ForEach(p => p.HasActed = false);
+            // More chips than anyone had in reopen the street: the others still in with chips behind
+            // have to act again.
+            if (total > MaxStreetAmount + 1e-6) _players.Where(p => p.IsInHand() && !p.IsAllIn).ToList().ForEach(p => p.HasActed = false);
             player.Stack -= total - player.StreetAmount;
             player.StreetAmount = total;
             player.ActionType = type;

@@ -35,7 +35,8 @@ namespace ZenreVex.PokerMaster
 			foreach (var action in handState.ActionSequence.GetAll())
 			{
                 var frame = handFrame.GetPlayerFrame(action.Player.PlayerInfoCommon.Nick);
-                // A player yet to act whose frame names his action keeps it.
+                // A player yet to act, or to act again after a bet or raise, whose frame names his
+                // action keeps it.
                 if (!action.HasActed && frame.LiveActionType.IsKnown()) continue;
                 if (frame.LiveActionType.IsUncertainBetOrRaise)
 				{
