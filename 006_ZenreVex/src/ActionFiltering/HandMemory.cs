@@ -99,11 +99,6 @@ namespace ActionFiltering
         public HandPlayer A(double stack, int seatNmb, double tolerance) => _players.Where(p => System.Math.Abs(p.Stack - stack) <= tolerance).OrderBy(p => p.GetSeatNmb() == seatNmb ? 0 : 1).FirstOrDefault();
 
         /// <summary>
-        /// Exactly one player's stack lies within tolerance of the given one.
-        /// </summary>
-        public bool A(double stack, double tolerance) => _players.Count(p => System.Math.Abs(p.Stack - stack) <= tolerance) == 1;
-
-        /// <summary>
         /// Puts the players in acting order for the street: preflop (or a street not known yet)
         /// after the last forced blind, later streets after the button.
         /// </summary>

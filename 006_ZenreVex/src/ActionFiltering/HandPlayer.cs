@@ -87,7 +87,8 @@ namespace ActionFiltering
         public bool IsVerified() => _isVerified;
         public void SetVerified(bool isVerified) => _isVerified = isVerified;
 
-        public int GetSeatNmb() => Info.GetSeatNmb();
+        public int GetSeatNumber() => Info.GetSeatNumber();
+        public int GetSeatNmb() => GetSeatNumber();
         public double InitialStack => Info.InitialStack;
         public bool IsAllIn => Stack <= 1e-6;
         public bool IsInHand() => !IsFolded;

@@ -28,12 +28,17 @@ namespace ActionFiltering
         /// </summary>
         public HandPlayer BySeat(int seatNmb) => FindBySeat(seatNmb) ?? throw new InvalidOperationException($"No player at seat #{seatNmb}");
 
-        public HandPlayer GetBySeat(int seatNmb) => BySeat(seatNmb);
+        public HandPlayer GetBySeatNumber(int seatNmb) => BySeat(seatNmb);
         public HandPlayer FindBySeatNmbOrDefault(int seatNmb) => FindBySeat(seatNmb);
         public HandPlayer GetSeatByNumber(int seatNmb) => FindBySeat(seatNmb);
 
         public HandPlayer FindByPlayerId(App.Choices.PlayerId playerId) => Items.FirstOrDefault(p => p.GetPlayerId() != null && p.GetPlayerId().Matches(playerId));
         public bool ContainsPlayer(App.Choices.PlayerId playerId) => FindByPlayerId(playerId) != null;
+
+        /// <summary>
+        /// Exactly one player's stack lies within tolerance of the given one.
+        /// </summary>
+        public bool HasPlayerWithStack(double stack, double tolerance) => Items.Count(p => Math.Abs(p.Stack - stack) <= tolerance) == 1;
 
         public HandPlayer Dealer() => Items.FirstOrDefault(p => p.Info.IsDealer);
         public HandPlayer Hero => Items.FirstOrDefault(p => p.GetPlayerId()?.IsHeroVerified == true);

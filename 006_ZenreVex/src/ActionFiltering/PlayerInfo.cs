@@ -27,7 +27,8 @@ namespace ActionFiltering
         public int SeatNmb { get => Seat.Number; set => Seat.Number = value; }
         public double InitialStack => Stack;
 
-        public int GetSeatNmb() => Seat.Number;
+        public int GetSeatNumber() => Seat.Number;
+        public int GetSeatNmb() => GetSeatNumber();
         public void SetSeat(int seatNmb) => Seat.Number = seatNmb;
         public void A(int seatNmb) => SetSeat(seatNmb);
         public string GetNick() => PlayerInfoCommon?.NickValue;

@@ -237,12 +237,12 @@ public class HandStateProcessor
 		{
 			if (context.CurrentHand.Info.GetGameNumber() == message.GameNumber)
 			{
-				HandPlayer player = context.CurrentHand.Players.GetBySeat(message.SeatNumber);
+				HandPlayer player = context.CurrentHand.Players.GetBySeatNumber(message.SeatNumber);
 				// The first pocket cards stored for a seat win, and later messages for that seat
 				// are ignored.
 				if (player.HasPocketCards())
 				{
-					context.Logger?.LogVerbose($"Player on seat #{player.GetSeatNmb()} already has pockets");
+					context.Logger?.LogVerbose($"Player on seat #{player.GetSeatNumber()} already has pockets");
 					return;
 				}
 				player.PocketCards = message.Cards.TryParsePocketCards();
@@ -252,7 +252,7 @@ public class HandStateProcessor
 					// only when they change.
 					if (player.Info.PocketCards != player.PocketCards?.AbbreviationAhJs)
 					{
-						context.Logger?.LogVerboseColored($"Detected new pockets [{player.PocketCards?.AbbreviationAhJs}] for seat #{player.Info.GetSeatNmb()}", Color.AntiqueWhite);
+						context.Logger?.LogVerboseColored($"Detected new pockets [{player.PocketCards?.AbbreviationAhJs}] for seat #{player.Info.GetSeatNumber()}", Color.AntiqueWhite);
 					}
 					player.Info.PocketCards = player.PocketCards?.AbbreviationAhJs;
 				}
@@ -364,7 +364,7 @@ public class HandStateProcessor
 		{
 			foreach (HandPlayer player in hand.Players.Items)
 			{
-				PlayerEntry entry = message.GetEntryAtSeat(player.GetSeatNmb());
+				PlayerEntry entry = message.GetEntryAtSeat(player.GetSeatNumber());
 				if (entry == null)
 				{
 					continue;
@@ -377,7 +377,7 @@ public class HandStateProcessor
 				{
 					updated = true;
 					player.SetPlayerId(playerId);
-					list.Add(player.GetSeatNmb());
+					list.Add(player.GetSeatNumber());
 				}
 				// This completes a partial identity, where the numeric id matches without a
 				// nickname, or the nickname matches with a zero id, using the fuller entry.
@@ -385,7 +385,7 @@ public class HandStateProcessor
 				{
 					player.SetPlayerId(playerId);
 					updated = true;
-					list.Add(player.GetSeatNmb());
+					list.Add(player.GetSeatNumber());
 				}
 			}
 			if (!updated)
@@ -422,7 +422,7 @@ public class HandStateProcessor
 			if (player != null && (!player.IsVerified() || !player.IsSeatingVerified) && player.GetPlayerId().Matches(item.GetPlayer().ToPlayerId()))
 			{
 				player.SetVerified(true);
-				list.Add(player.GetSeatNmb());
+				list.Add(player.GetSeatNumber());
 			}
 		}
 		if (list.Count > 0)
@@ -445,7 +445,7 @@ public class HandStateProcessor
 			if (player != null && !player.IsSeatingVerified)
 			{
 				player.IsSeatingVerified = true;
-				list.Add(player.GetSeatNmb());
+				list.Add(player.GetSeatNumber());
 			}
 		}
 		if (list.Count <= 0)
@@ -595,8 +595,8 @@ public class HandStateProcessor
 			if (player != null && !player.HasPocketCards())
 			{
 				player.PocketCards = pocketCards;
-				list.Add((player.GetSeatNmb(), player.PocketCards.AbbreviationAhJs));
-				text += $"Seat #{player.GetSeatNmb()} [{participant.PocketCards}]; ";
+				list.Add((player.GetSeatNumber(), player.PocketCards.AbbreviationAhJs));
+				text += $"Seat #{player.GetSeatNumber()} [{participant.PocketCards}]; ";
 			}
 		}
 		if (text != null)

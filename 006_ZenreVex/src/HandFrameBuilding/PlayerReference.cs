@@ -28,7 +28,7 @@ namespace HandFrameBuilding
             return aggregator;
         }
 
-        public PlayerId ToInfo() =>
+        public PlayerId GetPlayerId() =>
             new PlayerId()
                 {
                     Uuid = (this.Uuid?.Current() ?? 0), 

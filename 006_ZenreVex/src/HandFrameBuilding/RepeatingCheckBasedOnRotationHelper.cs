@@ -315,7 +315,7 @@ namespace HandFrameBuilding
             for (int seat = 1; seat <= set.SeatCount; seat++)
             {
                 var frameSeat = handFrame.Seats.GetSeat(seat);
-                var dealerSeat = handFrame.Seats.Dealer();
+                var dealerSeat = handFrame.Seats.GetDealerSeat();
                 set.Seats.Add(new SeatInfo()
                 {
                     SeatNumber = seat,

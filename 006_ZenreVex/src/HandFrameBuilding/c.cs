@@ -30,13 +30,14 @@ namespace HandFrameBuilding
         /// </summary>
         public int KnownInPlayFlagsCount() => Items.Count(seat => seat.IsInPlay.HasValue);
 
-        public FrameSeat Dealer() => Items.FirstOrDefault(seat => seat.Dealer == true);
+        public FrameSeat GetDealerSeat() => Items.FirstOrDefault(seat => seat.Dealer == true);
+        public FrameSeat Dealer() => GetDealerSeat();
 
 
         /// <summary>
         /// The seat the frame is anchored on: the dealer's.
         /// </summary>
-        public FrameSeat a() => Dealer();
+        public FrameSeat a() => GetDealerSeat();
 
         public FrameSeat GetSeat(int seatNmb) => Items.FirstOrDefault(seat => seat.SeatNumber == seatNmb);
 
@@ -59,7 +60,7 @@ namespace HandFrameBuilding
         /// </summary>
         public void A(HandState handState)
         {
-            FrameSeat dealer = Dealer();
+            FrameSeat dealer = GetDealerSeat();
             if (dealer?.SeatNumber != null)
             {
                 handState.Info.A(dealer.SeatNumber.Value);

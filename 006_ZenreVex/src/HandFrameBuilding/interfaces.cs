@@ -634,7 +634,7 @@ namespace HandFrameBuilding
 			// A single player with matching hole cards is enough.
 			foreach (var player in handState.HandMemory.hmn.Where(p => p.GetPlayerId()?.IsNotEmpty() ?? false))
 			{
-				C seat = this.Seats.a(player.GetSeatNmb());
+				C seat = this.Seats.a(player.GetSeatNumber());
 				if ( seat?.Player != null 
 					&& seat.Player.ToPlayerId().A(player.GetPlayerId())
 					)
@@ -667,8 +667,8 @@ namespace HandFrameBuilding
 						HandPlayer player = handState.HandMemory.A(current.Stack.Value, current.SeatNumber.Value, max);
 						if (player != null)
 						{
-							int diff = current.SeatNumber.Value - player.GetSeatNmb();
-							if (handState.HandMemory.A(current.Stack.Value, max))
+							int diff = current.SeatNumber.Value - player.GetSeatNumber();
+							if (handState.Players.HasPlayerWithStack(current.Stack.Value, max))
 							{
 								// Any matched player with no difference ends the search with
 								// false.
@@ -780,7 +780,7 @@ namespace HandFrameBuilding
 					handState.Info.a(playerInfo.PlayerInfoCommon.Uuid);
 					handState.Info.a(playerInfo.PlayerInfoCommon.ShowId);
 
-					handState.Info.A(playerInfo.PlayerInfoCommon.ShowId ?? playerInfo.PlayerInfoCommon.Nick);
+					handState.Info.A(playerInfo.PlayerInfoCommon.ShowId ?? playerInfo.PlayerInfoCommon.Nickname);
 				}
 			}
 			// Runs once every player is added and before the blind loop below reads positions.
@@ -789,7 +789,7 @@ namespace HandFrameBuilding
 			
 			foreach (var player in handState.Info.Players.hjw)
 			{
-				var	playerActionChip	= handState.HandMemory.A(player.GetSeatNmb());
+				var	playerActionChip	= handState.HandMemory.A(player.GetSeatNumber());
 
 				// hrr starts from hpa plus B.B, and the blind for SB, BB or Straddle is added on
 				// top. For example, hpa 1000, B.B 10 and an SB blind B.A of 5 give 1015.

@@ -57,7 +57,7 @@ namespace HandFrameBuilding
 				PmScStatesSet stackSizes = _zeroStacksizeController.GetStates(statePacket.GameNumber.Value());
 				foreach (SeatState seatState in statePacket.Players.Seats)
 				{
-					PlayerId playerId = seatState.HandInfo.ToInfo();
+					PlayerId playerId = seatState.HandInfo.GetPlayerId();
 					// Seats without a player id, a chip count or a nonzero stack are skipped.
 					if (playerId.IsNotEmpty() &&
 					    seatState.HandInfo.ChipCount != null &&
@@ -67,9 +67,9 @@ namespace HandFrameBuilding
 					{
 						// A player already recorded with a zero stack in this game's stored states
 						// is not reassigned.
-						if (stackSizes == null || !stackSizes.ContainsZeroStacksizeState(seatState.HandInfo.ToInfo()))
+						if (stackSizes == null || !stackSizes.ContainsZeroStacksizeState(seatState.HandInfo.GetPlayerId()))
 						{
-							if (!handState.Players.ContainsPlayer(seatState.HandInfo.ToInfo()) && seatState.StackSize != null)
+							if (!handState.Players.ContainsPlayer(seatState.HandInfo.GetPlayerId()) && seatState.StackSize != null)
 							{
 								HandPlayer emptySeat = handState.Players.All().FirstOrDefault(s => !s.GetPlayerId().IsNotEmpty());
 								if (emptySeat != null && !statePacket.Players.ContainsPlayer(emptySeat.GetPlayerId()))
@@ -78,10 +78,10 @@ namespace HandFrameBuilding
 									// The empty seat is taken only when its stack is within
 									// tolerance of the packet stack. For example, with tolerance
 									// 0.5, a stack of 100 matches 100.4 but not 100.6.
-									if (handState.HandMemory.A(emptySeat.Stack, stackSizeTolerance) &&
+									if (handState.Players.HasPlayerWithStack(emptySeat.Stack, stackSizeTolerance) &&
 									    Math.Abs(emptySeat.Stack - seatState.StackSize.Value()).IsLessOrEqual(stackSizeTolerance, 1e-05))
 									{
-										ChangeSeatPlayer(emptySeat.GetSeatNmb(), playerId, handState);
+										ChangeSeatPlayer(emptySeat.GetSeatNumber(), playerId, handState);
 									}
 								}
 
@@ -90,7 +90,7 @@ namespace HandFrameBuilding
 								HandPlayer seat = CheckHighLevelSeat(seatState.StackSize.Value(), handState);
 								if (seat != null && !statePacket.Players.ContainsPlayer(seat.GetPlayerId()))
 								{
-									ChangeSeatPlayer(seat.GetSeatNmb(), playerId, handState);
+									ChangeSeatPlayer(seat.GetSeatNumber(), playerId, handState);
 								}
 
 								Positions seatPosition;
@@ -99,7 +99,7 @@ namespace HandFrameBuilding
 									HandPlayer seat2 = handState.Players.GetByPosition(seatPosition);
 									if (!statePacket.Players.ContainsPlayer(seat2.GetPlayerId()))
 									{
-										ChangeSeatPlayer(seat2.GetSeatNmb(), playerId, handState);
+										ChangeSeatPlayer(seat2.GetSeatNumber(), playerId, handState);
 									}
 								}
 							}
@@ -130,7 +130,7 @@ namespace HandFrameBuilding
 		/// </summary>
 		private void ChangeSeatPlayer(int seatNmb, PlayerId playerId, HandState handState)
 		{
-			HandPlayer pokerSiteSeat = handState.Players.GetBySeat(seatNmb);
+			HandPlayer pokerSiteSeat = handState.Players.GetBySeatNumber(seatNmb);
 			PlayerId prevId = pokerSiteSeat.GetPlayerId();
 			// Both the player and State.PlayerId are updated, so both places hold the new id.
 			pokerSiteSeat.UpdatePlayer(playerId);

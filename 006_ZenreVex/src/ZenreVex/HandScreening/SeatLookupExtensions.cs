@@ -36,7 +36,7 @@ namespace ZenreVex.HandScreening
 		/// </summary>
 		public static HandPlayer GetByPosition(this HandPlayerList players, Positions position) => players.Items.FirstOrDefault(p => p.Info.Pos == position);
 
-		public static SeatState GetValue(this SeatCollection seats, PlayerId playerId) => seats.Seats.FirstOrDefault(s => s.HandInfo.ToInfo().Matches(playerId));
+		public static SeatState GetValue(this SeatCollection seats, PlayerId playerId) => seats.Seats.FirstOrDefault(s => s.HandInfo.GetPlayerId().Matches(playerId));
 
 		public static bool ContainsPlayer(this SeatCollection seats, PlayerId playerId) => seats.GetValue(playerId) != null;
 
