@@ -485,7 +485,7 @@ public class HandStateProcessor
 		};
 		SeatStacksize[] array = new SeatStacksize[context.ComparedBlockCount];
 		bool hasPendingAction = frame.HasPendingAction();
-		foreach (CashTableParticipant item in frame.Seats.Items.Where((CashTableParticipant participant) => participant.SeatNumber.HasValue))
+		foreach (CashTableParticipant item in frame.Seats.Participants.Where((CashTableParticipant participant) => participant.SeatNumber.HasValue))
 		{
 			int seatNumber = item.SeatNumber.Value;
 			bool isInPlay;
@@ -584,7 +584,7 @@ public class HandStateProcessor
 		List<(int, string)> list = new List<(int, string)>();
 		// Only face-up or unknown-facing cards of seats that look in play are parsed. Cards that
 		// fail to parse are skipped.
-		foreach (CashTableParticipant participant in frame.Seats.Items.Where((CashTableParticipant p) => p.SeatNumber.HasValue && p.LooksInPlay() && p.CardsInfo != null && (!p.CardsInfo.IsFaceDown.HasValue || !p.CardsInfo.IsFaceDown.Value)))
+		foreach (CashTableParticipant participant in frame.Seats.Participants.Where((CashTableParticipant p) => p.SeatNumber.HasValue && p.LooksInPlay() && p.CardsInfo != null && (!p.CardsInfo.IsFaceDown.HasValue || !p.CardsInfo.IsFaceDown.Value)))
 		{
 			IPocketCards pocketCards = participant.PocketCards.TryParsePocketCards();
 			if (pocketCards == null)

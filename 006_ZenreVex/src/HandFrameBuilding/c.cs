@@ -11,26 +11,27 @@ namespace HandFrameBuilding
     /// </summary>
     public class c
     {
-        public List<FrameSeat> Items = new List<FrameSeat>();
+        public List<FrameSeat> Participants = new List<FrameSeat>();
+        public List<FrameSeat> Items => Participants;
 
         /// <summary>
         /// How many seats take part in the hand; null until one is counted.
         /// </summary>
         public int? ParticipantCount;
 
-        public int SeatCount => Items.Count;
+        public int SeatCount => Participants.Count;
 
         /// <summary>
         /// Someone is to act: a seat shows its bet marker.
         /// </summary>
-        public bool HasActivePlayer() => Items.Any(seat => seat.IsActive == true);
+        public bool HasActivePlayer() => Participants.Any(seat => seat.IsActive == true);
 
         /// <summary>
         /// How many seats had their in-hand flag read.
         /// </summary>
-        public int KnownInPlayFlagsCount() => Items.Count(seat => seat.IsInPlay.HasValue);
+        public int KnownInPlayFlagsCount() => Participants.Count(seat => seat.IsInPlay.HasValue);
 
-        public FrameSeat GetDealerSeat() => Items.FirstOrDefault(seat => seat.Dealer == true);
+        public FrameSeat GetDealerSeat() => Participants.FirstOrDefault(seat => seat.Dealer == true);
         public FrameSeat Dealer() => GetDealerSeat();
 
 
@@ -39,7 +40,7 @@ namespace HandFrameBuilding
         /// </summary>
         public FrameSeat a() => GetDealerSeat();
 
-        public FrameSeat GetSeat(int seatNmb) => Items.FirstOrDefault(seat => seat.SeatNumber == seatNmb);
+        public FrameSeat GetSeat(int seatNmb) => Participants.FirstOrDefault(seat => seat.SeatNumber == seatNmb);
 
         public FrameSeat a(int seatNmb) => GetSeat(seatNmb);
 
@@ -48,11 +49,11 @@ namespace HandFrameBuilding
         /// </summary>
         public FrameSeat FindWinner()
         {
-            var inPlay = Items.Where(seat => seat != null && seat.LooksInPlay()).ToList();
+            var inPlay = Participants.Where(seat => seat != null && seat.LooksInPlay()).ToList();
             return inPlay.Count == 1 ? inPlay[0] : null;
         }
 
-        public FrameSeat FindByPlayerId(PlayerId playerId) => Items.FirstOrDefault(seat => seat.Player != null && seat.Player.ToPlayerId().Matches(playerId));
+        public FrameSeat FindByPlayerId(PlayerId playerId) => Participants.FirstOrDefault(seat => seat.Player != null && seat.Player.ToPlayerId().Matches(playerId));
 
         /// <summary>
         /// Brings an existing hand state up to the frame: the dealer's seat becomes the button, and
@@ -65,7 +66,7 @@ namespace HandFrameBuilding
             {
                 handState.Info.A(dealer.SeatNumber.Value);
             }
-            foreach (FrameSeat seat in Items.Where(seat => seat.SeatNumber.HasValue && !string.IsNullOrWhiteSpace(seat.PocketsAsString)))
+            foreach (FrameSeat seat in Participants.Where(seat => seat.SeatNumber.HasValue && !string.IsNullOrWhiteSpace(seat.PocketsAsString)))
             {
                 HandPlayer player = handState.HandMemory.a(seat.SeatNumber.Value);
                 if (player != null && !player.HasPocketCards())
@@ -77,7 +78,7 @@ namespace HandFrameBuilding
 
         public InspectorViewerContext A(InspectorViewerContext context)
         {
-            foreach (FrameSeat seat in Items)
+            foreach (FrameSeat seat in Participants)
             {
                 context.AppendLine(seat?.ToString() ?? "NULL");
             }

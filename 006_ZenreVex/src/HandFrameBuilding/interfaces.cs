@@ -535,7 +535,7 @@ namespace HandFrameBuilding
 			if (this.Table.Stakes != null && this.Table.Stakes.c())
 			{
 				// Needs Stakes set and c() true, and at least 4 non-null seats.
-				return this.Seats.Items.CountAtLeast(4, seat => seat != null);
+				return this.Seats.Participants.CountAtLeast(4, seat => seat != null);
 			}
 			return false;
 		}
@@ -549,11 +549,11 @@ namespace HandFrameBuilding
 
 		public bool AllSeatsAccountedFor()
 		{
-			if (this.Seats.Items.Count == this.Table.TableSize)
+			if (this.Seats.Participants.Count == this.Table.TableSize)
 			{
 				// Only seats with b set are tested; the others are not checked. The seat count
 				// must equal TableSize first.
-				return this.Seats.Items.Where(seat => seat.ParticipateInHand.GetValueOrDefault())
+				return this.Seats.Participants.Where(seat => seat.ParticipateInHand.GetValueOrDefault())
 					.All(seat => seat.Player.A(RoomAttributeExtensions.HasPokerMasterAlternative(Table.Room)));
 			}
 			return false;
@@ -562,7 +562,7 @@ namespace HandFrameBuilding
 		public bool HasPendingAction()
 		{
 			bool allInFound = false;
-			foreach (C seat in Seats.Items)
+			foreach (C seat in Seats.Participants)
 			{
 				if (seat.A())
 				{
@@ -587,7 +587,7 @@ namespace HandFrameBuilding
 			{
 				// With an all-in found, the action is pending only if no seat without ixy has Displayed
 				// set.
-				return this.Seats.Items.Where(seat => !seat.Player.IsHeroSeat.GetValueOrDefault())
+				return this.Seats.Participants.Where(seat => !seat.Player.IsHeroSeat.GetValueOrDefault())
 					.All(seat => !seat.Displayed.GetValueOrDefault());
 			}
 			return false;
@@ -657,10 +657,10 @@ namespace HandFrameBuilding
 			// The larger of the two blind values is passed to the lookups.
 			double max = Math.Max(handState.Info.VariantInfo.Blinds.B, handState.Info.VariantInfo.Blinds.A);
 			int activeCount = 
-				this.Seats.Items.NotNull<C>().Count<C>(seat => seat.ParticipateInHand.GetValueOrDefault());
+				this.Seats.Participants.NotNull<C>().Count<C>(seat => seat.ParticipateInHand.GetValueOrDefault());
 			if (activeCount >= 2)
 			{
-				foreach (C current in this.Seats.Items.Where(seat => seat.SeatNumber.HasValue))
+				foreach (C current in this.Seats.Participants.Where(seat => seat.SeatNumber.HasValue))
 				{
 					if (current.Stack.HasValue)
 					{
@@ -733,10 +733,10 @@ namespace HandFrameBuilding
 
 			C currentSeat = Seats.a();
 			// A seated player the frame shows as not dealt in is locked out of this hand.
-			handState.Info.VariantInfo.Rules.LockedSeats.AddRange(Seats.Items.Where(seat => seat.SeatNumber.HasValue && seat.ParticipateInHand == false && !seat.IsSeatOpened).Select(seat => seat.SeatNumber.Value));
+			handState.Info.VariantInfo.Rules.LockedSeats.AddRange(Seats.Participants.Where(seat => seat.SeatNumber.HasValue && seat.ParticipateInHand == false && !seat.IsSeatOpened).Select(seat => seat.SeatNumber.Value));
 			
 			// Only seats with SeatNumber and ParticipateInHand set become players.
-			foreach ( C pokerData in Seats.Items.Where( seat => seat.SeatNumber.HasValue && seat.ParticipateInHand.GetValueOrDefault()))
+			foreach ( C pokerData in Seats.Participants.Where( seat => seat.SeatNumber.HasValue && seat.ParticipateInHand.GetValueOrDefault()))
 			{
 				var handPlayer	= new HandPlayer();
 				handState.HandMemory.a(handPlayer);
@@ -823,7 +823,7 @@ namespace HandFrameBuilding
 		public bool HasUnmatchedAllIn(HandState handState)
 		{
 			foreach (var m in 
-				from m in this.Seats.Items
+				from m in this.Seats.Participants
 					where m.SeatNumber.HasValue && m.ParticipateInHand.GetValueOrDefault() && m.Displayed.GetValueOrDefault()
 					select m)
 			{
@@ -907,7 +907,7 @@ namespace HandFrameBuilding
 			((ValueListViewerContext)context).AppendKeyValue("IsResultFrame", IsResultFrame);
 			((ValueListViewerContext)context).AppendKeyValue("IsPreResultFrame", IsPreResultFrame);
 
-			context.StartGroup(string.Format("{0} players", Seats.Items.Count));
+			context.StartGroup(string.Format("{0} players", Seats.Participants.Count));
 			Seats.A(context);
 
 			return context;
