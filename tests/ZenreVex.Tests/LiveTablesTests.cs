@@ -332,7 +332,7 @@ namespace ZenreVex.Tests
             {
                 var hand = new HandState { IsCompleted = complete };
                 hand.Info.SetGameNumber(gameNumber);
-                table.OnHandStateReceived(new HandFrameBuilding.LiveHandReceivedArgs { Context = table, Hand = hand });
+                table.OnHandStateReceived(new HandFrameBuilding.LiveHandReceivedArgs { TableCtx = table, Hand = hand });
                 return hand;
             }
 

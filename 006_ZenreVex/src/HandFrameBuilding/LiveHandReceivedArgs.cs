@@ -7,7 +7,7 @@ namespace HandFrameBuilding
     {
         public global::ActionFiltering.HandState Hand;
 
-        public global::Placeholders.TableContext Context;
+        public global::Placeholders.TableContext TableCtx;
 
         /// <summary>
         /// Not initialized here; stays null unless the sender assigns a list.

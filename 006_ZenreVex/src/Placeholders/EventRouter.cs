@@ -47,7 +47,7 @@ namespace Placeholders
             _context.OnHandStateReceived(new LiveHandReceivedArgs
             {
                 Hand = e.Hand,
-                Context = _context,
+                TableCtx = _context,
                 LiveActions = e.liveActions ?? new List<ILiveAction>(),
                 IsReady = e.isReady,
                 IsFinal = e.isFinal,

@@ -215,7 +215,7 @@ namespace Placeholders
                 {
                     CurrentHand.IsCompleted = true;
                     var args = new LiveHandReceivedArgs();
-                    args.Context = this;
+                    args.TableCtx = this;
                     args.Hand = CurrentHand;
                     args.LiveActions = new List<JalriVo.ILiveAction> { new JalriVo.HandEndLive() };
                     OnHandStateReceived(args);

@@ -56,7 +56,7 @@ namespace Screening
                 }
                 catch (Exception exception)
                 {
-                    handReceived.Context.Logger?.LogExceptionUnique($"in PokerMasterReleaseFlushPolicy.HandStateScreenedHandler",
+                    handReceived.TableCtx.Logger?.LogExceptionUnique($"in PokerMasterReleaseFlushPolicy.HandStateScreenedHandler",
                         exception, null, Level.Warning);
                 }
             }

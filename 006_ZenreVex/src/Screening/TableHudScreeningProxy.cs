@@ -71,7 +71,7 @@ public class TableHudScreeningProxy : TableProxyBase
 		}
 		else
 		{
-			((Session)args.Context.Logger)?.LogError("Failed to convert HandStateLive to Hand (TableHandScreeningFlowHudProxy");
+			((Session)args.TableCtx.Logger)?.LogError("Failed to convert HandStateLive to Hand (TableHandScreeningFlowHudProxy");
 		}
 	}
 

@@ -144,7 +144,7 @@ namespace HandFrameBuilding
 			_tableCtx.OnHandStateReceived(new LiveHandReceivedArgs
 			{
 				IsPlayerUpdated = true,
-				Context = _tableCtx,
+				TableCtx = _tableCtx,
 				Hand = handState
 			});
 		}
