@@ -31,11 +31,11 @@ namespace ActionFiltering
         /// The street from the given player on: he and the players after him in acting order, acted
         /// or not, so chips a later player shows in a frame tell that the action passed him.
         /// </summary>
-        public IEnumerable<HandPlayer> GetStreet(PlayerInfo player) => _memory.GetPlayers().SkipWhile(p => !p.Info.A(player));
+        public IEnumerable<HandPlayer> GetStreet(PlayerInfo player) => _memory.GetPlayers().SkipWhile(p => !p.LiveSeat.A(player));
 
         /// <summary>
         /// The other players' actions on the current street.
         /// </summary>
-        public IEnumerable<HandPlayer> GetOpponentsActions(PlayerInfo player) => GetCurrent().Where(p => !p.Info.A(player));
+        public IEnumerable<HandPlayer> GetOpponentsActions(PlayerInfo player) => GetCurrent().Where(p => !p.LiveSeat.A(player));
     }
 }

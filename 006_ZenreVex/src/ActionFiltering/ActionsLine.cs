@@ -221,7 +221,7 @@ namespace ActionFiltering
 
                     // Returns null when everyone before the player folded, and with no one to
                     // respond to, the action is rejected.
-                    PlayerFrame previousFrame = FindPreviousActiveFrame(player.Info, state, frame);
+                    PlayerFrame previousFrame = FindPreviousActiveFrame(player.LiveSeat, state, frame);
                     if (previousFrame == null)
                     {
                         return false;

@@ -35,7 +35,7 @@ namespace ActionFiltering
             var known = _players.ToDictionary(p => p.GetSeatNmb());
             var frames = handFrame.GetPlayers().OrderBy(p => p.Info.GetSeatNmb()).ToList();
             var players = frames.Select(f => known.TryGetValue(f.Info.GetSeatNmb(), out var p) ? p : CreatePlayer(f.Info)).ToList();
-            var lastForced = players.LastOrDefault(p => p.Info.IsStraddle()) ?? players.LastOrDefault(p => p.Info.IsBigBlind());
+            var lastForced = players.LastOrDefault(p => p.LiveSeat.IsStraddle()) ?? players.LastOrDefault(p => p.LiveSeat.IsBigBlind());
             int start = lastForced == null ? 0 : players.IndexOf(lastForced) + 1;
             _players = players.Skip(start).Concat(players.Take(start)).ToList();
             UpdateCallAmounts();
@@ -110,12 +110,12 @@ namespace ActionFiltering
                 return;
             }
             var bySeat = _players.OrderBy(p => p.GetSeatNmb()).ToList();
-            var lastForced = bySeat.LastOrDefault(p => p.Info.IsStraddle()) ?? bySeat.LastOrDefault(p => p.Info.IsBigBlind());
+            var lastForced = bySeat.LastOrDefault(p => p.LiveSeat.IsStraddle()) ?? bySeat.LastOrDefault(p => p.LiveSeat.IsBigBlind());
             int start = lastForced == null ? 0 : bySeat.IndexOf(lastForced) + 1;
             _players = bySeat.Skip(start).Concat(bySeat.Take(start)).ToList();
             UpdateCallAmounts();
         }
-        public IEnumerable<HandPlayer> GetPlayersWith(PlayerInfo info) => _players.Where(p => p.Info.A(info));
+        public IEnumerable<HandPlayer> GetPlayersWith(PlayerInfo info) => _players.Where(p => p.LiveSeat.A(info));
 
         /// <summary>
         /// How many players have not folded.
@@ -148,7 +148,7 @@ namespace ActionFiltering
         /// </summary>
         public IEnumerable<HandPlayer> b(PlayerInfo info)
         {
-            int index = _players.FindIndex(p => p.Info.A(info));
+            int index = _players.FindIndex(p => p.LiveSeat.A(info));
             for (int i = 1; i <= _players.Count; i++)
                 yield return _players[((index - i) % _players.Count + _players.Count) % _players.Count];
         }

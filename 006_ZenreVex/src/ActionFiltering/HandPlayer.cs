@@ -8,7 +8,7 @@ namespace ActionFiltering
     /// </summary>
     public class HandPlayer
     {
-        public PlayerInfo Info;
+        public PlayerInfo LiveSeat;
         public double Stack;
         public double StreetAmount;
         public ActionTypes? ActionType;
@@ -49,11 +49,11 @@ namespace ActionFiltering
 
         public HandPlayer(PlayerInfo info)
         {
-            Info = info;
+            LiveSeat = info;
         }
 
 
-        public PlayerInfo Player => Info;
+        public PlayerInfo Player => LiveSeat;
         public double Amount => StreetAmount;
 
         /// <summary>
@@ -68,28 +68,28 @@ namespace ActionFiltering
         }
 
         public bool HasPocketCards() => Hand != null;
-        public double StartStacksize => Info.InitialStack;
+        public double StartStacksize => LiveSeat.InitialStack;
 
         /// <summary>
         /// What the player has put in on this street; null until he acts on it.
         /// </summary>
         public double? BetAmount => HasActed ? StreetAmount : (double?)null;
 
-        public HandPlayerBets Bets => new HandPlayerBets { CurrentBetInHand = Info.InitialStack - Stack, CurrentBetOnStreet = StreetAmount };
+        public HandPlayerBets Bets => new HandPlayerBets { CurrentBetInHand = LiveSeat.InitialStack - Stack, CurrentBetOnStreet = StreetAmount };
 
         public HandPlayer Clone() => (HandPlayer)MemberwiseClone();
         public bool HasFinalStacksize() => Stacksize.HasValue;
 
-        public App.Choices.PlayerId GetPlayerId() => Info?.PlayerInfoCommon;
-        public void SetPlayerId(App.Choices.PlayerId playerId) => Info.PlayerInfoCommon = playerId;
+        public App.Choices.PlayerId GetPlayerId() => LiveSeat?.PlayerInfoCommon;
+        public void SetPlayerId(App.Choices.PlayerId playerId) => LiveSeat.PlayerInfoCommon = playerId;
         public void UpdatePlayer(App.Choices.PlayerId playerId) => SetPlayerId(playerId);
         public HandPlayerStatus GetStatus() => State;
         public bool IsVerified() => _isVerified;
         public void SetVerified(bool isVerified) => _isVerified = isVerified;
 
-        public int GetSeatNumber() => Info.GetSeatNumber();
+        public int GetSeatNumber() => LiveSeat.GetSeatNumber();
         public int GetSeatNmb() => GetSeatNumber();
-        public double InitialStack => Info.InitialStack;
+        public double InitialStack => LiveSeat.InitialStack;
         public bool IsAllIn => Stack <= 1e-6;
         public bool IsInHand() => !IsFolded;
         public bool IsFold() => IsFolded;

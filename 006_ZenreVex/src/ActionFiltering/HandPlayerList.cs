@@ -40,7 +40,7 @@ namespace ActionFiltering
         /// </summary>
         public bool HasPlayerWithStack(double stack, double tolerance) => Items.Count(p => Math.Abs(p.Stack - stack) <= tolerance) == 1;
 
-        public HandPlayer Dealer() => Items.FirstOrDefault(p => p.Info.IsDealer);
+        public HandPlayer Dealer() => Items.FirstOrDefault(p => p.LiveSeat.IsDealer);
         public HandPlayer Hero => Items.FirstOrDefault(p => p.GetPlayerId()?.IsHeroVerified == true);
 
         public int CountSeated() => Items.Count;

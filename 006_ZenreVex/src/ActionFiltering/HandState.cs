@@ -150,7 +150,7 @@ namespace ActionFiltering
                 SBAmount = blinds.SmallBlind,
                 Ante = blinds.Ante,
                 Straddle = blinds.Straddles?.FirstStraddle ?? 0,
-                Seats = HandMemory.GetPlayers().Select(p => p.Info).OrderBy(i => i.GetSeatNmb()).Select(i => new PlayerSeatInfoLive
+                Seats = HandMemory.GetPlayers().Select(p => p.LiveSeat).OrderBy(i => i.GetSeatNmb()).Select(i => new PlayerSeatInfoLive
                 {
                     SeatNmb = i.GetSeatNmb(),
                     Nickname = i.GetNick(),

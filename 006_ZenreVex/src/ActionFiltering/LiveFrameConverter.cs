@@ -182,7 +182,7 @@ namespace ActionFiltering
 
             // Skipped only when neither this seat nor any player sharing its info shows a change
             // from what is remembered.
-            if (!ActionMatches(player.GetSeatNmb(), handFrame) && !AllActionsMatch(player.Info, handFrame))
+            if (!ActionMatches(player.GetSeatNmb(), handFrame) && !AllActionsMatch(player.LiveSeat, handFrame))
             {
                 return null;
             }
@@ -195,7 +195,7 @@ namespace ActionFiltering
             // candidate is the first action narrowed as well.
             if (actionResolver.IsSingleAlmostPoint())
             {
-                var possibleActionFramePlayer = handFrame.GetPlayer(player.Info.Seat.Number);
+                var possibleActionFramePlayer = handFrame.GetPlayer(player.LiveSeat.Seat.Number);
 
                 var actionLive = actionResolver.BuildActionLive();
 
@@ -214,7 +214,7 @@ namespace ActionFiltering
 
             if (actionResolver.IsSingleAlmostPoint())
             {
-                var possibleActionFramePlayer = handFrame.GetPlayer(player.Info.Seat.Number);
+                var possibleActionFramePlayer = handFrame.GetPlayer(player.LiveSeat.Seat.Number);
 
                 var actionLive = actionResolver.BuildActionLive();
 
@@ -233,7 +233,7 @@ namespace ActionFiltering
 
         public bool HasUnmatchedAction(HandFrame handFrame)
         {
-            return Result.HandMemory.GetPlayers().Any(p => handFrame.FindPlayer(p.Info.Seat.Number) == null);
+            return Result.HandMemory.GetPlayers().Any(p => handFrame.FindPlayer(p.LiveSeat.Seat.Number) == null);
         }
 
         /// <summary>
@@ -347,7 +347,7 @@ namespace ActionFiltering
                 summaryPlayerInfoLive.ReturnedBet = handFramePlayer.ReturnedBet;
                 // Amount won is the current stack minus the starting stack, e.g. 145 behind after
                 // starting with 100 gives 45.
-                summaryPlayerInfoLive.AmountWon = handFramePlayer.BehindSeatSize - handFramePlayerInLiveHand.Info.InitialStack;
+                summaryPlayerInfoLive.AmountWon = handFramePlayer.BehindSeatSize - handFramePlayerInLiveHand.LiveSeat.InitialStack;
 
                 yield return summaryPlayerInfoLive;
             }
@@ -363,7 +363,7 @@ namespace ActionFiltering
 
         private bool IsUnknownPlayer(PlayerFrame framePlayer)
         {
-            return !Result.HandMemory.GetPlayers().Any(p => p.Info.Seat.Number == framePlayer.Info.Seat.Number);
+            return !Result.HandMemory.GetPlayers().Any(p => p.LiveSeat.Seat.Number == framePlayer.Info.Seat.Number);
         }
     }
 }

@@ -250,11 +250,11 @@ public class HandStateProcessor
 				{
 					// Only the hero's seat mirrors the parsed cards back to the live seat, logging
 					// only when they change.
-					if (player.Info.PocketCards != player.PocketCards?.AbbreviationAhJs)
+					if (player.LiveSeat.PocketCards != player.PocketCards?.AbbreviationAhJs)
 					{
-						context.Logger?.LogVerboseColored($"Detected new pockets [{player.PocketCards?.AbbreviationAhJs}] for seat #{player.Info.GetSeatNumber()}", Color.AntiqueWhite);
+						context.Logger?.LogVerboseColored($"Detected new pockets [{player.PocketCards?.AbbreviationAhJs}] for seat #{player.LiveSeat.GetSeatNumber()}", Color.AntiqueWhite);
 					}
-					player.Info.PocketCards = player.PocketCards?.AbbreviationAhJs;
+					player.LiveSeat.PocketCards = player.PocketCards?.AbbreviationAhJs;
 				}
 			}
 			else

@@ -97,18 +97,18 @@ namespace HandFrameBuilding
                 throw new ArgumentNullException(nameof (playerStateLive));
             }
 
-            if (playerStateLive.Info == null)
+            if (playerStateLive.LiveSeat == null)
             {
                 throw new ArgumentNullException("playerStateLive.InitialState");
             }
 
             // Info.PlayerInfoCommon is dereferenced without a null check; only Info itself is checked above.
-            if (this.Uuid?.Current() == playerStateLive.Info.PlayerInfoCommon.Uuid)
+            if (this.Uuid?.Current() == playerStateLive.LiveSeat.PlayerInfoCommon.Uuid)
             {
                 this.Uuid.MarkVerified();
             }
 
-            if (this.ShowId?.Current() == playerStateLive.Info.PlayerInfoCommon.ShowId)
+            if (this.ShowId?.Current() == playerStateLive.LiveSeat.PlayerInfoCommon.ShowId)
             {
                 this.ShowId?.MarkVerified();
             }
@@ -116,7 +116,7 @@ namespace HandFrameBuilding
             // A missing nickname stops the method here, so nothing after this line runs.
             if (this.Nickname?.Current() == null)
                 return;
-            if (this.Nickname?.Current() == playerStateLive.Info.PlayerInfoCommon.Nickname)
+            if (this.Nickname?.Current() == playerStateLive.LiveSeat.PlayerInfoCommon.Nickname)
             {
                 this.Nickname?.MarkVerified();
             }

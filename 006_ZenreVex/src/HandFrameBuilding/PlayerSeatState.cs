@@ -148,12 +148,12 @@ namespace HandFrameBuilding
                 this.PocketCards.MarkVerified();
             }
 
-            if (this.IsDealer?.Current() == player.Info.IsDealer)
+            if (this.IsDealer?.Current() == player.LiveSeat.IsDealer)
             {
                 this.IsDealer?.MarkVerified();
             }
 
-            if (this.IsActive?.Current() == player.Info.PlayerInfoCommon.IsHeroVerified)
+            if (this.IsActive?.Current() == player.LiveSeat.PlayerInfoCommon.IsHeroVerified)
             {
                 this.IsActive.MarkVerified();
             }

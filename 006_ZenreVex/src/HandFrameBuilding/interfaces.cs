@@ -769,7 +769,7 @@ namespace HandFrameBuilding
 				}
 
 				handState.Info.Players.hjw.Add(playerInfo);
-				handPlayer.Info = playerInfo;
+				handPlayer.LiveSeat = playerInfo;
 				
 				if (playerInfo.PlayerInfoCommon.IsHeroVerified)
 				{
@@ -812,7 +812,7 @@ namespace HandFrameBuilding
 					playerActionChip.StreetAmount = player.StraddleAmount;
 					player.Stack += handState.Info.VariantInfo.G().FirstStraddle;
 				}
-				playerActionChip.Info = player;
+				playerActionChip.LiveSeat = player;
 			}
 			
 			handState.HandMemory.A(default(Streets));

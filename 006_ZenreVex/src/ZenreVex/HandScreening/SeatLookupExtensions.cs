@@ -25,7 +25,7 @@ namespace ZenreVex.HandScreening
 		/// </summary>
 		public static int? FindSeatByStack(this HandPlayerList players, double stack)
 		{
-			int index = players.Items.FindIndex(p => Math.Abs(p.Info.Stack - stack) < 0.001);
+			int index = players.Items.FindIndex(p => Math.Abs(p.LiveSeat.Stack - stack) < 0.001);
 			return index < 0 ? (int?)null : index;
 		}
 
@@ -34,7 +34,7 @@ namespace ZenreVex.HandScreening
 		/// <summary>
 		/// Null when no player of the hand sits at that position.
 		/// </summary>
-		public static HandPlayer GetByPosition(this HandPlayerList players, Positions position) => players.Items.FirstOrDefault(p => p.Info.Pos == position);
+		public static HandPlayer GetByPosition(this HandPlayerList players, Positions position) => players.Items.FirstOrDefault(p => p.LiveSeat.Pos == position);
 
 		public static SeatState GetValue(this SeatCollection seats, PlayerId playerId) => seats.Seats.FirstOrDefault(s => s.HandInfo.GetPlayerId().Matches(playerId));
 

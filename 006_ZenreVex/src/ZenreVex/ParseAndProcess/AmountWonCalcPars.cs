@@ -41,7 +41,7 @@ namespace ZenreVex.ParseAndProcess
                 HasShowdown = hasShowdown,
                 Players = players.Select(p => new AmountWonCalcPlayerPars
                 {
-                    Nickname = p.Info.GetNick(),
+                    Nickname = p.LiveSeat.GetNick(),
                     SeatNmb = p.GetSeatNmb(),
                     PocketCards = p.PocketCards,
                     InvestmentInHand = p.Bets.CurrentBetInHand,
