@@ -29,6 +29,7 @@ namespace ActionFiltering
         public HandPlayer BySeat(int seatNmb) => FindBySeat(seatNmb) ?? throw new InvalidOperationException($"No player at seat #{seatNmb}");
 
         public HandPlayer GetBySeatNumber(int seatNmb) => BySeat(seatNmb);
+        public HandPlayer GetBySeat(int seatNmb) => GetBySeatNumber(seatNmb);
         public HandPlayer FindBySeatNmbOrDefault(int seatNmb) => FindBySeat(seatNmb);
         public HandPlayer GetSeatByNumber(int seatNmb) => FindBySeat(seatNmb);
 

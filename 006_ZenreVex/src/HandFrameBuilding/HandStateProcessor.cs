@@ -237,7 +237,7 @@ public class HandStateProcessor
 		{
 			if (context.CurrentHand.Info.GetGameNumber() == message.GameNumber)
 			{
-				HandPlayer player = context.CurrentHand.Players.GetBySeatNumber(message.SeatNumber);
+				HandPlayer player = context.CurrentHand.Players.GetBySeat(message.SeatNumber);
 				// The first pocket cards stored for a seat win, and later messages for that seat
 				// are ignored.
 				if (player.HasPocketCards())
