@@ -11,8 +11,8 @@ namespace ActionFiltering
     {
         public HandPlayer Player;
         public ActionTypes ActionType;
-        public Range Amount = Range.ZeroToInf;
-        public Range Total = Range.ZeroToInf;
+        public Range AmountPossibleRange = Range.ZeroToInf;
+        public Range AmountOfBetPossibleRange = Range.ZeroToInf;
 
         public ActionPossible(HandPlayer player, ActionTypes actionType)
         {
@@ -27,6 +27,6 @@ namespace ActionFiltering
         /// </summary>
         public bool CorrectedByOppAction;
 
-        public override string ToString() => $"{ActionType} {Amount} (total {Total}) seat {Player?.GetSeatNmb()}";
+        public override string ToString() => $"{ActionType} {AmountPossibleRange} (total {AmountOfBetPossibleRange}) seat {Player?.GetSeatNmb()}";
     }
 }

@@ -39,7 +39,7 @@ namespace ActionFiltering
         /// </summary>
         public bool IsSingleAlmostPoint()
         {
-            return Actions.Count == 1 && Actions[0].Amount.IsAlmostPoint && Actions[0].Total.IsAlmostPoint;
+            return Actions.Count == 1 && Actions[0].AmountPossibleRange.IsAlmostPoint && Actions[0].AmountOfBetPossibleRange.IsAlmostPoint;
         }
 
         public bool IsEmpty()
@@ -77,12 +77,12 @@ namespace ActionFiltering
                     else
                     {
                         //check if action without amount
-                        if (!action.Amount.IsAlmostPoint || !action.Total.IsAlmostPoint)
+                        if (!action.AmountPossibleRange.IsAlmostPoint || !action.AmountOfBetPossibleRange.IsAlmostPoint)
                         {
                             // a becomes the amount put in and hrx becomes the player's new total
                             // (hpb plus that amount), both rounded to two decimals.
-                            action.Amount = Range.FromPoint((potAfterCall).Rounded(2));
-                            action.Total = Range.FromPoint((player.StreetAmount + potAfterCall).Rounded(2));
+                            action.AmountPossibleRange = Range.FromPoint((potAfterCall).Rounded(2));
+                            action.AmountOfBetPossibleRange = Range.FromPoint((player.StreetAmount + potAfterCall).Rounded(2));
                         }
                     }
                 }
@@ -113,10 +113,10 @@ namespace ActionFiltering
                     double amount = player.Stack - nextFrame.A();
 
                     //check if action without amount
-                    if (!lineLiveAction.Amount.IsAlmostPoint || !lineLiveAction.Total.IsAlmostPoint)
+                    if (!lineLiveAction.AmountPossibleRange.IsAlmostPoint || !lineLiveAction.AmountOfBetPossibleRange.IsAlmostPoint)
                     {
-                        lineLiveAction.Amount = Range.FromPoint(amount.Rounded(2));
-                        lineLiveAction.Total = Range.FromPoint((player.StreetAmount + amount).Rounded(2));
+                        lineLiveAction.AmountPossibleRange = Range.FromPoint(amount.Rounded(2));
+                        lineLiveAction.AmountOfBetPossibleRange = Range.FromPoint((player.StreetAmount + amount).Rounded(2));
                     }
                 }
             }
@@ -132,13 +132,13 @@ namespace ActionFiltering
 
             foreach (m action in actions)
             {
-                if (action.ActionType == playerFrame.a() && action.Amount.Contains(amount))
+                if (action.ActionType == playerFrame.a() && action.AmountPossibleRange.Contains(amount))
                 {
                     return action;
                 }
             }
 
-            return actions.FirstOrDefault(m => m.ActionType == playerFrame.a() || m.Amount.Contains(amount)) ?? actions.FirstOrDefault();
+            return actions.FirstOrDefault(m => m.ActionType == playerFrame.a() || m.AmountPossibleRange.Contains(amount)) ?? actions.FirstOrDefault();
         }
 
         /// <summary>
@@ -150,13 +150,13 @@ namespace ActionFiltering
             double amount = player.Stack - playerFrame.A(); // put in amount money
 
             // The action's minimum already exceeds what the player could have put in.
-            if (action.Amount.Left.IsGreater(amount)) // if less range from action is invalid
+            if (action.AmountPossibleRange.Left.IsGreater(amount)) // if less range from action is invalid
             {
                 return false;
             }
 
             // Caps the upper bound at the observed amount.
-            action.Amount.Right = Math.Min(action.Amount.Right, amount);
+            action.AmountPossibleRange.Right = Math.Min(action.AmountPossibleRange.Right, amount);
 
             // A fold is only possible if the frame also shows a fold.
             if (action.ActionType == ActionTypes.Fold && playerFrame.a() != ActionTypes.Fold)
@@ -191,12 +191,12 @@ namespace ActionFiltering
                     // When the type differs from the frame, the action is assumed to be at most
                     // half of the observed amount. The rest belongs to a later action in the same
                     // frame.
-                    if (action.Amount.Left.IsGreater(amount / 2.0))
+                    if (action.AmountPossibleRange.Left.IsGreater(amount / 2.0))
                     {
                         return false;
                     }
 
-                    action.Amount.Right = Math.Min(action.Amount.Right, amount / 2.0);
+                    action.AmountPossibleRange.Right = Math.Min(action.AmountPossibleRange.Right, amount / 2.0);
 
                     // On postflop streets with only two players, a call cannot precede a further
                     // action by the same player within one frame.
@@ -211,12 +211,12 @@ namespace ActionFiltering
                     {
                         //bet 2.5 raise 4.5 then we can't call
                         double maxCallAmount = (playerFrame.InvestedAmount - player.StreetAmount) / 3.0;
-                        if (action.Amount.Left.IsGreater(maxCallAmount))
+                        if (action.AmountPossibleRange.Left.IsGreater(maxCallAmount))
                         {
                             return false;
                         }
 
-                        action.Amount.Right = Math.Min(action.Amount.Right, maxCallAmount);
+                        action.AmountPossibleRange.Right = Math.Min(action.AmountPossibleRange.Right, maxCallAmount);
                     }
 
                     // Returns null when everyone before the player folded, and with no one to
@@ -259,18 +259,18 @@ namespace ActionFiltering
                         // minimum of 3.
                         double minCallRange = Math.Min(player.Stack, previousFrame.InvestedAmount - player.StreetAmount);
 
-                        if (action.Amount.Right.IsLess(minCallRange))
+                        if (action.AmountPossibleRange.Right.IsLess(minCallRange))
                         {
                             return false;
                         }
 
-                        action.Amount.Left = minCallRange;
-                        action.Total.Left = previousFrame.InvestedAmount;
+                        action.AmountPossibleRange.Left = minCallRange;
+                        action.AmountOfBetPossibleRange.Left = previousFrame.InvestedAmount;
                     }
 
                     // A following raise must not reach a new total above the previous raise total
                     // minus the minimum amount.
-                    if (previousFrame.a() == ActionTypes.Raise && action.Total.Left.IsGreater(previousFrame.InvestedAmount - action.Amount.Left))
+                    if (previousFrame.a() == ActionTypes.Raise && action.AmountOfBetPossibleRange.Left.IsGreater(previousFrame.InvestedAmount - action.AmountPossibleRange.Left))
                     {
                         return false;
                     }
@@ -281,12 +281,12 @@ namespace ActionFiltering
                 // The street changed, so the part put in on the new street (hlz) is excluded from
                 // this action's amount.
                 double stakeLeft = amount - playerFrame.InvestedAmount;
-                if (action.Amount.Left.IsGreater(stakeLeft))
+                if (action.AmountPossibleRange.Left.IsGreater(stakeLeft))
                 {
                     return false;
                 }
 
-                action.Amount.Right = Math.Min(action.Amount.Right, stakeLeft);
+                action.AmountPossibleRange.Right = Math.Min(action.AmountPossibleRange.Right, stakeLeft);
 
                 // If the frame is already on the next street and the player checked or bet there
                 // with no further action, a different action type on the old street cannot be
@@ -344,7 +344,7 @@ namespace ActionFiltering
             {
                 Type = bestLine.ActionType.ToActionType(),
                 SeatNmb = bestLine.Player.GetSeatNmb(),
-                Amount = bestLine.ActionType == ActionTypes.Raise ? bestLine.Total.Left : bestLine.Amount.Left
+                Amount = bestLine.ActionType == ActionTypes.Raise ? bestLine.AmountOfBetPossibleRange.Left : bestLine.AmountPossibleRange.Left
             };
         }
 

@@ -36,7 +36,7 @@ namespace ActionFiltering
         public bool ContainsPlayer(App.Choices.PlayerId playerId) => FindByPlayerId(playerId) != null;
 
         public HandPlayer Dealer() => Items.FirstOrDefault(p => p.Info.IsDealer);
-        public HandPlayer Hero => Items.FirstOrDefault(p => p.GetPlayerId()?.IsHeroVerified == true);
+        public HandPlayer Hero() => Items.FirstOrDefault(p => p.GetPlayerId()?.IsHeroVerified == true);
 
         public int CountSeated() => Items.Count;
 

@@ -241,16 +241,16 @@ namespace ActionFiltering
             double allIn = player.StreetAmount + player.Stack;
             if (toCall > 1e-6)
             {
-                resolver.AddAction(new ActionPossible(player, ActionTypes.Fold) { Amount = Range.FromPoint(0), Total = Range.FromPoint(player.StreetAmount) });
-                resolver.AddAction(new ActionPossible(player, ActionTypes.Call) { Amount = Range.FromPoint(toCall), Total = Range.FromPoint(player.StreetAmount + toCall) });
+                resolver.AddAction(new ActionPossible(player, ActionTypes.Fold) { AmountPossibleRange = Range.FromPoint(0), AmountOfBetPossibleRange = Range.FromPoint(player.StreetAmount) });
+                resolver.AddAction(new ActionPossible(player, ActionTypes.Call) { AmountPossibleRange = Range.FromPoint(toCall), AmountOfBetPossibleRange = Range.FromPoint(player.StreetAmount + toCall) });
                 if (player.Stack > toCall + 1e-6)
-                    resolver.AddAction(new ActionPossible(player, ActionTypes.Raise) { Amount = new Range(toCall, player.Stack), Total = new Range(max, allIn) });
+                    resolver.AddAction(new ActionPossible(player, ActionTypes.Raise) { AmountPossibleRange = new Range(toCall, player.Stack), AmountOfBetPossibleRange = new Range(max, allIn) });
             }
             else
             {
-                resolver.AddAction(new ActionPossible(player, ActionTypes.Check) { Amount = Range.FromPoint(0), Total = Range.FromPoint(player.StreetAmount) });
+                resolver.AddAction(new ActionPossible(player, ActionTypes.Check) { AmountPossibleRange = Range.FromPoint(0), AmountOfBetPossibleRange = Range.FromPoint(player.StreetAmount) });
                 var open = max > 1e-6 ? ActionTypes.Raise : ActionTypes.Bet;
-                resolver.AddAction(new ActionPossible(player, open) { Amount = new Range(0, player.Stack), Total = new Range(player.StreetAmount, allIn) });
+                resolver.AddAction(new ActionPossible(player, open) { AmountPossibleRange = new Range(0, player.Stack), AmountOfBetPossibleRange = new Range(player.StreetAmount, allIn) });
             }
             return resolver;
         }

@@ -343,7 +343,7 @@ namespace HandFrameBuilding {
                     Seat heroSeat = frameOcr.Seats.HeroOrDefault();
                     if (heroSeat != null) {
                         HandState hand = this._context.CurrentHand ?? this._context.PendingHand;
-                        int? heroSeatNumber = hand?.Players.Hero?.GetSeatNmb();
+                        int? heroSeatNumber = hand?.Players.Hero()?.GetSeatNmb();
                         // OCR may update seats only when the hero's seat on screen matches the
                         // hero seat of the current or pending hand. This keeps a shifted reading
                         // from renumbering the seats.

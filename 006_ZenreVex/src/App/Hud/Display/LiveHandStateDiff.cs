@@ -539,25 +539,25 @@ namespace App.Hud.Display
 
 			// The lower bound of a bet is raised to the stack delta. The total-bet range is moved
 			// by the same amount so the two ranges stay in step.
-			if (pAction.ActionType == ActionTypes.Bet && pAction.Amount.Left.IsLess(stackSize, 1E-05))
+			if (pAction.ActionType == ActionTypes.Bet && pAction.AmountPossibleRange.Left.IsLess(stackSize, 1E-05))
 			{
-				double left = pAction.Amount.Left;
-				pAction.Amount.Left = stackSize;
-				pAction.Total.Left -= left - pAction.Amount.Left;
+				double left = pAction.AmountPossibleRange.Left;
+				pAction.AmountPossibleRange.Left = stackSize;
+				pAction.AmountOfBetPossibleRange.Left -= left - pAction.AmountPossibleRange.Left;
 			}
 
-			if (pAction.Amount.Left.IsGreater(stackSize, 1E-05))
+			if (pAction.AmountPossibleRange.Left.IsGreater(stackSize, 1E-05))
 			{
 				return false;
 			}
 
 			// The upper bound is capped at the stack delta in the same way. A stack below the
 			// range was already rejected just above.
-			if (pAction.Amount.Right.IsGreater(stackSize, 1E-05))
+			if (pAction.AmountPossibleRange.Right.IsGreater(stackSize, 1E-05))
 			{
-				double right = pAction.Amount.Right;
-				pAction.Amount.Right = stackSize;
-				pAction.Total.Right -= right - pAction.Amount.Right;
+				double right = pAction.AmountPossibleRange.Right;
+				pAction.AmountPossibleRange.Right = stackSize;
+				pAction.AmountOfBetPossibleRange.Right -= right - pAction.AmountPossibleRange.Right;
 			}
 
 			if (pAction.CorrectedByOppAction)
@@ -622,7 +622,7 @@ namespace App.Hud.Display
 					throw new InvalidOperationException($"Stacksize for seat #{seatNmb} should be known at this stage {"HandStateStackSizeBuilder"}.{"IsActionPossibleOrShrink"}");
 				}
 
-				if (pAction.Amount.Left.IsGreaterZero(1E-06))
+				if (pAction.AmountPossibleRange.Left.IsGreaterZero(1E-06))
 				{
 					return false;
 				}
@@ -641,43 +641,43 @@ namespace App.Hud.Display
 				{
 					return !pAction.ActionType.CanBeLastWinningActionInHand();
 				}
-				if (!pAction.Amount.Contains(stackSize, 1E-05))
+				if (!pAction.AmountPossibleRange.Contains(stackSize, 1E-05))
 				{
 					return false;
 				}
-				if (pAction.Amount.Left.IsGreaterZero(1E-06))
+				if (pAction.AmountPossibleRange.Left.IsGreaterZero(1E-06))
 				{
-					if (stackSize < pAction.Amount.Left)
+					if (stackSize < pAction.AmountPossibleRange.Left)
 					{
 						return false;
 					}
-					double right = pAction.Amount.Right;
-					pAction.Amount.Right = Math.Min(pAction.Amount.Right, stackSize);
-					pAction.Total.Right -= right - pAction.Amount.Right;
+					double right = pAction.AmountPossibleRange.Right;
+					pAction.AmountPossibleRange.Right = Math.Min(pAction.AmountPossibleRange.Right, stackSize);
+					pAction.AmountOfBetPossibleRange.Right -= right - pAction.AmountPossibleRange.Right;
 				}
 
 				if (pAction.ActionType == ActionTypes.Raise)
 				{
-					if (pAction.Amount.Left.IsGreater(pAction.Amount.Right, 1E-05))
+					if (pAction.AmountPossibleRange.Left.IsGreater(pAction.AmountPossibleRange.Right, 1E-05))
 					{
 						return false;
 					}
 					// A raise or bet is pinned to exactly the stack delta. For a raise the total
 					// also includes the call amount, for example a call of 20 plus a delta of 60
 					// gives 80.
-					pAction.Amount = new Range(stackSize, stackSize);
+					pAction.AmountPossibleRange = new Range(stackSize, stackSize);
 					double requiredCallAmount = newState.HandMemory.GetPlayerBySeatNmb(seatNmb).NeedCallAmount;
-					pAction.Total = new Range(requiredCallAmount + stackSize, requiredCallAmount + stackSize);
+					pAction.AmountOfBetPossibleRange = new Range(requiredCallAmount + stackSize, requiredCallAmount + stackSize);
 				}
 
 				if (pAction.ActionType == ActionTypes.Bet)
 				{
-					if (pAction.Amount.Left.IsGreater(pAction.Amount.Right, 1E-05))
+					if (pAction.AmountPossibleRange.Left.IsGreater(pAction.AmountPossibleRange.Right, 1E-05))
 					{
 						return false;
 					}
-					pAction.Amount = new Range(stackSize, stackSize);
-					pAction.Total = new Range(stackSize, stackSize);
+					pAction.AmountPossibleRange = new Range(stackSize, stackSize);
+					pAction.AmountOfBetPossibleRange = new Range(stackSize, stackSize);
 				}
 
 				if (!handDiff.usesLastHandStacks)
