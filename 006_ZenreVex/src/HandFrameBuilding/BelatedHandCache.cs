@@ -97,10 +97,5 @@ namespace HandFrameBuilding
             }
         }
 
-        public void Subscribe(Action<HandState> handler) => SubscribeExtracted(handler);
-        public void Enqueue(HandState hand) => AddHand(hand);
-        public void OnGameNumber(long gameNumber) => ExtractBelatedHands(gameNumber);
-        public void Reset() => Clear();
-
     }
 }

@@ -90,7 +90,7 @@ namespace Placeholders
             this.Room = room;
             this.HandSink = handSink;
             this.HandDispatcher = new BelatedHandCache(logger);
-            this.HandDispatcher.Subscribe(this.DispatchScreenedHand);
+            this.HandDispatcher.SubscribeExtracted(this.DispatchScreenedHand);
             this.Logger = logger;
             this.HandStatesFlow = new SeatPlayerTracker(this);
             this.ScreeningStats = new HistoryMap();
@@ -236,7 +236,7 @@ namespace Placeholders
             this.LastDump = null;
             ContextCleared?.Invoke();
             // The dispatcher is reset only after the ContextCleared listeners have run.
-            this.HandDispatcher.Reset();
+            this.HandDispatcher.Clear();
             this.TableRotation = null;
             IsRotated = false;
             ScreeningStats = new HistoryMap();
@@ -276,7 +276,7 @@ namespace Placeholders
         {
             if (args.Hand != null && args.Hand.IsCompleted) Logger?.IncCounter("Hands screened");
             HandStateReceived?.Invoke(args);
-            if (args.Hand != null && args.Hand.Info.GetGameNumber() != 0) HandDispatcher.OnGameNumber(args.Hand.Info.GetGameNumber());
+            if (args.Hand != null && args.Hand.Info.GetGameNumber() != 0) HandDispatcher.ExtractBelatedHands(args.Hand.Info.GetGameNumber());
             if (args.Hand != null && args.Hand.IsCompleted) // screened complete hand
             {
                 // Game number zero is never deduplicated. For example, two completed hands that
@@ -290,7 +290,7 @@ namespace Placeholders
                 Logger?.LogVerboseColored($"Extracted hand #{args.Hand.Info.GetGameNumber()}", Color.LightGreen);
                 // A hand without a number waits in the dispatcher, which later calls
                 // DispatchScreenedHand.
-                if (args.Hand.Info.GetGameNumber() == 0) HandDispatcher.Enqueue(args.Hand);
+                if (args.Hand.Info.GetGameNumber() == 0) HandDispatcher.AddHand(args.Hand);
                 else HandSink?.OnHandCompleted(new CompletedHandArgs { Context = this, Hand = args.Hand });
             }
             else // incomplete hand
