@@ -42,7 +42,7 @@ namespace ActionFiltering
         public bool HasPlayerWithStack(double stack, double tolerance) => Items.Count(p => Math.Abs(p.Stack - stack) <= tolerance) == 1;
 
         public HandPlayer Dealer() => Items.FirstOrDefault(p => p.LiveSeat.IsDealer);
-        public HandPlayer Hero => Items.FirstOrDefault(p => p.GetPlayerId()?.IsHeroVerified == true);
+        public HandPlayer Hero() => Items.FirstOrDefault(p => p.GetPlayerId()?.IsHeroVerified == true);
 
         public int CountSeated() => Items.Count;
 
