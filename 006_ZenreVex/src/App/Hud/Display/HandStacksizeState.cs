@@ -119,7 +119,7 @@ namespace App.Hud.Display
 		{
 			foreach (HandPlayer player in hand.Players.All())
 			{
-				SeatStacksize seat = seats.GetSeat(player.GetSeatNmb());
+				SeatStacksize seat = seats.GetSeat(player.GetSeatNumber());
 				if (seat == null)
 				{
 					return true;
@@ -127,7 +127,7 @@ namespace App.Hud.Display
 
 				// A seat counts as unsettled when its stack was read and the hand stack differs
 				// from it by more than 1e-05; a seat missing from the state is unsettled too.
-				if (seat.Stacksize.HasValue && !GetStacksizeDelta(player.GetSeatNmb(), hand).IsAlmostZero(1e-05))
+				if (seat.Stacksize.HasValue && !GetStacksizeDelta(player.GetSeatNumber(), hand).IsAlmostZero(1e-05))
 				{
 					return true;
 				}
