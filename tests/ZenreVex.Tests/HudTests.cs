@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using App.Hud.Display;
 using Common;
 using HandModels;
@@ -9,6 +10,7 @@ using ZenreVex.Hud;
 using ZenreVex.Import;
 using ZenreVex.Model;
 using ZenreVex.Poker;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.Tests
 {
@@ -33,6 +35,17 @@ namespace ZenreVex.Tests
             Assert.Equal("Bob", names.GetPlayerName(tableHwnd, 2));
             Assert.Equal("Carol", names.GetPlayerName(tableHwnd, 3));
             Assert.Null(names.GetPlayerName(tableHwnd, 4));
+        }
+
+        [Fact]
+        public void DisplayOptionsStackRangeInBigBlindsKeepsOnlyThePlayersInsideIt()
+        {
+            // Starting stacks: Alice 100 BB, Bob 20 BB, Carol 250 BB; effective 100, 20 and 100.
+            var hand = HandRecord.ParseOrThrow(File.ReadAllText(Path.Combine("Data", "Parsing", "PokerStarsThreeBet.txt")));
+            string Shown(DisplayOptions options) => string.Join(" ", hand.Players.Where(p => DisplayOptionsHelper.HitsInitialOptions(hand, p, hand.Hero, options, 0, false, null, 0)).Select(p => p.Nickname));
+
+            Assert.Equal("Alice", Shown(new DisplayOptions { InitialStacksizeInBBRange = new Range(50, 150) }));
+            Assert.Equal("Alice Carol", Shown(new DisplayOptions { EffInitialStacksizeInBBRange = new Range(50, 150) }));
         }
 
         [Fact]

@@ -78,6 +78,9 @@ namespace ZenreVex.Tests
             var saver = new SavedHands();
             new HandHistoryExport.HandWriter(new HandHistoryExport.HandHistoryFormatter("PM_"), saver, null, null).A(hand);
             Assert.Equal("PokerMaster", saver.RoomName);
+            // Bets: what each player put in, less the bet returned to him.
+            Assert.Contains("*Player Hero shows: [Ks Kh]. Bets: 72. Collects: 188. Wins: 116", saver.Text);
+            Assert.Contains("Player Dave doesn't show cards. Bets: 42. Collects: 0. Loses: 42", saver.Text);
             Assert.Equal("77", saver.TableName);
             var parsed = HandRecord.ParseOrThrow(saver.Text);
             Assert.Equal(800000001L, parsed.GameNumber);

@@ -117,5 +117,15 @@ namespace ZenreVex.Tests
                 ConfigReplayer.I.ShowOpponentsCards = showOpponentsCards;
             }
         }
+
+        [Fact]
+        public void HandListShowsTheHerosVpipAndWinnings()
+        {
+            var items = ZenreVex.Replayer.Helpers.ReplayerHandListItemHelper.Convert(new[] { Hand("Parsing", "PokerStarsCash.txt"), Hand("Replayer", "PokerStarsSmallBlindRaise.txt") }, "Alice").ToList();
+
+            Assert.True(items[0].HeroDidVpip);
+            Assert.Equal(0.35, items[0].HeroAmountWon, 5);
+            Assert.False(items[1].HeroDidVpip);
+        }
     }
 }

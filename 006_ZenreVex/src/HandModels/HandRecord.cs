@@ -350,7 +350,7 @@ namespace HandModels
         /// <summary>
         /// The antes and blinds in the pot before the first action.
         /// </summary>
-        public double InitialPot => StreetList.Count == 0 ? 0 : StreetList[0].Stack;
+        public double InitialPot => StreetList.Count == 0 ? 0 : StreetList[0].Pot;
 
         public PlayerState ButtonPlayer => Players.FirstOrDefault(p => p.IsButton);
         public PlayerState SmallBlindPlayer => Players.FirstOrDefault(p => p.PostedSmallBlind);
@@ -621,10 +621,10 @@ namespace HandModels
 
         /// <summary>
         /// Fills what the parser does not write: each player's position (from the big blind, or
-        /// from the button), who went to showdown, each street's initial pot (Stack) and players
-        /// (SeatNumber), and for each action its position, index, stacks, pot, sizes in big
-        /// blinds, M and pots, what it could have been, its neighbours and, when a reg helper is
-        /// given, whether a regular or a fish made it.
+        /// from the button), who went to showdown, each street's initial pot (Pot, and Stack in
+        /// big blinds) and players (SeatNumber), and for each action its position, index, stacks,
+        /// pot, sizes in big blinds, M and pots, what it could have been, its neighbours and, when
+        /// a reg helper is given, whether a regular or a fish made it.
         /// </summary>
         public void Process(IRegHelper regHelper)
         {
@@ -640,12 +640,28 @@ namespace HandModels
                 dealt[r].SeatPosition = i == 0 ? Positions.BB : (Positions)(1 << (dealt.Count - i));
                 dealt[r].Position = dealt[r].SeatPosition;
             }
+            var isShortDeck = Details.TableType.IsShortDeck || Details.TableType.IsShortDeckSbt;
+            var hasStraddle = HasStraddle && !isShortDeck;
             var dealtHero = dealt.FirstOrDefault(p => p.IsHero);
             foreach (var player in dealt)
             {
                 var biggestOther = dealt.Where(p => p != player).Select(p => p.Stack).DefaultIfEmpty(0).Max();
-                player.EffectiveStackSizeInBigBlinds = Ratio(Math.Min(player.Stack, biggestOther), BigBlindAmount);
+                var biggestNext = dealt.Where(p => p.SeatPosition.IsInPositionPreflop(player.SeatPosition, hasStraddle, isShortDeck)).Select(p => p.Stack).DefaultIfEmpty(0).Max();
+                var effective = Math.Min(player.Stack, biggestOther);
+                player.EffectiveStackSizeInBigBlinds = Ratio(effective, BigBlindAmount);
                 player.EffStacksizeVsHero = dealtHero == null || dealtHero == player ? (double?)null : Ratio(Math.Min(player.Stack, dealtHero.Stack), BigBlindAmount);
+                // The display options and the hand details read the starting stacks under these
+                // names: the initial stack in BB and M, the effective stack in BB and M, the
+                // effective stack among the players who act after him preflop in BB and M, and
+                // the initial and effective stacks in money.
+                player.Ante = Ratio(player.Stack, BigBlindAmount);
+                player.Bet = Ratio(player.Stack, OrbitCost);
+                player.Called = Ratio(effective, BigBlindAmount);
+                player.Folded = Ratio(effective, OrbitCost);
+                player.Refund = Ratio(Math.Min(player.Stack, biggestNext), BigBlindAmount);
+                player.Uncalled = Ratio(Math.Min(player.Stack, biggestNext), OrbitCost);
+                player.Wagered = player.Stack;
+                player.Refunded = effective;
             }
 
             regs.Clear();
@@ -653,20 +669,23 @@ namespace HandModels
             if (regHelper != null)
                 foreach (var player in Players)
                     (regHelper.IsReg(player.Nickname, Room, null) ? regs : fishes).Add(player.Nickname);
+            // The HUD reads a regular under this name.
+            foreach (var player in Players)
+                player.IsAllInPreflop = regs.Contains(player.Nickname);
 
             var stacks = Players.ToDictionary(p => p.Nickname, p => p.Stack - Ante);
             var pot = Ante * Players.Count(p => !p.IsSittingOut);
             var onStreet = Players.ToDictionary(p => p.Nickname, p => 0d);
             foreach (var player in Players)
             {
+                player.Rebuy = player.Addon = null;
+                player.IsNewHand = player.IsEliminated = player.IsSqueezed = player.IsBusted = player.IsVoluntary = player.IsShortStacked = false;
                 var blind = (player.PostedBigBlind || player.PostedBigBlindOutOfQueue ? BigBlindAmount : 0) + (player.PostedSmallBlind || player.PostedSmallBlindOutOfQueue ? SmallBlindAmount : 0);
                 onStreet[player.Nickname] = blind;
                 stacks[player.Nickname] -= blind;
                 pot += blind;
             }
 
-            var isShortDeck = Details.TableType.IsShortDeck || Details.TableType.IsShortDeckSbt;
-            var hasStraddle = HasStraddle && !isShortDeck;
             var heroByConfig = ConfigRooms.Instance.GetHeroname(Room) ?? HeroName;
             var folded = new HashSet<string>();
             var vpiped = new HashSet<string>();
@@ -677,12 +696,16 @@ namespace HandModels
                     foreach (var nickname in onStreet.Keys.ToList())
                         onStreet[nickname] = 0;
                 var initialPot = pot;
-                street.Stack = initialPot;
+                street.Stack = Ratio(initialPot, BigBlindAmount);
                 street.SeatNumber = dealt.Count(p => !folded.Contains(p.Nickname));
                 street.Pot = initialPot;
+                if (street.Street == Streets.Flop)
+                    foreach (var player in dealt)
+                        player.IsShortStacked = street.SeatNumber == 2 && !folded.Contains(player.Nickname);
                 var toCall = onStreet.Values.DefaultIfEmpty(0).Max();
                 var lastRaise = street.Street == Streets.Preflop ? BigBlindAmount : 0;
                 var raised = false;
+                var raises = 0;
                 ActionInHand previous = null;
                 ActionInHand previousNonFold = null;
                 for (var index = 0; index < street.Actions.Count; index++)
@@ -698,6 +721,7 @@ namespace HandModels
                     var effStackVpiped = Math.Min(stack, vpipedVillains.Select(p => stacks[p.Nickname]).DefaultIfEmpty(0).Max());
 
                     action.IndexOnStreet = index;
+                    action.ShortAbbr = action.Type.ToShortAbr();
                     action.Position = player.SeatPosition;
                     action.IsHero = player.IsHero;
                     action.PostedStraddle = player.PostedStraddle;
@@ -768,6 +792,22 @@ namespace HandModels
                     // Within a tenth of the stack left behind counts as all-in.
                     action.IsAlmostAllin = action.IsAllin || (invested > 0 && stack - invested <= 0.1 * stack);
 
+                    // The live HUD reads the first action's effective stacks and the player's
+                    // preflop line under these names.
+                    if (!player.IsNewHand)
+                    {
+                        player.IsNewHand = true;
+                        player.Rebuy = effStack;
+                        player.Addon = effStackVpiped;
+                    }
+                    if (street.Street == Streets.Preflop)
+                    {
+                        player.IsEliminated |= action.Type == ActionTypes.Raise && raises == 0;
+                        player.IsVoluntary |= action.Type == ActionTypes.Raise && raises == 1;
+                        player.IsBusted |= action.Type == ActionTypes.Call && raises == 1;
+                        player.IsSqueezed |= action.Type == ActionTypes.Call && raises == 2;
+                    }
+
                     onStreet[nick] += invested;
                     stacks[nick] -= invested;
                     pot += invested;
@@ -777,6 +817,7 @@ namespace HandModels
                         lastRaise = Math.Max(lastRaise, onStreet[nick] - toCall);
                         toCall = Math.Max(toCall, onStreet[nick]);
                         raised = true;
+                        raises++;
                     }
                     if (street.Street == Streets.Preflop && (action.Type == ActionTypes.Call || action.Type == ActionTypes.Raise || action.Type == ActionTypes.Bet))
                         vpiped.Add(nick);
@@ -813,6 +854,9 @@ namespace HandModels
                 player.LastStreet = StreetList.Where(s => s.Actions.Any(a => a.Nickname == player.Nickname)).Select(s => s.Street).DefaultIfEmpty(Streets.Preflop).Max();
                 player.CurrentStreet = folded.Contains(player.Nickname) ? player.LastStreet : LastStreet;
                 player.IsWinner = folded.Contains(player.Nickname);
+                player.IsTurn = vpiped.Contains(player.Nickname);
+                player.EffectiveStack = investedInHand[player.Nickname];
+                player.showdownWinnings = Ratio(stacks[player.Nickname], BigBlindAmount);
                 player.Index = (player.PocketCards as PocketCardsHoldem)?.GetPreflopCellNmb() ?? -1;
             }
         }
