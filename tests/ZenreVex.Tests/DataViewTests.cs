@@ -119,5 +119,27 @@ namespace ZenreVex.Tests
             Assert.Equal(0, service.GetUncheckedHandsCount(player));
             Assert.Equal(new[] { 1, 0 }, counts);
         }
+
+        [Fact]
+        public void CashSessionRecordsCarryEachPlayersLinesFlagsAndRake()
+        {
+            HandModels.HandRecord Parsed(string folder, string name) => HandModels.HandRecord.ParseOrThrow(System.IO.File.ReadAllText(System.IO.Path.Combine("Data", folder, name)));
+            var allIn = Parsed("Replayer", "PokerStarsAllIn.txt");
+            // Alice opens, Bob 3-bets, Alice calls; Bob bets the flop, Alice folds; Bob pays the rake.
+            var threeBet = Parsed("Parsing", "PokerStarsThreeBet.txt");
+            var session = new CashSession(HandRecord.Create(allIn, allIn.GetPlayer("Alice"), 0, null));
+            session.Add(threeBet, "Bob".ToNicknameRoom(Rooms.PokerStars));
+            var alice = HandRecord.Create(threeBet, threeBet.GetPlayer("Alice"), 0, null);
+            var bob = session.HandDatas[1];
+
+            Assert.Equal((PreflopActionRows.RC, PostflopActionRows.F, PreflopActionFacing.Unopened), (alice.PreflopActions, alice.FlopActions, alice.PreflopFacing));
+            Assert.Equal((true, false, false), (alice.IsRaisedPreflop, alice.IsThreeBet, alice.IsCbet));
+            Assert.Equal((PreflopActionRows.R, PostflopActionRows.B, PreflopActionFacing.OneRaise), (bob.PreflopActions, bob.FlopActions, bob.PreflopFacing));
+            Assert.Equal((true, true, true), (bob.IsRaisedPreflop, bob.IsThreeBet, bob.IsCbet));
+            // The win graph reads this flag as won at showdown.
+            Assert.Equal((true, false), (session.HandDatas[0].IsStealAttempt, bob.IsStealAttempt));
+            Assert.Equal((0, 10), (alice.Cost, bob.Cost));
+            Assert.Equal(0.10, session.WinningsData.RakePaid, 5);
+        }
     }
 }

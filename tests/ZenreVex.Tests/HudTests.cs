@@ -49,6 +49,21 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void LiveHudDataOfAPlayerCarriesHisPreflopLineAndFirstActionStack()
+        {
+            // Alice opens, Bob (20 BB) 3-bets, Carol folds, Alice calls: Alice and Bob are heads-up on the flop.
+            var hand = HandRecord.ParseOrThrow(File.ReadAllText(Path.Combine("Data", "Parsing", "PokerStarsThreeBet.txt")));
+            ZenreVex.DataModel.PlayerDynamicDisplayData Data(string nickname) => PlayerDisplayMapper.BuildDisplayData(hand, hand.GetPlayer(nickname), null);
+            var alice = Data("Alice");
+            var bob = Data("Bob");
+
+            Assert.Equal((true, true, false, false, true), (alice.OpenRaisedPreflop, alice.Called3betPreflop, alice.CalledOpenRaisePreflop, alice.Did3betPreflop, alice.IsHeadsUpOnFlop));
+            Assert.Equal((false, false, false, true, true), (bob.OpenRaisedPreflop, bob.Called3betPreflop, bob.CalledOpenRaisePreflop, bob.Did3betPreflop, bob.IsHeadsUpOnFlop));
+            Assert.False(Data("Carol").IsHeadsUpOnFlop);
+            Assert.Equal((100, 19.5), (alice.EffStackOnFirstActionInBB, bob.EffStackOnFirstActionInBB));
+        }
+
+        [Fact]
         public void GameStartedInAnotherRoomIsNotMatchedToAPartyPokerWindow()
         {
             var registry = Workflow.Get<GameTableRegistry>();

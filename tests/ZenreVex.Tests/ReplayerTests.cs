@@ -55,6 +55,8 @@ namespace ZenreVex.Tests
             Assert.Equal(Streets.Flop, flop.Street);
             Assert.Equal("Kd7c2s", string.Concat(flop.BoardCards.Select(c => c.Abbreviation)));
             Assert.Equal(0.65, flop.Pot, 5);
+            // The pot label in big blinds.
+            Assert.Equal((1.5, 6.5), (System.Math.Round(first.InitialPotInBB, 5), System.Math.Round(flop.InitialPotInBB, 5)));
             Assert.All(flop.Seats, s => Assert.Equal(0, s.BetAmount, 5));
             Assert.True(Seat(flop, "Carol").IsActive);
 

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Common;
+using dalbeRel;
 using h2ncoreNet;
 using HandModels;
 using Xunit;
@@ -70,6 +71,49 @@ namespace ZenreVex.Tests
 
                 Assert.Equal("VPIP [" + name + "]", stat.Name);
             }
+        }
+
+        /// <summary>
+        /// The proxy FilterCheckProxyConverter makes of a filter with one preflop action row (the
+        /// converter itself clones the row through protobuf, which reaches WPF under Mono).
+        /// </summary>
+        private static FilterCheckProxy PreflopLine(params ActionInFilter[] actions)
+        {
+            var row = new ActionRow(actions);
+            return new FilterCheckProxy
+            {
+                BaseFilter = new Filter(),
+                LastActionStreet = Streets.Preflop,
+                LastStreet = Streets.Preflop,
+                HasHandStrengthConditions = true,
+                StreetActions =
+                {
+                    new StreetInFilter
+                    {
+                        Street = Streets.Preflop, HasAction = true, IsLastStreet = true,
+                        ActionsCase = { new ActionInFilterRow { Actions = row.Actions, ActionsHash = row.GetActionsHash() } },
+                        HitActionHashes = { row.GetActionsHash() },
+                    }
+                }
+            };
+        }
+
+        [Fact]
+        public void PreflopActionLineOfFilterMatchesOnlyTheHandPlayingIt()
+        {
+            var raiseFoldCall = HandRecord.ParseOrThrow(File.ReadAllText(Path.Combine("Data", "Parsing", "PokerStarsCash.txt")));
+            var foldRaiseFold = HandRecord.ParseOrThrow(File.ReadAllText(Path.Combine("Data", "Replayer", "PokerStarsSmallBlindRaise.txt")));
+            Assert.Contains("RFC", ActionSubsBuilder.BuildSubs(raiseFoldCall.StreetList)[Streets.Preflop].Keys);
+            Assert.DoesNotContain("RFC", ActionSubsBuilder.BuildSubs(foldRaiseFold.StreetList)[Streets.Preflop].Keys);
+
+            // Alice, the hero in both hands, opens and is called, or folds before a raise.
+            var opens = PreflopLine(new ActionInFilter(ActionTypes.Raise), new ActionInFilter(ActionTypes.Fold, false), new ActionInFilter(ActionTypes.Call, false));
+            var foldsFirst = PreflopLine(new ActionInFilter(ActionTypes.Fold), new ActionInFilter(ActionTypes.Raise, false), new ActionInFilter(ActionTypes.Fold, false));
+
+            Assert.Equal(new[] { "Alice" }, new HandAnalyzer(raiseFoldCall).CheckCases(opens));
+            Assert.Null(new HandAnalyzer(foldRaiseFold).CheckCases(opens));
+            Assert.Equal(new[] { "Alice" }, new HandAnalyzer(foldRaiseFold).CheckCases(foldsFirst));
+            Assert.Null(new HandAnalyzer(raiseFoldCall).CheckCases(foldsFirst));
         }
     }
 }

@@ -859,6 +859,35 @@ namespace HandModels
                 player.showdownWinnings = Ratio(stacks[player.Nickname], BigBlindAmount);
                 player.Index = (player.PocketCards as PocketCardsHoldem)?.GetPreflopCellNmb() ?? -1;
             }
+
+            // The cash sessions and reports read these under the names the record takes them by:
+            // the player's line on each street (a letter an action, the first three, as the rows
+            // hold them; a preflop bet is a raise), what came before his first preflop action,
+            // whether he went to showdown, raised or 3-bet preflop, bet the flop as the last
+            // preflop raiser, and the part of the rake that matches his part of the pot taken.
+            var preflop = GetStreet(Streets.Preflop)?.Actions ?? new List<ActionInHand>();
+            var preflopRaiser = preflop.LastOrDefault(a => a.Type == ActionTypes.Raise || a.Type == ActionTypes.Bet)?.Nickname;
+            var taken = Players.ToDictionary(p => p.Nickname, p => Math.Max(0, p.AmountWon + investedInHand[p.Nickname] - uncalled[p.Nickname]));
+            static T Row<T>(string line) where T : struct => Enum.TryParse(line, out T row) ? row : default;
+            foreach (var player in Players)
+            {
+                string Line(Streets street) => string.Concat(GetStreet(street)?.Actions.Where(a => a.Nickname == player.Nickname).Select(a => a.ShortAbbr).Take(3) ?? new string[0]);
+                var first = preflop.FindIndex(a => a.Nickname == player.Nickname);
+                var before = string.Concat(preflop.Take(first < 0 ? preflop.Count : first).Select(a => a.ShortAbbr)).Replace('B', 'R');
+                var preflopLine = Line(Streets.Preflop).Replace('B', 'R');
+                player.PreflopActions = Row<PreflopActionRows>(preflopLine);
+                player.FlopActions = Row<PostflopActionRows>(Line(Streets.Flop));
+                player.TurnActions = Row<PostflopActionRows>(Line(Streets.Turn));
+                player.RiverActions = Row<PostflopActionRows>(Line(Streets.River));
+                player.PreflopFacing = first < 0 && before.All(c => c == 'F') && (player.PostedStraddle || player.SeatPosition == Positions.BB)
+                    ? (player.PostedStraddle ? PreflopActionFacing.AllFoldedToStraddle : PreflopActionFacing.AllFoldedToBB)
+                    : PreflopActionFacingHelper.ActionStampToPreflopActionFacing(before);
+                player.IsFixed = player.GetWentToShowdown();
+                player.IsFacingRaise = preflopLine.Contains("R");
+                player.IsSettled = player.IsVoluntary;
+                player.IsFacingAllIn = player.Nickname == preflopRaiser && Line(Streets.Flop).Contains("B");
+                player.Rebate = Ratio((Origin.Rake ?? 0) * taken[player.Nickname], taken.Values.Sum());
+            }
         }
 
         private static double Ratio(double value, double divisor) => divisor > 0 ? value / divisor : 0;

@@ -333,7 +333,7 @@ namespace Placeholders
 
             var positions = default(Positions);
             var maxVpip = 0.0;
-            // Takes the union of seat positions of opponents not all in preflop, and the highest
+            // Takes the union of seat positions of opponents who are not regulars, and the highest
             // VPIP among those with known stats. With no such opponent, Position stays empty and
             // Vpip stays 0.
             foreach (var opponent in hand.Players.Where(p => !p.IsAllInPreflop && !ReferenceEquals(p, hand.Hero)))
