@@ -5,6 +5,7 @@ using dalbeRel;
 using HandHistoryExport;
 using HandModels;
 using JalriVo;
+using JalriVo.HandHistoryConverter;
 using JalriVo.LiveActions;
 using ZenreVex.Common;
 using ZenreVex.Config;
@@ -76,7 +77,7 @@ namespace HandTitleParsers
             };
             _processor = new DefaultLiveHandProcessor(
                 this,
-                new HandHistoryTextConverter(""),
+                new PokerStarsLiveHhConverter(""),
                 new LiveHandsFileSaver(ConfigRooms.Instance.GetLiveHandsSavingDirectory(startMsg.Room)),
                 new LiveActionPostProcessor(),
                 LogSessions.GetTableSession(_tableHwnd));
