@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Common;
 using HandModels;
 using Xunit;
@@ -28,6 +29,22 @@ namespace ZenreVex.Tests
 
             provider.Unmark(hand);
             Assert.False(provider.IsHandMarked(hand));
+        }
+
+        [Fact]
+        public void AHandFromTheMarkedListMarkedAgainKeepsItsTextAndStaysListed()
+        {
+            var provider = new MarkedHandsProvider();
+            var marked = HandRecord.Create(HandHistory());
+            provider.Mark(marked);
+            var hand = provider.GetMarkedHands().Single(h => h.GameNumber == marked.GameNumber);
+
+            provider.Unmark(hand);
+            provider.Mark(hand);
+
+            Assert.Equal(HandHistory().Trim(), File.ReadAllText(PathsProvider.MarkedHandsDir + "\\" + hand.GetRoom() + "\\" + hand.GameNumber + ".txt").Trim());
+            Assert.Contains(provider.GetMarkedHands(), h => h.GameNumber == hand.GameNumber);
+            provider.Unmark(hand);
         }
 
         [Fact]

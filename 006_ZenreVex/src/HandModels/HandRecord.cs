@@ -36,9 +36,10 @@ namespace HandModels
         public int HandId;
 
         /// <summary>
-        /// The hand history text, when the creator asked to keep it.
+        /// The hand history text: the copy the creator asked to keep, else the parsed text.
         /// </summary>
-        public string _handHistory;
+        public string _handHistory => _keptHandHistory ?? Origin.HH.ToString();
+        private readonly string _keptHandHistory;
 
         public List<PlayerState> Players { get; set; }
 
@@ -75,7 +76,7 @@ namespace HandModels
         {
             Origin = origin;
             Details = new HandDetails(origin);
-            _handHistory = handHistory;
+            _keptHandHistory = handHistory;
             Players = origin.PlayersParseData.Select(PlayerState.FromParsedData).ToList();
             StreetList = origin.StreetsParseData.Select(StreetSnapshot.Create).ToList();
             var hero = Hero;
@@ -97,7 +98,7 @@ namespace HandModels
 
         /// <summary>
         /// Returns null when the text cannot be parsed; logs the failure unless logErrors is false.
-        /// keepText keeps the text in _handHistory.
+        /// keepText keeps a copy of the text; without it _handHistory reads the parsed text.
         /// </summary>
         public static HandRecord Parse(string hh, IList<string> strokes = null, ParseHelper parseHelper = null, Rooms? room = null, bool logErrors = true, bool keepText = true)
         {
@@ -511,7 +512,7 @@ namespace HandModels
         /// Set by the live builder while the hand has no action yet.
         /// </summary>
         public bool HasNoActions;
-        public bool IsHandHistoryInitAvailable => _handHistory != null;
+        public bool IsHandHistoryInitAvailable => _keptHandHistory != null;
 
         public int? HeroSeat => Hero?.SeatNumber;
 

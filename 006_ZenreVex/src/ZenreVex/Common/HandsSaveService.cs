@@ -30,7 +30,7 @@ namespace ZenreVex.Common
                     break;
 
                 var existing = skipDuplicateBundles && File.Exists(bundle.Key) ? File.ReadAllText(bundle.Key) : null;
-                var texts = bundle.Select(h => (h._handHistory ?? h.Origin.HH.ToString()).Trim())
+                var texts = bundle.Select(h => h._handHistory.Trim())
                     .Where(text => existing == null || !existing.Contains(text))
                     .ToList();
 
