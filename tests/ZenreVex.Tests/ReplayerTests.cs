@@ -121,6 +121,21 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void AllInWithPartOfTheBetReturnedKeepsOnlyTheCalledChipsInThePot()
+        {
+            var hand = Hand("Replayer", "PokerStarsAllInReturned.txt");
+
+            var states = ReplayHandStatesHelper.GetStates(hand, "Alice");
+
+            // Bob's 3 and 10 each from Alice and Carol; Alice's uncalled 10 goes back to her.
+            Assert.All(states.Where(s => s.Street > Streets.Preflop && !s.IsFinalState), s => Assert.Equal(23, s.Pot, 5));
+            Assert.Equal(10, Seat(states.Last(), "Alice").Stacksize, 5);
+            Assert.Equal(23, Seat(states.Last(), "Alice").AmountInWonPot, 5);
+            // The hand details show the same pot on the flop.
+            Assert.Equal(23, ZenreVex.DataView.HandPlotInfo.FromHand(hand, null).FindStreetInfo(Streets.Flop).Pot, 5);
+        }
+
+        [Fact]
         public void HandListShowsTheHerosVpipAndWinnings()
         {
             var items = ZenreVex.Replayer.Helpers.ReplayerHandListItemHelper.Convert(new[] { Hand("Parsing", "PokerStarsCash.txt"), Hand("Replayer", "PokerStarsSmallBlindRaise.txt") }, "Alice").ToList();

@@ -716,7 +716,6 @@ namespace HandModels
                     var stack = stacks[nick];
                     var villains = dealt.Where(p => p.Nickname != nick && !folded.Contains(p.Nickname)).ToList();
                     var vpipedVillains = villains.Where(p => vpiped.Contains(p.Nickname)).ToList();
-                    var cover = villains.Select(p => stacks[p.Nickname] + onStreet[p.Nickname] - onStreet[nick]).DefaultIfEmpty(0).Max();
                     var effStack = Math.Min(stack, villains.Select(p => stacks[p.Nickname]).DefaultIfEmpty(0).Max());
                     var effStackVpiped = Math.Min(stack, vpipedVillains.Select(p => stacks[p.Nickname]).DefaultIfEmpty(0).Max());
 
@@ -777,10 +776,10 @@ namespace HandModels
                     }
 
                     // A raise is written as the total it raises to; other amounts are added. A raise's
-                    // AmountEff is that street total too (what the replayer reads), capped by the cover.
+                    // AmountEff is that street total too (what the replayer reads).
                     var invested = action.Type == ActionTypes.Raise ? Math.Max(0, action.Amount - onStreet[nick]) : action.Amount;
                     action.AmountInvestedByAction = invested;
-                    action.AmountEff = (action.Type == ActionTypes.Raise ? onStreet[nick] : 0) + (villains.Count > 0 ? Math.Min(invested, Math.Max(0, cover)) : invested);
+                    action.AmountEff = (action.Type == ActionTypes.Raise ? onStreet[nick] : 0) + invested;
                     action.BetAmountEff = action.AmountEff;
                     action.AmountEffInBB = Ratio(action.AmountEff, BigBlindAmount);
                     action.AmountEffInM = Ratio(action.AmountEff, OrbitCost);
@@ -828,6 +827,9 @@ namespace HandModels
                     previous = action;
                     all.Add(action);
                 }
+                // What nobody matched of the street's top bet goes back to its player.
+                var bets = onStreet.Values.OrderByDescending(v => v).ToList();
+                pot -= bets[0] - bets.Skip(1).DefaultIfEmpty(0).First();
             }
 
             for (var i = 0; i < all.Count; i++)
@@ -842,7 +844,7 @@ namespace HandModels
             // What each player put in, and the part of it nobody called (returned to him).
             var investedInHand = Players.ToDictionary(p => p.Nickname, p => p.Stack - stacks[p.Nickname]);
             var uncalled = Players.ToDictionary(p => p.Nickname, p => Math.Max(0, investedInHand[p.Nickname] - Players.Where(o => o != p).Select(o => investedInHand[o.Nickname]).DefaultIfEmpty(0).Max()));
-            Pot = pot - uncalled.Values.Sum();
+            Pot = pot;
             var left = dealt.Where(p => !folded.Contains(p.Nickname)).ToList();
             foreach (var player in Players)
             {
