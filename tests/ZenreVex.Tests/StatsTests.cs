@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Common;
@@ -7,6 +8,8 @@ using h2ncoreNet;
 using HandModels;
 using Xunit;
 using ZenreVex.Analyzing;
+using ZenreVex.Common;
+using ZenreVex.Database;
 using ZenreVex.DataModel;
 using ZenreVex.Model;
 using ZenreVex.Packages;
@@ -114,6 +117,43 @@ namespace ZenreVex.Tests
             Assert.Null(new HandAnalyzer(foldRaiseFold).CheckCases(opens));
             Assert.Equal(new[] { "Alice" }, new HandAnalyzer(foldRaiseFold).CheckCases(foldsFirst));
             Assert.Null(new HandAnalyzer(raiseFoldCall).CheckCases(foldsFirst));
+        }
+
+        [Fact]
+        public void VillainsOpenRaisesGiveTheirActionProfitVsTheHeroAndByBetSize()
+        {
+            DatabaseImportTests.CreateDatabaseFromNothing();
+            Workflow.RegisterInstance(new FilterIdRepository().Load() as FilterIdRepository);
+            // Bob opens against the hero Alice: to 2 BB, taking the blinds (+1.5 BB from his raise
+            // on), then to 3 BB, losing 7 BB at showdown.
+            var opens = PreflopLine(new ActionInFilter(ActionTypes.Raise));
+            opens.VsHeroFilter = true;
+            opens.HasHandStrengthConditions = false;
+            opens.BetSizingOptions = new List<BetSizingOption>
+            {
+                new BetSizingOption { IdShort = 1, ActionType = ActionTypes.Raise, HandStage = HandStage.Preflop, AmountRange = new Range(0, 2.5), InBB = true },
+                new BetSizingOption { IdShort = 2, ActionType = ActionTypes.Raise, HandStage = HandStage.Preflop, AmountRange = new Range(2.5), InBB = true },
+            };
+            var graph = new FiltersGraph(new Dictionary<int, ObjectReference<FilterCheckProxy>> { [opens.BaseFilter.Id] = new ObjectReference<FilterCheckProxy>(opens) }, new Dictionary<int, List<int>>());
+            var bob = new PlayerStatisticsData();
+            HandRecord lastHand = null;
+            foreach (var (handId, file) in new[] { (1, "PokerStarsOpenTakesBlinds.txt"), (2, "PokerStarsOpenLosesAtShowdown.txt") })
+            {
+                lastHand = HandRecord.Create(handId, Rooms.PokerStars, File.ReadAllText(Path.Combine("Data", "Stats", file)));
+                HandBatchWriter.A(bob, Assert.Single(new FilterResultBuilder().A(lastHand, null, graph).fss), lastHand, true);
+            }
+
+            StatData stat = bob.GetFilterStatDataOrCreate(opens.BaseFilter.Id, lastHand.GameTypeProfile.Id).StatData;
+            Assert.Equal(-5.5, stat.ActionProfit, 3);
+            Assert.Equal(4.25, stat.ActionProfitDispersion, 3);
+            byte alice = Workflow.Get<HeroIdProvider>().GetHeroId(lastHand.Hero.ToNicknameRoom(Rooms.PokerStars));
+            Assert.NotEqual(0, alice);
+            Assert.Equal(2, stat.VsHeroStatValue(alice).Cases);
+            // Each raise is a case of its own size and an opportunity for both; Bob's queens, known
+            // from the showdown, enter the diagram under the 3 BB size.
+            Assert.Equal(new[] { "1: 1/2 1.5", "2: 1/2 -7" }, stat.BetSizingDataSet.Datas.Select(d => $"{d.Id}: {d.CaseOpps.Cases}/{d.CaseOpps.Opps} {d.ActionProfit:0.#}"));
+            PreflopCellHandData queens = Assert.Single(stat.PreflopDiagramData.PreflopCellDatas);
+            Assert.Equal((2, alice, -7f), (queens.BetSizingId, queens.HeroId, queens.ActionProfit));
         }
     }
 }

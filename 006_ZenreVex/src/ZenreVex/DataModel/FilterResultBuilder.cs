@@ -1,7 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
+using Common;
 using HandModels;
 using ZenreVex.Analyzing;
+using ZenreVex.Database;
+using ZenreVex.Model;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Parsing;
 using ZenreVex.Poker;
@@ -73,7 +76,10 @@ namespace ZenreVex.DataModel
                 hasPreflop = filter.IsPreflopFilter,
                 amountWon = player?.AmountWon ?? 0,
                 isVsHero = filter.VsHeroFilter && hero != null && hero != player,
+                heroId = hero != null ? Workflow.Get<HeroIdProvider>().GetHeroId(hero.ToNicknameRoom(hand.Room)) : (byte)0,
                 notGroupedBoardsGroupIds = groupIds,
+                // The filter's postflop diagram groups the player hits.
+                heroActionPossibilities = (hand.Details.TableType.GameType.IsOmahaFamily() ? filter.FilterGroupsShortIdsOmaha : filter.FilterGroupsShortIdsHoldem)?.Where(id => groupIds?.Contains(id) == true).ToList(),
                 hand = new FilterStatHand
                 {
                     GroupId = hand.HandId,
@@ -90,6 +96,18 @@ namespace ZenreVex.DataModel
             if (action != null)
             {
                 value.heroAction = action.Type;
+                // What the player's stack gained or lost from this action to the end of the hand, in BB.
+                value.actionProfit = (player.AmountWon + player.Stack - action.Stacksize) / hand.BigBlindAmount;
+                // The filter's bet sizes the action is a case or an opportunity for.
+                value.hands = (filter.BetSizingOptions ?? new List<BetSizingOption>())
+                    .Select(o => new HandEntry
+                    {
+                        Id = o.IdShort,
+                        Action = new BetSizingOptionKey { ActionType = o.ActionType, HandStage = o.HandStage },
+                        IsCase = BetSizingHelper.ActionHitCase(action, o, player),
+                        Addon = BetSizingHelper.ActionHitOpp(action, o, player, hand)
+                    })
+                    .Where(h => h.IsCase || h.Addon).ToList();
                 List<ActionInHand> allActions = hand.StreetList.SelectMany(s => s.Actions).ToList();
                 List<ActionInHand> playerActions = allActions.Where(a => a.Nickname == action.Nickname).ToList();
                 int index = playerActions.IndexOf(action);
