@@ -88,7 +88,7 @@ namespace ZenreVex.Tests
                 BaseFilter = new Filter(),
                 LastActionStreet = Streets.Preflop,
                 LastStreet = Streets.Preflop,
-                HasHandStrengthConditions = true,
+                IsFullPreflopRange = true,
                 StreetActions =
                 {
                     new StreetInFilter
@@ -128,7 +128,6 @@ namespace ZenreVex.Tests
             // on), then to 3 BB, losing 7 BB at showdown.
             var opens = PreflopLine(new ActionInFilter(ActionTypes.Raise));
             opens.VsHeroFilter = true;
-            opens.HasHandStrengthConditions = false;
             opens.BetSizingOptions = new List<BetSizingOption>
             {
                 new BetSizingOption { IdShort = 1, ActionType = ActionTypes.Raise, HandStage = HandStage.Preflop, AmountRange = new Range(0, 2.5), InBB = true },

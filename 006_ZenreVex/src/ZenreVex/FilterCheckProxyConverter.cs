@@ -34,6 +34,7 @@ namespace ZenreVex
                     LastHandSrengthStreet = filter.HandStregth.Card.LastStreet(),
                     VsHeroFilter = filter.IsVsHeroFilter(),
                     IsEmptyPreflopRange = !filter.HandStregth.PreflopRange.Contains(true),
+                    IsFullPreflopRange = !filter.HandStregth.PreflopRange.Contains(false),
                     BaseFilter = filter,
                     BaseFilterShortId = filter.Id.GetFilterShortId(),
                     UsesPlayersIds = filter.GetAllActions().Any(p => p.PlayerId != 0),
