@@ -74,6 +74,22 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void NoLimitAndPotLimitHandsOfOneStakeGiveTwoResultsRows()
+        {
+            string noLimit = System.IO.File.ReadAllText(System.IO.Path.Combine("Data", "Parsing", "PokerStarsCash.txt"));
+            string potLimit = noLimit.Replace("#230000000001:  Hold'em No Limit", "#230000000002:  Hold'em Pot Limit");
+            var reportData = new ZenreVex.DataModel.PlayerReportData();
+            foreach (var hand in new[] { noLimit, potLimit }.Select(text => HandModels.HandRecord.ParseOrThrow(text)))
+                reportData.Add(HandRecord.Create(hand, hand.GetPlayer("Alice"), 0, null));
+            // The records reach the report as the player's statistics store them.
+            reportData = global::Common.ProtoHelper.Deserialize<ZenreVex.DataModel.PlayerReportData>(global::Common.ProtoHelper.SerializeToBytes(reportData));
+
+            var rows = reportData.CashDatas.GroupBy(new ResultsReportPolicy().GetGroup).Select(row => row.Key.ToString());
+
+            Assert.Equal(new[] { "0.1 NL 6-max", "0.1 PL 6-max" }, rows.OrderBy(title => title));
+        }
+
+        [Fact]
         public void PreflopRangeCopiedOneCellOneWeightListsEachCellOnceAgainstTheMostPlayedOne()
         {
             // AA seen 6 times (once per combo), AKs twice out of its 4 combos: weights 100 and 50.

@@ -205,6 +205,7 @@ namespace HandTitleParsers
 
                         if (liveHand != null)
                         {
+                            liveHand.SourceInfo.IsIntegratratedDynamicHand = true;
                             if (msgSource == IntegratedMessageSources.CalsaLiaApi)
                             {
                                 liveHand.SourceInfo.IsReceivedByCalsaLiaApi = true;

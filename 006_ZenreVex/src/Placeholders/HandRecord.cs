@@ -145,6 +145,9 @@ namespace Placeholders
         public bool IsKnockout { get => BitHelper.GetBoolFromBits(PackedFlags, 46); set => PackedFlags = BitHelper.SetBool(PackedFlags, 46, value); }
         public bool IsZoom { get => BitHelper.GetBoolFromBits(PackedFlags, 47); set => PackedFlags = BitHelper.SetBool(PackedFlags, 47, value); }
         public bool IsShortDeck { get => BitHelper.GetBoolFromBits(PackedFlags, 48); set => PackedFlags = BitHelper.SetBool(PackedFlags, 48, value); }
+        public bool IsPotLimit { get => BitHelper.GetBoolFromBits(PackedFlags, 49); set => PackedFlags = BitHelper.SetBool(PackedFlags, 49, value); }
+        public bool IsLimit { get => BitHelper.GetBoolFromBits(PackedFlags, 50); set => PackedFlags = BitHelper.SetBool(PackedFlags, 50, value); }
+        public bool IsCap { get => BitHelper.GetBoolFromBits(PackedFlags, 51); set => PackedFlags = BitHelper.SetBool(PackedFlags, 51, value); }
         public bool IsSpecialDeck => IsKnockout || IsShortDeck;
         public ShortDeckComboRules ComboRules
         {
@@ -318,6 +321,9 @@ namespace Placeholders
             record.IsKnockout = combo.IsKnockout;
             record.IsShortDeck = combo.IsShortDeck;
             record.IsZoom = combo.IsZoom;
+            record.IsPotLimit = hand.Origin.IsPotLimit == true;
+            record.IsLimit = hand.Origin.IsLimit == true;
+            record.IsCap = hand.Origin.IsCap == true;
 
             // Chip games set IsRake, which BigBlind reads as chips, and record the tournament id.
             // Only money games pack a currency.

@@ -19,7 +19,11 @@ namespace ZenreVex.DataView
 
         public static ReportGameType FromHand(HandRecord hand)
         {
-            return new ReportGameType { BBAmount = hand.BigBlind, TableSize = hand.MaxPlayers, IsZoom = hand.IsZoom };
+            return new ReportGameType
+            {
+                BBAmount = hand.BigBlind, TableSize = hand.MaxPlayers, IsZoom = hand.IsZoom, IsCap = hand.IsCap,
+                IsNoLimit = !hand.IsPotLimit && !hand.IsLimit, IsPotLimit = hand.IsPotLimit, IsLimit = hand.IsLimit
+            };
         }
 
         public bool Equals(ReportGameType other)

@@ -137,6 +137,7 @@ namespace ZenreVex.Database
                 foreach (var phdata in query.ExecuteQuery(dr => new PlayerHandsData
                 {
                     Player = dr[1].ToString().ToNicknameRoom((Rooms) dr[0].ToInt()),
+                    AliasId = AliasHelper.FindIntegratedAlias(dr[1].ToString(), (Rooms) dr[0].ToInt())?.Id ?? 0,
                     WinningsSummary = ProtoHelper.Deserialize<PlayerWinningsSummary>((byte[]) dr[2])
                 }))
                 {
@@ -245,6 +246,7 @@ namespace ZenreVex.Database
                         dbPH = new PlayerHandsData
                         {
                             Player = nr,
+                            AliasId = AliasHelper.FindIntegratedAlias(nr.Nickname, nr.Room)?.Id ?? 0,
                             WinningsSummary = win,
                         };
 
@@ -334,6 +336,7 @@ namespace ZenreVex.Database
                         var sumData = new PlayerHandsData
                         {
                             Player = nr,
+                            AliasId = AliasHelper.FindIntegratedAlias(nr.Nickname, nr.Room)?.Id ?? 0,
                             WinningsSummary = PlayerWinningsSummary.FromTournamentSummary(sPlayerData, summary)
                         };
                         
