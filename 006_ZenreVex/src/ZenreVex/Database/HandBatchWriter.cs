@@ -13,7 +13,7 @@ namespace ZenreVex.Database
 {
     /// <summary>
     /// The per-hand statistics step: checks a hand against the filters prepared for its game type
-    /// and adds the results to each player's statistics held in the PsdCache. Changed statistics
+    /// and adds the results and each player's report record to his statistics held in the PsdCache. Changed statistics
     /// are announced with PsdChanged and written out by FlushQueue.
     /// </summary>
     public class HandBatchWriter
@@ -47,6 +47,7 @@ namespace ZenreVex.Database
                 lock (psd)
                 {
                     A(psd, player, hand);
+                    psd.Add(global::Placeholders.HandRecord.Create(hand, player, hand.HandId, Workflow.Get<PlayersBaseStatsRepository>()));
                     if (isAutoImport)
                         psd.IsChangedByAutoImport = true;
                 }
