@@ -321,6 +321,51 @@ namespace ZenreVex.Tests
             Assert.Equal(new[] { "Flop", "Turn", "River" }, difference.pendingActions.OfType<DealLive>().Select(d => d.Street.ToString()));
             var summary = difference.pendingActions.OfType<SummaryLive>().Single();
             Assert.Equal(4, summary.SummaryPlayerInfos.Single(p => p.IsWinner).SeatNmb);
+            // The HUD shows each shown hand's chance to win as it stood when both were all in.
+            var shown = new ZenreVex.Hud.ShowdownInfo(difference.currentHand.hlc()).GetPlayerCards();
+            Assert.InRange(shown.Single(s => s.SeatNumber == 4).Winrate.Value, 79, 85);
+            Assert.Equal(100, shown.Sum(s => s.Winrate.Value), 6);
+        }
+
+        [Fact]
+        public void ScreenedHandEndingOnAnUncalledRiverBetGivesEachPlayerHisAmountWon()
+        {
+            var frame = new HandFrameBuilding.PartialHandFrame
+            {
+                Table = new HandFrameBuilding.TableInfo { Room = ZenreVex.Poker.Rooms.PokerMaster, TableName = "Rio 12", TableSize = 6, Stakes = new ZenreVex.Poker.BlindSettings { SmallBlind = 1, BigBlind = 2 } },
+                GameNumber = 41,
+            };
+            var seats = new App.Hud.Display.SeatStacksize[6];
+            foreach (var (seat, nick, stack, final) in new[] { (2, "Alice", 200.0, 200.0), (4, "Bob", 149.0, 152.0), (6, "Carol", 98.0, 98.0) })
+            {
+                frame.Seats.Items.Add(new HandFrameBuilding.FrameSeat { SeatNumber = seat, ParticipateInHand = true, Stack = stack, Dealer = seat == 2, Player = new HandFrameBuilding.PlayerIdentity { Nickname = new Placeholders.NameValidator(nick) } });
+                seats[seat - 1] = new App.Hud.Display.SeatStacksize { SeatNumber = seat, Stacksize = final, IsInPlay = seat != 2 };
+            }
+            var hand = frame.ToHandState();
+            // Alice folds, Bob completes and Carol checks; both check to the river, where Bob bets 10
+            // and Carol folds: the 10 go back to Bob.
+            hand.AddAction(new ActionLive { SeatNmb = 2, Type = ActionType.Fold });
+            hand.AddAction(new ActionLive { SeatNmb = 4, Type = ActionType.Call, Amount = 1 });
+            hand.AddAction(new ActionLive { SeatNmb = 6, Type = ActionType.Check });
+            foreach (var board in new[] { "Qd7c2s", "Qd7c2s5h", "Qd7c2s5h9d" })
+            {
+                hand.AddAction(new DealLive { Street = (Streets)(board.Length / 2), Board = Board.Parse(board) });
+                if (board.Length < 10)
+                {
+                    hand.AddAction(new ActionLive { SeatNmb = 4, Type = ActionType.Check });
+                    hand.AddAction(new ActionLive { SeatNmb = 6, Type = ActionType.Check });
+                }
+            }
+            hand.AddAction(new ActionLive { SeatNmb = 4, Type = ActionType.Bet, Amount = 10 });
+            hand.AddAction(new ActionLive { SeatNmb = 6, Type = ActionType.Fold });
+            var stacks = new App.Hud.Display.HandStacksizeState { board = "Qd7c2s5h9d", hasBoardCards = true, seats = new App.Hud.Display.SeatStacksizes(seats) };
+
+            var difference = App.Hud.Display.LiveHandStateDiff.CalculateStateDifference(hand, stacks, frame, new Placeholders.TableContext(ZenreVex.Poker.Rooms.PokerMaster));
+
+            var summary = difference.pendingActions.OfType<SummaryLive>().Single();
+            Assert.Equal(new double?[] { 0, 2, -2 }, new[] { 2, 4, 6 }.Select(s => summary.FindPlayerInfo(s).AmountWon));
+            // Bob takes the blinds alone; his own bet comes back to him and is not part of the pot.
+            Assert.Equal(4, summary.FindPlayerInfo(4).PotWon);
         }
 
         [Fact]

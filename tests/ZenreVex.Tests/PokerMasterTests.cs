@@ -89,6 +89,35 @@ namespace ZenreVex.Tests
             Assert.Equal("Hero", parsed.Players.Single(p => p.AmountWon > 0).Nickname);
         }
 
+        [Fact]
+        public void PlayerWhoOnlyGetsHisBetBackIsInTheLiveSummary()
+        {
+            global::Common.Workflow.RegisterInstance(new CalsaLiaTrafficBridge.PmHeroUuidFromTrafficProvider(new CalsaLiaTrafficBridge.PmHeroUuidsCache(null)));
+            var cache = new App.Choices.HandFrameCache();
+            // Hero raises to 20, Bob folds and Carol calls all in for 6; the board runs out and Carol
+            // takes the 13 of the pot, while the 14 of Hero's raise nobody called go back to him.
+            App.Choices.RoomStateChange State(Priority command, int[] board, long hero, long heroIn, StageCode heroStage, long carol, long carolIn, StageCode carolStage) => PmState(command, board,
+                Seat(1, "Hero", hero, heroIn, heroStage, Format.Layout1, true), Seat(2, "Bob", 199, 1, command == Priority.Rank11 ? 0 : StageCode.Stage1, Format.Layout2), Seat(3, "Carol", carol, carolIn, carolStage, Format.Layout3));
+            App.Choices.HandFrameCache.FrameUpdate last = null;
+            foreach (var state in new[]
+                     {
+                         State(Priority.Rank11, null, 200, 0, 0, 4, 2, 0),
+                         State(Priority.Rank3, null, 180, 20, StageCode.Stage5, 4, 2, 0),
+                         State(Priority.Rank3, null, 180, 20, StageCode.Stage5, 0, 6, StageCode.Stage4),
+                         State(Priority.Rank4, new[] { 0, 14, 29 }, 180, 0, 0, 0, 0, 0),
+                         State(Priority.Rank5, new[] { 0, 14, 29, 43 }, 180, 0, 0, 0, 0, 0),
+                         State(Priority.Rank6, new[] { 0, 14, 29, 43, 34 }, 180, 0, 0, 0, 0, 0),
+                         Won(State(Priority.Rank8, new[] { 0, 14, 29, 43, 34 }, 194, 0, 0, 13, 0, 0), 3, "Carol", 13),
+                     })
+                last = cache.EnumerateUpdates(global::Common.ProtoHelper.Deserialize<App.Choices.RoomStateChange>(global::Common.ProtoHelper.SerializeToBytes(state)), new IntPtr(4712)).LastOrDefault(u => u != null) ?? last;
+
+            var summary = last.HudState.LiveActions.Actions.OfType<JalriVo.SummaryLive>().Single();
+            var hero = summary.GetPlayerInfo(1);
+            Assert.Equal(14, hero.ReturnedBet);
+            Assert.Equal(-6, hero.AmountWon);
+            Assert.Equal(7, summary.FindPlayerInfo(3).AmountWon);
+        }
+
         private class SavedHands : JalriVo.LiveActions.ILiveHandsSaver
         {
             public string Text, TableName, RoomName;

@@ -1,8 +1,8 @@
 namespace ZenreVex.Hud
 {
     /// <summary>
-    /// The cards one seat showed at the last showdown of a table, and its share of the pot in
-    /// percent when known.
+    /// The cards one seat showed at the last showdown of a table, and its chance to win in percent
+    /// when another seat showed too.
     /// </summary>
     public class ShowdownSeatState
     {

@@ -25,12 +25,19 @@ namespace ZenreVex.ParseAndProcess
 
         /// <summary>
         /// The pars of a live hand as it ended: a showdown when two players or more are still in the
-        /// hand; what each put in is his starting stack less his stack now.
+        /// hand; what each put in is his starting stack less his stack now, and the part of it no
+        /// other player matched is his uncalled bet. A player with no chips left went all in on the
+        /// street of his last action (preflop when he never acted).
         /// </summary>
         public static AmountWonCalcPars FromHandStateLive(ActionFiltering.HandState hand)
         {
             var players = hand.Players.Items;
             bool hasShowdown = players.Count(p => p.IsInHand()) > 1;
+            var street = Streets.Preflop;
+            var lastActionStreets = new Dictionary<int, Streets>();
+            foreach (var action in hand.LiveActions.Actions)
+                if (action is JalriVo.DealLive deal) street = deal.Street;
+                else if (action is JalriVo.ActionLive actionLive) lastActionStreets[actionLive.SeatNmb] = street;
             return new AmountWonCalcPars
             {
                 Room = hand.Info.VariantInfo.Room,
@@ -45,6 +52,8 @@ namespace ZenreVex.ParseAndProcess
                     SeatNmb = p.GetSeatNmb(),
                     PocketCards = p.PocketCards,
                     InvestmentInHand = p.Bets.CurrentBetInHand,
+                    UncalledBet = Math.Max(0, p.Bets.CurrentBetInHand - players.Where(o => o != p).Select(o => o.Bets.CurrentBetInHand).DefaultIfEmpty(0).Max()),
+                    AllinStreet = !p.IsAllIn ? (Streets?)null : lastActionStreets.TryGetValue(p.GetSeatNmb(), out var allinStreet) ? allinStreet : Streets.Preflop,
                     IsFolded = p.IsFolded,
                     WentToShowdown = hasShowdown && p.IsInHand()
                 }).ToList()

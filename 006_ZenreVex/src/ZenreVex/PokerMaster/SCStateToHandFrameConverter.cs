@@ -213,6 +213,16 @@ namespace ZenreVex.PokerMaster
 
             if (newState.WinInfo != null)
             {
+                // What a player had put in before the result is his starting stack less the stack
+                // behind him then; the part no other player matched comes back to him. Only the
+                // first result state is read, before any pot was paid.
+                if (LastFrame.GetPlayers().All(m => m.PotWon <= 0))
+                {
+                    var putIn = LastFrame.GetPlayers().ToDictionary(m => m.Info.GetNick(), m => m.Info.Stack - m.Stack);
+                    foreach (var playerFrame in frame.GetPlayers().Where(m => putIn.ContainsKey(m.Info.GetNick())))
+                        playerFrame.ReturnedBet = Math.Max(0, putIn[playerFrame.Info.GetNick()] - putIn.Where(m => m.Key != playerFrame.Info.GetNick()).Select(m => m.Value).DefaultIfEmpty(0).Max());
+                }
+
                 var winningsDictionary = new Dictionary<string, double>();
                 var multiChipInfoItems = new List<PotEntry>();
 
