@@ -157,5 +157,60 @@ namespace ZenreVex.Tests
             Assert.Equal((0, 10), (alice.Cost, bob.Cost));
             Assert.Equal(0.10, session.WinningsData.RakePaid, 5);
         }
+
+        private static HandModels.HandRecord Parsed(string folder, string name) => HandModels.HandRecord.ParseOrThrow(System.IO.File.ReadAllText(System.IO.Path.Combine("Data", folder, name)));
+
+        [Fact]
+        public void WentToShowdownAndAllInStreetFiltersKeepTheirHands()
+        {
+            // AA all in preflop against KK, a river showdown, a hand won without showdown.
+            var hands = new[] { Parsed("Replayer", "PokerStarsAllIn.txt"), Parsed("Stats", "PokerStarsOpenLosesAtShowdown.txt"), Parsed("Parsing", "PokerStarsCash.txt") };
+            var records = hands.Select(hand => HandRecord.Create(hand, hand.GetPlayer("Alice"), 0, null)).ToList();
+            bool[] Kept(ReportHandDataFilter filter) => records.Select(filter.Hits).ToArray();
+
+            Assert.Equal(new[] { true, true, false }, Kept(new ReportHandDataFilter { WentToShowdown = true }));
+            Assert.Equal(new[] { false, false, true }, Kept(new ReportHandDataFilter { WentToShowdown = false }));
+            // The filter view offers preflop as its first street choice (None: the record keeps
+            // preflop as street 0).
+            var preflop = new ReportHandDataActionFilterViewModel(new ReportHandDataActionFilter()).AvailableStreets[0];
+            Assert.Equal(new[] { true, false, false }, Kept(new ReportHandDataFilter { ActionFilter = { AllInStreet = preflop } }));
+            Assert.Equal(new[] { false, true, false }, Kept(new ReportHandDataFilter { ActionFilter = { AllInStreet = dalbeRel.Streets.River } }));
+        }
+
+        [Fact]
+        public void AllInEvSharesEachPotByEquityOnTheBoardWhenTheBettingEnded()
+        {
+            // AA all in preflop against KK for $10 each, $0.05 dead: AA wins, KK has about 18%.
+            var allIn = Parsed("Replayer", "PokerStarsAllIn.txt");
+            var tabs = new HandInTabsData(allIn, "Alice", null);
+            Assert.Equal(10.05, tabs.NetWon, 5);
+            Assert.InRange(tabs.EvNetWon, 10.05 - 0.2 * 20.05, 10.05 - 0.16 * 20.05);
+            Assert.InRange(allIn.GetPlayer("Carol").Prize, 0.16 * 20.05, 0.2 * 20.05);
+            var record = HandRecord.Create(allIn, allIn.GetPlayer("Alice"), 0, null);
+            Assert.InRange(new WinningsData(record).AllinEv, tabs.EvNetWon - 0.01, tabs.EvNetWon + 0.01);
+
+            // Three all in, Alice's extra $10 returned: QQ only shares the $9 main pot, KK the $14
+            // side pot too.
+            var sidePot = Parsed("Replayer", "PokerStarsAllInReturned.txt");
+            Assert.InRange(sidePot.GetPlayer("Bob").Prize, 0.12 * 9, 0.22 * 9);
+            Assert.Equal(0, sidePot.Players.Sum(p => p.Prize), 5);
+
+            // Betting to the river: no adjustment.
+            Assert.Equal(0, Parsed("Stats", "PokerStarsOpenLosesAtShowdown.txt").Players.Sum(p => Math.Abs(p.Prize)));
+        }
+
+        [Fact]
+        public void LimitFlagsKeepOnlyHandsOfTheirBettingStructure()
+        {
+            string noLimit = System.IO.File.ReadAllText(System.IO.Path.Combine("Data", "Parsing", "PokerStarsCash.txt"));
+            string potLimit = noLimit.Replace("#230000000001:  Hold'em No Limit", "#230000000002:  Hold'em Pot Limit");
+            var records = new[] { noLimit, potLimit }.Select(text => HandModels.HandRecord.ParseOrThrow(text)).Select(hand => HandRecord.Create(hand, hand.GetPlayer("Alice"), 0, null)).ToList();
+            bool[] Kept(ReportHandDataFilter filter) => records.Select(filter.Hits).ToArray();
+
+            Assert.Equal(new[] { false, true }, Kept(new ReportHandDataFilter { IsPotLimit = true }));
+            Assert.Equal(new[] { true, false }, Kept(new ReportHandDataFilter { IsNoLimit = true }));
+            Assert.Equal(new[] { true, true }, Kept(new ReportHandDataFilter { IsNoLimit = true, IsPotLimit = true }));
+            Assert.Equal(new[] { false, false }, Kept(new ReportHandDataFilter { IsLimit = true, IsCap = true }));
+        }
     }
 }

@@ -891,6 +891,44 @@ namespace HandModels
                 player.IsFacingAllIn = player.Nickname == preflopRaiser && Line(Streets.Flop).Contains("B");
                 player.Rebate = Ratio((Origin.Rake ?? 0) * taken[player.Nickname], taken.Values.Sum());
             }
+
+            // The betting ended on the street of the hand's last action: the showdown street the
+            // reports read. When it ended before the river with every shown hand known, each
+            // player's all-in EV adjustment is his share, by equity on the board as it stood then,
+            // of each pot he is in (main and side pots, the rake taken as it was), less the share
+            // he took.
+            var lastBetStreet = StreetList.LastOrDefault(s => s.Actions.Count > 0)?.Street ?? Streets.Preflop;
+            var showdown = Players.Where(p => p.GetWentToShowdown()).ToList();
+            var matched = Players.ToDictionary(p => p.Nickname, p => investedInHand[p.Nickname] - uncalled[p.Nickname]);
+            var expected = Players.ToDictionary(p => p.Nickname, p => taken[p.Nickname]);
+            if (lastBetStreet < Streets.River && showdown.Count > 1 && showdown.All(p => p.HasPocketCards))
+            {
+                var levels = showdown.Select(p => matched[p.Nickname]).Distinct().OrderBy(l => l).ToList();
+                var rakeLeft = Ratio(taken.Values.Sum(), matched.Values.Sum());
+                foreach (var player in showdown)
+                    expected[player.Nickname] = 0;
+                for (var i = 0; i < levels.Count; i++)
+                {
+                    var floor = i == 0 ? 0 : levels[i - 1];
+                    var top = i == levels.Count - 1 ? double.MaxValue : levels[i];
+                    var potSize = matched.Values.Sum(m => Math.Min(m, top) - Math.Min(m, floor)) * rakeLeft;
+                    var inPot = showdown.Where(p => matched[p.Nickname] >= levels[i]).ToList();
+                    var equity = dalbeRel.Evaluation.CalcEquityHelper.CalcEquity(new dalbeRel.Evaluation.CalcEquityPars
+                    {
+                        PokerGame = PokerGame,
+                        BoardCards = GetBoardCardsForStreet(lastBetStreet),
+                        Trials = 20000,
+                        PlayerPars = inPot.Select(p => new dalbeRel.Evaluation.CalcEquityPlayerPars { Nickname = p.Nickname, Pockets = p.PocketCards.Cards }).ToList()
+                    });
+                    for (var j = 0; j < inPot.Count; j++)
+                        expected[inPot[j].Nickname] += potSize * equity.PlayersResults[j].EquityInPercents / 100;
+                }
+            }
+            foreach (var player in Players)
+            {
+                player.SetFinalStreet(player.GetWentToShowdown() ? lastBetStreet : (Streets?)null);
+                player.Prize = expected[player.Nickname] - taken[player.Nickname];
+            }
         }
 
         private static double Ratio(double value, double divisor) => divisor > 0 ? value / divisor : 0;

@@ -28,8 +28,6 @@ namespace ZenreVex.DataView
         [ProtoMember(10)] public int DatePlayedHourLeft;
         [ProtoMember(11)] public int DatePlayedHourRight;
         [ProtoMember(12)] public bool IsZoom;
-        // The betting structure (cap, limit, pot limit, no limit) is not kept in a HandRecord, so
-        // these four flags are saved with the filter and shown as chips but not tested in Hits.
         [ProtoMember(13)] public bool IsCap;
         [ProtoMember(14)] public bool IsRegularTable;
         [ProtoMember(15)] public bool IsLimit;
@@ -88,6 +86,10 @@ namespace ZenreVex.DataView
             if (IsTexasHoldem && data.CellIndex == null)
                 return false;
             if ((IsOmaha || IsOmahaFive) && data.CellIndex != null)
+                return false;
+            // No limit is neither pot limit nor fixed limit; set flags are alternatives.
+            if ((IsNoLimit || IsPotLimit || IsLimit || IsCap)
+                && !(IsNoLimit && !data.IsPotLimit && !data.IsLimit || IsPotLimit && data.IsPotLimit || IsLimit && data.IsLimit || IsCap && data.IsCap))
                 return false;
             if (IsShortDeckFamily && (!data.IsSpecialDeck || (ShortDeckComboRules != default && data.ComboRules != ShortDeckComboRules)))
                 return false;
