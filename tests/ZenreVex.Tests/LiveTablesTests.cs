@@ -103,31 +103,50 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void LiveHandSavedAsTextKeepsItsAmountsToTheCent()
+        {
+            // At 0.25/0.50 Alice folds, Bob completes, Carol checks; Bob bets 0.20 on the flop and
+            // Carol calls; Bob bets 1 on the turn and Carol folds: Bob nets Carol's 0.70.
+            var actions = ThreeHandedHand();
+            actions.StartHandLive.RoomId = (int)ZenreVex.Poker.Rooms.PokerStars;
+            actions.StartHandLive.SBAmount = 0.25;
+            actions.StartHandLive.BBAmount = 0.5;
+            var summary = new SummaryLive();
+            summary.AddPotWon(2, 1.4);
+            actions.Actions = new List<ILiveAction>
+            {
+                new ActionLive { SeatNmb = 1, Type = ActionType.Fold },
+                new ActionLive { SeatNmb = 2, Type = ActionType.Call, Amount = 0.25 },
+                new ActionLive { SeatNmb = 3, Type = ActionType.Check },
+                new DealLive { Street = Streets.Flop, Board = Board.Parse("Kd7c2s") },
+                new ActionLive { SeatNmb = 2, Type = ActionType.Bet, Amount = 0.2 },
+                new ActionLive { SeatNmb = 3, Type = ActionType.Call, Amount = 0.2 },
+                new DealLive { Street = Streets.Turn, Board = Board.Parse("Kd7c2s5h") },
+                new ActionLive { SeatNmb = 2, Type = ActionType.Bet, Amount = 1 },
+                new ActionLive { SeatNmb = 3, Type = ActionType.Fold },
+                summary,
+                new HandEndLive(),
+            };
+            string text = new HandHistoryExport.HandHistoryFormatter("PM_").FormatHandHistory(new HandState { LiveActions = actions, IsCompleted = true }.hlc());
+
+            Assert.Contains("Collects: 1.4. Wins: 0.7", text);
+            Assert.Contains("Player Carol doesn't show cards. Bets: 0.7. Collects: 0. Loses: 0.7", text);
+            var parsed = HandRecord.ParseOrThrow(text);
+            Assert.Equal(0.7, parsed.FindPlayer("Bob").AmountWon, 6);
+            Assert.Equal(-0.7, parsed.FindPlayer("Carol").AmountWon, 6);
+        }
+
+        [Fact]
         public void EndedLiveUpdateGoesThroughTheProcessorToASavedAndImportedHand()
         {
-            DatabaseImportTests.CreateDatabaseFromNothing();
-            Workflow.RegisterInstance(new PlayersBaseStatsRepository());
             string folder = Path.Combine(Path.GetTempPath(), "calsalia-live-hands");
             if (Directory.Exists(folder))
                 Directory.Delete(folder, true);
-            var processor = new HandHistoryExport.DefaultLiveHandProcessor(new HandHistoryExport.LiveHandConverter(), new JalriVo.HandHistoryConverter.PokerStarsLiveHhConverter(""),
-                new LiveHandsFileSaver(folder), new LiveActionPostProcessor(), ZenreVex.Common.LogSessions.Live);
-
             var hand = ThreeHandedHand();
             hand.StartHandLive.RoomId = (int)ZenreVex.Poker.Rooms.PokerStars;
 
-            // With no game type profile the import builds no HUD stats: their settings need WPF,
-            // which Mono lacks.
-            var profiles = ZenreVex.Model.ConfigGameTypes.I.GameTypeProfiles.ToList();
-            ZenreVex.Model.ConfigGameTypes.I.GameTypeProfiles.Clear();
-            try
-            {
-                processor.HandleLiveActions(hand, IntPtr.Zero);
-            }
-            finally
-            {
-                ZenreVex.Model.ConfigGameTypes.I.GameTypeProfiles.AddRange(profiles);
-            }
+            ImportingLiveHands(() => new HandHistoryExport.DefaultLiveHandProcessor(new HandHistoryExport.LiveHandConverter(), new JalriVo.HandHistoryConverter.PokerStarsLiveHhConverter(""),
+                new LiveHandsFileSaver(folder), new LiveActionPostProcessor(), ZenreVex.Common.LogSessions.Live).HandleLiveActions(hand, IntPtr.Zero));
 
             Assert.Contains("Hand #700000001", File.ReadAllText(Assert.Single(Directory.GetFiles(folder, "*.txt", SearchOption.AllDirectories))));
             Assert.Equal(1, "select count(*) from handhistory where gamenumber = 700000001".ExecuteInt());
@@ -146,7 +165,7 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
-        public void IntegratedModuleMessagesOfAHandBecomeTheLiveHand()
+        public void IntegratedModuleMessagesOfAHandBecomeTheLiveHandAndItsSavedText()
         {
             var start = new ZenreVex.Integration.IntegratedHandStartMsg
             {
@@ -160,25 +179,52 @@ namespace ZenreVex.Tests
                 BBAmount = 1,
                 Seats = new List<ZenreVex.Integration.IntegratedPlayerSeatInfo>
                 {
-                    new ZenreVex.Integration.IntegratedPlayerSeatInfo { SeatNmb = 0, Nickname = "Alice", Stacksize = 100, IsDealer = true, IsHero = true, PocketCards = "AhKh" },
-                    new ZenreVex.Integration.IntegratedPlayerSeatInfo { SeatNmb = 1, Nickname = "Bob", Stacksize = 100, PostedSmallBlind = true },
-                    new ZenreVex.Integration.IntegratedPlayerSeatInfo { SeatNmb = 2, Nickname = "Carol", Stacksize = 100, PostedBigBlind = true },
+                    new ZenreVex.Integration.IntegratedPlayerSeatInfo { SeatNmb = 3, Nickname = "Alice", Stacksize = 100, IsDealer = true, IsHero = true, PocketCards = "AhKh" },
+                    new ZenreVex.Integration.IntegratedPlayerSeatInfo { SeatNmb = 4, Nickname = "Bob", Stacksize = 100, PostedSmallBlind = true },
+                    new ZenreVex.Integration.IntegratedPlayerSeatInfo { SeatNmb = 5, Nickname = "Carol", Stacksize = 100, PostedBigBlind = true },
                 },
             };
-            var session = new LiveHandSession(start, null);
+            string folder = ZenreVex.Config.ConfigRooms.Instance.GetLiveHandsSavingDirectory(ZenreVex.Poker.Rooms.PokerStars);
+            if (Directory.Exists(folder))
+                Directory.Delete(folder, true);
+            HandRecord hand = null;
 
-            session.OnReceived(start);
-            session.OnReceived(new ZenreVex.Integration.IntegratedActionMsg { GameNumber = 700000002, SeatNmb = 0, Type = ActionType.Raise, Amount = 3 });
-            session.OnReceived(new ZenreVex.Integration.IntegratedActionMsg { GameNumber = 700000002, SeatNmb = 1, Type = ActionType.Fold });
-            session.OnReceived(new ZenreVex.Integration.IntegratedActionMsg { GameNumber = 700000002, SeatNmb = 2, Type = ActionType.Call, Amount = 2 });
-            var hand = session.OnReceived(new ZenreVex.Integration.IntegratedDealMsg { GameNumber = 700000002, Street = ZenreVex.Integration.IntegratedMessageStreets.Flop, Board = "Kd7c2s" });
+            ImportingLiveHands(() =>
+            {
+                var session = new LiveHandSession(start, null);
+                session.OnReceived(start);
+                session.OnReceived(new ZenreVex.Integration.IntegratedActionMsg { GameNumber = 700000002, SeatNmb = 3, Type = ActionType.Raise, Amount = 3 });
+                session.OnReceived(new ZenreVex.Integration.IntegratedActionMsg { GameNumber = 700000002, SeatNmb = 4, Type = ActionType.Fold });
+                session.OnReceived(new ZenreVex.Integration.IntegratedActionMsg { GameNumber = 700000002, SeatNmb = 5, Type = ActionType.Call, Amount = 2 });
+                hand = session.OnReceived(new ZenreVex.Integration.IntegratedDealMsg { GameNumber = 700000002, Street = ZenreVex.Integration.IntegratedMessageStreets.Flop, Board = "Kd7c2s" });
+                // Carol checks, Alice bets 4 and Carol folds; the hand ends with its summary (live
+                // seats count from 1).
+                session.OnReceived(new ZenreVex.Integration.IntegratedActionMsg { GameNumber = 700000002, SeatNmb = 5, Type = ActionType.Check });
+                session.OnReceived(new ZenreVex.Integration.IntegratedActionMsg { GameNumber = 700000002, SeatNmb = 3, Type = ActionType.Bet, Amount = 4 });
+                session.OnReceived(new ZenreVex.Integration.IntegratedActionMsg { GameNumber = 700000002, SeatNmb = 5, Type = ActionType.Fold });
+                var summary = new SummaryLive();
+                summary.AddPotWon(4, 6.5);
+                summary.FindPlayerInfo(4).ReturnedBet = 4;
+                session.Actions.Actions.Add(summary);
+                session.Actions.Actions.Add(new HandEndLive());
+                session.OnReceived(start);
+            });
 
+            // On the flop the hand stands with the live seats.
             Assert.NotNull(hand);
             Assert.Equal(700000002L, hand.GameNumber);
             Assert.Equal(new IntPtr(0x2A0), hand.TableHwnd);
             Assert.Equal(new[] { "Alice", "Bob", "Carol" }, hand.Players.Select(p => p.Nickname));
+            Assert.Equal(new[] { 4, 5, 6 }, hand.Players.Select(p => p.SeatNumber));
             Assert.Equal(Streets.Flop, hand.StreetList.Last().Street);
             Assert.Equal(3, hand.StreetList.First().Actions.Count);
+            // Ended, it is saved as text with the module's seats and the table's own name.
+            string text = File.ReadAllText(Assert.Single(Directory.GetFiles(folder, "*.txt", SearchOption.AllDirectories)));
+            Assert.Contains("Table 'Rio 12' 6-max Seat #4 is the button", text);
+            Assert.Contains("Seat 6: Carol ($100 in chips)", text);
+            var parsed = HandRecord.ParseOrThrow(text);
+            Assert.Equal("Rio 12", parsed.TableName);
+            Assert.Equal(new[] { 4, 5, 6 }, parsed.Players.Select(p => p.SeatNumber));
         }
 
         [Fact]
@@ -328,7 +374,7 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
-        public void ScreenedHandEndingOnAnUncalledRiverBetGivesEachPlayerHisAmountWon()
+        public void ScreenedHandEndingOnAnUncalledRiverBetGivesEachPlayerHisAmountWonAndTheBettorHisBetBack()
         {
             var frame = new HandFrameBuilding.PartialHandFrame
             {
@@ -366,6 +412,10 @@ namespace ZenreVex.Tests
             Assert.Equal(new double?[] { 0, 2, -2 }, new[] { 2, 4, 6 }.Select(s => summary.FindPlayerInfo(s).AmountWon));
             // Bob takes the blinds alone; his own bet comes back to him and is not part of the pot.
             Assert.Equal(4, summary.FindPlayerInfo(4).PotWon);
+            // Saved as text, the 10 go back to Bob, who bet only the 2 Carol matched.
+            string text = new HandHistoryExport.HandHistoryFormatter("PM_").FormatHandHistory(difference.currentHand.hlc());
+            Assert.Contains("Uncalled bet (10) returned to Bob", text);
+            Assert.Contains("Player Bob doesn't show cards. Bets: 2. Collects: 4. Wins: 2", text);
         }
 
         [Fact]
@@ -436,6 +486,27 @@ namespace ZenreVex.Tests
 
                 screen.SetPixel(700, 833, System.Drawing.Color.FromArgb(250, 150, 20));
                 Assert.False(betReader.Matches(screen));
+            }
+        }
+
+        /// <summary>
+        /// Runs live-hand processors, which save and import the hands that end: into a new
+        /// database, with no game type profile, so the import builds no HUD stats (their settings
+        /// need WPF, which Mono lacks).
+        /// </summary>
+        private static void ImportingLiveHands(Action run)
+        {
+            DatabaseImportTests.CreateDatabaseFromNothing();
+            Workflow.RegisterInstance(new PlayersBaseStatsRepository());
+            var profiles = ZenreVex.Model.ConfigGameTypes.I.GameTypeProfiles.ToList();
+            ZenreVex.Model.ConfigGameTypes.I.GameTypeProfiles.Clear();
+            try
+            {
+                run();
+            }
+            finally
+            {
+                ZenreVex.Model.ConfigGameTypes.I.GameTypeProfiles.AddRange(profiles);
             }
         }
 

@@ -90,7 +90,7 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
-        public void PlayerWhoOnlyGetsHisBetBackIsInTheLiveSummary()
+        public void PlayerWhoOnlyGetsHisBetBackIsInTheLiveSummaryAndTheSavedText()
         {
             global::Common.Workflow.RegisterInstance(new CalsaLiaTrafficBridge.PmHeroUuidFromTrafficProvider(new CalsaLiaTrafficBridge.PmHeroUuidsCache(null)));
             var cache = new App.Choices.HandFrameCache();
@@ -116,6 +116,12 @@ namespace ZenreVex.Tests
             Assert.Equal(14, hero.ReturnedBet);
             Assert.Equal(-6, hero.AmountWon);
             Assert.Equal(7, summary.FindPlayerInfo(3).AmountWon);
+
+            // Saved as text, the hand gives Hero his 14 back: he bet only the 6 Carol called.
+            var saver = new SavedHands();
+            new HandHistoryExport.HandWriter(new HandHistoryExport.HandHistoryFormatter("PM_"), saver, null, null).A(last.Hand);
+            Assert.Contains("Uncalled bet (14) returned to Hero", saver.Text);
+            Assert.Contains("*Player Hero shows: [Ks Kh]. Bets: 6. Collects: 0. Loses: 6", saver.Text);
         }
 
         private class SavedHands : JalriVo.LiveActions.ILiveHandsSaver

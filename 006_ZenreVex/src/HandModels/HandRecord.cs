@@ -202,6 +202,8 @@ namespace HandModels
                     PostedSmallBlindOutOfQueue = s.PostedSmallBlindOutOfQueue,
                     PostedBigBlindOutOfQueue = s.PostedBigBlindOutOfQueue,
                     PostedStraddle = s.PostedStraddle,
+                    // Live sources give no returned bet: Process works it out.
+                    ReturnedBet = null,
                 }).ToList(),
             };
             return new HandRecord(origin);
@@ -852,13 +854,16 @@ namespace HandModels
                 // Rooms that write only the pot taken get the net amount from it: the pot won and
                 // the uncalled bet back, less all the player put in.
                 if (Origin.PlayersParseData.FirstOrDefault(d => d.Nickname == player.Nickname)?.AmountWon == null)
-                    player.AmountWon = player.PotWonAtShowdown - investedInHand[player.Nickname] + (Origin.PotWonIncludesReturnedBet ? 0 : uncalled[player.Nickname]);
+                    player.AmountWon = Math.Round(player.PotWonAtShowdown - investedInHand[player.Nickname] + (Origin.PotWonIncludesReturnedBet ? 0 : uncalled[player.Nickname]), 2);
+                // A source that gives no returned bet (a live hand) gets what nobody matched.
+                if (Origin.PlayersParseData.FirstOrDefault(d => d.Nickname == player.Nickname)?.ReturnedBet == null)
+                    player.ReturnedBet = Math.Round(uncalled[player.Nickname], 2);
                 player.SetWentToShowdown(left.Count > 1 && left.Contains(player));
                 player.LastStreet = StreetList.Where(s => s.Actions.Any(a => a.Nickname == player.Nickname)).Select(s => s.Street).DefaultIfEmpty(Streets.Preflop).Max();
                 player.CurrentStreet = folded.Contains(player.Nickname) ? player.LastStreet : LastStreet;
                 player.IsWinner = folded.Contains(player.Nickname);
                 player.IsTurn = vpiped.Contains(player.Nickname);
-                player.EffectiveStack = investedInHand[player.Nickname];
+                player.EffectiveStack = Math.Round(investedInHand[player.Nickname], 2);
                 player.showdownWinnings = Ratio(stacks[player.Nickname], BigBlindAmount);
                 player.Index = (player.PocketCards as PocketCardsHoldem)?.GetPreflopCellNmb() ?? -1;
             }

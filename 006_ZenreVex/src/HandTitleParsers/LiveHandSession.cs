@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text;
 using ActionFiltering;
 using dalbeRel;
 using HandHistoryExport;
@@ -20,10 +21,11 @@ namespace HandTitleParsers
     /// on the table window the HandStart named.
     /// Integrated messages number seats from 0, live actions from 1; their actions carry no raise
     /// increment, which the post-processor works out.
-    /// Every update goes through the live-hand processor, which builds the hand with this session
-    /// (the window and the players' kinds are the session's); the handler shows it on the HUD.
+    /// Every update goes through the live-hand processor, which builds the hand (and writes it once
+    /// ended) with this session (the window and the players' kinds are the session's); the
+    /// handler shows it on the HUD.
     /// </summary>
-    public class LiveHandSession : ILiveActionHhBuilder
+    public class LiveHandSession : ILiveActionHhBuilder, ILiveActionHhConverter
     {
         private readonly LiveHandActions _actions = new LiveHandActions();
         private readonly IRegHelper _reg;
@@ -77,7 +79,7 @@ namespace HandTitleParsers
             };
             _processor = new DefaultLiveHandProcessor(
                 this,
-                new PokerStarsLiveHhConverter(""),
+                this,
                 new LiveHandsFileSaver(ConfigRooms.Instance.GetLiveHandsSavingDirectory(startMsg.Room)),
                 new LiveActionPostProcessor(),
                 LogSessions.GetTableSession(_tableHwnd));
@@ -133,6 +135,27 @@ namespace HandTitleParsers
                 _hand.Process(_reg);
             }
             return _hand;
+        }
+
+        /// <summary>
+        /// The hand as PokerStars text, with the module's own seats (the converter adds one to
+        /// each) and the table's own name (no prefix). A copy of the actions is written, so the
+        /// live seats stay as the builder and the HUD number them; the copy's raise increments are
+        /// worked out again.
+        /// </summary>
+        StringBuilder ILiveActionHhConverter.Convert(LiveHandActions liveHandActions)
+        {
+            var actions = liveHandActions.Clone();
+            actions.StartHandLive.Seats.ForEach(seat => seat.SeatNmb--);
+            foreach (var action in actions.Actions.OfType<ActionLive>())
+            {
+                action.SeatNmb--;
+            }
+            foreach (var player in actions.Actions.OfType<SummaryLive>().SelectMany(summary => summary.SummaryPlayerInfos))
+            {
+                player.SeatNmb--;
+            }
+            return new PokerStarsLiveHhConverter(null).Convert(new LiveActionPostProcessor().Process(actions));
         }
     }
 }
