@@ -194,6 +194,21 @@ namespace ZenreVex.Tests
             var sidePot = Parsed("Replayer", "PokerStarsAllInReturned.txt");
             Assert.InRange(sidePot.GetPlayer("Bob").Prize, 0.12 * 9, 0.22 * 9);
             Assert.Equal(0, sidePot.Players.Sum(p => p.Prize), 5);
+            // All in on the turn of Ah Kh 7s 2d: Bob's QhQc is out of the side pot's deck too, so
+            // AcKc wins both pots on every river and QsQd has no out.
+            var deadQueens = HandModels.HandRecord.ParseOrThrow(string.Join("\n",
+                "PokerStars Hand #230000000005:  Hold'em No Limit ($0.05/$0.10 USD) - 2021/06/01 12:20:00 ET", "Table 'Alcor III' 6-max Seat #1 is the button",
+                "Seat 1: Carol ($10.00 in chips)", "Seat 2: Bob ($3.00 in chips)", "Seat 3: Alice ($20.00 in chips)",
+                "Bob: posts small blind $0.05", "Alice: posts big blind $0.10", "*** HOLE CARDS ***", "Dealt to Alice [Qs Qd]",
+                "Carol: calls $0.10", "Bob: calls $0.05", "Alice: checks", "*** FLOP *** [Ah Kh 7s]", "Bob: checks", "Alice: checks", "Carol: checks",
+                "*** TURN *** [Ah Kh 7s] [2d]", "Bob: bets $2.90 and is all-in", "Alice: raises $7 to $9.90", "Carol: calls $9.90 and is all-in",
+                "*** RIVER *** [Ah Kh 7s 2d] [3c]", "*** SHOW DOWN ***", "Bob: shows [Qh Qc] (a pair of Queens)", "Alice: shows [Qs Qd] (a pair of Queens)",
+                "Carol: shows [Ac Kc] (two pair, Aces and Kings)", "Carol collected $14 from side pot", "Carol collected $9 from main pot",
+                "*** SUMMARY ***", "Total pot $23 Main pot $9. Side pot $14. | Rake $0", "Board [Ah Kh 7s 2d 3c]",
+                "Seat 1: Carol (button) showed [Ac Kc] and won ($23) with two pair, Aces and Kings",
+                "Seat 2: Bob (small blind) showed [Qh Qc] and lost with a pair of Queens",
+                "Seat 3: Alice (big blind) showed [Qs Qd] and lost with a pair of Queens"));
+            Assert.Equal(new[] { 0.0, 0, 0 }, deadQueens.Players.Select(p => p.Prize));
 
             // Betting to the river: no adjustment.
             Assert.Equal(0, Parsed("Stats", "PokerStarsOpenLosesAtShowdown.txt").Players.Sum(p => Math.Abs(p.Prize)));

@@ -134,6 +134,28 @@ namespace ZenreVex.Tests
             var parsed = HandRecord.ParseOrThrow(text);
             Assert.Equal(0.7, parsed.FindPlayer("Bob").AmountWon, 6);
             Assert.Equal(-0.7, parsed.FindPlayer("Carol").AmountWon, 6);
+
+            // At 0.05/0.10 Alice folds, Hero Bob shoves 10.30 from the small blind and Carol folds;
+            // the summary's pot won is a difference of stacks, as a screened summary gives it.
+            actions.StartHandLive.SBAmount = 0.05;
+            actions.StartHandLive.BBAmount = 0.1;
+            actions.StartHandLive.Seats[0].IsHero = false;
+            actions.StartHandLive.Seats[1].IsHero = true;
+            summary = new SummaryLive();
+            summary.AddPotWon(2, 10.5 - 10.3);
+            actions.Actions = new List<ILiveAction>
+            {
+                new ActionLive { SeatNmb = 1, Type = ActionType.Fold },
+                new ActionLive { SeatNmb = 2, Type = ActionType.Raise, Amount = 10.3, RaiseAmountDifference = 10.2 },
+                new ActionLive { SeatNmb = 3, Type = ActionType.Fold },
+                summary,
+                new HandEndLive(),
+            };
+            text = new HandHistoryExport.HandHistoryFormatter("PM_").FormatHandHistory(new HandState { LiveActions = actions, IsCompleted = true }.hlc());
+
+            Assert.Contains("Pot: 0.2. Rake 0", text);
+            Assert.Contains("*Player Bob doesn't show cards. Bets: 0.1. Collects: 0.2. Wins: 0.1", text);
+            Assert.Equal(0.1, HandRecord.ParseOrThrow(text).FindPlayer("Bob").AmountWon, 6);
         }
 
         [Fact]

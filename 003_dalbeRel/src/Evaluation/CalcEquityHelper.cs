@@ -5,9 +5,10 @@ using System.Linq;
 namespace dalbeRel.Evaluation
 {
     /// <summary>
-    /// Monte Carlo equity: deals the rest of the board at random from the cards nobody holds,
-    /// Trials times, and counts each player's share of the pot by the game's hand ranking. With a
-    /// full board there is nothing to deal, so one showdown gives the exact result.
+    /// Monte Carlo equity: deals the rest of the board at random from the cards nobody holds and
+    /// that are not out (DeadCards), Trials times, and counts each player's share of the pot by
+    /// the game's hand ranking. With a full board there is nothing to deal, so one showdown gives
+    /// the exact result.
     /// </summary>
     public static class CalcEquityHelper
     {
@@ -20,7 +21,8 @@ namespace dalbeRel.Evaluation
 
             // Short deck plays without deuces to fives.
             var lowestRank = HandEvaluationHelper.IsShortDeck(pars.PokerGame) ? (int)CardRanks.Six : (int)CardRanks.Two;
-            var known = new HashSet<int>(pockets.SelectMany(h => h).Concat(HandEvaluationHelper.ToCodes(board)));
+            var known = new HashSet<int>(pockets.SelectMany(h => h).Concat(HandEvaluationHelper.ToCodes(board))
+                .Concat(HandEvaluationHelper.ToCodes(pars.DeadCards ?? new List<Card>())));
             var deck = Enumerable.Range(lowestRank << 2, (13 - lowestRank) * 4).Where(h => !known.Contains(h)).ToArray();
 
             var fullBoard = new int[BoardSize];

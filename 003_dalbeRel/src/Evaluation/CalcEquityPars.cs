@@ -4,7 +4,8 @@ namespace dalbeRel.Evaluation
 {
     /// <summary>
     /// Input of CalcEquityHelper.CalcEquity: the game, the known board (none to five cards), the
-    /// players with their pocket cards and how many boards to deal out.
+    /// players with their pocket cards, the cards out of the deck that no player here holds (a
+    /// shown hand not in this pot) and how many boards to deal out.
     /// </summary>
     public class CalcEquityPars
     {
@@ -12,5 +13,6 @@ namespace dalbeRel.Evaluation
         public List<Card> BoardCards { get; set; }
         public int Trials { get; set; }
         public List<CalcEquityPlayerPars> PlayerPars { get; set; }
+        public List<Card> DeadCards { get; set; }
     }
 }

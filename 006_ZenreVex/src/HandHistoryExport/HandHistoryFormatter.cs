@@ -195,11 +195,11 @@ namespace HandHistoryExport
                     {
                         // The sign of AmountWon picks between Loses and Wins. Loses is printed as
                         // an absolute value.
-                        line += $" Bets: {player.EffectiveStack - player.ReturnedBet}. Collects: {player.PotWonAtShowdown}. Loses: {System.Math.Abs(player.AmountWon)}";
+                        line += $" Bets: {(player.EffectiveStack - player.ReturnedBet).Rounded(2)}. Collects: {player.PotWonAtShowdown.Rounded(2)}. Loses: {System.Math.Abs(player.AmountWon)}";
                     }
                     else
                     {
-                        line += $" Bets: {player.EffectiveStack - player.ReturnedBet}. Collects: {player.PotWonAtShowdown}. Wins: {player.AmountWon}";
+                        line += $" Bets: {(player.EffectiveStack - player.ReturnedBet).Rounded(2)}. Collects: {player.PotWonAtShowdown.Rounded(2)}. Wins: {player.AmountWon}";
                     }
 
                     hh.AppendLine(line);

@@ -847,7 +847,7 @@ namespace HandModels
             // What each player put in, and the part of it nobody called (returned to him).
             var investedInHand = Players.ToDictionary(p => p.Nickname, p => p.Stack - stacks[p.Nickname]);
             var uncalled = Players.ToDictionary(p => p.Nickname, p => Math.Max(0, investedInHand[p.Nickname] - Players.Where(o => o != p).Select(o => investedInHand[o.Nickname]).DefaultIfEmpty(0).Max()));
-            Pot = pot;
+            Pot = Math.Round(pot, 2);
             var left = dealt.Where(p => !folded.Contains(p.Nickname)).ToList();
             foreach (var player in Players)
             {
@@ -900,8 +900,8 @@ namespace HandModels
             // The betting ended on the street of the hand's last action: the showdown street the
             // reports read. When it ended before the river with every shown hand known, each
             // player's all-in EV adjustment is his share, by equity on the board as it stood then,
-            // of each pot he is in (main and side pots, the rake taken as it was), less the share
-            // he took.
+            // of each pot he is in (main and side pots, the rake taken as it was; the cards of the
+            // shown hands not in a pot are out of its deck), less the share he took.
             var lastBetStreet = StreetList.LastOrDefault(s => s.Actions.Count > 0)?.Street ?? Streets.Preflop;
             var showdown = Players.Where(p => p.GetWentToShowdown()).ToList();
             var matched = Players.ToDictionary(p => p.Nickname, p => investedInHand[p.Nickname] - uncalled[p.Nickname]);
@@ -923,7 +923,8 @@ namespace HandModels
                         PokerGame = PokerGame,
                         BoardCards = GetBoardCardsForStreet(lastBetStreet),
                         Trials = 20000,
-                        PlayerPars = inPot.Select(p => new dalbeRel.Evaluation.CalcEquityPlayerPars { Nickname = p.Nickname, Pockets = p.PocketCards.Cards }).ToList()
+                        PlayerPars = inPot.Select(p => new dalbeRel.Evaluation.CalcEquityPlayerPars { Nickname = p.Nickname, Pockets = p.PocketCards.Cards }).ToList(),
+                        DeadCards = showdown.Except(inPot).SelectMany(p => p.PocketCards.Cards).ToList()
                     });
                     for (var j = 0; j < inPot.Count; j++)
                         expected[inPot[j].Nickname] += potSize * equity.PlayersResults[j].EquityInPercents / 100;
