@@ -35,25 +35,32 @@ namespace Common.Entities {
 		}
 
 		public bool IsHigherOrEqual(int first, int second, int third, int forth) {
-			return Hash >= VersionHash(first, second, third, forth);
+			return CompareVersion(first, second, third, forth) >= 0;
 		}
 
 
 		public bool IsHigher(int first, int second, int third, int forth) {
-			return Hash > VersionHash(first, second, third, forth);
+			return CompareVersion(first, second, third, forth) > 0;
 		}
 
 
 		public bool IsLower(int first, int second, int third, int forth) {
-			return Hash < VersionHash(first, second, third, forth);
+			return CompareVersion(first, second, third, forth) < 0;
 		}
 
 		private static long VersionHash(int first, int second, int third, int forth) {
 			return forth + third * 10000 + second * 100 * 10000 + first * 10 * 100 * 10000;
 		}
 
+		private int CompareVersion(int first, int second, int third, int forth) {
+			if (Main != first) return Main.CompareTo(first);
+			if (Major != second) return Major.CompareTo(second);
+			if (Minor != third) return Minor.CompareTo(third);
+			return Fix.CompareTo(forth);
+		}
+
 		public bool IsHigher(ClientVersionInfo other) {
-			return Hash > VersionHash(other.Main, other.Major, other.Minor, other.Fix);
+			return CompareVersion(other.Main, other.Major, other.Minor, other.Fix) > 0;
 		}
 
 		/// <summary>
