@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Threading;
 
 namespace Common
 {
@@ -11,11 +12,12 @@ namespace Common
     public sealed class EnumeratorThreadSafe<T> : IEnumerator<T>
     {
         /// <summary>
-        /// Only MoveNext is locked. Current, Reset and Dispose go to the inner enumerator without
-        /// taking the lock.
+        /// Only MoveNext is locked. Current returns the item this thread got from its last MoveNext.
+        /// Reset and Dispose go to the inner enumerator without taking the lock.
         /// </summary>
         private readonly IEnumerator<T> _innerEnumerator;
         private readonly object _lockObject = new object();
+        private readonly ThreadLocal<T> _current = new ThreadLocal<T>();
 
         public EnumeratorThreadSafe(IEnumerator<T> innerEnumerator)
         {
@@ -25,6 +27,7 @@ namespace Common
         public void Dispose()
         {
             _innerEnumerator.Dispose();
+            _current.Dispose();
         }
 
         /// <summary>
@@ -35,7 +38,12 @@ namespace Common
         {
             lock (_lockObject)
             {
-                return _innerEnumerator.MoveNext();
+                bool moved = _innerEnumerator.MoveNext();
+                if (moved)
+                {
+                    _current.Value = _innerEnumerator.Current;
+                }
+                return moved;
             }
         }
 
@@ -46,7 +54,7 @@ namespace Common
 
         public T Current
         {
-            get { return _innerEnumerator.Current; }
+            get { return _current.Value; }
         }
 
         object IEnumerator.Current
