@@ -53,7 +53,7 @@ namespace Common.MVVM.ViewModels
 
         #endregion [-- Properties --]
 
-        public SomeViewModel1(SomeModel1 model) : base(model) { }
+        public SomeViewModel1(SomeModel1 model) : base(model) { Model = model; }
 
         public override void ApplyChanges()
         {
