@@ -21,7 +21,7 @@ namespace Common {
       // the same handler, which reads the current observer.
       if (e.NewValue != null && e.OldValue == null) {
         var el = (UIElement)d;
-        el.MouseLeave += (s, e1) => { GetMouseLeaveObserver(el).OnMouseLeave(); };
+        el.MouseLeave += (s, e1) => { var observer = GetMouseLeaveObserver(el); if (observer != null) observer.OnMouseLeave(); };
       }
     }
   }
