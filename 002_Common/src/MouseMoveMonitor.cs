@@ -45,12 +45,15 @@ namespace Common {
 
     static void OnEnableChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) {
       if (d is FrameworkElement el) {
-        // The handler is added on any change, including setting Enable to false.
+        // The handler is added only when Enable becomes true, and removed otherwise.
+        el.PreviewMouseMove -= OnMouseMoved;
+        if (!(bool)e.NewValue)
+          return;
         el.PreviewMouseMove += OnMouseMoved;
         if (el.IsLoaded)
-          _initialMousePos = Mouse.GetPosition(el);
+          el.SetValue(InitialMousePosProperty, Mouse.GetPosition(el));
         else
-          el.Loaded += (s, e1) => _initialMousePos = Mouse.GetPosition(el);
+          el.Loaded += (s, e1) => el.SetValue(InitialMousePosProperty, Mouse.GetPosition(el));
       }
     }
 
@@ -59,7 +62,7 @@ namespace Common {
         var pos = Mouse.GetPosition(el);
         // With the default MaxDelta of 2.0, a move from (10,10) to (11,11), about 1.41 away, is
         // ignored; a move to (13,10) sets the flag.
-        if (pos.DistanceTo(_initialMousePos) > GetMaxDelta(el)) {
+        if (pos.DistanceTo((Point)el.GetValue(InitialMousePosProperty)) > GetMaxDelta(el)) {
           SetMouseMovedOnce(el, true);
           // Once triggered, the handler detaches itself, so the flag is set only once per
           // subscription.
@@ -69,10 +72,11 @@ namespace Common {
     }
 
     /// <summary>
-    /// A single static start position is shared by every monitored element, so the last element to
-    /// load or enable sets it for all.
+    /// Start positions are kept per element in InitialMousePosProperty.
     /// </summary>
-    static Point _initialMousePos;
+    static readonly DependencyProperty InitialMousePosProperty =
+      DependencyProperty.RegisterAttached("InitialMousePos", typeof(Point), typeof(MouseMoveMonitor),
+        new PropertyMetadata(default(Point)));
 
     public static T SetToMonitorMouseMove<T>(this T el, bool value = true) where T : DependencyObject {
       SetEnable(el, value);
