@@ -19,9 +19,8 @@ namespace Common.ObjectCopier {
 			// Don't serialize a null object, simply return the default for that object
 			if (ReferenceEquals(source, null)) { return default(T); }
 
-			// The copy goes through a file. A relative name resolves against the current working
-			// directory.
-			string fileName = "buf.cg";
+			// The copy goes through a file. Each call uses its own temporary file.
+			string fileName = Path.GetTempFileName();
 
 			TextWriter write = new StreamWriter(fileName);
 			XmlSerializer serializer = XmlDynamicSerializers.Get<T>();
@@ -34,6 +33,7 @@ namespace Common.ObjectCopier {
 			XmlReader read = new XmlTextReader(new FileStream(fileName, FileMode.Open));
 			T dest = (T) serializer.Deserialize(read);
 			read.Close();
+			File.Delete(fileName);
 
 			return dest;
 		}
