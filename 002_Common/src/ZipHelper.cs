@@ -11,9 +11,11 @@ namespace Common
         public static void Extract(string file, string destinationDirectory)
         {
             // Entries that already exist in the destination are replaced without asking.
-            var zip = ZipFile.Read(file);
-            DirectoryHelper.CreateIfNotExists(destinationDirectory);
-            zip.ExtractAll(destinationDirectory, ExtractExistingFileAction.OverwriteSilently);
+            using (var zip = ZipFile.Read(file))
+            {
+                DirectoryHelper.CreateIfNotExists(destinationDirectory);
+                zip.ExtractAll(destinationDirectory, ExtractExistingFileAction.OverwriteSilently);
+            }
         }
 
         
