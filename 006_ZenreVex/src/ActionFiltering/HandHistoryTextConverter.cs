@@ -55,7 +55,7 @@ namespace ActionFiltering
             {
                 foreach (PlayerSeatInfoLive player in startHand.Seats)
                 {
-                    handHistory.AppendLine($"Player {player.Nickname} ante ({startHand.Ante})");
+                    handHistory.AppendLine($"Player {player.Nickname} ante ({startHand.Ante.ToString(CultureInfo.InvariantCulture)})");
                 }
             }
 
@@ -189,7 +189,7 @@ namespace ActionFiltering
 
                         // Collects falls back to 0 when the summary has no entry for the seat.
                         // Bets and Wins are always 0.
-                        str += $" Bets: 0. Collects: {summary.FindPlayerInfo(seat.SeatNmb)?.PotWon ?? 0}. Wins: 0";
+                        str += $" Bets: 0. Collects: {(summary.FindPlayerInfo(seat.SeatNmb)?.PotWon ?? 0).ToString(CultureInfo.InvariantCulture)}. Wins: 0";
                         handHistory.AppendLine(str);
                     }
                 }
