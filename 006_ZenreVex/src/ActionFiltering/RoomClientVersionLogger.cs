@@ -37,22 +37,29 @@ namespace ActionFiltering
 		readonly List<string> _loggedClients = new List<string>();
 
 		/// <summary>
-		/// GetProcessById throws if the process has already exited.
+		/// A process that has already exited is logged as an exception and not reported.
 		/// </summary>
 		private void OnRoomProcessStarted(ProcessRoomMatch match) {
-			Process process = Process.GetProcessById(match.ProcessId);
-			var info = new RoomsClientVersionInfo
+			try
 			{
-				Room = match.Room,
-				ProcessName = process.ProcessName,
-				ProcessId = process.Id,
-				Locale = _roomClientLocaleProviderFactory
-					.FindRoomClientLocaleProvider(match.Room)
-					?.GetClientLocale(process),
-				Version = new ClientExeVersionProvider().GetVersion(process),
-			};
+				Process process = Process.GetProcessById(match.ProcessId);
+				var info = new RoomsClientVersionInfo
+				{
+					Room = match.Room,
+					ProcessName = process.ProcessName,
+					ProcessId = process.Id,
+					Locale = _roomClientLocaleProviderFactory
+						.FindRoomClientLocaleProvider(match.Room)
+						?.GetClientLocale(process),
+					Version = new ClientExeVersionProvider().GetVersion(process),
+				};
 
-			this.LogClientVersion(info);
+				this.LogClientVersion(info);
+			}
+			catch (Exception e)
+			{
+				LogSessions.Live?.LogException("in RoomsClientVersionLogger.OnRoomProcessStarted", e);
+			}
 		}
 
 		public void LogClientVersion(RoomsClientVersionInfo info) {
