@@ -600,7 +600,7 @@ namespace App.Hud.Display
 			if (pAction.ActionType == ActionTypes.Fold)
 			{
 				bool? isFolded = handDiff.seatInfo.Seats.GetSeat(seatNmb)?.IsFolded;
-				if (isFolded.GetValueOrDefault())
+				if (isFolded == false)
 				{
 					return false;
 				}
@@ -636,10 +636,10 @@ namespace App.Hud.Display
 			{
 				double stackSize = handDiff.GetStackDelta(seatNmb);
 				// A negative delta with board cards means chips came back to the seat, so only
-				// actions that cannot end a hand as the winner stay possible.
+				// actions that can end a hand as the winner stay possible.
 				if (state.hasBoardCards && stackSize.IsLessZero(1E-05))
 				{
-					return !pAction.ActionType.CanBeLastWinningActionInHand();
+					return pAction.ActionType.CanBeLastWinningActionInHand();
 				}
 				if (!pAction.AmountPossibleRange.Contains(stackSize, 1E-05))
 				{
