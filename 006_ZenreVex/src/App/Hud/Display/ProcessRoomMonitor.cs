@@ -74,9 +74,10 @@ namespace App.Hud.Display
 					if (IsWatching)
 					{
 						// Removing _trackedRooms again has no effect here, since addedRooms
-						// already excludes them. While watching, added rooms are not appended to
-						// _trackedRooms.
+						// already excludes them. While watching, added rooms are appended to
+						// _trackedRooms once they are watched.
 						_watcher.Watch(addedRooms.Except(_trackedRooms).SelectMany(r => RoomProcessNames.GetRoomProcessNames(r)).ToArray());
+						_trackedRooms.AddRange(addedRooms);
 					}
 					else
 					{
