@@ -171,8 +171,8 @@ namespace ByteReading
                 return false;
             if (Ante != null && Ante.Current() != other.Ante?.Current())
                 return false;
-            if (Ante != null)
-                return Ante.Current() == other.Ante?.Current();
+            if (HasStraddle != null)
+                return HasStraddle.Current() == other.HasStraddle?.Current();
             return true;
         }
 
