@@ -104,7 +104,7 @@ namespace ByteReading
 
             do
 			{
-                if (bytes[0] == this.Current)
+                if (this.HasCurrent && bytes[0] == this.Current)
 				{
 					bool match = false;
 					for (int i = 1; i < bytes.Length; i++)
@@ -482,13 +482,13 @@ namespace ByteReading
 		}
 
 		/// <summary>
-		/// HasAtLeast(1) allows position = Length - 1, where this index is one past the end.
+		/// HasAtLeast(2) requires the byte after the current one to lie inside the array.
 		/// </summary>
 		public byte Next
 		{
 			get
 			{
-				if (this.HasAtLeast(1) == false)
+				if (this.HasAtLeast(2) == false)
 					throw new InvalidOperationException("Has no next");
 
 				return this.bytes[this.position + 1];
