@@ -94,7 +94,12 @@ namespace HandFrameBuilding {
                                 this._context.Logger?.LogColoredObj(Level.Verbose, "Detected new TableInfo", currentTableInfo, Color.AntiqueWhite);
                             }
                             else if (overrideVerifiedSeats && (!stackSizesMatched || frameDump.ForceTableUpdate.HasValue && frameDump.ForceTableUpdate.Value)) {
-                                this._context.TableInfo.Update(frameDump.TablePacket);
+                                if (this._context.TableInfo == null) {
+                                    this._context.TableInfo = frameDump.TablePacket;
+                                }
+                                else {
+                                    this._context.TableInfo.Update(frameDump.TablePacket);
+                                }
                                 this._context.HandBuffer.RegisterCurrentTable(currentTableInfo.ToSettings(), frameDump);
                                 // Each update raises the confirmation count on the stored packet.
                                 // The change is announced and the session reset only from the
@@ -131,9 +136,8 @@ namespace HandFrameBuilding {
                 if (frameDump.GameNumber != null &&
                     (frameDump.GameNumber.Current() - this._context.CurrentGameNumber2() == 1L || frameDump.GameNumber.Current() - this._context.CurrentGameNumber2() == 2L || (this._context.CurrentGameNumber2() == 0L && frameDump.GameNumber.IsValid() && PendingTable != null && frameDump.HasSeatCount(PendingTable.TableSize)))
                    ) {
-                    // Narrowed to int for the event and log, while the context keeps a long.
-                    // Values above int.MaxValue would wrap.
-                    int gameNumber = (int)frameDump.GameNumber.Current();
+                    // Kept as a long for the event and log, like the context's number.
+                    long gameNumber = frameDump.GameNumber.Current();
 
                     long oldGamenumber = this._context.CurrentGameNumber2();
                     // A zero game number means nothing has been seen yet. The first valid number
@@ -374,7 +378,7 @@ namespace HandFrameBuilding {
                         pocket1.SittingOut = pti.IsSittingOut?.Current();
                         pocket1.Winner = pti.IsWinner?.Current();
                         pocket1.IsFolded = pti.LastAction == null ? (bool?)null : pti.LastAction.Current() == LastActionStates.Fold;
-                        pocket1.Cards.IsShowdown = pocket1.PocketsAsString == null ? (bool?)null : player?.IsHero(RoomAttributeExtensions.HasPokerMasterAlternative(handFrame.Table.Room)) != true;
+                        pocket1.Cards.IsShowdown = pocket1.PocketsAsString == null ? (bool?)null : player?.IsHero(handFrame.Table != null && RoomAttributeExtensions.HasPokerMasterAlternative(handFrame.Table.Room)) != true;
                         FrameSeat pocket2 = pocket1;
                         // Bet keeps its reading unless Displayed is explicitly false, in which
                         // case it is forced to false.
@@ -384,7 +388,7 @@ namespace HandFrameBuilding {
                             pocket2.Bet = new bool?(false);
                         // The hero counts as a participant even without the flag. The room decides
                         // which hero check applies.
-                        if ((pocket2.ParticipateInHand.HasValue && pocket2.ParticipateInHand.Value) || player != null && player.IsHero(RoomAttributeExtensions.HasPokerMasterAlternative(handFrame.Table.Room)))
+                        if ((pocket2.ParticipateInHand.HasValue && pocket2.ParticipateInHand.Value) || player != null && player.IsHero(handFrame.Table != null && RoomAttributeExtensions.HasPokerMasterAlternative(handFrame.Table.Room)))
                             handFrame.Seats.ParticipantCount = handFrame.Seats.ParticipantCount.GetValueOrDefault() + 1;
                         handFrame.Seats.Items.Add(pocket2);
                     }
