@@ -196,7 +196,7 @@ public class HandStateProcessor
 								// visible in this frame are sent together with the new hand.
 								// Without them, the new hand alone is sent.
 								SeatStackContext nextDifference = LiveHandStateDiff.CalculateStateDifference(difference.previousHand, stacksizeState, frame, context);
-								if (nextDifference.currentHand != null && nextDifference.pendingActions?.Count > 0)
+								if (nextDifference?.currentHand != null && nextDifference.pendingActions?.Count > 0)
 								{
 									this.handStateChanged?.Invoke(new HandActionContext(nextDifference.currentHand, nextDifference.pendingActions));
 									context.Logger?.LogColoredObjVerbose($"Hand State #{context.Generation} (New Hand + Actions)", nextDifference.currentHand, Color.SkyBlue);
@@ -235,7 +235,7 @@ public class HandStateProcessor
 		// Messages arriving before table info sets PendingFlag are rejected.
 		if (context.PendingFlag.HasValue && message.Cards?.Length == ((!context.PendingFlag.Value) ? 4 : 8))
 		{
-			if (context.CurrentHand.Info.GetGameNumber() == message.GameNumber)
+			if (context.CurrentHand?.Info.GetGameNumber() == message.GameNumber)
 			{
 				HandPlayer player = context.CurrentHand.Players.GetBySeat(message.SeatNumber);
 				// The first pocket cards stored for a seat win, and later messages for that seat
@@ -259,7 +259,7 @@ public class HandStateProcessor
 			}
 			else
 			{
-				context.Logger?.LogVerbose($"Current hand state gamenumber is {context.CurrentHand.Info.GetGameNumber()} but pockets for hand #{message.GameNumber}");
+				context.Logger?.LogVerbose($"Current hand state gamenumber is {context.CurrentHand?.Info.GetGameNumber()} but pockets for hand #{message.GameNumber}");
 			}
 		}
 		else
