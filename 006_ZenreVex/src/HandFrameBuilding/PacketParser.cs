@@ -64,7 +64,7 @@ namespace HandFrameBuilding
 				reader.SeekClamped(isStartFound ? position : _lastPosition);
 				for (int i = 0; i < _lastPacketBytes.Length; i++)
 				{
-					if (!reader.HasAtLeast(i))
+					if (!((ByteReading.ByteReader)reader).HasAtLeast(i + 1))
 						comparison.differCount++;
 					else if (reader.GetBuffer[reader.Position + i] == _lastPacketBytes[i])
 						comparison.equalCount++;
