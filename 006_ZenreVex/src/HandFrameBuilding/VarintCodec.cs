@@ -13,7 +13,7 @@ namespace HandFrameBuilding
         /// </summary>
         public static long ReadVarInt(byte[] bytes, int count = 0, int offset = 0)
         {
-            int value = 0;
+            long value = 0;
             if (count == 0)
             {
                 count = bytes.Length;
@@ -27,7 +27,7 @@ namespace HandFrameBuilding
 
         public static long ReadVarIntList(List<byte> bytes)
         {
-            int value = 0;
+            long value = 0;
             for (int i = bytes.Count - 1; i >= 0; i--)
             {
                 value = value << 7 | (bytes[i] & 0x7F);
