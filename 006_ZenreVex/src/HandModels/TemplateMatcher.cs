@@ -26,7 +26,7 @@ namespace HandModels
 			// it.
 			using (var bitmap = new Mat(mat, new Rect(area.X, area.Y, area.Width, area.Height)))
 			{
-				using (var bitmap2 = bitmap.MatchTemplate(template, TemplateMatchModes.CCoeff))
+				using (var bitmap2 = bitmap.MatchTemplate(template, TemplateMatchModes.CCoeffNormed))
 				{
 					bitmap2.MinMaxLoc(out double minVal, out double maxVal);
 					// The frame matches when the best correlation score is above 0.9.
