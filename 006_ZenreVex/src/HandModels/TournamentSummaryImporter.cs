@@ -79,7 +79,7 @@ namespace HandModels
 
                     // Buy-in with rake is multiplied by entries, so a 10 buy-in with 3 entries
                     // counts 30 invested.
-                    playerData.WinnningsSummary.TournamentsWinData.OnFinishedTournament(playerTournamentData.Prize,
+                    playerData.WinnningsSummary.TournamentsWinData.OnFinishedTournament(playerTournamentData.Prize.ConvertCurrencies(aTournament.Currency, playerData.WinnningsSummary.TournamentsWinData.Currency),
                         aTournament.BuyInWithRake.ConvertCurrencies(aTournament.Currency, playerData.WinnningsSummary.TournamentsWinData.Currency)
                         * playerTournamentData.EntriesCount);
 
