@@ -328,7 +328,7 @@ namespace HudViews
                                                       new HudElementPositionParams(
                                                           hudData.Table.GetRoom(),
                                                           hudData.Table.GetTableInfo().TableSize,
-                                                          hudData.Table.FiltersOwner,
+                                                          hudData.GetGameTypesRange(),
                                                           seatWidth,
                                                           Guid.Empty, StatisticsContext.HasHeader,
                                                           false, true))
@@ -1045,7 +1045,7 @@ namespace HudViews
                 && (item.DisplayOptions.CanMissOnStartButHitOnAction()
                     || StatisticsContext.HasHeader && (item.DisplayOptions.HideWhenPlayerFolded || ConfigHudGeneral.I.HideHudIfFolded && !displayData.IsFolded))
                 && DisplayOptionsHelper.HitsDynamicOptions(item.DisplayOptions, displayData)
-                && DisplayOptionsHelper.HitsInitialOptions(HudData.Table, player, HudData.Player, item.DisplayOptions, handsCount, !player.IsAllInPreflop, gameTypeStatData, item.ContentFilterId ?? 0)
+                && DisplayOptionsHelper.HitsInitialOptions(HudData.Table, player, HudData.Player, item.DisplayOptions, handsCount, !GetStatisticsViewData(player, HudData, false, GetPlayerAliasKey(displayData.Player)).IsReg, gameTypeStatData, item.ContentFilterId ?? 0)
                 || StatisticsContext.HasHeader && item.DisplayOptions == null && ConfigHudGeneral.I.HideHudIfFolded && !displayData.IsFolded)
             {
                 // Panels are matched by item id and player, so one item is never shown twice for
