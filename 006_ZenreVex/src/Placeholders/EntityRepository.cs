@@ -310,7 +310,7 @@ namespace Placeholders
             {
                 // The file is moved before the entity is added, so a failed move leaves the entity
                 // out of memory.
-                FileHelper.MoveFileToAnotherDir(GetBinPath(obj), GetSavePath(obj));
+                FileHelper.MoveFileToAnotherDir(GetBinPath(obj), obj.PathDirectory ?? _directory);
                 AddIfMissing(obj);
             }
             catch (Exception ex)
