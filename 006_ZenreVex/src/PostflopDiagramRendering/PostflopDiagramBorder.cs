@@ -49,7 +49,7 @@ namespace PostflopDiagramRendering
                     {
                         // Vertical diagrams put the label at the bottom edge; otherwise it is
                         // centred inside the bar.
-                        dc.DrawText(formattedText, new Point(x + (w - formattedText.Width) / 2, cell.IsVertical ? (RenderSize.Height - formattedText.Height) : ((h - formattedText.Height) / 2)));
+                        dc.DrawText(formattedText, new Point(x + (w - formattedText.Width) / 2, cell.IsVertical ? (RenderSize.Height - formattedText.Height) : (y + (h - formattedText.Height) / 2)));
                     }
                 }
             }
