@@ -25,7 +25,7 @@ namespace Screening
             _path = path;
             _hwnd = hwnd;
             tableContext.AddGameNumberHandler(AddHandBase);
-            _path = path + "\\ " + _hwnd.ToString();
+            _path = path + "\\" + _hwnd.ToString();
             _rootLogFolderPath = path;
             _startGrabbingTime = startGrabbingTime;
 
