@@ -142,7 +142,7 @@ public class TableHudScreeningProxy : TableProxyBase
 			// config changes.
 			Workflow.EventAggregator.GetEvent<Common.CompositeEvents.SingletonChanged<ConfigRooms>>().Subscribe(delegate(ConfigRooms config)
 			{
-				saver.RootFolder = config.GetLiveHandsSavingDirectory(Rooms.PokerMaster);
+				saver.RootFolder = config.GetLiveHandsSavingDirectory(room);
 			});
 		}
 		return handWriter;
