@@ -400,9 +400,11 @@ namespace ZenreVex.Analyzing
                         {
                             Hit = filter.IsEmptyPreflopRange
                                   || playerInHand.HasPocketCards &&
-                                  (filter.IsFullPreflopRange || filter.PreflopRangeMask[playerInHand.Index]),
+                                  (filter.IsFullPreflopRange || playerInHand.Index >= 0 && playerInHand.Index < 169 &&
+                                   filter.PreflopRangeMask[playerInHand.Index]),
                             Case = filter.IsEmptyPreflopRange || filter.IsFullPreflopRange ||
-                                   (playerInHand.HasPocketCards && filter.PreflopRangeMask[playerInHand.Index]),
+                                   (playerInHand.HasPocketCards && playerInHand.Index >= 0 && playerInHand.Index < 169 &&
+                                    filter.PreflopRangeMask[playerInHand.Index]),
                             Opp = filter.IsEmptyPreflopRange || filter.IsFullPreflopRange || playerInHand.HasPocketCards
                         };
 
@@ -419,7 +421,8 @@ namespace ZenreVex.Analyzing
                                 // A partial range cannot be judged without pocket cards, so such
                                 // players are left out entirely, not reported as missed.
                                 if (!playerInHand.HasPocketCards) continue;
-                                caseOpp.Case = caseOpp.Case && filter.PreflopRangeMask[playerInHand.Index];
+                                caseOpp.Case = caseOpp.Case && playerInHand.Index >= 0 && playerInHand.Index < 169 &&
+                                               filter.PreflopRangeMask[playerInHand.Index];
                             }
 
                             // Only players with a hand-strength opportunity get an entry. The
