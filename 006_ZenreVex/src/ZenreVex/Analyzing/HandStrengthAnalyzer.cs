@@ -36,10 +36,10 @@ namespace ZenreVex.Analyzing
 
         public bool HitsCase(HandStrengthProxy hsProxy, string nickname)
         {
-            // A player with no evaluated hand passes only when the filter has a non-empty
-            // expression; a null expression also counts as non-empty here.
+            // A player with no evaluated hand passes the filter, whether or not its expression
+            // is empty.
             if (!this.players.TryGetValue(nickname, out var players))
-                return hsProxy.Exression != string.Empty;
+                return true;
 
             return HitCase(hsProxy, players);
         }
