@@ -115,7 +115,7 @@ namespace ZenreVex.Common
         {
             var count = 0;
 
-            for (var f = 1; f <= bits; f <<= 1)
+            for (var f = 1; f > 0 && f <= bits; f <<= 1)
             {
                 count += bitValue ? (f & bits) > 0 ? 1 : 0 : (f & bits) > 0 ? 0 : 1;
             }
