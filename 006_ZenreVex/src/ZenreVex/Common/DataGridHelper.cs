@@ -39,6 +39,8 @@ public class DataGridHelper
     {
         var grid = d as DataGrid;
         var collection = e.NewValue as ObservableCollection<DataGridColumn>;
+        if ( e.OldValue is ObservableCollection<DataGridColumn> oldCollection && grid.GetValue( BindableColumnsHandlerProperty ) is NotifyCollectionChangedEventHandler oldHandler )
+            oldCollection.CollectionChanged -= oldHandler;
         // Columns already on the grid are dropped, so the grid shows only what the bound
         // collection holds.
         grid.Columns.Clear();
@@ -52,7 +54,7 @@ public class DataGridHelper
 
         // Later changes to the collection are replayed on grid.Columns. Move and Replace work by
         // index, so the collection and the grid's columns must stay in the same order.
-        collection.CollectionChanged += ( sender, args ) =>
+        NotifyCollectionChangedEventHandler handler = ( sender, args ) =>
         {
             var observableCollection = args;
             // A Reset from ObservableCollection.Clear carries no NewItems, so in that case the
@@ -87,7 +89,12 @@ public class DataGridHelper
                 grid.Columns[ observableCollection.NewStartingIndex ] = observableCollection.NewItems[ 0 ] as DataGridColumn;
             }
         };
+        collection.CollectionChanged += handler;
+        grid.SetValue( BindableColumnsHandlerProperty, handler );
     }
+
+    private static readonly DependencyProperty BindableColumnsHandlerProperty =
+        DependencyProperty.RegisterAttached( "BindableColumnsHandler", typeof( NotifyCollectionChangedEventHandler ), typeof( DataGridHelper ) );
 
     /// <summary>
     /// CustomSorterProperty Dependency Property
@@ -209,9 +216,33 @@ public class DataGridHelper
             description?.AddValueChanged( dataGrid, DataGridSourceUpdated );
             SetSubscribedOnItemsChanged( dataGrid, true );
         }
+        dataGrid.Loaded -= OnSortingGridLoaded;
+        dataGrid.Loaded += OnSortingGridLoaded;
+        dataGrid.Unloaded -= OnSortingGridUnloaded;
+        dataGrid.Unloaded += OnSortingGridUnloaded;
 
         if ( e.OldValue != e.NewValue )
             SortingColumnUpdated( dataGrid, (string)e.NewValue );
+    }
+
+    private static void OnSortingGridLoaded( object sender, RoutedEventArgs e )
+    {
+        var dataGrid = (DataGrid)sender;
+        if ( GetSubscribedOnItemsChanged( dataGrid ) )
+            return;
+        var description = DependencyPropertyDescriptor.FromProperty( ItemsControl.ItemsSourceProperty, typeof( DataGrid ) );
+        description?.AddValueChanged( dataGrid, DataGridSourceUpdated );
+        SetSubscribedOnItemsChanged( dataGrid, true );
+    }
+
+    private static void OnSortingGridUnloaded( object sender, RoutedEventArgs e )
+    {
+        var dataGrid = (DataGrid)sender;
+        if ( !GetSubscribedOnItemsChanged( dataGrid ) )
+            return;
+        var description = DependencyPropertyDescriptor.FromProperty( ItemsControl.ItemsSourceProperty, typeof( DataGrid ) );
+        description?.RemoveValueChanged( dataGrid, DataGridSourceUpdated );
+        SetSubscribedOnItemsChanged( dataGrid, false );
     }
 
     private static void DataGridSourceUpdated( object sender, EventArgs e )
