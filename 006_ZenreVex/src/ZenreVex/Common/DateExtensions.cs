@@ -7,15 +7,15 @@ namespace ZenreVex.Common
     {
         /// <summary>
         /// Tries the full timestamp first, then date only. If both fail, it returns
-        /// default(DateTime) instead of throwing. A null provider means the current culture, which
-        /// affects the "/" separator.
+        /// default(DateTime) instead of throwing. The invariant culture is used, so "/" is always
+        /// the separator.
         /// </summary>
         public static DateTime ToDate(this string dateStr)
         {
             DateTime time = default(DateTime);
-            if (!DateTime.TryParseExact(dateStr, "dd/MM/yyyy HH:mm:ss", null, DateTimeStyles.None, out time))
+            if (!DateTime.TryParseExact(dateStr, "dd/MM/yyyy HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out time))
             {
-                DateTime.TryParseExact(dateStr, "dd/MM/yyyy", null, DateTimeStyles.None, out time);
+                DateTime.TryParseExact(dateStr, "dd/MM/yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out time);
             }
 
             return time;
