@@ -112,7 +112,8 @@ namespace ZenreVex.Common
         /// </summary>
         private static void OnDragOver(object sender, DragEventArgs e)
         {
-            SetDropPosition(e.GetPosition(_mainWindow));
+            if (_dragInfo != null)
+                SetDropPosition(e.GetPosition(_mainWindow));
 
             var target = sender as FrameworkElement;
 
