@@ -28,7 +28,9 @@ public class FlowDocumentHelper
     {
         var document = d as FlowDocument;
         document.Blocks.Clear();
-        document.Blocks.Add( GetParagraph( d ) );
+        var paragraph = GetParagraph( d );
+        if ( paragraph != null )
+            document.Blocks.Add( paragraph );
     }
 
     #endregion
