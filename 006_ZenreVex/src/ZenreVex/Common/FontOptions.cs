@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using Newtonsoft.Json;
 using System.Windows;
 using System.Windows.Controls;
@@ -61,6 +62,7 @@ public sealed class FontOptions : ICloneable<FontOptions>, IHasDefault<FontOptio
     public static FontOptionsViewModel GetValue( DependencyObject obj ) => (FontOptionsViewModel)obj.GetValue( ValueProperty );
     public static void SetValue( DependencyObject obj, FontOptionsViewModel value ) => obj.SetValue( ValueProperty, value );
     public static readonly DependencyProperty ValueProperty = DependencyProperty.RegisterAttached( "Value", typeof( FontOptionsViewModel ), typeof( FontOptions ), new PropertyMetadata( null, OnValueChange ) );
+    private static readonly DependencyProperty HandlerProperty = DependencyProperty.RegisterAttached( "Handler", typeof( PropertyChangedEventHandler ), typeof( FontOptions ), new PropertyMetadata( null ) );
 
     /// <summary>
     /// Applies the view model now and again on each of its PropertyChanged events. Only TextBlock
@@ -68,18 +70,28 @@ public sealed class FontOptions : ICloneable<FontOptions>, IHasDefault<FontOptio
     /// </summary>
     private static void OnValueChange( DependencyObject d, DependencyPropertyChangedEventArgs e )
     {
+        if ( e.OldValue is FontOptionsViewModel oldModel && d.GetValue( HandlerProperty ) is PropertyChangedEventHandler oldHandler )
+        {
+            oldModel.PropertyChanged -= oldHandler;
+            d.ClearValue( HandlerProperty );
+        }
+
         if ( e.NewValue is FontOptionsViewModel model )
         {
             if ( d is TextBlock textBlock )
             {
                 UpdateTextBlock( model, textBlock );
-                model.PropertyChanged += ( s, e ) => UpdateTextBlock( model, textBlock );
+                PropertyChangedEventHandler handler = ( s, e ) => UpdateTextBlock( model, textBlock );
+                model.PropertyChanged += handler;
+                d.SetValue( HandlerProperty, handler );
             }
 
             if ( d is TextBox t )
             {
                 t.SetFontOptions( model );
-                model.PropertyChanged += ( s, e ) => t.SetFontOptions( model );
+                PropertyChangedEventHandler handler = ( s, e ) => t.SetFontOptions( model );
+                model.PropertyChanged += handler;
+                d.SetValue( HandlerProperty, handler );
             }
         }
     }
