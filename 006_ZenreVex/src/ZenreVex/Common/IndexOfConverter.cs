@@ -12,6 +12,9 @@ namespace ZenreVex.Common {
     public class IndexOfConverter : IMultiValueConverter {
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture) {
             var host = values[0] as ItemsControl;
+            if (host == null) {
+                return Binding.DoNothing;
+            }
             var item = values[1];
 
             var container = host.ItemContainerGenerator.ContainerFromItem(item);
