@@ -85,6 +85,8 @@ namespace ZenreVex.Common
 
         private DispatcherOperation OnLoadCompleted(Task task)
         {
+            if (task.IsFaulted)
+                return Dispatcher.BeginInvoke(new Action(() => task.GetAwaiter().GetResult()), DispatcherPriority.Normal);
             return InvokeShowContent();
         }
 
