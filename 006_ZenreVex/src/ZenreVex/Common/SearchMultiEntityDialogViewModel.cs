@@ -50,9 +50,9 @@ namespace ZenreVex.Common
         private void HandleSearchTextChanged(string searchText)
         {
             // Keeps the current selection while it still matches the new text; otherwise picks the
-            // first match in Items, or null if none.
+            // first match in ItemsToSearch, or null if none.
             if (SelectedItem == null || !SelectedItem.HitsSearchCriteria)
-                SelectedItem = Items.FirstOrDefault(x => x.HitsSearchCriteria);
+                SelectedItem = ItemsToSearch.FirstOrDefault(x => x.HitsSearchCriteria);
         }
 
         private SearchController _searchController;
