@@ -208,6 +208,7 @@ namespace ZenreVex.Common {
 
         private void OnContentExpandedCompleted(object sender, EventArgs e) {
             _contentTransform.X = 0;
+            _content.Width = double.NaN;
         }
     }
 }
