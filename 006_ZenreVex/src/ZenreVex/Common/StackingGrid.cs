@@ -50,7 +50,7 @@ namespace ZenreVex.Common
                     {
                         // Cells in a row sit side by side, so widths add up; the row height is the
                         // tallest child in it. Example: cells 40 and 60 wide give a 100-wide row.
-                        s_row.Width += ls_els.MaxOrDefault(h => h.DesiredSize.Width);
+                        s_row.Width += ls_els.Sum(h => h.DesiredSize.Width);
                         s_row.Height = Math.Max(s_row.Height, ls_els.MaxOrDefault(h => h.DesiredSize.Height));
                     }
                 }
