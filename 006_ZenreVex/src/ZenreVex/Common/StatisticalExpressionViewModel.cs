@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using System.Windows.Input;
 using ZenreVex.Config;
 using ZenreVex.Model;
@@ -28,7 +29,7 @@ namespace ZenreVex.Common
             // the number.
             foreach (var filterId in model.FiltersIds) // replace analogue of filter inside expression with its name
             {
-                Value = Value.Replace(filterId.ToString(), filterId.GetFilter()?.Name ?? filterId.ToString());
+                Value = Regex.Replace(Value, @"(?<![\w.])" + Regex.Escape(filterId.ToString()) + @"(?![\w.])", m => filterId.GetFilter()?.Name ?? filterId.ToString());
             }
         }
 
