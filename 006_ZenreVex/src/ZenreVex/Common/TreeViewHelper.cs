@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -45,7 +46,7 @@ namespace ZenreVex.Common
         /// <summary>
         /// One watcher per tree, keyed by the tree instance, so later changes reuse it.
         /// </summary>
-        static Dictionary<DependencyObject, TreeViewSelectionWatcher> helpersDictionary = new Dictionary<DependencyObject, TreeViewSelectionWatcher>();
+        static ConditionalWeakTable<DependencyObject, TreeViewSelectionWatcher> helpersDictionary = new ConditionalWeakTable<DependencyObject, TreeViewSelectionWatcher>();
 
         public static readonly DependencyProperty SelectedItemProperty =
             DependencyProperty.RegisterAttached("SelectedItem", typeof(object), typeof(TreeViewHelper), new UIPropertyMetadata(null, SelectedItemPropertyChanged));
@@ -68,10 +69,7 @@ namespace ZenreVex.Common
 
             // The watcher is created on the first change. From then on, user selection flows back
             // into the property.
-            if (!helpersDictionary.ContainsKey(dependencyObject))
-                helpersDictionary.Add(dependencyObject, new TreeViewSelectionWatcher(dependencyObject as TreeView));
-
-            helpersDictionary[dependencyObject].SelectItem(e.NewValue);
+            helpersDictionary.GetValue(dependencyObject, d => new TreeViewSelectionWatcher(d as TreeView)).SelectItem(e.NewValue);
         }
 
         public static readonly DependencyProperty IsBroughtIntoViewWhenSelectedProperty =
