@@ -144,7 +144,8 @@ namespace ZenreVex.Config
                 DirectoryHelper.CreateIfNotExists(FileHelper.GetDirFromPath(localPath));
                 try
                 {
-                    System.IO.File.Copy(imagePath, localPath, true);
+                    if (!string.Equals(System.IO.Path.GetFullPath(imagePath), System.IO.Path.GetFullPath(localPath), StringComparison.OrdinalIgnoreCase))
+                        System.IO.File.Copy(imagePath, localPath, true);
                 }
                 catch (Exception ex)
                 {
