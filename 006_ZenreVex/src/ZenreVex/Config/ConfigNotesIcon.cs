@@ -54,7 +54,7 @@ namespace ZenreVex.Config
         /// values on every load. Keep tags 1 and 2 unchanged or existing NotesIcon.cg2 files will
         /// load wrongly.
         /// </summary>
-        [ProtoMember(1)]
+        [ProtoMember(1, IsRequired = true)]
         public bool ToShowOnlyWithShowdown;
         [AutoView(IsIngored = true)]
         public string Background { get; set; }
