@@ -41,9 +41,9 @@ namespace ZenreVex.DataModel
         {
             get
             {
-                // Reads the hero flag as Mask > 8. With the flag at bit 3, a hero mask with action
-                // type 0 equals exactly 8 and reads as false.
-                return Mask > 8;
+                // Reads the hero flag at bit 3, so a hero mask with action type 0 (exactly 8) reads
+                // as true.
+                return (Mask & 8) != 0;
             }
         }
 
