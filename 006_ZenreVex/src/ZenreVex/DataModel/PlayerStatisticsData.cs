@@ -87,17 +87,18 @@ public class PlayerStatisticsData
         {
             if (_rangeReseachTypeModel == null)
             {
-                _rangeReseachTypeModel = TypeModel.Create();
+                RuntimeTypeModel model = TypeModel.Create();
                 // applyDefaultBehaviour false keeps the attributes from being read, so this model
                 // serializes only the four fields added below, with HerosGameTypeDatas under
                 // number 4.
-                MetaType metaType = _rangeReseachTypeModel.Add(typeof(PlayerStatisticsData), applyDefaultBehaviour: false);
+                MetaType metaType = model.Add(typeof(PlayerStatisticsData), applyDefaultBehaviour: false);
                 metaType.AddField(1, "Player");
                 metaType.AddField(2, "GameTypeDatas");
                 metaType.AddField(3, "TotalHandsCount");
                 metaType.AddField(4, "HerosGameTypeDatas");
                 // Compiling once here lets every later call reuse the compiled serializer.
-                _rangeReseachTypeModel.Compile();
+                model.Compile();
+                _rangeReseachTypeModel = model;
             }
             return _rangeReseachTypeModel;
         }
