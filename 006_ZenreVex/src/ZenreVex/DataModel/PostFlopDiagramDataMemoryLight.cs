@@ -134,17 +134,20 @@ namespace ZenreVex.DataModel
 
         /// <summary>
         /// Appends without any duplicate check; merging the same data twice doubles its entries.
-        /// The source list is copied only when this list is null.
+        /// The source list is copied under the source's lock before it is appended.
         /// </summary>
         public PostflopDiagramDataMemoryLight AddData(PostflopDiagramDataMemoryLight data)
         {
+            List<PostflopCellHandData> source;
+            lock (data.addLock)
+                source = data.HandsIds?.ToList();
             lock (addLock)
-                if (data.HandsIds != null)
+                if (source != null)
                 {
                     if (HandsIds == null)
-                        HandsIds = data.HandsIds?.ToList();
+                        HandsIds = source;
                     else
-                        HandsIds.AddRange(data.HandsIds);
+                        HandsIds.AddRange(source);
                 }
             return this;
         }
