@@ -72,8 +72,8 @@ namespace ZenreVex.DataModel
         }
 
         /// <summary>
-        /// The big-blind fields are not summed here, unlike Add(WinGraphPoint), so they stay the
-        /// same when a vector is added.
+        /// The big-blind fields are summed here too, as in Add(WinGraphPoint), so they grow
+        /// when a vector is added.
         /// </summary>
         public WinGraphPoint Add(WinGraphVector vector)
         {
@@ -82,6 +82,11 @@ namespace ZenreVex.DataModel
             AllinEV += vector.AllinEV;
             AmountWonAtSD += vector.AmountWonAtSD;
             AmountWonWithoutSD += vector.AmountWonWithoutSD;
+
+            AllinEVInBB += vector.AllinEVInBB;
+            AmountWonInBB += vector.AmountWonInBB;
+            AmountWonWithoutSDInBB += vector.AmountWonWithoutSDInBB;
+            AmountWonAtSDInBB += vector.AmountWonAtSDInBB;
             TimePlayed += vector.TimePlayed;
             return this;
         }
