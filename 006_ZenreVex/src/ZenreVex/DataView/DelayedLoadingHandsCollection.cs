@@ -36,7 +36,7 @@ namespace ZenreVex.DataView
         /// </summary>
         public virtual async void LoadNextHandAsync()
         {
-            if (handsIds.Count > LoadedHandIndex+1)
+            if (handsIds.Count > LoadedHandIndex)
             {
                 var loadedHnd = await Task<HandRecord>.Factory.StartNew(() => GetNextHand());
                 this.Add(loadedHnd);
@@ -46,12 +46,12 @@ namespace ZenreVex.DataView
 
 
         /// <summary>
-        /// Runs on a worker thread and reads the id just past LoadedHandIndex; the caller has
+        /// Runs on a worker thread and reads the id at LoadedHandIndex; the caller has
         /// already checked that it exists.
         /// </summary>
         HandRecord GetNextHand()
         {
-            var dbHnd = HandsFromDatabaseProvider.GetHand(handsIds[LoadedHandIndex + 1]);
+            var dbHnd = HandsFromDatabaseProvider.GetHand(handsIds[LoadedHandIndex]);
             
             return dbHnd;
         }
