@@ -355,7 +355,7 @@ namespace ZenreVex.DataView
                                                                                                                                             {
                                                                                                                                                 if (!displayOptions.PlayerNotPostedStraddle || !player.PostedStraddle)
                                                                                                                                                 {
-                                                                                                                                                    if (!displayOptions.HeroPostedStraddle || hand.S == null || !hand.S.IsHero)
+                                                                                                                                                    if (!displayOptions.HeroNotPostedStraddle || hand.S == null || !hand.S.IsHero)
                                                                                                                                                     {
                                                                                                                                                         return !displayOptions.PokerGame.HasValue || displayOptions.PokerGame == hand.A().c.g();
                                                                                                                                                     }
