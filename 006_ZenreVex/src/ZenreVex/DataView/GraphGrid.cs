@@ -119,7 +119,7 @@ namespace ZenreVex.DataView
         protected override void OnRender(DrawingContext drawingContext)
         {
             Size titleSize = new Size(50, 20);
-            Size axesSize = new Size(RenderSize.Width - titleSize.Width, RenderSize.Height - titleSize.Height);
+            Size axesSize = new Size(System.Math.Max(0, RenderSize.Width - titleSize.Width), System.Math.Max(0, RenderSize.Height - titleSize.Height));
 
             // Only VerticalLines is null-checked, so once VerticalLines is set, HorizontalLines
             // has to be set as well.
