@@ -270,7 +270,7 @@ namespace ZenreVex.DataView
             return new ResultHandPlotInfo
             {
                 HasShowdown = hand.IsShowdown,
-                PlayerResults = hand.Players.Where(h => !h.IsWinner).Select(h =>
+                PlayerResults = hand.Players.Select(h =>
                         PlayerResultHandPlotInfo.FromPlayerInHand(h, hand))
                     .ToList()
             };
