@@ -177,7 +177,7 @@ namespace ZenreVex.DataView
 
         private async void ExportHandsFromRow(LastTournamentsReportRow row) {
             // A null row, as from an empty parameter binding, exports nothing.
-            if (row == null)
+            if (row == null || PlayerStatistics?.ReportData?.TourneysDatas == null)
                 return;
             var helper = new ExportHandsHelper();
             var tournamentSummaryRepository = Workflow.Get<TournamentSummaryRepository>();
