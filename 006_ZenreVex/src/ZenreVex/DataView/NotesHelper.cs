@@ -50,9 +50,9 @@ namespace ZenreVex.DataView
                     // Built lazily on the first note that needs it and then reused for the rest of
                     // the enumeration; a missing HUD profile adds no containers.
                     notesContainers ??= context.PopupProfile.Popup.GetAllNotesContainers().Union(context.HudProfile?.Popup.GetAllNotesContainers() ?? new List<NotesContainer>()).ToList();
-                    // A note matched by name is shown only when no container has the note's Id, so
+                    // A note matched by name is shown only when no container has the note's group Id, so
                     // a note owned by another container is not shown twice.
-                    if (notesContainers.All(h => h.Id != note.Id))
+                    if (notesContainers.All(h => h.Id != note.NoteGroupId))
                         yield return note;
                 }
             }
