@@ -68,10 +68,10 @@ namespace ZenreVex.DataView
         {
             // LastOrDefault on an empty sequence gives the element type's default. Its HandId is
             // then 0, which the zero check below treats as "nothing new". The chart is rebuilt
-            // only when that last hand id is already held by one of the current cells.
+            // only when that last hand id is not yet held by any of the current cells.
             var comingSoonLastHandId = playerData.GameTypeStatData?.GetStatData(diagram.FilterId)?.PreflopDiagramData?.PreflopCellDatas?.LastOrDefault().HandId;
             if (comingSoonLastHandId.HasValue && comingSoonLastHandId.Value != 0
-                && diagramCells.Any(c => c.CallHands.Contains(comingSoonLastHandId.Value) || c.RaiseHands.Contains(comingSoonLastHandId.Value)))
+                && !diagramCells.Any(c => c.CallHands.Contains(comingSoonLastHandId.Value) || c.RaiseHands.Contains(comingSoonLastHandId.Value)))
             {
                 // This marks the view for redrawing so the host calls GetRootView again with the
                 // rebuilt cells.
@@ -80,6 +80,7 @@ namespace ZenreVex.DataView
                 // The cells must be cleared before Update, because Update only appends. Without
                 // the clear, every refresh would duplicate every cell.
                 diagramCells.Clear();
+                PreflopRangeGroupDatas.Clear();
                 Update();
             }
         }
