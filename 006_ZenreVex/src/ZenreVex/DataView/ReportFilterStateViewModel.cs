@@ -286,6 +286,11 @@ namespace ZenreVex.DataView
         private void ResetFilter()
         {
             ActiveFileFilter = null;
+            if (!HasFilterChanged(null))
+            {
+                UpdateReportFilter(null);
+            }
+
             SetActiveFilter(null);
         }
 
