@@ -269,6 +269,8 @@ namespace ZenreVex.DataView
 
 		bool isLoading;
 
+		int loadVersion;
+
 		public bool IsLoading
 		{
 			get { return isLoading; }
@@ -281,12 +283,13 @@ namespace ZenreVex.DataView
 
 		/// <summary>
 		/// async void so it can be called as a plain observer callback; exceptions here are not
-		/// observed by any caller. Overlapping calls are not ordered, so a slower earlier load can
-		/// overwrite statistics from a later selection.
+		/// observed by any caller. Overlapping calls are numbered, and only the latest call applies
+		/// its statistics.
 		/// </summary>
 		public async void OnSelectedPlayersChanged(IEnumerable<NicknameRoom> players)
 		{
 			IsLoading = true;
+			var version = ++loadVersion;
 
 			// Tournament reports read tournament info, so statistics are only built once that
 			// repository has finished loading.
@@ -296,6 +299,11 @@ namespace ZenreVex.DataView
 			}
 
 			var playerStatisticsData = await AliasHelper.GetPlayersPsdAsync(players.ToList());
+
+			if (version != loadVersion)
+			{
+				return;
+			}
 
 			// A player with tournament data but no cash data is switched to the tournament tab so
 			// the window does not open on empty cash reports. A null result leaves the current tab
