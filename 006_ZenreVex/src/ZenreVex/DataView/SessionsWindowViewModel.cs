@@ -28,6 +28,7 @@ namespace ZenreVex.DataView
         private bool _IsLoading;
         private bool _IsTourneysMode;
         private bool disposed;
+        private int updateVersion;
 
         public SessionsWindowViewModel()
         {
@@ -154,9 +155,12 @@ namespace ZenreVex.DataView
         private async void DoUpdate(IPlayersProvider player)
         {
             // IsLoading covers only the statistics fetch, not the session load that follows.
+            int version = ++updateVersion;
             IsLoading = true;
 
             PlayerStatisticsData psd = await AliasHelper.GetPlayersPsdAsync(player.GetPlayers().ToList());
+            // A newer selection has started since this fetch began; its result takes over.
+            if (version != updateVersion) return;
             IsLoading = false;
             // A null result leaves the previously shown player's sessions in place.
             if (psd == null) return;
