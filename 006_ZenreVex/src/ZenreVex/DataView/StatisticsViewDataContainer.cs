@@ -17,7 +17,7 @@ namespace ZenreVex.DataView
 
         public static readonly DependencyProperty ContextProperty =
             DependencyProperty.Register("Context", typeof(ViewState), typeof(StatisticsViewDataContainer),
-                new PropertyMetadata(null));
+                new PropertyMetadata(null, OnDataPropertyChanged));
 
         public StatisticsViewData Data
         {
