@@ -143,9 +143,10 @@ namespace ZenreVex.Database
 
         public void ClearCache()
         {
-            // After this, every lookup throws a missing-key error and reports a duplicate until
-            // Reset rebuilds the sets.
+            // After this, every room has an empty set again, refilled from the database as hands
+            // are checked.
             this.duplicatesDictionary.Clear();
+            this.CreateNewDictionary();
         }
 
 
