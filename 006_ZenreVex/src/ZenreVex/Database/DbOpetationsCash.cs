@@ -46,6 +46,7 @@ namespace ZenreVex.Database
         public virtual void Execute()
         {
             string query = null;
+            int taken = 0;
             lock (BulkStr)
             {
                 // Nothing buffered since the last successful write, so no command is sent.
@@ -54,6 +55,7 @@ namespace ZenreVex.Database
                 query = this.GetQuery();
                 // The buffer is emptied before the command runs, so on a failed write those rows
                 // are logged and dropped rather than retried.
+                taken = CountAdded;
                 BulkStr.Clear();
             }
             try
@@ -63,7 +65,8 @@ namespace ZenreVex.Database
                     command.ExecuteNonQuery();
 
                 // Reset only after success; a failure leaves the count above zero.
-                CountAdded = 0;
+                lock (BulkStr)
+                    CountAdded -= taken;
             }
             catch (Exception ex)
             {
