@@ -49,13 +49,20 @@ namespace ZenreVex.Database
                     // Subscribed before the await so that closing the window during the export
                     // requests cancellation.
                     window.Closed += WindowOnClosed;
-                    var result = await ExportAsync(hands, dir, cancelTokenSource.Token, iTournamentSummaryTextProvider, groupByFolders);
-                    cancelTokenSource?.Dispose();
+                    HandsSaveResult result;
+                    try
+                    {
+                        result = await ExportAsync(hands, dir, cancelTokenSource.Token, iTournamentSummaryTextProvider, groupByFolders);
+                    }
+                    finally
+                    {
+                        cancelTokenSource?.Dispose();
 
-                    // Unsubscribed before Close so that closing the window here does not call
-                    // Cancel on the disposed source.
-                    window.Closed -= WindowOnClosed;
-                    window.Close();
+                        // Unsubscribed before Close so that closing the window here does not call
+                        // Cancel on the disposed source.
+                        window.Closed -= WindowOnClosed;
+                        window.Close();
+                    }
 
                     // The summaries part is added only when at least one was saved. The null
                     // branch interpolates as an empty string.
@@ -65,7 +72,7 @@ namespace ZenreVex.Database
 
                     window = null;
                 }
-                catch (AggregateException)
+                catch (Exception)
                 {
                 }
             }
