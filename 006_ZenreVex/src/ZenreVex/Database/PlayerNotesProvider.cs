@@ -42,8 +42,8 @@ namespace ZenreVex.Database
         {
             lock (moq)
             {
-                // Returns true when nothing is found for the player.
-                return base1Players.GetItem(player) == null;
+                // Returns true when something is found for the player.
+                return base1Players.GetItem(player) != null;
             }
         }
 
