@@ -58,10 +58,12 @@ namespace ZenreVex.Database
         public Task LoadInBackground()
         {
             // The continuation clears LoadingTask, so once loading ends WaitLoadingPlayers no
-            // longer waits.
+            // longer waits; a failed load is rethrown to those waiting, and a later caller may load
+            // again.
             return this.LoadingTask = Task.Factory.StartNew(Load).ContinueWith<Task>((task) =>
             {
                 this.LoadingTask = null;
+                task.GetAwaiter().GetResult();
                 return null;
             });
         }
