@@ -73,15 +73,21 @@ namespace ZenreVex.Database
 				// Reset first so WaitUntilLoaded callers block until the set is refilled.
 				_loadedWaitHandle.Reset();
 
-				// UnionWith keeps ids already added by HandleSummaryAutoimported instead of
-				// replacing them.
-				_processedSummaries.UnionWith(
-					("select tournament_id from tournament_summaries where id <= " + Convert.ToInt64(DatabaseService.GetValue(DatabaseService.MaxImportedSummaryIdKey)) +
-					" or last_import_nmb = " + Convert.ToInt64(DatabaseService.GetValue(DatabaseService.ImportNumberKey)))
-					.ExecuteQuery(dataReader => (long)dataReader[0])
-					.ToHashSet());
-				_isLoaded = true;
-				_isLoading = false;
+				try
+				{
+					// UnionWith keeps ids already added by HandleSummaryAutoimported instead of
+					// replacing them.
+					_processedSummaries.UnionWith(
+						("select tournament_id from tournament_summaries where id <= " + Convert.ToInt64(DatabaseService.GetValue(DatabaseService.MaxImportedSummaryIdKey)) +
+						" or last_import_nmb = " + Convert.ToInt64(DatabaseService.GetValue(DatabaseService.ImportNumberKey)))
+						.ExecuteQuery(dataReader => (long)dataReader[0])
+						.ToHashSet());
+					_isLoaded = true;
+				}
+				finally
+				{
+					_isLoading = false;
+				}
 				_loadedWaitHandle.Set();
 
 				sw.Stop();
