@@ -91,11 +91,19 @@ namespace ZenreVex.Database.Providers
 
                 // Each row's first column holds a protobuf-serialized summary; rows whose key is
                 // already cached are skipped rather than failing the load.
-                foreach (var summary in "select data from tournament_summaries".ExecuteQuery(r => ProtoHelper.Deserialize<TournamentSummaryParseData>((byte[])r[0])))
+                try
                 {
-                    _tournamentDictionary.AddIfNotExists(new TournamentKey(summary), summary);
+                    foreach (var summary in "select data from tournament_summaries".ExecuteQuery(r => ProtoHelper.Deserialize<TournamentSummaryParseData>((byte[])r[0])))
+                    {
+                        _tournamentDictionary.AddIfNotExists(new TournamentKey(summary), summary);
 
-                    count++;
+                        count++;
+                    }
+                }
+                catch
+                {
+                    IsLoading = false;
+                    throw;
                 }
 
                 sw.Stop();
