@@ -106,8 +106,8 @@ namespace ZenreVex.Database
         #endregion
 
         /// <summary>
-        /// Items are taken out of the cache before saving, so a record requested during the flush
-        /// is loaded again from the database rather than served from memory.
+        /// Items stay in the cache while they are saved and are taken out once the flush ends, so a
+        /// record requested during the flush is served from memory rather than loaded again.
         /// </summary>
         public virtual void FlushAllItems()
         {
@@ -115,8 +115,8 @@ namespace ZenreVex.Database
             lock (this.CachedItems)
             {
                 psds = this.CachedItems.Values.ToList();
-                this.CachedItems.Clear();
             }
+            var flushed = new HashSet<PlayerStatisticsData>(psds);
 
             for (int i = 0; i < psds.Count; i++)
             {
@@ -124,10 +124,15 @@ namespace ZenreVex.Database
                 lock (item)
                 {
                     this.SavePsd(item);
-                    // Dropping the list reference lets each saved record be collected while the
-                    // rest of the list is still being written.
+                    // Dropping the list reference; the saved record stays cached until the
+                    // whole list has been written.
                     psds[i] = null;
                 }
+            }
+
+            lock (this.CachedItems)
+            {
+                this.CachedItems.RemoveAll(h => flushed.Contains(h.Value));
             }
         }
 
