@@ -392,7 +392,7 @@ namespace ZenreVex.FilterEditor
 			set
 			{
 				_effStacksizeRange = value;
-				RaisePropertyChanged("EffStackOnFirstActionRange");
+				RaisePropertyChanged("EffStacksizeRange");
 			}
 		}
 
