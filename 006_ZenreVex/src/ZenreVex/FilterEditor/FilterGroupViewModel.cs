@@ -72,11 +72,23 @@ namespace ZenreVex.FilterEditor
             isSetting = true;
 
             Abbreviation = model.Abbreviation;
-            // Filter and ColorPicker are replaced with new instances here, and only the
-            // constructor attaches the Save handlers, so later edits on these replacements are not
-            // hooked by those handlers.
+            // Filter and ColorPicker are replaced with new instances here; on a reload the Save
+            // handlers are moved from the previous instances to the replacements.
+            var oldFilter = Filter;
+            var oldColorPicker = ColorPicker;
             Filter = new SelectableMultiEntityViewModel<Filter>(model.FilterId.FindEntity<Filter>(), true);
             ColorPicker = new ColorPickerViewModel(model.Color);
+            if (oldFilter != null)
+            {
+                oldFilter.PropertyChanged -= OnFilterEntityPropertyChanged;
+                Filter.PropertyChanged += OnFilterEntityPropertyChanged;
+            }
+
+            if (oldColorPicker != null)
+            {
+                oldColorPicker.SelectedColorChanged -= Save;
+                ColorPicker.SelectedColorChanged += Save;
+            }
             IsWeak = model.IsWeak;
 
             isSetting = false;
