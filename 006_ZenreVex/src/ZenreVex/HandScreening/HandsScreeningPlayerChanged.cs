@@ -82,15 +82,17 @@ namespace HandFrameBuilding
 									    Math.Abs(emptySeat.Stack - seatState.StackSize.Value()).IsLessOrEqual(stackSizeTolerance, 1e-05))
 									{
 										ChangeSeatPlayer(emptySeat.GetSeatNumber(), playerId, handState);
+										continue;
 									}
 								}
 
 								// The three matching rules below run one after another. One packet
-								// seat can therefore trigger ChangeSeatPlayer more than once.
+								// seat triggers ChangeSeatPlayer at most once; the first match wins.
 								HandPlayer seat = CheckHighLevelSeat(seatState.StackSize.Value(), handState);
 								if (seat != null && !statePacket.Players.ContainsPlayer(seat.GetPlayerId()))
 								{
 									ChangeSeatPlayer(seat.GetSeatNumber(), playerId, handState);
+									continue;
 								}
 
 								Positions seatPosition;
