@@ -18,13 +18,11 @@ namespace ZenreVex
             if (expression.Length == 5)
                 return false;
 
-            // Lookups outside the lock are unguarded against a concurrent Add; inside, the key is
-            // rechecked so each expression is evaluated once. Caches never shrink.
+            // Lookups are made under the cache's lock, so none runs beside a concurrent Add; the
+            // key is checked there so each expression is evaluated once. Caches never shrink.
             if (expression.Length <= 25)
             {
-                if (ShortCache.TryGetValue(expression, out var shortResult))
-                    return shortResult;
-
+                bool shortResult;
                 lock (ShortCache)
                 {
                     if (!ShortCache.ContainsKey(expression))
@@ -41,9 +39,7 @@ namespace ZenreVex
                 return shortResult;
             }
 
-            if (LongCache.TryGetValue(expression, out var result))
-                return result;
-
+            bool result;
             lock (LongCache)
             {
                 if (!LongCache.ContainsKey(expression))
