@@ -57,7 +57,7 @@ namespace ZenreVex.Hud
                 // The mirror copies the source's new total offset (the old total plus this move)
                 // and does not add the move onto the mirror's old value, so both contexts end up
                 // with the same offset.
-                UserDeltas = UserDeltas.ReplaceDelta(new HudPositionDelta(replayerHudPositionId, UserDeltas.FindDelta(positionId).Shift(delta)));
+                UserDeltas = UserDeltas.ReplaceDelta(new HudPositionDelta(replayerHudPositionId, UserDeltas.FindDelta(positionId)));
 
                 yield return UserDeltas.Get(replayerHudPositionId);
             }
