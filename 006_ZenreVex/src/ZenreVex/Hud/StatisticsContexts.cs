@@ -10,27 +10,31 @@ namespace ZenreVex.Hud
     public class HudPositionId : ICloneable<HudPositionId>
     {
         [ProtoMember(1)]
-        public Poker.Rooms Room { get; }
+        public Poker.Rooms Room { get; private set; }
 
-        [ProtoMember(2)] public int TableSize { get; }
+        [ProtoMember(2)] public int TableSize { get; private set; }
 
         [ProtoMember(3)]
-        public Poker.GameTypesRange GameTypesRange { get; }
+        public Poker.GameTypesRange GameTypesRange { get; private set; }
 
         [ProtoMember(4)]
-        public HudPositionedItemTypes ItemType { get; }
+        public HudPositionedItemTypes ItemType { get; private set; }
 
         [ProtoMember(5)]
-        public int SeatNmb { get; }
+        public int SeatNmb { get; private set; }
 
         [ProtoMember(6)]
-        public Guid ItemGuid { get; }
+        public Guid ItemGuid { get; private set; }
 
         /// <summary>
         /// Private setter so WithContextType can change it on a clone only.
         /// </summary>
         [ProtoMember(7)]
         public HudPositionContextTypes ContextType { get; private set; }
+
+        private HudPositionId()
+        {
+        }
 
         /// <summary>
         /// isReplayerContext is accepted but not stored, so it does not affect the key.
