@@ -29,10 +29,15 @@ namespace ZenreVex.Import
 
             // Tasks are started 100 ms apart, so starting 4 threads takes about 400 ms before
             // OnStarted is raised.
-            for (int i = 0; i < threadsCount; i++)
+            lock (tasks)
             {
-                Thread.Sleep(100);
-                tasks.Add(Task.Factory.StartNew(WorkerThread).ContinueWith(OnTaskCompleted));
+                for (int i = 0; i < threadsCount; i++)
+                {
+                    Thread.Sleep(100);
+                    Task task = Task.Factory.StartNew(WorkerThread);
+                    tasks.Add(task);
+                    task.ContinueWith(OnTaskCompleted);
+                }
             }
 
             OnStarted();
@@ -62,9 +67,14 @@ namespace ZenreVex.Import
         /// </summary>
         public void OnTaskCompleted(Task task)
         {
-            tasks.Remove(task);
+            bool finished;
+            lock (tasks)
+            {
+                tasks.Remove(task);
+                finished = tasks.Count == 0;
+            }
 
-            if (tasks.Count == 0)
+            if (finished)
             {
                 if (StopRequested)
                 {
