@@ -132,7 +132,7 @@ namespace ZenreVex.Import
                         // ImportHands returns the number of outdated hands, not imported ones. So
                         // a file is marked imported only when none of its hands were outdated, and
                         // a summary file counts as zero.
-                        if ( parsedHandsCount == 0 )
+                        if ( parsedHandsCount == 0 && !CancellationToken.IsCancellationRequested )
                             ImportedFilesService.MarkFileAsImported( file );
                     }
                 }
