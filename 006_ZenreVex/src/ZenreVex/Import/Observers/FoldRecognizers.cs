@@ -261,15 +261,15 @@ namespace PixelFilters
                 if (bitmap.GetPixel(cr.X + xOffset, cr.Y).IsGray(120, 1))
                     return true;
                 // Bottom and Right are X+Width and Y+Height, one pixel past the sampled area, so
-                // these reads hit the row and column just outside it.
-                if (bitmap.GetPixel(cr.X + xOffset, cr.Bottom).IsGray(120, 1))
+                // these reads step back one to hit the last row and column inside it.
+                if (bitmap.GetPixel(cr.X + xOffset, cr.Bottom - 1).IsGray(120, 1))
                     return true;
             }
             for (int yOffset = 0; yOffset < cr.Height; yOffset++)
             {
                 if (bitmap.GetPixel(cr.X, cr.Y + yOffset).IsGray(120, 1))
                     return true;
-                if (bitmap.GetPixel(cr.Right, cr.Y + yOffset).IsGray(120, 1))
+                if (bitmap.GetPixel(cr.Right - 1, cr.Y + yOffset).IsGray(120, 1))
                     return true;
             }
             return false;
