@@ -243,6 +243,7 @@ namespace ZenreVex.Import
 			{
 				filterGroups.RemoveAll((FilterGroupEntry f) => f.HudProfileIds != null && f.HudProfileIds.Contains(h.Id));
 			}
+			ClearAutomationFiltersTrees(null);
 		}
 
 		private void RemovePreparedFilters(PopupProfile h)
@@ -257,6 +258,7 @@ namespace ZenreVex.Import
 			{
 				filterGroups.RemoveAll((FilterGroupEntry f) => f.PopupProfileId == h.Id);
 			}
+			ClearAutomationFiltersTrees(null);
 		}
 
 		/// <summary>
