@@ -17,11 +17,10 @@ namespace ZenreVex.Integration.Services
 	public static class H2NVersionsDllProxy
 	{
 		/// <summary>
-		/// Resolved against the current directory, and the folder follows the OS bitness rather
-		/// than the process bitness.
+		/// Resolved against the current directory, and the folder follows the process bitness.
 		/// </summary>
 		private static readonly string _dllPath =  Environment.CurrentDirectory + "\\external\\" + 
-		                              (Environment.Is64BitOperatingSystem ? "x64" : "x86") +
+		                              (Environment.Is64BitProcess ? "x64" : "x86") +
 		                              "\\h2nversions.dll";
 
 		private static IntPtr _h2NVersionsProxyLibPtr = IntPtr.Zero;
