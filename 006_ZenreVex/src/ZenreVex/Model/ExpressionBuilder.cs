@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Common;
 using dalbeRel;
@@ -116,8 +117,8 @@ namespace ZenreVex.Model
 
         private ExpressionBuilder AppendNumber(double doubleValue)
         {
-            // Uses the current culture, so a value like 0.5 may be written with a comma.
-            this.value += $" {doubleValue}";
+            // Uses the invariant culture, so a value like 0.5 is always written with a dot.
+            this.value += " " + doubleValue.ToString(CultureInfo.InvariantCulture);
 
             return this;
         }
@@ -213,15 +214,14 @@ namespace ZenreVex.Model
                 var filter = usedFiltersId.GetEntityOrThrow<Filter>();
                 var converted = Filter.Clone(filter).Raised1stTo3Bet().Build();
                 ids.Add(converted.Id);
-                // Plain text replacement: an Id that is a substring of another Id or of a number
-                // in the text is rewritten too.
-                this.value = this.value.Replace(filter.Id.ToString(), converted.Id.ToString());
+                // Only the bracketed Id of a function call is rewritten.
+                this.value = this.value.Replace($"({filter.Id})", $"({converted.Id})");
             }
 
             this.usedFiltersIds = ids;
 
             // Only names containing this exact phrase change; others keep their name.
-            return this.ChangeName(name => name.Replace("Raised 1st", "Did 3Bet"));
+            return this.ChangeName(name => name?.Replace("Raised 1st", "Did 3Bet"));
         }
 
         public ExpressionBuilder CallRaiseToCall3Bet()
@@ -232,13 +232,13 @@ namespace ZenreVex.Model
                 var filter = usedFiltersId.GetEntityOrThrow<Filter>();
                 var converted = Filter.Clone(filter).CallRaiseToCall3Bet().Build();
                 ids.Add(converted.Id);
-                // Same text replacement as above, with the same substring caveat.
-                this.value = this.value.Replace(filter.Id.ToString(), converted.Id.ToString());
+                // Same text replacement as above.
+                this.value = this.value.Replace($"({filter.Id})", $"({converted.Id})");
             }
 
             this.usedFiltersIds = ids;
 
-            return this.ChangeName(name => name.Replace("Called Raise", "Called 3Bet"));
+            return this.ChangeName(name => name?.Replace("Called Raise", "Called 3Bet"));
         }
     }
 }
