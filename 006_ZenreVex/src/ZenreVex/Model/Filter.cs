@@ -721,7 +721,9 @@ namespace ZenreVex.Model
 				// A street that is default counts as absent. If other skips this street but still
 				// has conditions on a later one, this filter's hands can't be shown to reach them.
 				if (otherStreet == null && other.Streets.Any(s => s.Street > streetOptions.Street && s.IsDefault() == false)) return false;
-				if(otherStreet != null && otherStreet.Overlaps(streetOptions, out requiresHitCase) == false) return false;
+				bool streetRequiresHitCase = false;
+				if(otherStreet != null && otherStreet.Overlaps(streetOptions, out streetRequiresHitCase) == false) return false;
+				if (streetRequiresHitCase) requiresHitCase = true;
 				if (otherStreet == null)
 				{
 					// Other places no condition on this street, so the fit can only be settled by
