@@ -16,11 +16,13 @@ namespace ZenreVex.Model.Helpers
         public static int ReplaceSimilarFilters()
         {
             var totalRemoved = 0;
+            var removed = new HashSet<int>();
             foreach (var filters in FindSimilarFilters().ToList())
             {
                 var most = filters[0];
-                // For a group of 4 this takes items 1 to 3, leaving only the kept filter out.
-                var other = filters.GetRange(1, filters.Count - 1).ToList();
+                if (removed.Contains(most.Id)) continue;
+                // For a group of 4 this takes items 1 to 3, leaving out the kept filter and any already deleted.
+                var other = filters.GetRange(1, filters.Count - 1).Where(f => removed.Add(f.Id)).ToList();
                 var otherId = new HashSet<int>(other.Select(f => f.Id));
                 ReplaceFilter(most.Id, otherId);
                 var filterRepo = Workflow.Get<EntityRepository<Filter>>();
