@@ -243,7 +243,10 @@ namespace ZenreVex.Model
             // This shares one instance across existing rows. Rows created later by Or do not
             // receive it.
             if (eachRow)
+            {
                 filter.GetOrCreateStreetOptions(street).ActionRows.ForEach(_ => _.Actions.Add(action));
+                eachRow = false;
+            }
             else
             {
                 // If no row exists yet, for example after Create, a row is made on the current
