@@ -75,9 +75,9 @@ namespace ZenreVex.Model
         /// </summary>
         [Common.Attributes.Group(1)]
         HeroOnBb,
-        [Common.Attributes.Group(2)]
+        [Common.Attributes.Group(1)]
         HeroOnSB,
-        [Common.Attributes.Group(3)]
+        [Common.Attributes.Group(1)]
         HeroOnSBOrBB,
         ChipsumLeft,
         ChipsumRight,
