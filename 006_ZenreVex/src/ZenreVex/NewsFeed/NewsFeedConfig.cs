@@ -94,12 +94,19 @@ namespace ZenreVex.NewsFeed
                 // when no URL can be read.
                 url = stringReader.Skip(1).SkipSpaces().Skip(1).ReadUntil(')');
                 var text = stringReader.Skip(1).ReadToEnd();
+
+                Uri uri = null;
+                if (url != null && !Uri.TryCreate(url, UriKind.Absolute, out uri))
+                {
+                    yield return new Run(parse);
+                    continue;
+                }
                 
                 if (url != null)
                 {
                     var hyperlink = new Hyperlink(new Run(textUnderLink) as Inline)
                     {
-                        NavigateUri = new Uri(url)
+                        NavigateUri = uri
                     };
                     // The handler opens the browser explicitly, since NavigateUri alone navigates
                     // only inside a navigation host.
