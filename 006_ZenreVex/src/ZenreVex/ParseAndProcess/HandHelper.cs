@@ -105,14 +105,18 @@ namespace ZenreVex.ParseAndProcess
 
                     var maxStrength = strengths.Max();
                     var winnerCount = strengths.Count(h => h == maxStrength);
+                    var paidOut = 0d;
+                    var winnersLeft = winnerCount;
 
                     for (var i = 0; i < pretenders.Count; i++)
                         if (strengths[i] == maxStrength)
                         {
                             var playerResult = result.GetPlayerResult(pretenders[i].SeatNmb);
-                            // Each tied winner gets an even split rounded to cents, so the total
-                            // paid out can differ from the pot by a cent.
-                            var potCoverage = Math.Round(sidePot.PotSize / winnerCount, 2);
+                            // Each tied winner gets an even split rounded to cents, and the last
+                            // winner takes what remains so the total paid out matches the pot.
+                            var potCoverage = winnersLeft == 1 ? sidePot.PotSize - paidOut : Math.Round(sidePot.PotSize / winnerCount, 2);
+                            paidOut += potCoverage;
+                            winnersLeft--;
                             playerResult.AmountWonInHand += potCoverage;
                             playerResult.PotWon += potCoverage;
 
