@@ -104,6 +104,7 @@ namespace ZenreVex.ParseAndProcess
                         {
                             lastRaiseBetOnPreFlop = action.Amount.Value;
                             isPfr = true;
+                            isPreflopRaised = true;
                         }
                         dictPlayers.Add(action.Nickname,
                             new PlayerLightParseData
