@@ -48,7 +48,7 @@ namespace ZenreVex.ParseAndProcess {
             try {
                 if (room != null) {
                     // With a room given, LastParser is neither used nor updated.
-                    IHHParser parser = ParserSelector.HasMultipleParsers(room.Value) ? ParserSelector.GetParser(hh, strokes) : ParserSelector.GetParser(room.Value);
+                    IHHParser parser = ParserSelector.HasMultipleParsers(room.Value) ? ParserSelector.GetParser(hh, strokes ?? hh.GetStrokes()) : ParserSelector.GetParser(room.Value);
                     return parser.LightParse(hh, strokes ?? hh.GetStrokes());
                 }
                 if (strokes == null) {
