@@ -422,6 +422,11 @@ namespace ZenreVex.ParseAndProcess.Parsers.Fluent
         public HandLightParseResult LightParse(StringBuilder hh, IList<string> ss)
         {
             var handRes = new HandLightParseResult(Rooms.PartyPoker, hh, HhFormats.PartyPokerV2);
+            if (!ss[0].StartsWith("***** Hand History For G"))
+            {
+                ss.RemoveAt(0);
+            }
+
             var sr = new StrokesReader(ss);
 
             // ReadLong().Value throws if no game number can be read. The light parse does not
