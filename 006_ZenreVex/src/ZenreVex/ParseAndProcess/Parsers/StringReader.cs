@@ -164,7 +164,7 @@ namespace ZenreVex.ParseAndProcess.Parsers
         {
             if (Index > 0)
             {
-                var len = Stroke.LastIndexOf(c, Index);
+                var len = Stroke.LastIndexOf(c, Math.Min(Index, Stroke.Length - 1));
                 Index = len == -1 ? 0 : len + 1;
             }
 
@@ -485,7 +485,7 @@ namespace ZenreVex.ParseAndProcess.Parsers
                 if (v2 == 0)
                 {
                     startZeros++;
-                    v2 = (int) ReadIntFromCurrent(false, cultureInfo);
+                    v2 = ReadIntFromCurrent(false, cultureInfo) ?? 0;
                 }
             }
             else
