@@ -334,11 +334,14 @@ namespace ZenreVex.ParseAndProcess
         {
             HandLightParseResult result = new HandLightParseResult(Rooms.PartyPoker, hh, HhFormats.PartyPoker);
 
+            if (!ss[0].StartsWith("***** Hand History for G"))
+                ss.RemoveAt(0);
+
             StrokesReader strokes = new StrokesReader(ss);
             result.GameNumber = (long)strokes.Current.Skip(18).SkipAfter("for Game ").ReadLong();
             result.HhFormat = HhFormats.PartyPoker;
 
-            // LightParse drops no leading line, so the header must be the first line.
+            // Like Parse, LightParse drops one extra leading line, so the header is the first line.
             strokes.Next().SkipTo(strokes.CurrentStroke.LastIndexOf("-", StringComparison.Ordinal)).Skip(1).SkipSpaces();
 
             DateTime dt;
