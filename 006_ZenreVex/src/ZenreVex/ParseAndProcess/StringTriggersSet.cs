@@ -125,7 +125,7 @@ namespace ZenreVex.ParseAndProcess
         {
             // MaxChar is the largest first character, so larger characters are rejected without
             // scanning.
-            if (c > MaxChar)
+            if (firstChars == null || c > MaxChar)
                 return false;
 
             for (var i = 0; i < firstChars.Length; i++)
