@@ -256,7 +256,7 @@ namespace ZenreVex.Poker
                     (other.IsZoom && !IsZoom) ||
                     (other.HasStraddlePoster && !HasStraddlePoster) ||
                     (other.IsPotLimit && !IsPotLimit) ||
-                    (other.IsNoLimitOrPotLimit && !IsNoLimitOrPotLimit && !IsNoLimit) ||
+                    (other.IsNoLimitOrPotLimit && !IsNoLimitOrPotLimit && !IsNoLimit && !IsPotLimit) ||
                     (other.IsNoLimit && !IsNoLimit) ||
                     (other.IsLimit && !IsLimit) ||
                     (other.Room != null && other.Room != Room) ||
