@@ -35,10 +35,10 @@ namespace ZenreVex.Poker
         };
         public static string ReplaceTimeZoneAbbr(string dateStr)
         {
-            // Replace works on plain substrings in dictionary order, so short keys such as "AT",
-            // "CT" or "ET" can also match inside longer ones like "ACST" or "CET". Changing the
-            // order changes the result.
-            return _timeZoneAbbrDict.Aggregate(dateStr, (h, k) => h.Replace(k.Key, k.Value));
+            // Replace works on plain substrings, so short keys such as "AT",
+            // "CT" or "ET" could also match inside longer ones like "ACST" or "CET". Longer keys
+            // are therefore replaced first.
+            return _timeZoneAbbrDict.OrderByDescending(k => k.Key.Length).Aggregate(dateStr, (h, k) => h.Replace(k.Key, k.Value));
         }
     }
 }
