@@ -404,7 +404,7 @@ namespace ZenreVex.PopupHudEditor
 		public bool IsStacksizeInBB { get => isStacksizeInBB; set { isStacksizeInBB = value; RaisePropertyChanged(); } }
 
 		private RangeViewModel effStacksizeRange;
-		public RangeViewModel EffStacksizeRange { get => effStacksizeRange; set { effStacksizeRange = value; RaisePropertyChanged(nameof(EffStackOnFirstActionRange)); } }
+		public RangeViewModel EffStacksizeRange { get => effStacksizeRange; set { effStacksizeRange = value; RaisePropertyChanged(); } }
 
 		private bool isInitialEffStacksizeInM;
 		public bool IsInitialEffStacksizeInM { get => isInitialEffStacksizeInM; set { isInitialEffStacksizeInM = value; RaisePropertyChanged(); } }
