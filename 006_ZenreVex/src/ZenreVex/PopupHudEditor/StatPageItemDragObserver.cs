@@ -141,7 +141,7 @@ namespace ZenreVex.PopupHudEditor
                     // of its nested popups, so the innermost page under the cursor wins.
                     if (otherBounds.Contains(center) && popupViewModel.SelectedStatPage != null
                         // and none of the popups on that page is under the item
-                        && popupViewModel.SelectedStatPage.StatPageItems.Where(o=>o.Content is PopupViewModel).All(o => !o.Bounds.GetModel().Contains(center)))
+                        && popupViewModel.SelectedStatPage.StatPageItems.Where(o=>o.Content is PopupViewModel).All(o => !o.GetVisibleBoundsRelativeToRoot().Contains(center)))
                     {
                         (otherStatPageItem.Content as PopupViewModel).SelectedStatPage.WantsReceiveItem = true;
                         _targetContainer = (otherStatPageItem.Content as PopupViewModel).SelectedStatPage;
