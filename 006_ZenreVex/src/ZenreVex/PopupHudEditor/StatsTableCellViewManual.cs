@@ -56,6 +56,7 @@ namespace ZenreVex.PopupHudEditor
 			ViewModel.PropertyChanged += ViewModel_PropertyChanged;
 			ViewModel.Background.ValueChanged += Background_ValueChanged;
 			this.Unloaded += SimpleGrid_Unloaded;
+			this.Loaded += SimpleGrid_Loaded;
 
             DragDropController.SetIsDropTarget(this, true);
             this.AllowDrop = true;
@@ -65,6 +66,9 @@ namespace ZenreVex.PopupHudEditor
 			this.Children.Add(contentPresenter);
 			contentPresenter.Content = this.ViewModel.Content;
 			this.SizeChanged += StatsTableCellViewManual_SizeChanged;
+			buildDisplayOptionsMarker();
+			this.SetIsSelectedSelection(ViewModel.IsSelected);
+			this.SetIsFocusedSelection(ViewModel.IsFocused);
 		}
 
         private void Background_ValueChanged(ZenreVex.Model.CellBackgroundViewModel newBackground)
@@ -112,7 +116,8 @@ namespace ZenreVex.PopupHudEditor
 
         void setPadding()
 		{
-			contentPresenter.Margin = ViewModel.Padding;
+			if (contentPresenter != null)
+				contentPresenter.Margin = ViewModel.Padding;
 		}
 
 		void buildDisplayOptionsMarker()
@@ -331,6 +336,14 @@ namespace ZenreVex.PopupHudEditor
 			// is unloaded.
 			this.ViewModel.PropertyChanged -= ViewModel_PropertyChanged;
 			ViewModel.Background.ValueChanged -= Background_ValueChanged;
+		}
+
+		private void SimpleGrid_Loaded(object sender, RoutedEventArgs e)
+		{
+			ViewModel.PropertyChanged -= ViewModel_PropertyChanged;
+			ViewModel.PropertyChanged += ViewModel_PropertyChanged;
+			ViewModel.Background.ValueChanged -= Background_ValueChanged;
+			ViewModel.Background.ValueChanged += Background_ValueChanged;
 		}
 		#endregion
 	}
