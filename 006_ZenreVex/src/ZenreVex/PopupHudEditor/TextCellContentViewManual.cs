@@ -55,6 +55,7 @@ namespace ZenreVex.PopupHudEditor
             base.OnInitialized(e1);
 
             Unloaded  += OnUnloaded;
+            Loaded    += OnLoaded;
             Background = Brushes.Transparent;
 
             AddView(CellContent.IsInEditMode);
@@ -79,7 +80,14 @@ namespace ZenreVex.PopupHudEditor
             // old view model to the new one and the view is rebuilt.
             if (e.Property == DataContextProperty && e.NewValue != e.OldValue && e.OldValue is TextCellContentViewModel && e.NewValue is TextCellContentViewModel)
             {
-                (e.OldValue as TextCellContentViewModel).PropertyChanged -= OnCellContentModelChanged;
+                var oldContent = e.OldValue as TextCellContentViewModel;
+                oldContent.PropertyChanged -= OnCellContentModelChanged;
+                if (Child is TextBox oldBox)
+                {
+                    oldBox.LostFocus -= OnElementLostFocus;
+                    oldContent.Text = oldBox.Text;
+                    Child = null;
+                }
                 _cellContent = e.NewValue as TextCellContentViewModel;
 
                 SetCellContentView();
@@ -105,6 +113,12 @@ namespace ZenreVex.PopupHudEditor
         private void OnUnloaded(object sender, RoutedEventArgs e)
         {
             CellContent.PropertyChanged -= OnCellContentModelChanged;
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            CellContent.PropertyChanged -= OnCellContentModelChanged;
+            CellContent.PropertyChanged += OnCellContentModelChanged;
         }
 
         private void AddView(bool inEditMode = false)
