@@ -25,9 +25,9 @@ namespace ZenreVex.Replayer.Chips
             {
 
                 // For example, 7.5 with chips 5, 1, 0.5 gives one 5, two 1s and one 0.5.
-                if (((int)(currentValue / chip.Value)) > 0)
+                if (((int)Math.Round(currentValue / chip.Value, 6)) > 0)
                 {
-                    var chipCount = ((int)(currentValue / chip.Value));
+                    var chipCount = ((int)Math.Round(currentValue / chip.Value, 6));
                     for (int i = 0; i < chipCount && i < 20; i++)
                     {
                         chips.Add(chip);
