@@ -174,7 +174,7 @@ namespace ZenreVex.Replayer
                         Pot = nextStreetProps.Pot,
                         PotInBB = nextStreetProps.Pot / hand.PlayerPool.BigBlindAmount,
                         InitialPot = nextStreetProps.Pot,
-                        InitialPotInBB = nextStreetProps.Stack,
+                        InitialPotInBB = nextStreetProps.Pot / hand.PlayerPool.BigBlindAmount,
                         IsBoardDealingState = true,
                         Street = showRunIts ? Streets.River : nextStreetProps.Street,
                         LastActionInHand = action,
