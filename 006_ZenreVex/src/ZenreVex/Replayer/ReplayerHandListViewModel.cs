@@ -131,7 +131,7 @@ namespace ZenreVex.Replayer
             FilterHandsByCurrentTableCommand = new RelayCommand(FilterByCurrentTable, () => Hands.Count > 0 && SelectedHand != null);
             ClearFilterCommand = new RelayCommand(ClearFilter, () => Hands?.Filter != null);
 
-            HandDetailsCommand = new RelayCommand(ShowHandDetailsWindow);
+            HandDetailsCommand = new RelayCommand(ShowHandDetailsWindow, () => SelectedHand != null);
         }
 
         public void RemoveSelectedHandExecute()
