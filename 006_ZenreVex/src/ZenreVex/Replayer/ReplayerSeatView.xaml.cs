@@ -352,6 +352,7 @@ namespace ZenreVex.Replayer
                 return;
             }
 
+            var viewModel = ViewModel;
             if ((ViewModel.HiddenCards != null) && (ViewModel.HiddenCards.Count > 0))
             {
                 // The flag keeps the cards shown during the fade. FillBehavior.Stop restores
@@ -363,12 +364,12 @@ namespace ZenreVex.Replayer
                     FoldAnimationDurationMs,
                     null,
                     FillBehavior.Stop,
-                    () => { ViewModel.IsCardsHidden = false; }
+                    () => { viewModel.IsCardsHidden = false; }
                 );
             }
 
-            // The null check on ViewModel in the callbacks is absent here, so a DataContext change
-            // during the 100 ms fold fade can make them throw.
+            // The callbacks use the view model captured above, so a DataContext change during the
+            // 100 ms fold fade still clears the flags on the model that set them.
             if ((ViewModel.VisibleCards != null) && (ViewModel.VisibleCards.Count > 0))
             {
                 ViewModel.IsCardsVisible = true;
@@ -378,7 +379,7 @@ namespace ZenreVex.Replayer
                     FoldAnimationDurationMs,
                     null,
                     FillBehavior.Stop,
-                    () => { ViewModel.IsCardsVisible = false; }
+                    () => { viewModel.IsCardsVisible = false; }
                 );
             }
         }
