@@ -30,8 +30,8 @@ namespace ZenreVex.Replayer
         private volatile bool _disposed;
 
         /// <summary>
-        /// Set to true in OnLoaded, after which OnRenderSizeChanged no longer adjusts the window
-        /// size.
+        /// Set to true in OnLoaded, after which OnRenderSizeChanged adjusts the window size to keep
+        /// the hand view's proportions.
         /// </summary>
         private bool _sizeAdjusted = false;
 
@@ -124,15 +124,15 @@ namespace ZenreVex.Replayer
 
         protected override void OnRenderSizeChanged(SizeChangedInfo sizeInfo)
         {
-            if (!_sizeAdjusted)
+            if (_sizeAdjusted)
             {
                 // A width change drives the height, and a change in height alone drives the width.
                 // Example: with a ratio of 1.5, no margins, a zero-width border and a new height
                 // of 400, the width becomes 600.
                 if (sizeInfo.WidthChanged)
-                    Width = ((sizeInfo.NewSize.Height - _bottomMargin) * _widthHeightRatio + 2 * _page2LeftRightMargin + contentBorder.ActualWidth);
-                else
                     Height = _bottomMargin + (sizeInfo.NewSize.Width - 2 * _page2LeftRightMargin - contentBorder.ActualWidth) / _widthHeightRatio;
+                else
+                    Width = ((sizeInfo.NewSize.Height - _bottomMargin) * _widthHeightRatio + 2 * _page2LeftRightMargin + contentBorder.ActualWidth);
             }
         }
 
