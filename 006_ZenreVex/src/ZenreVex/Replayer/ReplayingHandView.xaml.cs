@@ -89,6 +89,8 @@ namespace ZenreVex.Replayer
                 {
                     var boardCard = BoardCardsControl.ItemContainerGenerator.ContainerFromIndex(i).Cast<UIElement>();
 
+                    if (boardCard == null) continue;
+
                     // When stepping back to preflop, the board is cleared once the animation
                     // finishes.
                     boardCard.AnimateTranslate(0, 0, -ViewModel.BoardCardWidth * 0.75 * i, 0,
