@@ -23,8 +23,8 @@ namespace JalriVo
         }
 
         /// <summary>
-        /// RaiseAmountDifference is not carried over, so a cloned raise fails Verify until it is
-        /// set again.
+        /// Copies every field, including RaiseAmountDifference, so a cloned raise verifies like
+        /// the original.
         /// </summary>
         public ILiveAction Clone()
         {
@@ -33,7 +33,8 @@ namespace JalriVo
                 SeatNmb = this.SeatNmb,
                 Type = this.Type,
                 IsAllin = this.IsAllin,
-                Amount = this.Amount
+                Amount = this.Amount,
+                RaiseAmountDifference = this.RaiseAmountDifference
             };
         }
 
