@@ -122,6 +122,7 @@ namespace HudBase
                 catch (Exception e)
                 {
                     Logger.Main.LogExceptionUnique("in HUD.timerThread", e, null, Level.Warning);
+                    System.Threading.Tasks.Task.Delay(TICK_INTERVAL_MS).Wait();
                 }
             }
         }
