@@ -249,11 +249,17 @@ namespace MaterialBrataRo
                 // before the animation ends uses the latest index for its direction.
                 _prevSelectedIndex = SelectedIndex;
             }
+            else
+            {
+                base.OnSelectionChanged(e);
+
+                _prevSelectedIndex = SelectedIndex;
+            }
         }
 
         private void PositionSelectionMarker()
         {
-            if (SelectedItem != null)
+            if (SelectedItem != null && _selectionMarker != null)
             {
                 var container = GetSelectedTabItem();
                 if (container != null)
@@ -409,12 +415,15 @@ namespace MaterialBrataRo
 
         /// <summary>
         /// Grows a newly loaded tab from zero to its measured size by animating its max size. This
-        /// returns null and does nothing when the animation is disabled.
+        /// returns null and only invokes the callback when the animation is disabled.
         /// </summary>
         private AnimationTimeline AnimateTabCreation(TabItem tabItem, Action onCompletedAction = null)
         {
             if (!EnableTabCreationAnimation)
+            {
+                onCompletedAction?.Invoke();
                 return null;
+            }
 
             var translateTransform = new TranslateTransform();
             tabItem.RenderTransform = translateTransform;
