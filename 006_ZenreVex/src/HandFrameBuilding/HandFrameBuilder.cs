@@ -288,7 +288,7 @@ namespace HandFrameBuilding {
                                             {
                                                 StringPockets = pocketInfo.PocketCards.AsString().Trim(),
                                                 SeatNumber = seat_nmb,
-                                                GameNumber = (int)(frameDump.GameNumber?.Current() ?? 0L)
+                                                GameNumber = frameDump.GameNumber?.Current() ?? 0L
                                             });
                                         }
                                     }
@@ -358,7 +358,7 @@ namespace HandFrameBuilding {
                     PartialHandFrame handFrame = new PartialHandFrame() {
                         Table = PendingTable,
                         Board = frameOcr.Notes?.Current(),
-                        GameNumber = (int)this._context.CurrentGameNumber2(),
+                        GameNumber = this._context.CurrentGameNumber2(),
                         CurrentStreet = (Streets)(string.IsNullOrWhiteSpace(frameOcr.Notes?.Current()) ? 0 : frameOcr.Notes.Current().Length / 2),
                         Timestamp = frameOcr.Timestamp,
                         IsResultFrame = frameOcr.SecondFlag != null && frameOcr.SecondFlag.Current(),

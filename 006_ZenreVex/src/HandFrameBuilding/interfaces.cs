@@ -514,7 +514,7 @@ namespace HandFrameBuilding
 
 		//--------------------------------------------------
 
-		public int? GameNumber;
+		public long? GameNumber;
 
 		//--------------------------------------------------
 
