@@ -92,6 +92,36 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void LiveHandTextWritesAnteAndCollectsWithAPointUnderADecimalCommaCulture()
+        {
+            var actions = ThreeHandedHand();
+            actions.StartHandLive.Ante = 0.25;
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                string text = new HandHistoryTextConverter("").Convert(actions).ToString();
+
+                Assert.Contains("Player Bob ante (0.25)", text);
+                Assert.Contains("Collects: 6.5.", text);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void VarintOfMoreThanThirtyOneBitsIsReadWhole()
+        {
+            // 2^35: five empty 7-bit groups, then a 1.
+            var bytes = new byte[] { 0x80, 0x80, 0x80, 0x80, 0x80, 0x01 };
+
+            Assert.Equal(1L << 35, HandFrameBuilding.VarintCodec.ReadVarInt(bytes));
+            Assert.Equal(1L << 35, HandFrameBuilding.VarintCodec.ReadVarIntList(bytes.ToList()));
+        }
+
+        [Fact]
         public void LiveHandWrittenAsPokerStarsTextIsReadBackByTheProgramsParser()
         {
             string text = new JalriVo.HandHistoryConverter.PokerStarsLiveHhConverter("").Convert(ThreeHandedHand()).ToString();
