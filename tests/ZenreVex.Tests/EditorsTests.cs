@@ -139,5 +139,21 @@ namespace ZenreVex.Tests
             Assert.Equal(2, folder.Children.Count);
             Assert.Single(tree.Children);
         }
+
+        [Fact]
+        public void AnItemRestoredFromTheBinIsBackAtItsSavePath()
+        {
+            var dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString());
+            var bin = System.IO.Path.Combine(dir, "Bin");
+            var stat = new ExpressionStat { Id = 403, Name = "Lag" };
+            var repository = new Placeholders.EntityRepository<ExpressionStat>(new SaveLoadObjectProto(), dir, ".stat", bin);
+            System.IO.Directory.CreateDirectory(bin);
+            System.IO.File.WriteAllText(repository.GetBinPath(stat), "stat");
+
+            repository.RestoreFromBin(stat);
+
+            Assert.True(System.IO.File.Exists(repository.GetSavePath(stat)));
+            Assert.Same(stat, repository.FindById(403));
+        }
     }
 }
