@@ -33,7 +33,7 @@ namespace ZenreVex.DataModel
         public TimeSpan TimePlayed;
 
         /// <summary>
-        /// Only the currency totals, hand count and time are copied; the big-blind fields stay 0.
+        /// The currency and big-blind totals, hand count and time are copied.
         /// </summary>
         public static WinGraphPoint FromWinGraphVector(WinGraphVector vector, DateTime date)
         {
@@ -45,6 +45,10 @@ namespace ZenreVex.DataModel
                 AmountWonAtSD = vector.AmountWonAtSD,
                 AmountWonWithoutSD = vector.AmountWonWithoutSD,
                 AllinEV = vector.AllinEV,
+                AmountWonInBB = vector.AmountWonInBB,
+                AmountWonAtSDInBB = vector.AmountWonAtSDInBB,
+                AmountWonWithoutSDInBB = vector.AmountWonWithoutSDInBB,
+                AllinEVInBB = vector.AllinEVInBB,
                 TimePlayed = vector.TimePlayed
             };
         }
