@@ -412,7 +412,7 @@ namespace ZenreVex.Analyzing
                         {
                             // With no strength expression, every player reaching this point counts
                             // as both case and opportunity for hand strength.
-                            var caseOpp = filter.HandStrengthProxy != null && filter.HandStrengthProxy.Exression != null
+                            var caseOpp = !string.IsNullOrEmpty(filter.HandStrengthProxy?.Exression)
                                 ? handStrengthAnalyzer.CheckHandForFilter(filter.HandStrengthProxy,
                                     playerInHand.Nickname)
                                 : new CaseOpp {Case = true, Opp = true};
