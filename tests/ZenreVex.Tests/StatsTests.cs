@@ -120,6 +120,24 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void PreflopRangeWithoutCardConditionsMatchesThePlayerInItInAHandEndingPreflop()
+        {
+            var foldRaiseFold = HandRecord.ParseOrThrow(File.ReadAllText(Path.Combine("Data", "Replayer", "PokerStarsSmallBlindRaise.txt")));
+            // The range holds only Alice's 72o; an empty card condition gives the empty expression
+            // the converter passes on with a partial range.
+            var foldsFirst = PreflopLine(new ActionInFilter(ActionTypes.Fold), new ActionInFilter(ActionTypes.Raise, false), new ActionInFilter(ActionTypes.Fold, false));
+            foldsFirst.IsFullPreflopRange = false;
+            foldsFirst.HasHandStrengthConditions = true;
+            foldsFirst.RequireKnownHand = true;
+            foldsFirst.PreflopRangeMask = new System.Collections.BitArray(169) { [foldRaiseFold.Players.First(p => p.Nickname == "Alice").Index] = true };
+            foldsFirst.HandStrengthProxy = new Filter().HandStregth.Card.GetHandStrengthProxy();
+
+            Assert.Equal(new[] { "Alice" }, new HandAnalyzer(foldRaiseFold).CheckCases(foldsFirst));
+            var alice = Assert.Single(new HandAnalyzer(foldRaiseFold).CheckFilterExtraData(foldsFirst));
+            Assert.Equal(("Alice", true, true, true), (alice.Key, alice.Value.HitCaseOpp.Hit, alice.Value.HitCaseOpp.Case, alice.Value.HitCaseOpp.Opp));
+        }
+
+        [Fact]
         public void VillainsOpenRaisesGiveTheirActionProfitVsTheHeroAndByBetSize()
         {
             DatabaseImportTests.CreateDatabaseFromNothing();
