@@ -34,6 +34,14 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void NotesIconShowdownOnlyOptionTurnedOffStaysOffAfterSaveAndLoad()
+        {
+            new ConfigNotesIcon { ToShowOnlyWithShowdown = false }.Save();
+
+            Assert.False(new ConfigNotesIcon().Load().ToShowOnlyWithShowdown);
+        }
+
+        [Fact]
         public void FirstRunMigrationRunsOnceAndIsRecorded()
         {
             var update = new CountingUpdate("9.9.9." + Guid.NewGuid().ToString("N"));
