@@ -229,10 +229,7 @@ namespace ZenreVex.DataView
                                                                                                                                 {
                                                                                                                                     if (!displayOptions.PlayerNotPostedStraddle || !player.PostedStraddle)
                                                                                                                                     {
-                                                                                                                                        // With HeroPostedStraddle set, this check and the
-                                                                                                                                        // earlier one at the same flag cannot both pass, so
-                                                                                                                                        // that option never matches.
-                                                                                                                                        if (!displayOptions.HeroPostedStraddle || hand.S == null || !hand.S.IsHero)
+                                                                                                                                        if (!displayOptions.HeroNotPostedStraddle || hand.S == null || !hand.S.IsHero)
                                                                                                                                         {
                                                                                                                                             return !displayOptions.PokerGame.HasValue || displayOptions.PokerGame == hand.A().c.g();
                                                                                                                                         }
