@@ -168,6 +168,8 @@ namespace ZenreVex.DataView
 
         private async void ExportAllHands()
         {
+            if (PlayerStatistics?.ReportData?.TourneysDatas == null)
+                return;
             var helper = new ExportHandsHelper();
             var tournamentSummaryRepository = Workflow.Get<TournamentSummaryRepository>();
             // Hand sequences of every row are joined into one export, taken from the current
