@@ -34,11 +34,13 @@ namespace ZenreVex.Database
         {
             string query = null;
             NpgsqlParameter[] parameters;
+            int taken = 0;
             lock (BulkStr)
             {
                 if (CountAdded <= 0)
                     return;
                 query = this.GetQuery();
+                taken = CountAdded;
                 // Parameters are taken under the same lock as the text, so names and values stay
                 // paired.
                 parameters = nicknameParameters.ToArray();
@@ -54,7 +56,8 @@ namespace ZenreVex.Database
                     command.ExecuteNonQuery();
                 }
 
-                CountAdded = 0;
+                lock (BulkStr)
+                    CountAdded -= taken;
             }
             catch (Exception ex)
             {
