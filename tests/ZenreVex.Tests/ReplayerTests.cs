@@ -136,6 +136,15 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void HandDetailsResultListsTheWinnerWithTheLosers()
+        {
+            var result = ZenreVex.DataView.HandPlotInfo.FromHand(Hand("Parsing", "PokerStarsThreeBet.txt"), null).Showdown;
+
+            Assert.Equal(new[] { "Alice", "Bob", "Carol" }, result.PlayerResults.Select(r => r.Nickname).OrderBy(n => n));
+            Assert.True(result.FindPlayerResult("Bob").IsWinner);
+        }
+
+        [Fact]
         public void HandListShowsTheHerosVpipAndWinnings()
         {
             var items = ZenreVex.Replayer.Helpers.ReplayerHandListItemHelper.Convert(new[] { Hand("Parsing", "PokerStarsCash.txt"), Hand("Replayer", "PokerStarsSmallBlindRaise.txt") }, "Alice").ToList();
