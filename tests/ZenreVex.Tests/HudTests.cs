@@ -49,6 +49,19 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void DisplayOptionsHeroStraddleFlagsSplitHandsByTheHerosStraddle()
+        {
+            // Alice, the hero, straddles; without the straddle line the same hand has none.
+            var text = File.ReadAllText(Path.Combine("Data", "Parsing", "PokerStarsThreeBet.txt"));
+            var straddled = HandRecord.ParseOrThrow(text.Replace("Carol: posts big blind $0.10", "Carol: posts big blind $0.10\nAlice: posts straddle $0.20").Replace("raises $0.20 to $0.30", "raises $0.10 to $0.30"));
+            var plain = HandRecord.ParseOrThrow(text);
+            bool Hits(HandRecord hand, DisplayOptions options) => DisplayOptionsHelper.HitsInitialOptions(hand, hand.GetPlayer("Bob"), hand.Hero, options, 0, false, null, 0);
+
+            Assert.Equal((true, false), (Hits(straddled, new DisplayOptions { HeroPostedStraddle = true }), Hits(plain, new DisplayOptions { HeroPostedStraddle = true })));
+            Assert.Equal((false, true), (Hits(straddled, new DisplayOptions { HeroNotPostedStraddle = true }), Hits(plain, new DisplayOptions { HeroNotPostedStraddle = true })));
+        }
+
+        [Fact]
         public void LiveHudDataOfAPlayerCarriesHisPreflopLineAndFirstActionStack()
         {
             // Alice opens, Bob (20 BB) 3-bets, Carol folds, Alice calls: Alice and Bob are heads-up on the flop.
