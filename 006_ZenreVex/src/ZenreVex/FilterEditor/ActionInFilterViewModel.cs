@@ -366,7 +366,7 @@ namespace ZenreVex.FilterEditor
 			set
 			{
 				_isEffStacksizeInBB = value;
-				RaisePropertyChanged("IsEffStackOnFirstActionInBB");
+				RaisePropertyChanged("IsEffStacksizeInBB");
 			}
 		}
 
@@ -379,7 +379,7 @@ namespace ZenreVex.FilterEditor
 			set
 			{
 				_isEffStacksizeInM = value;
-				RaisePropertyChanged("IsInitialEffStacksizeInM");
+				RaisePropertyChanged("IsEffStacksizeInM");
 			}
 		}
 
@@ -405,7 +405,7 @@ namespace ZenreVex.FilterEditor
 			set
 			{
 				_isEffStacksizeAmongVpipedInBB = value;
-				RaisePropertyChanged("IsEffStackOnFirstActionAmongVpipedInBB");
+				RaisePropertyChanged("IsEffStacksizeAmongVpipedInBB");
 			}
 		}
 
@@ -418,7 +418,7 @@ namespace ZenreVex.FilterEditor
 			set
 			{
 				_isEffStacksizeAmongVpipedInM = value;
-				RaisePropertyChanged("IsEffStackOnFirstActionAmongVpipedInM");
+				RaisePropertyChanged("IsEffStacksizeAmongVpipedInM");
 			}
 		}
 
