@@ -79,10 +79,14 @@ namespace ZenreVex.Hud
         /// </summary>
         [CanBeNull]
         [ProtoMember(1)]
-        public HudPositionId PositionId { get; }
+        public HudPositionId PositionId { get; private set; }
 
         [ProtoMember(2)]
-        public RelativePoint Delta { get; }
+        public RelativePoint Delta { get; private set; }
+
+        private HudPositionDelta()
+        {
+        }
 
         public HudPositionDelta([CanBeNull] HudPositionId positionId, RelativePoint delta)
         {
