@@ -172,5 +172,35 @@ namespace ZenreVex.Tests
             PreflopCellHandData queens = Assert.Single(stat.PreflopDiagramData.PreflopCellDatas);
             Assert.Equal((2, alice, -7f), (queens.BetSizingId, queens.HeroId, queens.ActionProfit));
         }
+
+        private class CountingWorker : ZenreVex.Import.EnumerationWorkerThreaded<int>
+        {
+            public int Handled;
+
+            public CountingWorker(IEnumerable<int> items, int threadsCount) : base(items.GetEnumerator(), threadsCount)
+            {
+            }
+
+            public override void Handle(int item)
+            {
+                // Long enough that the hands outlast the start of the threads.
+                System.Threading.Thread.Sleep(20);
+                System.Threading.Interlocked.Increment(ref Handled);
+            }
+        }
+
+        [Fact]
+        public void StatsBuiltOnSeveralThreadsReportCompletedOnceEveryHandIsHandled()
+        {
+            var worker = new CountingWorker(Enumerable.Range(0, 60), 3);
+            var completed = new System.Threading.ManualResetEventSlim();
+            int completions = 0;
+            worker.Completed += w => { System.Threading.Interlocked.Increment(ref completions); completed.Set(); };
+
+            worker.Start();
+
+            Assert.True(completed.Wait(5000));
+            Assert.Equal((60, 1), (worker.Handled, completions));
+        }
     }
 }
