@@ -9,6 +9,7 @@ using HandModels;
 using HandTitleParsers;
 using JalriVo;
 using JalriVo.LiveActions;
+using ZenreVex.Common;
 using Xunit;
 using ZenreVex.Database;
 
@@ -598,6 +599,32 @@ namespace ZenreVex.Tests
                     new HandEndLive(),
                 },
             };
+        }
+
+        [Fact]
+        public void TiedShowdownOfAPotThatSplitsToHalfACentPaysOutTheWholePot()
+        {
+            // The board plays for both: Bob and Carol split the 0.25 that Alice's small blind leaves.
+            var pars = new ZenreVex.ParseAndProcess.AmountWonCalcPars
+            {
+                Room = ZenreVex.Poker.Rooms.PokerMaster,
+                IsCash = true,
+                HasShowdown = true,
+                PokerGame = PokerGames.Holdem,
+                Stakes = new ZenreVex.Poker.BlindSettings { SmallBlind = 0.05, BigBlind = 0.1 },
+                Board = Board.Parse("AhKhQhJhTh"),
+                Players =
+                {
+                    new ZenreVex.ParseAndProcess.AmountWonCalcPlayerPars { Nickname = "Alice", SeatNmb = 1, InvestmentInHand = 0.05, IsFolded = true },
+                    new ZenreVex.ParseAndProcess.AmountWonCalcPlayerPars { Nickname = "Bob", SeatNmb = 2, InvestmentInHand = 0.1, WentToShowdown = true, PocketCards = "2c3d".TryParsePocketCards() },
+                    new ZenreVex.ParseAndProcess.AmountWonCalcPlayerPars { Nickname = "Carol", SeatNmb = 3, InvestmentInHand = 0.1, WentToShowdown = true, PocketCards = "4c5d".TryParsePocketCards() },
+                }
+            };
+
+            var result = ZenreVex.ParseAndProcess.HandHelper.CalcAmountWon(pars);
+
+            Assert.Equal(0.25, result.PlayerResults.Sum(p => p.PotWon), 6);
+            Assert.Equal(new[] { 0.12, 0.13 }, result.PlayerResults.Skip(1).Select(p => Math.Round(p.PotWon, 6)));
         }
     }
 }
