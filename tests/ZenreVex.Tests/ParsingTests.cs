@@ -146,5 +146,20 @@ namespace ZenreVex.Tests
             Assert.Equal(new[] { "Alice", "Bob", "Carol" }, summary.PlayerDatas.OrderBy(p => p.Place).Select(p => p.Nickname));
             Assert.Equal(4.14, summary.PlayerDatas.Single(p => p.Place == 2).Prize, 5);
         }
+
+        [Fact]
+        public void PlayerCallingAPreflopAllInRaiseDidNotLimp()
+        {
+            // A line without an action type (a WPN "allin") that tops the blinds raises the pot.
+            var data = new[]
+            {
+                new ActionParsedData { Nickname = "Alice", IsAllin = true, Amount = 20 },
+                new ActionParsedData { Nickname = "Bob", Type = ActionTypes.Call, Amount = 20 },
+            }.ToList().GetPlayerLightParseData("Carol");
+
+            Assert.True(data.Single(p => p.Nickname == "Alice").DidPfr);
+            Assert.False(data.Single(p => p.Nickname == "Bob").DidLimp);
+            Assert.False(data.Single(p => p.Nickname == "Bob").HadLimpOpp);
+        }
     }
 }
