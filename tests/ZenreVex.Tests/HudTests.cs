@@ -104,5 +104,20 @@ namespace ZenreVex.Tests
             Assert.False(AutoImportWorker.IsStarted);
             Assert.Null(registry.FindTableStats(hand.TableHwnd));
         }
+
+        [Fact]
+        public void HudItemMovedWithTheReplayerSynchronisedGivesTheReplayerTheSameOffsetAndBothAreReadBack()
+        {
+            ZenreVex.Model.ModelModule.LoadProtoMetadata();
+            var config = new ConfigHudPositioning { SynchronizeReplayerHud = true };
+            var positionId = new HudPositionId(Rooms.PokerStars, 6, null, HudPositionedItemTypes.StatPageItem, 2, Guid.NewGuid(), false, HudPositionContextTypes.LiveTable);
+
+            var moved = config.OnUserShift(positionId, new RelativePoint(0.1, 0.05)).ToList();
+
+            Assert.Equal((HudPositionContextTypes.LiveTable, HudPositionContextTypes.Replayer), (moved[0].PositionId.ContextType, moved[1].PositionId.ContextType));
+            Assert.Equal(moved[0].Delta.Value, moved[1].Delta.Value);
+            // The positions file is written through the protobuf contract.
+            Assert.Equal(new[] { 0.05, 0.05 }, config.CloneByProto().UserDeltas.Select(d => d.Delta.Value.Y));
+        }
     }
 }
