@@ -410,7 +410,7 @@ namespace ZenreVex.PopupHudEditor
 		public bool IsInitialEffStacksizeInM { get => isInitialEffStacksizeInM; set { isInitialEffStacksizeInM = value; RaisePropertyChanged(); } }
 
 		private bool isInitialEffStacksizeInBB;
-		public bool IsInitialEffStacksizeInBB { get => isInitialEffStacksizeInBB; set { isInitialEffStacksizeInBB = value; RaisePropertyChanged(nameof(IsEffStackOnFirstActionInBB)); } }
+		public bool IsInitialEffStacksizeInBB { get => isInitialEffStacksizeInBB; set { isInitialEffStacksizeInBB = value; RaisePropertyChanged(); } }
 
 		private RangeViewModel herosStacksizeRange;
 		public RangeViewModel HerosStacksizeRange { get => herosStacksizeRange; set { herosStacksizeRange = value; RaisePropertyChanged(); } }
