@@ -73,6 +73,23 @@ namespace ZenreVex.Tests
         }
 
         [Theory]
+        [InlineData("PartyPokerCash.txt", 80000000001L)]
+        [InlineData("PartyPokerV2Cash.txt", 90000000001L)]
+        public void PartyPokerHandWithALineBeforeTheHeaderLightParses(string sample, long gameNumber)
+        {
+            var light = ParseLightHelper.ParseLight(new System.Text.StringBuilder("Game #1 starts.\n" + Sample(sample)));
+
+            Assert.Equal(gameNumber, light.GameNumber);
+            Assert.Equal(3, light.PlayersParseData.Count);
+        }
+
+        [Fact]
+        public void AmountWithASingleZeroFractionIsRead()
+        {
+            Assert.Equal(1.0, new ZenreVex.ParseAndProcess.Parsers.StringReader("$1.0 to Bob").ReadDouble(), 5);
+        }
+
+        [Theory]
         [InlineData("PartyPokerCash.txt", typeof(PartyPokerParser))]
         [InlineData("PartyPokerV2Cash.txt", typeof(PartyPokerParserV2))]
         [InlineData("WpnCash.txt", typeof(WPNParser))]

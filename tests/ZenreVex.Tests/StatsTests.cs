@@ -64,6 +64,14 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void PotLimitGameTypeLiesInsideTheNoLimitOrPotLimitOne()
+        {
+            var potLimit = new GameTypesRange { IsNoLimitOrPotLimit = false, IsPotLimit = true };
+
+            Assert.True(potLimit.IsSubtypeOf(new GameTypesRange()));
+        }
+
+        [Fact]
         public void EachPositionsNameInAPackCellNamesTheStatByThatOnePosition()
         {
             foreach (string name in Enum.GetNames(typeof(Positions)).Where(n => n != nameof(Positions.None)))
