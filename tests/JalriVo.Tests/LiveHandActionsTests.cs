@@ -27,6 +27,15 @@ namespace JalriVo.Tests
         }
 
         [Fact]
+        public void ClonedHand_VerifiesAndKeepsTheRaiseDifference()
+        {
+            var clone = new LiveHandActions().Add(Messages()).Clone();
+
+            clone.Verify();
+            Assert.Equal(2, clone.StreetActions(Streets.Preflop).Single(x => x.Type == ActionType.Raise).RaiseAmountDifference);
+        }
+
+        [Fact]
         public void TurnActionsWithoutFlopActions_FailVerification()
         {
             var hand = new LiveHandActions().Add(new List<ILiveAction>
