@@ -18,9 +18,9 @@ namespace ActionFiltering
     public sealed class ApiMessageReader : IDisposable
     {
         /// <summary>
-        /// The dll folder follows the OS bitness, not the process bitness.
+        /// The dll folder follows the process bitness.
         /// </summary>
-        public string ipcDllPath = Environment.CurrentDirectory + "\\external\\" + (Environment.Is64BitOperatingSystem ? "x64" : "x86") + "\\ipc.dll";
+        public string ipcDllPath = Environment.CurrentDirectory + "\\external\\" + (Environment.Is64BitProcess ? "x64" : "x86") + "\\ipc.dll";
         private static readonly string IpcName = "H2NApiReciver";
         private readonly ControllerBase _apiMessageManager;
         private readonly Session _session;

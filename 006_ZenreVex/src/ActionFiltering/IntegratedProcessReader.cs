@@ -38,7 +38,7 @@ namespace ActionFiltering
 
         private bool disposed;
 
-        public string IpcLibraryPath = System.Environment.CurrentDirectory + "\\external\\" + (System.Environment.Is64BitOperatingSystem ? "x64" : "x86") + "\\ipc.dll";
+        public string IpcLibraryPath = System.Environment.CurrentDirectory + "\\external\\" + (System.Environment.Is64BitProcess ? "x64" : "x86") + "\\ipc.dll";
 
         private readonly ManualResetEvent readerStopped = new ManualResetEvent(initialState: false);
 
