@@ -362,7 +362,7 @@ namespace HandHistoryExport
     /// Builds a HandRecord from a live action stream by opening a new street snapshot at each deal
     /// and filing actions under the current snapshot.
     /// </summary>
-    public class LiveHandConverter : ActionFiltering.O, IConverter<LiveHandActions, HandRecord>
+    public class LiveHandConverter : ActionFiltering.LiveActionHhBuilderBase, IConverter<LiveHandActions, HandRecord>
     {
         public override HandRecord Convert(LiveHandActions liveHandActions)
         {

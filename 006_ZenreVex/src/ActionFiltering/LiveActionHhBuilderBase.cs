@@ -6,7 +6,7 @@ namespace ActionFiltering
     /// <summary>
     /// Base of the live-action hand builders (LiveHandConverter).
     /// </summary>
-    public abstract class O : ILiveActionHhBuilder
+    public abstract class LiveActionHhBuilderBase : ILiveActionHhBuilder
     {
         public abstract HandRecord Convert(LiveHandActions liveHandActions);
     }
