@@ -9,7 +9,7 @@ namespace HandFrameBuilding
     /// <summary>
     /// The seats of a partial hand frame, looked up by seat number, player or dealer flag.
     /// </summary>
-    public class c
+    public class FrameSeats
     {
         public List<FrameSeat> Participants = new List<FrameSeat>();
         public List<FrameSeat> Items => Participants;

@@ -78,11 +78,11 @@ namespace HandFrameBuilding
       return ToSnapshot(seatCount).ToStackSizesSet();
     }
 
-    public B ToSnapshot(int seatCount)
+    public SeatsSnapshot ToSnapshot(int seatCount)
     {
       // Seat numbers are 1-based, so array slot 0 holds seat 1; players numbered above seatCount
       // are left out.
-      a[] seats = new a[seatCount];
+      SnapshotSeat[] seats = new SnapshotSeat[seatCount];
       for (int index = 0; index < seatCount; index++)
       {
         int seatNumber = index + 1;
@@ -92,15 +92,15 @@ namespace HandFrameBuilding
         // empty seats.
         if (player != null && !player.Identity.Uuid.IsNullOrDefault<int>() && player.Identity.Uuid.Current() != -1)
         {
-          seats[index] = new a
+          seats[index] = new SnapshotSeat
           {
-            iwg = seatNumber,
-            b = player.IsDealer?.Current() ?? false,
-            iwh = ((stack != null) ? new double?((double)stack.Value) : null)
+            SeatNumber = seatNumber,
+            IsDealer = player.IsDealer?.Current() ?? false,
+            Stack = ((stack != null) ? new double?((double)stack.Value) : null)
           };
         }
       }
-      return new B(seats);
+      return new SeatsSnapshot(seats);
     }
 
     public int? FindIndexOf(PlayerId key)

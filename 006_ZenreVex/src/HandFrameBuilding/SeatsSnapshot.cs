@@ -6,15 +6,15 @@ namespace HandFrameBuilding
     /// <summary>
     /// The seats of a table in seat order (slot 0 is seat 1); an empty seat is null.
     /// </summary>
-    public class B
+    public class SeatsSnapshot
     {
-        public a[] Seats;
+        public SnapshotSeat[] Seats;
 
-        public B(a[] seats)
+        public SeatsSnapshot(SnapshotSeat[] seats)
         {
-            Seats = seats ?? new a[0];
+            Seats = seats ?? new SnapshotSeat[0];
         }
 
-        public StackSizesSet ToStackSizesSet() => new StackSizesSet(Seats.Select(seat => seat?.iwh));
+        public StackSizesSet ToStackSizesSet() => new StackSizesSet(Seats.Select(seat => seat?.Stack));
     }
 }

@@ -4,10 +4,10 @@ namespace HandFrameBuilding
     /// One seat of a seat snapshot: its number, the dealer flag and the stack (null when none was
     /// read).
     /// </summary>
-    public class a
+    public class SnapshotSeat
     {
-        public int iwg;
-        public bool b;
-        public double? iwh;
+        public int SeatNumber;
+        public bool IsDealer;
+        public double? Stack;
     }
 }

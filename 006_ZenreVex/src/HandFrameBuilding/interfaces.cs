@@ -914,6 +914,6 @@ namespace HandFrameBuilding
 		}
 		//--------------------------------------------------
 
-		public c Seats = new c();
+		public FrameSeats Seats = new FrameSeats();
 	}
 }
