@@ -34,8 +34,8 @@ namespace ZenreVex.Database
 
         public Task LoadingTask;
 
-        private UpdatePlayersCash updatePlayersCash = new UpdatePlayersCash();
-        private InsertPlayersCash insertPlayersCash = new InsertPlayersCash();
+        private UpdatePlayersCache updatePlayersCache = new UpdatePlayersCache();
+        private InsertPlayersCache insertPlayersCache = new InsertPlayersCache();
 
         /// <summary>
         /// Returns null for a player that is not in the dictionary or not loaded yet.
@@ -172,13 +172,13 @@ namespace ZenreVex.Database
                 if (Players.TryGetValue(key, out player))
                 {
                     UpdatePlayerBaseStats(player, didVpip, didPfr, vpipOpp, didLimp, limpOpp);
-                    updatePlayersCash.Add(player);
+                    updatePlayersCache.Add(player);
                 }
                 else
                 {
                     player = new Player { Room = room, Nickname = nickname };
                     UpdatePlayerBaseStats(player, didVpip, didPfr, vpipOpp, didLimp, limpOpp);
-                    insertPlayersCash.Add(player);
+                    insertPlayersCache.Add(player);
                     Players.Add(key, player);
                 }
             }
@@ -190,9 +190,9 @@ namespace ZenreVex.Database
 
         public void FlushChanges()
         {
-            insertPlayersCash.Execute();
+            insertPlayersCache.Execute();
             // Inserts go first, so rows for new players exist before the updates run.
-            updatePlayersCash.Execute();
+            updatePlayersCache.Execute();
         }
 
         private void UpdatePlayerBaseStats(Player player, bool didVpip, bool didPfr, bool vpipOpp, bool didLimp, bool limpOpp)

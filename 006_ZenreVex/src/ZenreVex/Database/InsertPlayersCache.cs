@@ -7,7 +7,7 @@ using Npgsql;
 
 namespace ZenreVex.Database
 {
-    public class InsertPlayersCash : DbOpetationsCash<Player>
+    public class InsertPlayersCache : DbOperationsCache<Player>
     {
         /// <summary>
         /// Column order here must match the value order appended in GetBulkStr.
@@ -21,7 +21,7 @@ namespace ZenreVex.Database
 
         private readonly List<NpgsqlParameter> nicknameParameters = new List<NpgsqlParameter>();
 
-        public InsertPlayersCash(int saveInterval = 0) : base(saveInterval) { }
+        public InsertPlayersCache(int saveInterval = 0) : base(saveInterval) { }
 
         public override string GetQuery()
         {

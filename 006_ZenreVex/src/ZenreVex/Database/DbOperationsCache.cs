@@ -10,12 +10,12 @@ namespace ZenreVex.Database
     /// Buffers rows of one operation as SQL text and sends them as one command, either every
     /// SaveInterval additions or when Execute is called.
     /// </summary>
-    public abstract class DbOpetationsCash<T>
+    public abstract class DbOperationsCache<T>
     {
         protected int SaveInterval;
         protected int CountAdded;
 
-        protected DbOpetationsCash(int saveInterval = 0)
+        protected DbOperationsCache(int saveInterval = 0)
         {
             this.SaveInterval = saveInterval;
         }

@@ -10,7 +10,7 @@ namespace ZenreVex.Database
 
 {
 
-    public class UpdatePlayersCash : InsertPlayersCash
+    public class UpdatePlayersCache : InsertPlayersCache
     {
         /// <summary>
         /// The set removes repeats, so a player added several times between saves appears in the
@@ -18,7 +18,7 @@ namespace ZenreVex.Database
         /// </summary>
         private HashSet<Player> playersToUpdate = new HashSet<Player>();
 
-        public UpdatePlayersCash(int saveInterval = 0)
+        public UpdatePlayersCache(int saveInterval = 0)
             : base(saveInterval)
         {
         }
