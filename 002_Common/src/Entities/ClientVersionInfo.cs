@@ -34,29 +34,29 @@ namespace Common.Entities {
 			get { return VersionHash(Main, Major, Minor, Fix); }
 		}
 
-		public bool IsHigherOrEqual(int first, int second, int third, int forth) {
-			return CompareVersion(first, second, third, forth) >= 0;
+		public bool IsHigherOrEqual(int first, int second, int third, int fourth) {
+			return CompareVersion(first, second, third, fourth) >= 0;
 		}
 
 
-		public bool IsHigher(int first, int second, int third, int forth) {
-			return CompareVersion(first, second, third, forth) > 0;
+		public bool IsHigher(int first, int second, int third, int fourth) {
+			return CompareVersion(first, second, third, fourth) > 0;
 		}
 
 
-		public bool IsLower(int first, int second, int third, int forth) {
-			return CompareVersion(first, second, third, forth) < 0;
+		public bool IsLower(int first, int second, int third, int fourth) {
+			return CompareVersion(first, second, third, fourth) < 0;
 		}
 
-		private static long VersionHash(int first, int second, int third, int forth) {
-			return forth + third * 10000 + second * 100 * 10000 + first * 10 * 100 * 10000;
+		private static long VersionHash(int first, int second, int third, int fourth) {
+			return fourth + third * 10000 + second * 100 * 10000 + first * 10 * 100 * 10000;
 		}
 
-		private int CompareVersion(int first, int second, int third, int forth) {
+		private int CompareVersion(int first, int second, int third, int fourth) {
 			if (Main != first) return Main.CompareTo(first);
 			if (Major != second) return Major.CompareTo(second);
 			if (Minor != third) return Minor.CompareTo(third);
-			return Fix.CompareTo(forth);
+			return Fix.CompareTo(fourth);
 		}
 
 		public bool IsHigher(ClientVersionInfo other) {
