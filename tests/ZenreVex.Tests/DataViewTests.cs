@@ -215,6 +215,16 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void ReportPeriodTakesInATournamentThatRunsThroughIt()
+        {
+            // 5 March picked as both ends: the whole day.
+            var day = new ReportDateRange { IsSpecificDatesSelected = true, DateStarts = new DateTime(2024, 3, 5), DateEnds = new DateTime(2024, 3, 5) };
+
+            Assert.True(day.Intersects(new DateTime(2024, 3, 4, 22, 0, 0), new DateTime(2024, 3, 6, 1, 0, 0)));
+            Assert.False(day.Intersects(new DateTime(2024, 3, 3, 22, 0, 0), new DateTime(2024, 3, 4, 1, 0, 0)));
+        }
+
+        [Fact]
         public void LimitFlagsKeepOnlyHandsOfTheirBettingStructure()
         {
             string noLimit = System.IO.File.ReadAllText(System.IO.Path.Combine("Data", "Parsing", "PokerStarsCash.txt"));

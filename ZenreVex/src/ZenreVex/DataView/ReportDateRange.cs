@@ -95,9 +95,7 @@ namespace ZenreVex.DataView
             if (r == null)
                 return true;
 
-            // Only the two endpoints are tested, so a span that starts before and ends after the
-            // range reports no intersection.
-            return r.Contains(dateStart) || r.Contains(dateEnd);
+            return r.Intersects(dateStart, dateEnd);
         }
 
         public DateRange GetDateRange()
