@@ -215,6 +215,25 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void HideIfHeroFoldedHidesTheHudOnlyAfterTheHeroFolded()
+        {
+            // The hero Alice folds the flop in the first hand and takes the pot in the second.
+            bool Shown(HandModels.HandRecord hand) => new StatisticsViewData { CurrentHand = hand, PlayerInHand = hand.GetPlayer("Bob") }.ShowHudConsideringFoldOptions(false);
+            var config = ZenreVex.Config.ConfigHudGeneral.I;
+            var (hideIfFolded, hideIfHeroFolded) = (config.HideHudIfFolded, config.HideHudIfHeroFolded);
+            config.HideHudIfFolded = false;
+            config.HideHudIfHeroFolded = true;
+            try
+            {
+                Assert.Equal((false, true), (Shown(Parsed("Parsing", "PokerStarsThreeBet.txt")), Shown(Parsed("Parsing", "PokerStarsCash.txt"))));
+            }
+            finally
+            {
+                (config.HideHudIfFolded, config.HideHudIfHeroFolded) = (hideIfFolded, hideIfHeroFolded);
+            }
+        }
+
+        [Fact]
         public void ReportPeriodTakesInATournamentThatRunsThroughIt()
         {
             // 5 March picked as both ends: the whole day.

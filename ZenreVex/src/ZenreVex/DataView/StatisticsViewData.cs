@@ -59,7 +59,7 @@ public class StatisticsViewData : ICloneable<StatisticsViewData>
     /// HideHudIfFolded reads PlayerInHand and the hero option reads CurrentHand, so those must be
     /// set when the matching option is on.
     /// </summary>
-    public bool ShowHudConsideringFoldOptions(bool isReplayer) => (!ConfigHudGeneral.I.HideHudIfFolded || !PlayerInHand.IsWinner) && (!ConfigHudGeneral.I.HideHudIfHeroFolded || isReplayer || (CurrentHand.Hero?.IsWinner ?? true));
+    public bool ShowHudConsideringFoldOptions(bool isReplayer) => (!ConfigHudGeneral.I.HideHudIfFolded || !PlayerInHand.IsWinner) && (!ConfigHudGeneral.I.HideHudIfHeroFolded || isReplayer || CurrentHand.Hero?.IsWinner != true);
 
     public StatisticsViewData Clone()
     {
