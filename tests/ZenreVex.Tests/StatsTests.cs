@@ -210,5 +210,16 @@ namespace ZenreVex.Tests
             Assert.True(completed.Wait(5000));
             Assert.Equal((60, 1), (worker.Handled, completions));
         }
+
+        [Fact]
+        public void TheSamePlayersOfAHandListedInAnotherOrderAreFoundAsTheSameSetInAHashSet()
+        {
+            var hand = HandRecord.ParseOrThrow(File.ReadAllText(Path.Combine("Data", "Parsing", "PokerStarsCash.txt")));
+            var players = ActionFiltering.HandPlayers.FromRecord(hand);
+            var reversed = new ActionFiltering.HandPlayers { Players = Enumerable.Reverse(players.Players).ToList() };
+            Assert.Equal(players, reversed);
+
+            Assert.Contains(reversed, new HashSet<ActionFiltering.HandPlayers> { players });
+        }
     }
 }

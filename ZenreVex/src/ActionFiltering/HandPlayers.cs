@@ -131,9 +131,10 @@ namespace ActionFiltering
 
         public override int GetHashCode()
         {
-            // The hash uses only the players' names.
+            // The hash uses only the players' names, taken in name order, because Equals matches
+            // players by seat whatever their order in the list.
             string str = "";
-            foreach (var k in Players)
+            foreach (var k in Players.OrderBy(p => p.PlayerInfoCommon.Nickname, System.StringComparer.Ordinal))
             {
                 str += k.PlayerInfoCommon.Nickname;
             }
