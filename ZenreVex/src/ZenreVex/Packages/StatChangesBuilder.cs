@@ -215,9 +215,13 @@ namespace ZenreVex.Packages
                 action.SetPar(leftPar, left);
                 if (right.HasValue) action.SetPar(rightPar, right.Value);
             }));
-            // The raw bounds are also stored on Changes, overwriting any earlier sizing call.
-            Changes.BetSizingLeft = left;
-            Changes.BetSizingRight = right;
+            // Bounds in big blinds are also stored on Changes, overwriting any earlier sizing call;
+            // they name the stat in bb, so bounds relative to the pot are not stored.
+            if (leftPar == ActionParameters.AmountInBBLeft)
+            {
+                Changes.BetSizingLeft = left;
+                Changes.BetSizingRight = right;
+            }
 
             return this;
         }
