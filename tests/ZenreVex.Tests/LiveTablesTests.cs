@@ -509,6 +509,38 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void DumpOfARoomStateWithAnEmptySlotLeavesThatSlotsLineEmpty()
+        {
+            var state = RoomState(RoomSeat(11, "Alice", 200), null, RoomSeat(12, "Bob", 150));
+
+            string dump = HandFrameBuilding.TableStatePacket.FromState(state).AppendDump(new System.Text.StringBuilder(), state).ToString();
+
+            var lines = dump.Substring(dump.IndexOf("Players [2]:")).Split('\n').Select(l => l.TrimEnd('\r')).Skip(2).Take(3).ToArray();
+            Assert.StartsWith("uuid=11", lines[0]);
+            Assert.Equal("", lines[1]);
+            Assert.StartsWith("uuid=12", lines[2]);
+            Assert.DoesNotContain("NEW ", dump);
+        }
+
+        private static App.Choices.RoomStateChange RoomState(params App.Choices.ScPlayerState[] seats)
+        {
+            return new App.Choices.RoomStateChange
+            {
+                Room = new App.Choices.StateDetails
+                {
+                    Settings = new App.Choices.RoomSettings { Id = 77, TableSize = 6, SmallBlind = 1, BigBlind = 2, GameTypeName = "HOLDEM" },
+                    Players = seats.ToList(),
+                    GameNumber = 800000002,
+                },
+            };
+        }
+
+        private static App.Choices.ScPlayerState RoomSeat(long uuid, string nick, long stack)
+        {
+            return new App.Choices.ScPlayerState { Player = new App.Choices.CardRef { HandId = uuid, Identifier = nick, PlayerName = nick }, Stack = stack };
+        }
+
+        [Fact]
         public void SuitOfAFourColourDeckCardIsReadFromTheScreen()
         {
             var area = RelativeRect.FromPixels(10, 10, 20, 20, new System.Drawing.Size(100, 100));

@@ -460,11 +460,11 @@ namespace HandFrameBuilding
 		{
 			if (hand != null)
 			{
-				// One line per player in hand order. Players with no seat matching their Uuid get
-				// an empty line, so the lines stay aligned with the hand's seat order.
+				// One line per player in hand order. Empty slots and players with no seat matching
+				// their Uuid get an empty line, so the lines stay aligned with the hand's seat order.
 				foreach (var player in hand.Room.Players)
 				{
-					var seat = Seats.FirstOrDefault(m => m.HandInfo.Uuid?.Current() == player.A.A);
+					var seat = Seats.FirstOrDefault(m => player != null && m.HandInfo.Uuid?.Current() == player.A.A);
 					if (seat != null)
 					{
 						seat.AppendDescription(builder);
@@ -477,7 +477,7 @@ namespace HandFrameBuilding
 
 				// Seats whose Uuid is not among the hand's players are appended after the others
 				// with a "NEW " prefix.
-				foreach (var seat in Seats.Where(m => !hand.Room.Players.Any(p => p.A.A == m.HandInfo.Uuid?.Current())))
+				foreach (var seat in Seats.Where(m => !hand.Room.Players.Any(p => p != null && p.A.A == m.HandInfo.Uuid?.Current())))
 				{
 					seat.AppendDescription(builder, "NEW ");
 				}
