@@ -522,6 +522,15 @@ namespace ZenreVex.Tests
             Assert.DoesNotContain("NEW ", dump);
         }
 
+        [Fact]
+        public void RoomStatePacketDiffersFromOneWhereAKnownPlayerHasAnotherStack()
+        {
+            var packet = HandFrameBuilding.TableStatePacket.FromState(RoomState(RoomSeat(11, "Alice", 200), RoomSeat(12, "Bob", 150)));
+
+            Assert.True(packet.IsSameAs(HandFrameBuilding.TableStatePacket.FromState(RoomState(RoomSeat(11, "Alice", 200), RoomSeat(12, "Bob", 150)))));
+            Assert.False(packet.IsSameAs(HandFrameBuilding.TableStatePacket.FromState(RoomState(RoomSeat(11, "Alice", 200), RoomSeat(12, "Bob", 120)))));
+        }
+
         private static App.Choices.RoomStateChange RoomState(params App.Choices.ScPlayerState[] seats)
         {
             return new App.Choices.RoomStateChange

@@ -373,17 +373,14 @@ namespace HandFrameBuilding
 			foreach (var current in 
 					this.Seats.Where<SeatState>(seat => seat.IsStackEmpty()))
 			{
-				if (!(current.HandInfo.Uuid == null) && current.HandInfo.Uuid.Current() != 0)
+				if ((current.HandInfo.Uuid == null || current.HandInfo.Uuid.Current() == 0) && current.HandInfo.ShowId == null)
 				{
 					continue;
 				}
-				if (current.HandInfo.ShowId != null)
-				{
-					continue;
-				}
+				// A show id that is not a number gives 0, so the seat is looked up by its uuid alone.
 				var showId = current.HandInfo.ShowId;
-				var bet = (showId != null) ? 
-					showId.Current().ToLong() : 
+				var bet = (showId != null && long.TryParse(showId.Current(), out var showIdNumber)) ? 
+					showIdNumber : 
 					0L;
 				var match = other.FindSeat(current.HandInfo.Uuid, new ValidatedValue<long>(bet));
 				if (match == null)
