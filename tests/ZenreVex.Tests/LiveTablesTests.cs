@@ -509,6 +509,23 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void ScreenedOmahaTableWithoutAHoldemMarkGivesOmahaSettings()
+        {
+            var settings = new HandFrameBuilding.TableInfo
+            {
+                Room = ZenreVex.Poker.Rooms.PokerStars,
+                TableSize = 6,
+                Stakes = new ZenreVex.Poker.BlindSettings { SmallBlind = 1, BigBlind = 2 },
+                IsOmaha = true,
+                IsTourney = true,
+            }.ToSettings();
+
+            Assert.False(settings.GameType.IsHoldem);
+            Assert.True(settings.GameType.IsOmaha);
+            Assert.True(settings.GameType.IsTourney);
+        }
+
+        [Fact]
         public void DumpOfARoomStateWithAnEmptySlotLeavesThatSlotsLineEmpty()
         {
             var state = RoomState(RoomSeat(11, "Alice", 200), null, RoomSeat(12, "Bob", 150));

@@ -81,9 +81,9 @@ namespace HandFrameBuilding
 			if (IsTexasHoldem != null)
 				ti.GameType.IsHoldem = (bool)IsTexasHoldem;
 			if (IsOmaha != null)
-				ti.GameType.IsHoldem = (bool)IsOmaha;
+				ti.GameType.IsOmaha = (bool)IsOmaha;
 			if (IsTourney != null)
-				ti.GameType.IsHoldem = (bool)IsTourney;
+				ti.GameType.IsTourney = (bool)IsTourney;
 
 			// Currency and the game-type flags are copied only when set, so a null leaves whatever
 			// ti already held.
