@@ -123,6 +123,20 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void VarintStillGoingOnAtItsByteLimitIsNotSteppedOver()
+        {
+            // 0x80 0x80 0x01 needs three bytes; stepping over a varint of at most two gives up there.
+            var reader = new HudViews.ProtoReader(new byte[] { 0x80, 0x80, 0x01, 0x08 });
+
+            Assert.False(reader.ReadToEnd());
+            Assert.Equal(0, reader.Position);
+
+            reader = new HudViews.ProtoReader(new byte[] { 0xAC, 0x02, 0x08 });
+            Assert.True(reader.ReadToEnd());
+            Assert.Equal(2, reader.Position);
+        }
+
+        [Fact]
         public void LiveHandWrittenAsPokerStarsTextIsReadBackByTheProgramsParser()
         {
             string text = new JalriVo.HandHistoryConverter.PokerStarsLiveHhConverter("").Convert(ThreeHandedHand()).ToString();

@@ -427,7 +427,7 @@ namespace HudViews
 				current = base.ReadAdvance();
 				count++;
 			}
-			while (count <= maxBytes && current > 127 && base.HasNext());
+			while (count < maxBytes && current > 127 && base.HasNext());
 
 			if (count == maxBytes && current > 127)
 			{
