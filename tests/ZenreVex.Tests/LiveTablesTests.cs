@@ -123,6 +123,20 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void VarintStillGoingOnAtItsByteLimitIsNotSteppedOver()
+        {
+            // 0x80 0x80 0x01 needs three bytes; stepping over a varint of at most two gives up there.
+            var reader = new HudViews.ProtoReader(new byte[] { 0x80, 0x80, 0x01, 0x08 });
+
+            Assert.False(reader.ReadToEnd());
+            Assert.Equal(0, reader.Position);
+
+            reader = new HudViews.ProtoReader(new byte[] { 0xAC, 0x02, 0x08 });
+            Assert.True(reader.ReadToEnd());
+            Assert.Equal(2, reader.Position);
+        }
+
+        [Fact]
         public void LiveHandWrittenAsPokerStarsTextIsReadBackByTheProgramsParser()
         {
             string text = new JalriVo.HandHistoryConverter.PokerStarsLiveHhConverter("").Convert(ThreeHandedHand()).ToString();
@@ -506,6 +520,64 @@ namespace ZenreVex.Tests
             public override void OnTableResolutionChanged(System.Drawing.Size size) { }
 
             public override void HandleTableClosed(Placeholders.TableContext context) { }
+        }
+
+        [Fact]
+        public void ScreenedOmahaTableWithoutAHoldemMarkGivesOmahaSettings()
+        {
+            var settings = new HandFrameBuilding.TableInfo
+            {
+                Room = ZenreVex.Poker.Rooms.PokerStars,
+                TableSize = 6,
+                Stakes = new ZenreVex.Poker.BlindSettings { SmallBlind = 1, BigBlind = 2 },
+                IsOmaha = true,
+                IsTourney = true,
+            }.ToSettings();
+
+            Assert.False(settings.GameType.IsHoldem);
+            Assert.True(settings.GameType.IsOmaha);
+            Assert.True(settings.GameType.IsTourney);
+        }
+
+        [Fact]
+        public void DumpOfARoomStateWithAnEmptySlotLeavesThatSlotsLineEmpty()
+        {
+            var state = RoomState(RoomSeat(11, "Alice", 200), null, RoomSeat(12, "Bob", 150));
+
+            string dump = HandFrameBuilding.TableStatePacket.FromState(state).AppendDump(new System.Text.StringBuilder(), state).ToString();
+
+            var lines = dump.Substring(dump.IndexOf("Players [2]:")).Split('\n').Select(l => l.TrimEnd('\r')).Skip(2).Take(3).ToArray();
+            Assert.StartsWith("uuid=11", lines[0]);
+            Assert.Equal("", lines[1]);
+            Assert.StartsWith("uuid=12", lines[2]);
+            Assert.DoesNotContain("NEW ", dump);
+        }
+
+        [Fact]
+        public void RoomStatePacketDiffersFromOneWhereAKnownPlayerHasAnotherStack()
+        {
+            var packet = HandFrameBuilding.TableStatePacket.FromState(RoomState(RoomSeat(11, "Alice", 200), RoomSeat(12, "Bob", 150)));
+
+            Assert.True(packet.IsSameAs(HandFrameBuilding.TableStatePacket.FromState(RoomState(RoomSeat(11, "Alice", 200), RoomSeat(12, "Bob", 150)))));
+            Assert.False(packet.IsSameAs(HandFrameBuilding.TableStatePacket.FromState(RoomState(RoomSeat(11, "Alice", 200), RoomSeat(12, "Bob", 120)))));
+        }
+
+        private static App.Choices.RoomStateChange RoomState(params App.Choices.ScPlayerState[] seats)
+        {
+            return new App.Choices.RoomStateChange
+            {
+                Room = new App.Choices.StateDetails
+                {
+                    Settings = new App.Choices.RoomSettings { Id = 77, TableSize = 6, SmallBlind = 1, BigBlind = 2, GameTypeName = "HOLDEM" },
+                    Players = seats.ToList(),
+                    GameNumber = 800000002,
+                },
+            };
+        }
+
+        private static App.Choices.ScPlayerState RoomSeat(long uuid, string nick, long stack)
+        {
+            return new App.Choices.ScPlayerState { Player = new App.Choices.CardRef { HandId = uuid, Identifier = nick, PlayerName = nick }, Stack = stack };
         }
 
         [Fact]

@@ -373,17 +373,14 @@ namespace HandFrameBuilding
 			foreach (var current in 
 					this.Seats.Where<SeatState>(seat => seat.IsStackEmpty()))
 			{
-				if (!(current.HandInfo.Uuid == null) && current.HandInfo.Uuid.Current() != 0)
+				if ((current.HandInfo.Uuid == null || current.HandInfo.Uuid.Current() == 0) && current.HandInfo.ShowId == null)
 				{
 					continue;
 				}
-				if (current.HandInfo.ShowId != null)
-				{
-					continue;
-				}
+				// A show id that is not a number gives 0, so the seat is looked up by its uuid alone.
 				var showId = current.HandInfo.ShowId;
-				var bet = (showId != null) ? 
-					showId.Current().ToLong() : 
+				var bet = (showId != null && long.TryParse(showId.Current(), out var showIdNumber)) ? 
+					showIdNumber : 
 					0L;
 				var match = other.FindSeat(current.HandInfo.Uuid, new ValidatedValue<long>(bet));
 				if (match == null)
@@ -460,11 +457,11 @@ namespace HandFrameBuilding
 		{
 			if (hand != null)
 			{
-				// One line per player in hand order. Players with no seat matching their Uuid get
-				// an empty line, so the lines stay aligned with the hand's seat order.
+				// One line per player in hand order. Empty slots and players with no seat matching
+				// their Uuid get an empty line, so the lines stay aligned with the hand's seat order.
 				foreach (var player in hand.Room.Players)
 				{
-					var seat = Seats.FirstOrDefault(m => m.HandInfo.Uuid?.Current() == player.A.A);
+					var seat = Seats.FirstOrDefault(m => player != null && m.HandInfo.Uuid?.Current() == player.A.A);
 					if (seat != null)
 					{
 						seat.AppendDescription(builder);
@@ -477,7 +474,7 @@ namespace HandFrameBuilding
 
 				// Seats whose Uuid is not among the hand's players are appended after the others
 				// with a "NEW " prefix.
-				foreach (var seat in Seats.Where(m => !hand.Room.Players.Any(p => p.A.A == m.HandInfo.Uuid?.Current())))
+				foreach (var seat in Seats.Where(m => !hand.Room.Players.Any(p => p != null && p.A.A == m.HandInfo.Uuid?.Current())))
 				{
 					seat.AppendDescription(builder, "NEW ");
 				}
