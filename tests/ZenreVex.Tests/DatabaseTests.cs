@@ -3,6 +3,7 @@ using Common;
 using Xunit;
 using ZenreVex.Database;
 using ZenreVex.DataModel;
+using ZenreVex.DataView;
 using ZenreVex.ParseAndProcess.Entities;
 using ZenreVex.Poker;
 
@@ -87,6 +88,18 @@ namespace ZenreVex.Tests
             Assert.Equal(10f, tournament.BuyIn);
             Assert.Equal(45, tournament.TotalPlayers);
             Assert.Equal(Rooms.PokerStars, tournament.Room);
+        }
+
+        [Fact]
+        public void ImportedPokerStarsTournamentSummaryIsNoLimitHoldemType()
+        {
+            new TournamentInfoRepository().ImportTournamentSummary(new TournamentSummaryParseData
+            {
+                Room = Rooms.PokerStars, TournamentId = 3123456790, BuyIn = 10, Rake = 1, TotalPlayers = 45, Currency = Currencies.Dollar
+            }, out var info);
+
+            Assert.Equal(Rooms.PokerStars, info.Room);
+            Assert.Equal("NL", TournamentType.FromTournamentInfo(info).Game);
         }
     }
 }

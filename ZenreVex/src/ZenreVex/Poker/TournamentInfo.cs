@@ -155,20 +155,20 @@ namespace ZenreVex.Poker
 
         public bool IsShortDeck
         {
-            get { return BitHelper.GetBoolFromBits(BitData, 30); }
-            set { BitData = BitHelper.SetBool(BitData, 30, value); }
+            get { return BitHelper.GetBoolFromBits(BitData, 36); }
+            set { BitData = BitHelper.SetBool(BitData, 36, value); }
         }
 
         public bool IsOmahaFive
         {
-            get { return BitHelper.GetBoolFromBits(BitData, 31); }
-            set { BitData = BitHelper.SetBool(BitData, 31, value); }
+            get { return BitHelper.GetBoolFromBits(BitData, 37); }
+            set { BitData = BitHelper.SetBool(BitData, 37, value); }
         }
 
         public bool IsShortDeckSbt
         {
-            get { return BitHelper.GetBoolFromBits(BitData, 32); }
-            set { BitData = BitHelper.SetBool(BitData, 32, value); }
+            get { return BitHelper.GetBoolFromBits(BitData, 38); }
+            set { BitData = BitHelper.SetBool(BitData, 38, value); }
         }
 
         /// <summary>
