@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Common;
 using Xunit;
 using ZenreVex.Database;
@@ -100,6 +101,23 @@ namespace ZenreVex.Tests
 
             Assert.Equal(Rooms.PokerStars, info.Room);
             Assert.Equal("NL", TournamentType.FromTournamentInfo(info).Game);
+        }
+
+        [Fact]
+        public void MostActivePlayersStayAsTakenWhenHandsAreAutoImportedBeforeTheyAreRead()
+        {
+            void AutoImport(string name) => Workflow.EventAggregator.GetEvent<ZenreVex.Import.HandAutoImported>()
+                .Publish(HandModels.HandRecord.ParseOrThrow(File.ReadAllText(Path.Combine("Data", "Parsing", name))));
+            var repository = new PlayersRepository();
+            AutoImport("PacificCash.txt");
+
+            var mostActive = repository.GetMostActivePlayers(3);
+            AutoImport("PokerStarsCash.txt");
+            AutoImport("PokerStarsThreeBet.txt");
+            Assert.All(repository.GetMostActivePlayers(3), p => Assert.Equal(Rooms.PokerStars, p.Player.Room));
+
+            Assert.Equal(3, mostActive.Count());
+            Assert.All(mostActive, p => Assert.Equal(Rooms.Pacific, p.Player.Room));
         }
     }
 }

@@ -169,10 +169,10 @@ namespace ZenreVex.Database
         {
             lock (_locker)
             {
-                // The shared list is sorted in place while the lock is held. Take is lazy, though,
-                // so enumeration happens after the lock is released.
+                // The shared list is sorted in place and copied while the lock is held, so the
+                // caller enumerates a copy that later imports do not change.
                 _playersHandsData.SortBy(h => -h.HandsCount);
-                return _playersHandsData.Take(count);
+                return _playersHandsData.Take(count).ToList();
             }
         }
 
