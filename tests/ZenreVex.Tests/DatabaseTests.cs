@@ -92,6 +92,22 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void ShortIdWhoseInsertFailedIsStoredWhenAskedAgain()
+        {
+            CreateDatabaseFromNothing();
+            var filterIds = new ZenreVex.Model.FilterIdRepository();
+            filterIds.Load();
+
+            // The server loses the database for a moment while the new id is stored.
+            ConfigDbServer.I.DatabaseName = TestDatabase + "_gone";
+            Assert.ThrowsAny<System.Exception>(() => filterIds.GetShort(1001));
+            ConfigDbServer.I.DatabaseName = TestDatabase;
+
+            var shortId = filterIds.GetShort(1001);
+            Assert.Equal(1001, new ZenreVex.Model.FilterIdRepository().Load().GetLongId(shortId));
+        }
+
+        [Fact]
         public void ImportedPokerStarsTournamentSummaryIsNoLimitHoldemType()
         {
             new TournamentInfoRepository().ImportTournamentSummary(new TournamentSummaryParseData

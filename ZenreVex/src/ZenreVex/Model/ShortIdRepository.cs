@@ -59,11 +59,10 @@ namespace ZenreVex.Model
 
 				id = CreateNewShortId();
 
+				// The insert comes first, so a failing insert leaves no mapping that is not stored.
+				Save(longId, id);
 				Short_long.Add(id, longId);
 				Long_Short.Add(longId, id);
-				// The dictionaries are updated before the insert, so a failing insert leaves an
-				// in-memory mapping that is not stored.
-				Save(longId, id);
 				return id;
 			}
 		}
