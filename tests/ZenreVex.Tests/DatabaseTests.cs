@@ -55,6 +55,24 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void UpdatePlayerFunctionInsertsThenUpdatesThePlayersRow()
+        {
+            CreateDatabaseFromNothing();
+            void UpdatePlayer(float vpip, float pfr, int hands) => "select update_player(@room, @nickname, @vpip, @pfr, @hands)".ExecuteNonQuery(
+                new Npgsql.NpgsqlParameter("room", (int)Rooms.PokerStars), new Npgsql.NpgsqlParameter("nickname", "Alice"),
+                new Npgsql.NpgsqlParameter("vpip", vpip), new Npgsql.NpgsqlParameter("pfr", pfr), new Npgsql.NpgsqlParameter("hands", hands));
+
+            int Column(string column) => $"select {column} from players where nickname = 'Alice' and room_id = 10".ExecuteInt();
+
+            UpdatePlayer(2, 1, 3);
+            Assert.Equal((2, 1, 3, 0), (Column("vpip"), Column("pfr"), Column("hands"), Column("vpip_opps")));
+
+            UpdatePlayer(5, 4, 9);
+            Assert.Equal(1, "select count(*) from players".ExecuteInt());
+            Assert.Equal((5, 4, 9, 0), (Column("vpip"), Column("pfr"), Column("hands"), Column("vpip_opps")));
+        }
+
+        [Fact]
         public void ImportedFileCountsAsImportedUntilItChanges()
         {
             CreateDatabaseFromNothing();

@@ -39,8 +39,8 @@ namespace ZenreVex.Database.Queries
 			// Both update functions are upsert loops: try UPDATE, then INSERT, and retry on
 			// unique_violation. No unique index exists on players (room_id, nickname) or
 			// imported_files.file_path, so concurrent callers can insert duplicates.
-			// update_player's UPDATE names columns vpip, pfr and hands, while the players table
-			// defines only hands.
+			// update_player writes the vpip and pfr columns and takes ids from the player_id_sec
+			// sequence; UpdateDbHelper adds all three.
 			return $@"
 
             
@@ -143,12 +143,12 @@ namespace ZenreVex.Database.Queries
               RETURNS void AS
             $BODY$BEGIN
                     LOOP
-                        UPDATE players SET players.vpip = $3, players.pfr = $4, players.hands = $5 WHERE players.room_id = $1 AND players.nickname = $2;
+                        UPDATE players SET vpip = $3, pfr = $4, hands = $5 WHERE players.room_id = $1 AND players.nickname = $2;
                         IF found THEN
                             RETURN;
                         END IF;
                         BEGIN
-                            INSERT INTO players VALUES (nextval('player_id_sec'),room_id,nickname,vpip,pfr,hands);
+                            INSERT INTO players (player_id, room_id, nickname, vpip, pfr, hands) VALUES (nextval('player_id_sec'),room_id,nickname,vpip,pfr,hands);
                             RETURN;
                         EXCEPTION WHEN unique_violation THEN
                         END;
