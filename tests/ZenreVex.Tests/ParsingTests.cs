@@ -3,6 +3,7 @@ using System.Linq;
 using dalbeRel;
 using HandModels;
 using Xunit;
+using ZenreVex.Common;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.ParseAndProcess.Helpers;
 using ZenreVex.ParseAndProcess.Parsers.Fluent;
@@ -177,6 +178,16 @@ namespace ZenreVex.Tests
             Assert.True(data.Single(p => p.Nickname == "Alice").DidPfr);
             Assert.False(data.Single(p => p.Nickname == "Bob").DidLimp);
             Assert.False(data.Single(p => p.Nickname == "Bob").HadLimpOpp);
+        }
+
+        [Fact]
+        public void PackedDateIncrementedByDaysKeepsItsYearAndRollsOverTheYearEnd()
+        {
+            // Year 2015 (5 after 2010) in the bits above the day of the year.
+            ushort firstOfFebruary = (5 << 9) | 32, twentySixthOfDecember = (5 << 9) | 360;
+
+            Assert.Equal(new System.DateTime(2015, 2, 11), firstOfFebruary.IncrementDays(10).ToDateTime());
+            Assert.Equal(new System.DateTime(2016, 1, 5), twentySixthOfDecember.IncrementDays(10).ToDateTime());
         }
     }
 }

@@ -44,10 +44,10 @@ namespace ZenreVex.Common
 
         public static ushort IncrementDays(this ushort date, ushort daysToincrement)
         {
-            // Reads a 3-bit day field and the year from the higher bits. This differs from the
-            // ToDateHash layout, so the two encodings must not be mixed.
-            int days = BitHelper.GetBits(date, 3, 0);
-            int years2010 = date >> 3;
+            // Reads a 9-bit day-of-year field and the year from the higher bits. This differs from
+            // the ToDateHash layout, so the two encodings must not be mixed.
+            int days = BitHelper.GetBits(date, 9, 0);
+            int years2010 = date >> 9;
             days += daysToincrement;
 
             // Handles only a single rollover and treats every year as 365 days.
@@ -57,13 +57,13 @@ namespace ZenreVex.Common
                 ++years2010;
             }
 
-            return (ushort) BitHelper.PushBits(years2010, days, 3);
+            return (ushort) BitHelper.PushBits(years2010, days, 9);
         }
 
         public static DateTime ToDateTime(this ushort date)
         {
-            // new DateTime(long) takes ticks, not a year.
-            return new DateTime(2010 + (date >> 3)) + new TimeSpan(BitHelper.GetBits(date, 3, 0), 0, 0, 0);
+            // The day field counts from 1, the first of January.
+            return new DateTime(2010 + (date >> 9), 1, 1) + new TimeSpan(BitHelper.GetBits(date, 9, 0) - 1, 0, 0, 0);
         }
 
         public static string GetDaysString(this DateTime date)
