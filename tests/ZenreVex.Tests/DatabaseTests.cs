@@ -1,8 +1,10 @@
 using System.IO;
+using System.Linq;
 using Common;
 using Xunit;
 using ZenreVex.Database;
 using ZenreVex.DataModel;
+using ZenreVex.DataView;
 using ZenreVex.ParseAndProcess.Entities;
 using ZenreVex.Poker;
 
@@ -53,6 +55,24 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void UpdatePlayerFunctionInsertsThenUpdatesThePlayersRow()
+        {
+            CreateDatabaseFromNothing();
+            void UpdatePlayer(float vpip, float pfr, int hands) => "select update_player(@room, @nickname, @vpip, @pfr, @hands)".ExecuteNonQuery(
+                new Npgsql.NpgsqlParameter("room", (int)Rooms.PokerStars), new Npgsql.NpgsqlParameter("nickname", "Alice"),
+                new Npgsql.NpgsqlParameter("vpip", vpip), new Npgsql.NpgsqlParameter("pfr", pfr), new Npgsql.NpgsqlParameter("hands", hands));
+
+            int Column(string column) => $"select {column} from players where nickname = 'Alice' and room_id = 10".ExecuteInt();
+
+            UpdatePlayer(2, 1, 3);
+            Assert.Equal((2, 1, 3, 0), (Column("vpip"), Column("pfr"), Column("hands"), Column("vpip_opps")));
+
+            UpdatePlayer(5, 4, 9);
+            Assert.Equal(1, "select count(*) from players".ExecuteInt());
+            Assert.Equal((5, 4, 9, 0), (Column("vpip"), Column("pfr"), Column("hands"), Column("vpip_opps")));
+        }
+
+        [Fact]
         public void ImportedFileCountsAsImportedUntilItChanges()
         {
             CreateDatabaseFromNothing();
@@ -87,6 +107,51 @@ namespace ZenreVex.Tests
             Assert.Equal(10f, tournament.BuyIn);
             Assert.Equal(45, tournament.TotalPlayers);
             Assert.Equal(Rooms.PokerStars, tournament.Room);
+        }
+
+        [Fact]
+        public void ShortIdWhoseInsertFailedIsStoredWhenAskedAgain()
+        {
+            CreateDatabaseFromNothing();
+            var filterIds = new ZenreVex.Model.FilterIdRepository();
+            filterIds.Load();
+
+            // The server loses the database for a moment while the new id is stored.
+            ConfigDbServer.I.DatabaseName = TestDatabase + "_gone";
+            Assert.ThrowsAny<System.Exception>(() => filterIds.GetShort(1001));
+            ConfigDbServer.I.DatabaseName = TestDatabase;
+
+            var shortId = filterIds.GetShort(1001);
+            Assert.Equal(1001, new ZenreVex.Model.FilterIdRepository().Load().GetLongId(shortId));
+        }
+
+        [Fact]
+        public void ImportedPokerStarsTournamentSummaryIsNoLimitHoldemType()
+        {
+            new TournamentInfoRepository().ImportTournamentSummary(new TournamentSummaryParseData
+            {
+                Room = Rooms.PokerStars, TournamentId = 3123456790, BuyIn = 10, Rake = 1, TotalPlayers = 45, Currency = Currencies.Dollar
+            }, out var info);
+
+            Assert.Equal(Rooms.PokerStars, info.Room);
+            Assert.Equal("NL", TournamentType.FromTournamentInfo(info).Game);
+        }
+
+        [Fact]
+        public void MostActivePlayersStayAsTakenWhenHandsAreAutoImportedBeforeTheyAreRead()
+        {
+            void AutoImport(string name) => Workflow.EventAggregator.GetEvent<ZenreVex.Import.HandAutoImported>()
+                .Publish(HandModels.HandRecord.ParseOrThrow(File.ReadAllText(Path.Combine("Data", "Parsing", name))));
+            var repository = new PlayersRepository();
+            AutoImport("PacificCash.txt");
+
+            var mostActive = repository.GetMostActivePlayers(3);
+            AutoImport("PokerStarsCash.txt");
+            AutoImport("PokerStarsThreeBet.txt");
+            Assert.All(repository.GetMostActivePlayers(3), p => Assert.Equal(Rooms.PokerStars, p.Player.Room));
+
+            Assert.Equal(3, mostActive.Count());
+            Assert.All(mostActive, p => Assert.Equal(Rooms.Pacific, p.Player.Room));
         }
     }
 }
