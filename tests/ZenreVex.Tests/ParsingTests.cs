@@ -181,6 +181,32 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void CardsMuckedAtTheSummaryOfAFiveCardOmahaHandAreReadAllFive()
+        {
+            var hand = HandRecord.ParseOrThrow(Sample("WpnV2Cash.txt").Replace("Holdem (No Limit)", "5Card Omaha (Pot Limit)")
+                .Replace("[Ah Kh]", "[Ah Kh Qh Jh Th]").Replace("Carol (big blind) folded on the Flop", "Carol (big blind) mucked [9d 8d 6d 5d 4d]"));
+
+            Assert.Equal("9d8d6d5d4d", hand.FindPlayer("Carol").PocketCards.ToString());
+        }
+
+        [Fact]
+        public void WpnV2LightParseFindsTheSmallBlindWhoHadNoLimpChance()
+        {
+            var light = ParseLightHelper.ParseLight(new System.Text.StringBuilder(Sample("WpnV2Cash.txt").Replace("Alice raises $0.20 to $0.30", "Alice folds")));
+
+            Assert.False(light.GetPlayerData("Bob").HadLimpOpp);
+        }
+
+        [Fact]
+        public void TenWrittenWithTwoDigitsIsReadUpToItsSuit()
+        {
+            var reader = new ZenreVex.ParseAndProcess.Parsers.StringReader("10h Js");
+
+            Assert.Equal("Th", reader.ReadCardTenAsDigit().ToString());
+            Assert.Equal("Js", reader.Skip(1).ReadCard().ToString());
+        }
+
+        [Fact]
         public void PackedDateIncrementedByDaysKeepsItsYearAndRollsOverTheYearEnd()
         {
             // Year 2015 (5 after 2010) in the bits above the day of the year.

@@ -647,8 +647,8 @@ namespace ZenreVex.ParseAndProcess.Parsers
         }
 
         /// <summary>
-        /// A ten written as "10" takes its suit from the third character, but Index moves by only
-        /// two.
+        /// A ten written as "10" takes its suit from the third character, and Index moves past all
+        /// three.
         /// </summary>
         public Card ReadCardTenAsDigit()
         {
@@ -656,7 +656,7 @@ namespace ZenreVex.ParseAndProcess.Parsers
             {
                 if (Card.TryParse('T', NextNext, out var res))
                 {
-                    Index += 2;
+                    Index += 3;
                     return res;
                 }
             }

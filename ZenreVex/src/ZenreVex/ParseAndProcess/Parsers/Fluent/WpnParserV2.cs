@@ -419,7 +419,7 @@ namespace ZenreVex.ParseAndProcess.Parsers.Fluent
 							player2.PocketCards = player2.PocketCards
 							                     ?? (!handParseResult.PokerGame.IsOmahaFamily()
 								                         ? (IPocketCards)PocketCardsHoldem.FromCards(stringReader.ReadCard(), stringReader.Skip(1).ReadCard())
-								                         : PocketCardsOmaha.FromCards(stringReader.ReadCard(), stringReader.Skip(1).ReadCard(), stringReader.Skip(1).ReadCard(), stringReader.Skip(1).ReadCard()));
+								                         : PocketCardsOmaha.FromCardsString(stringReader.ReadUntil(']').RemoveSpaces()));
 						}
 					}
 
@@ -490,7 +490,7 @@ namespace ZenreVex.ParseAndProcess.Parsers.Fluent
 				if (stringReader.ContainsNext("small"))
 				{
 					var sbPlayer = stringReader.ReadPlayer(reader);
-					if (sbPlayer != null && stringReader.Skip(8).Next("small"))
+					if (sbPlayer != null && stringReader.Skip(11).Next("small"))
 					{
 						smallBlind = sbPlayer.Nickname;
 						break;
