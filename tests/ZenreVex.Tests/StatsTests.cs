@@ -72,6 +72,12 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void LastBitsOfAByteAreOnlyItsLowestBits()
+        {
+            Assert.Equal(0b101, ((byte)0b11010101).LastBits(3));
+        }
+
+        [Fact]
         public void EachPositionsNameInAPackCellNamesTheStatByThatOnePosition()
         {
             foreach (string name in Enum.GetNames(typeof(Positions)).Where(n => n != nameof(Positions.None)))

@@ -124,12 +124,12 @@ namespace ZenreVex.Common
         }
         
         /// <summary>
-        /// The shift happens on an int, so the high bits are not cut off. The result is the whole
-        /// byte, not just its last bits.
+        /// The left shift is cut back to a byte before shifting right, so only the last count bits
+        /// of the value remain.
         /// </summary>
         public static int LastBits(this byte value, int count)
         {
-            return (int)(value << (8 - count) >> (8 - count));
+            return (byte)(value << (8 - count)) >> (8 - count);
         }
     }
 }
