@@ -57,6 +57,19 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void WinGraphVectorsBuiltFromHandsSubtractToTheHandsBetweenThem()
+        {
+            var start = new DateTime(2024, 1, 1, 20, 0, 0);
+            var first = new DataModel.WinGraphVector() + Hand(start, 200);
+            var three = first + Hand(start.AddMinutes(1), -100) + Hand(start.AddMinutes(2), 300);
+
+            var rest = three - first;
+
+            Assert.Equal(2, rest.HandsCount);
+            Assert.Equal(2.0, rest.AmountWonInBB, 6);
+        }
+
+        [Fact]
         public void ReportRowsGroupByGameTypeAndPositionsSplitShortHandedFromFullRing()
         {
             var start = new DateTime(2024, 1, 1);

@@ -99,11 +99,12 @@ namespace ZenreVex.DataModel
             }
 
             // HandsCount is scaled by the share of Period left over: 40 hands over 10 minutes
-            // minus 4 minutes gives round(40 * 6 / 10) = 24. A single hand stays at 1.
+            // minus 4 minutes gives round(40 * 6 / 10) = 24. A single hand stays at 1. Without a
+            // Period, as the hand addition leaves it, the counts are subtracted like the amounts.
             return new WinGraphVector {
                 Period = vector1.Period - vector2.Period,
 
-                HandsCount = vector1.HandsCount == 1 ? 1 : (int)Math.Round(vector1.HandsCount * (vector1.Period - vector2.Period).Divide(vector1.Period)),
+                HandsCount = vector1.HandsCount == 1 ? 1 : vector1.Period == TimeSpan.Zero ? vector1.HandsCount - vector2.HandsCount : (int)Math.Round(vector1.HandsCount * (vector1.Period - vector2.Period).Divide(vector1.Period)),
 
                 AmountWon = vector1.AmountWon - vector2.AmountWon,
                 AmountWonAtSD = vector1.AmountWonAtSD - vector2.AmountWonAtSD,
