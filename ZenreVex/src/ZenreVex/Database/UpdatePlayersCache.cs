@@ -25,11 +25,15 @@ namespace ZenreVex.Database
 
         public override void Add(Player player)
         {
-
-            base.Add(player);
-            if (!playersToUpdate.Contains(player))
+            // Counted and queued under one lock, so a write that takes the count also takes the
+            // player.
+            lock (BulkStr)
             {
-                playersToUpdate.Add(player);
+                base.Add(player);
+                if (!playersToUpdate.Contains(player))
+                {
+                    playersToUpdate.Add(player);
+                }
             }
         }
 
@@ -49,7 +53,6 @@ namespace ZenreVex.Database
             if (playersToUpdate.Count > 0)
             {
                 base.Execute();
-                playersToUpdate.Clear();
             }
         }
 
@@ -108,6 +111,9 @@ FROM( VALUES
 WHERE 
 players.room_id = insvalues.room_id AND players.nickname = insvalues.nickname");
 
+            // The base Execute calls this under its lock, so the queue is emptied with the rows it
+            // takes; players added while the command runs wait for the next write.
+            playersToUpdate.Clear();
             return sb.ToString();
         }
 
