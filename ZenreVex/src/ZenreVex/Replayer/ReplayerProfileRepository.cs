@@ -153,7 +153,7 @@ namespace ZenreVex.Replayer
 
                         new ReplayerSeatPositionData(10, 5, true,
                             792, 546, 196, 379, 224, 353, 276, 353, 253, 334,
-                            285, 334, 325, 358, 353, 90, 191, 379),
+                            285, 334, 325, 358, 353, 354, 191, 379),
 
                         new ReplayerSeatPositionData(10, 6, false,
                             792, 546, 34, 336, 65, 310, 117, 310, 90, 291,
