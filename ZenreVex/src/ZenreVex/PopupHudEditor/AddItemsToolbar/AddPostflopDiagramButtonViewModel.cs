@@ -8,9 +8,9 @@ namespace ZenreVex.PopupHudEditor.AddItemsToolbar
     {
         public override object GetDragData()
         {
-            // Reads from a newly constructed config object rather than a shared instance, then
-            // returns a clone so the drop never shares the stored info.
-            var lastPostflopDiagramInfo = new ConfigPopupHudEditor().LastPostflopDiagramInfo;
+            // Reads from the shared config instance, then returns a clone so the drop never
+            // shares the stored info.
+            var lastPostflopDiagramInfo = ConfigPopupHudEditor.Instance.LastPostflopDiagramInfo;
             return lastPostflopDiagramInfo.CloneByProto();
         }
 
