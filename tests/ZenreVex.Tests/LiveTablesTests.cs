@@ -540,6 +540,15 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void TableInfoWithoutStakesStillGivesItsOtherSettings()
+        {
+            var settings = new HandFrameBuilding.TableInfo { Room = ZenreVex.Poker.Rooms.PokerStars, TableName = "Rio 12", TableSize = 6 }.ToSettings();
+
+            Assert.Equal("Rio 12", settings.TableName);
+            Assert.Equal(6, settings.TableSize);
+        }
+
+        [Fact]
         public void DumpOfARoomStateWithAnEmptySlotLeavesThatSlotsLineEmpty()
         {
             var state = RoomState(RoomSeat(11, "Alice", 200), null, RoomSeat(12, "Bob", 150));

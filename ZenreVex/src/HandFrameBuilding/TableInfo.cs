@@ -70,10 +70,13 @@ namespace HandFrameBuilding
 
 		public void CopyTo(TableSettings ti)
 		{
-			ti.Blinds.Bb = Stakes.Bb;
-			ti.Blinds.Sb = Stakes.Sb;
-			ti.Blinds.Ante = Stakes.Ante;
-			ti.Blinds.Straddles.FirstStraddle = Stakes.Straddles.FirstStraddle;
+			if (Stakes != null)
+			{
+				ti.Blinds.Bb = Stakes.Bb;
+				ti.Blinds.Sb = Stakes.Sb;
+				ti.Blinds.Ante = Stakes.Ante;
+				ti.Blinds.Straddles.FirstStraddle = Stakes.Straddles.FirstStraddle;
+			}
 
 			ti.TableName = TableName;
 			ti.TableSize = TableSize;
