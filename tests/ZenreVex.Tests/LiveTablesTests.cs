@@ -549,6 +549,27 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void SeatPocketsThatTheHandAlsoShowsAreVerified()
+        {
+            var frame = new HandFrameBuilding.PartialHandFrame
+            {
+                Table = new HandFrameBuilding.TableInfo { Room = ZenreVex.Poker.Rooms.PokerStars, TableSize = 6, Stakes = new ZenreVex.Poker.BlindSettings { SmallBlind = 1, BigBlind = 2 } },
+                GameNumber = 41,
+            };
+            foreach (var (seat, nick) in new[] { (1, "Alice"), (3, "Bob"), (5, "Carol") })
+                frame.Seats.Items.Add(new HandFrameBuilding.FrameSeat { SeatNumber = seat, ParticipateInHand = true, Stack = 100, Dealer = seat == 1, Player = new HandFrameBuilding.PlayerIdentity { Nickname = new Placeholders.NameValidator(nick) } });
+            var seats = new HandFrameBuilding.PlayerCollection();
+            seats.Players.Add(new HandFrameBuilding.PlayerSeatState { Identity = new HandFrameBuilding.PlayerIdentity { SeatNumber = new Placeholders.DigitValidator(1) }, PocketCards = new Placeholders.CardsValidator("AhKd") });
+
+            var hand = frame.ToHandState();
+            hand.AddAction(new ShowedCardsLive { SeatNmb = 1, PoketCards = "AhKd" });
+
+            seats.ApplyBindings(hand);
+
+            Assert.True(seats.Players[0].PocketCards.Advance());
+        }
+
+        [Fact]
         public void DumpOfARoomStateWithAnEmptySlotLeavesThatSlotsLineEmpty()
         {
             var state = RoomState(RoomSeat(11, "Alice", 200), null, RoomSeat(12, "Bob", 150));

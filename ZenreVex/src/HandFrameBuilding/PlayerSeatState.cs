@@ -141,9 +141,7 @@ namespace HandFrameBuilding
             }
 
             List<Card> cardList = this.PocketCards?.Current()?.ParseCards();
-            // == here compares list references, and ParseCards builds a list, so this holds only
-            // if the same list instance is returned.
-            if (cardList != null && cardList == player.PocketCards?.Cards)
+            if (cardList != null && player.PocketCards != null && cardList.ContainsSameCardsAs(player.PocketCards.Cards))
             {
                 this.PocketCards.MarkVerified();
             }
