@@ -570,6 +570,16 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void FrameWithTheHeroAllInAndAnOpenSeatHasAPendingAction()
+        {
+            var frame = new HandFrameBuilding.PartialHandFrame();
+            frame.Seats.Items.Add(new HandFrameBuilding.FrameSeat { SeatNumber = 1, Stack = 0, Bet = true, Player = new HandFrameBuilding.PlayerIdentity { IsHeroSeat = true } });
+            frame.Seats.Items.Add(new HandFrameBuilding.FrameSeat { SeatNumber = 2 });
+
+            Assert.True(frame.HasPendingAction());
+        }
+
+        [Fact]
         public void DumpOfARoomStateWithAnEmptySlotLeavesThatSlotsLineEmpty()
         {
             var state = RoomState(RoomSeat(11, "Alice", 200), null, RoomSeat(12, "Bob", 150));

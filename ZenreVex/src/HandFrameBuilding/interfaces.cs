@@ -584,7 +584,7 @@ namespace HandFrameBuilding
 			{
 				// With an all-in found, the action is pending only if no seat without ixy has Displayed
 				// set.
-				return this.Seats.Participants.Where(seat => !seat.Player.IsHeroSeat.GetValueOrDefault())
+				return this.Seats.Participants.Where(seat => seat.Player?.IsHeroSeat != true)
 					.All(seat => !seat.Displayed.GetValueOrDefault());
 			}
 			return false;
