@@ -580,6 +580,15 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void PacketBodyIsTheFieldItsLengthCounts()
+        {
+            // Field 1: header, prefix and a two-byte body, four bytes in all; field 2 follows.
+            var reader = new HudViews.ProtoReader(new byte[] { 0x0A, 0x02, 0x08, 0x01, 0x10, 0x05, 0x18 });
+
+            Assert.Equal(new byte[] { 0x0A, 0x02, 0x08, 0x01 }, reader.Current());
+        }
+
+        [Fact]
         public void DumpOfARoomStateWithAnEmptySlotLeavesThatSlotsLineEmpty()
         {
             var state = RoomState(RoomSeat(11, "Alice", 200), null, RoomSeat(12, "Bob", 150));

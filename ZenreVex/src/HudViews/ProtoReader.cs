@@ -82,7 +82,7 @@ namespace HudViews
 
 			int length;
 			if (ReadFieldLength(out length))
-				return base.ReadStream(length + 3);
+				return base.ReadStream(length);
 			else
 				return null;
 		}
