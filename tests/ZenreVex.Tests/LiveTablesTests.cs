@@ -540,6 +540,55 @@ namespace ZenreVex.Tests
         }
 
         [Fact]
+        public void TableInfoWithoutStakesStillGivesItsOtherSettings()
+        {
+            var settings = new HandFrameBuilding.TableInfo { Room = ZenreVex.Poker.Rooms.PokerStars, TableName = "Rio 12", TableSize = 6 }.ToSettings();
+
+            Assert.Equal("Rio 12", settings.TableName);
+            Assert.Equal(6, settings.TableSize);
+        }
+
+        [Fact]
+        public void SeatPocketsThatTheHandAlsoShowsAreVerified()
+        {
+            var frame = new HandFrameBuilding.PartialHandFrame
+            {
+                Table = new HandFrameBuilding.TableInfo { Room = ZenreVex.Poker.Rooms.PokerStars, TableSize = 6, Stakes = new ZenreVex.Poker.BlindSettings { SmallBlind = 1, BigBlind = 2 } },
+                GameNumber = 41,
+            };
+            foreach (var (seat, nick) in new[] { (1, "Alice"), (3, "Bob"), (5, "Carol") })
+                frame.Seats.Items.Add(new HandFrameBuilding.FrameSeat { SeatNumber = seat, ParticipateInHand = true, Stack = 100, Dealer = seat == 1, Player = new HandFrameBuilding.PlayerIdentity { Nickname = new Placeholders.NameValidator(nick) } });
+            var seats = new HandFrameBuilding.PlayerCollection();
+            seats.Players.Add(new HandFrameBuilding.PlayerSeatState { Identity = new HandFrameBuilding.PlayerIdentity { SeatNumber = new Placeholders.DigitValidator(1) }, PocketCards = new Placeholders.CardsValidator("AhKd") });
+
+            var hand = frame.ToHandState();
+            hand.AddAction(new ShowedCardsLive { SeatNmb = 1, PoketCards = "AhKd" });
+
+            seats.ApplyBindings(hand);
+
+            Assert.True(seats.Players[0].PocketCards.Advance());
+        }
+
+        [Fact]
+        public void FrameWithTheHeroAllInAndAnOpenSeatHasAPendingAction()
+        {
+            var frame = new HandFrameBuilding.PartialHandFrame();
+            frame.Seats.Items.Add(new HandFrameBuilding.FrameSeat { SeatNumber = 1, Stack = 0, Bet = true, Player = new HandFrameBuilding.PlayerIdentity { IsHeroSeat = true } });
+            frame.Seats.Items.Add(new HandFrameBuilding.FrameSeat { SeatNumber = 2 });
+
+            Assert.True(frame.HasPendingAction());
+        }
+
+        [Fact]
+        public void PacketBodyIsTheFieldItsLengthCounts()
+        {
+            // Field 1: header, prefix and a two-byte body, four bytes in all; field 2 follows.
+            var reader = new HudViews.ProtoReader(new byte[] { 0x0A, 0x02, 0x08, 0x01, 0x10, 0x05, 0x18 });
+
+            Assert.Equal(new byte[] { 0x0A, 0x02, 0x08, 0x01 }, reader.Current());
+        }
+
+        [Fact]
         public void DumpOfARoomStateWithAnEmptySlotLeavesThatSlotsLineEmpty()
         {
             var state = RoomState(RoomSeat(11, "Alice", 200), null, RoomSeat(12, "Bob", 150));
